@@ -1,0 +1,240 @@
+using System;
+using System.Globalization;
+using MelveLor;
+using MelveLor.Commands;
+using MelveLor.DataAccess;
+using MelveLor.Services;
+
+namespace MelveLor.Forms.Commands.Internal
+{
+    /// <summary>
+    /// Parses command parameters. A leading '@' means the value is read from the named process
+    /// variable; otherwise the text is a literal.
+    /// </summary>
+    class HelperClass
+    {
+        private bool getTypeOfVariable(string _name, out DataTypes dataType)
+        {
+            ItemInfo tags = new ItemInfo(_name);
+
+            dataType = DataTypes.dtNone;
+            if (tags == null || tags.IsValid == false )
+                return false;
+
+            dataType = tags.DataType;
+            return true;
+
+        }
+
+        public static bool getBitNumber(string parameter, out int value)
+        {
+            return getBitNumber(parameter, out value, false);
+        }
+
+        /// <summary>
+        /// Returns false for an invalid item, a null value, or text that is not an Int32. An empty
+        /// parameter throws at [0], and that exception is caught so the method returns false.
+        /// </summary>
+        public static bool getBitNumber(string parameter, out int value, bool avoidCache)
+        {
+            string caller = "getBitNumber";
+            bool ok = false;
+            value = 0;
+            CultureInfo ci = new CultureInfo(1033); //used for parsing and formating
+            NumberFormatInfo decimalFormat = ci.NumberFormat;
+
+            try
+            {
+                if (parameter[0] != '@')
+                {
+                    ok = Int32.TryParse(parameter, NumberStyles.Any, ci, out value);
+                }
+                else
+                {
+                    string variableWithBrace = parameter.TrimStart('@');
+                    ItemInfo info = new ItemInfo(variableWithBrace);
+                    if (info.IsValid == false)
+                    {
+                        Tools.EventLog.Log(EventSource.Client, EventCategory.ClientLogic, caller + ": item "+ variableWithBrace +" is invalid");
+                        return false;
+                    }  
+
+                    object val = AppService.VWGet(variableWithBrace, avoidCache);
+                    if (val == null)
+                    {
+                        Tools.EventLog.Log(EventSource.Client, EventCategory.Technology, caller + "Item: " + variableWithBrace + " itemvalue is null");
+                        return false;
+                    }
+
+                    // The variable's value goes through its ToString() and is parsed back with the
+                    // fixed culture. A value formatted with a different decimal separator may fail
+                    // the parse.
+                    ok = Int32.TryParse(val.ToString(), NumberStyles.Any, ci, out value);
+                }
+            }
+            catch
+            {
+                ok = false;
+            }
+
+            return ok;
+        }
+
+        public static bool getValue(string parameter, out object value)
+        {
+            return getValue(parameter, out value, false); 
+        }
+
+        public static bool getValue(string parameter, out object value, bool avoidCache)
+        {
+            DataTypes dataType = DataTypes.dtNone;
+            return getValue(parameter, out value, out dataType, avoidCache);
+        }
+
+        public static bool getValue(string parameter, out object value, out DataTypes dataType)
+        {
+            return getValue(parameter, out value, out dataType, false);
+        }
+
+        public static bool getValue(string parameter, out object value, out DataTypes dataType, bool avoidCache)
+        {
+            bool ok = false;
+            value = null;
+            dataType = DataTypes.dtNone;
+
+            string caller = "getValue";
+            try
+            {
+                if (parameter[0] != '@')
+                {
+                    ok = ConvertValue(parameter, out value, dataType);
+                }
+                else
+                {
+                    string variableWithoutBrace = parameter.TrimStart('@');
+
+                    ItemInfo info = new ItemInfo(variableWithoutBrace);
+                    if (info.IsValid == false)
+                    {
+                        Tools.EventLog.Log(EventSource.Client, EventCategory.ClientLogic, caller + ": variable " + variableWithoutBrace + " is invalid");
+                        return false;
+                    }
+
+                    object val = AppService.VWGet(variableWithoutBrace, avoidCache);
+                    // dataType is set before the null check, so the caller still learns the type
+                    // when false is returned.
+                    dataType = info.DataType;
+                    if (val == null)
+                    {
+                        Tools.EventLog.Log(EventSource.Client, EventCategory.Technology, caller + ": Variable: " + variableWithoutBrace + " value is null");
+                        return false;
+                    }
+
+                    value = val;
+                    ok = true;
+                    dataType = info.DataType;
+                }
+            }
+            catch
+            {
+                ok = false;
+            }
+
+            return ok;
+        }
+
+        /// <summary>
+        /// Commas are turned into dots before parsing, so "1,5" reads as 1.5. This also removes any
+        /// comma used as a thousands separator.
+        /// </summary>
+        public static bool ConvertValue(string parameter, out object value, DataTypes dataType)
+        {
+            value = null;
+            bool ok = false;
+            parameter = parameter.Replace(',', '.');
+            CultureInfo ci = new CultureInfo(1033); //used for parsing and formating
+            NumberFormatInfo decimalFormat = ci.NumberFormat;
+
+            try
+            {
+                switch (dataType)
+                {
+                    case DataTypes.dtUnsignedInt:
+                    case DataTypes.dtInt:
+                    case DataTypes.dtChar:
+                    case DataTypes.dtByte:
+                        {
+                            Int32 iVal = 0;
+                            ok = Int32.TryParse(parameter, NumberStyles.Any, ci, out iVal);
+                            value = iVal;
+                            break;
+                        }
+                    case DataTypes.dtDouble:
+                    case DataTypes.dtSingle:
+                        {
+                            double iVal = 0;
+                            ok = double.TryParse(parameter, NumberStyles.Any, ci, out iVal);
+                            value = iVal;
+                            break;
+                        }
+                    case DataTypes.dtUnsignedLong:
+                    case DataTypes.dtUnsignedShort:
+                    case DataTypes.dtLong:
+                    case DataTypes.dtWord:
+                        {
+                            // These types are parsed as float, so large integers lose precision
+                            // above 2^24. For example, 16777217 becomes 16777216.
+                            float iVal = 0;
+                            ok = float.TryParse(parameter, NumberStyles.Any, ci, out iVal);
+                            value = iVal;
+                            break;
+                        }
+                    case DataTypes.dtDate:
+                        {
+                            DateTime date = new DateTime();
+                            // The result of the parse is ignored. Failed text gives
+                            // DateTime.MinValue with ok still false.
+                            DateTime.TryParse(parameter, ci, DateTimeStyles.AssumeUniversal, out date);
+                            value = date;
+                            break;
+                        }
+                    case DataTypes.dtBool:
+                        {
+                            bool inVar = false;
+                            // Only "True" or "False" are accepted, in any letter case. Any other
+                            // text gives false with ok still false.
+                            Boolean.TryParse(parameter, out inVar);
+                            value = inVar;
+                            break;
+                        }
+                    case DataTypes.dtString:
+                        {
+                            value = parameter;
+                            ok = true;
+                            break;
+                        }
+                    case DataTypes.dtVoid:
+                        {
+                            value = null;
+                            ok = true;
+                            break;
+                        }
+                    case DataTypes.dtNone:
+                        {
+                            value = null;
+                            ok = true;
+                            break;
+                        }
+                    default: ok = false;  // paramter is an variable
+                        break;
+                }
+            }
+            catch
+            {
+                ok = false;
+            }
+            return ok;
+        }
+
+    }
+}

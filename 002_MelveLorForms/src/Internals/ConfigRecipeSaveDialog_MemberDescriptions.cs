@@ -1,0 +1,14 @@
+namespace MelveLor.Forms.Internals
+{
+	#pragma warning disable 1591
+	/// <summary>
+	/// Description texts for recipe save dialog options. Keep them in step with the load dialog
+	/// texts.
+	/// </summary>
+	internal class ConfigRecipeSaveDialog_MemberDescriptions
+	{
+		public const string DefaultSortMode = "Legt fest, wie die aufgelisteten Rezeptdateien beim Öffnen des Dialoges sortiert werden";
+		public const string ShowDeleteButton = "Legt fest, ob der Dialog eine Schaltfläche zum Löschen von Rezeptdateien anzeigen soll";
+	}
+	#pragma warning restore 1591
+}

@@ -1,0 +1,11 @@
+namespace MelveLor.Forms
+{
+    /// <summary>
+    /// Primary and Secondary name sides relative to the control's orientation.
+    /// </summary>
+    public enum LabelPositions
+    {
+        Primary,
+        Secondary
+    }
+}

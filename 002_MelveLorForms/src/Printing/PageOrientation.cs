@@ -1,0 +1,11 @@
+namespace MelveLor.Forms.Printing
+{
+    public enum PageOrientation
+    {
+        /// <summary>
+        /// Orientation of the printed page.
+        /// </summary>
+        Portrait,
+        Landscape
+    }
+}

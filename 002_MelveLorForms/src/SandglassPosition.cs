@@ -1,0 +1,11 @@
+namespace MelveLor.Forms
+{
+    /// <summary>
+    /// CenterScreen ignores any position given; Manual uses it.
+    /// </summary>
+    public enum SandglassPosition
+    {
+        CenterScreen,
+        Manual
+    }
+}

@@ -1,0 +1,11 @@
+namespace MelveLor.Forms
+{
+    /// <summary>
+    /// Orientation of a single scroll bar.
+    /// </summary>
+    public enum ScrollBarTypes
+    {
+        HScrollBar,
+        VScrollBar
+    }
+}

@@ -1,0 +1,7 @@
+namespace MelveLor.Forms
+{
+    /// <summary>
+    /// The index names the changed tab page.
+    /// </summary>
+    public delegate void TabPageCollectionChangedHandler(object sender, int index);
+}

@@ -1,0 +1,11 @@
+namespace MelveLor.Forms
+{
+    public enum TouchKeyboardActivationMode
+    {
+        /// <summary>
+        /// Input gesture that opens the touch keyboard.
+        /// </summary>
+        OnClick,
+        OnDoubleClick
+    }
+}

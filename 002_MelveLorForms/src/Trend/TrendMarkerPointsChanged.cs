@@ -1,0 +1,5 @@
+namespace MelveLor.Forms.Trend
+{
+    /// <exclude/>
+    public delegate void TrendMarkerPointsChangedHandler(object sender, TrendMarkerPointsChangedEventArgs e);
+}

@@ -1,0 +1,16 @@
+#pragma warning disable 1591
+
+namespace MelveLor.Forms.UserManagement {
+    /// <summary>
+    ///   Looks up a localized string similar to Aktiviert den im Steuerelement markierten Benutzer.
+    /// </summary>
+    internal class ActivateUser_MemberDescriptions {
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Aktiviert den im Steuerelement markierten Benutzer.
+        /// </summary>
+        public const string ClassDescription = "Aktiviert den im Steuerelement markierten Benutzer";
+    }
+}
+
+#pragma warning restore 1591

@@ -1,0 +1,11 @@
+namespace MelveLor.Forms
+{
+    public enum ValueDirections
+    {
+        /// <summary>
+        /// Direction in which values grow.
+        /// </summary>
+        Primary,
+        Secondary
+    }
+}

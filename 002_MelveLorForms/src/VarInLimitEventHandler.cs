@@ -1,0 +1,7 @@
+namespace MelveLor.Forms
+{
+    /// <summary>
+    /// Raised with VarInLimitEventArgs, also used by IPopupInfo.Limit.
+    /// </summary>
+    public delegate void VarInLimitEventHandler(object sender, VarInLimitEventArgs e);
+}

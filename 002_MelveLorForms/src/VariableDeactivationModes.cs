@@ -1,0 +1,11 @@
+namespace MelveLor.Forms
+{
+    public enum VariableDeactivationModes
+    {
+        /// <summary>
+        /// Never keeps variables active after the form closes.
+        /// </summary>
+        Auto,
+        Never
+    }
+}

@@ -1,0 +1,12 @@
+namespace MelveLor.Forms
+{
+    public enum Visibilities
+    {
+        /// <summary>
+        /// Automatic lets the control decide when to show the element.
+        /// </summary>
+        Automatic,
+        Never,
+        Always
+    }
+}

@@ -1,0 +1,13 @@
+namespace MelveLor.DataAccess
+{
+	
+	/// <summary>
+	/// Handles the BitChange-Event of an Discrete-IODevice.
+	/// </summary>
+    /// <param name="sender">The object that raised the event, a
+	///             <see cref="MelveLor.DataAccess.IOChannel"/>.
+    /// </param>
+    /// <param name="e">An <see cref="MelveLor.DataAccess.DigitalChangeEventArgs"/> containing data related to this event.
+    /// </param>
+	public delegate void DigitalChangeHandler(object sender, DigitalChangeEventArgs e);
+}

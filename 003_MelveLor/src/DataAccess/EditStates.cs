@@ -1,0 +1,22 @@
+namespace MelveLor.DataAccess
+{
+
+	/// <summary>
+	/// 
+	/// </summary>
+	public enum EditStates
+	{
+		/// <summary>
+		/// 
+		/// </summary>
+		Unchanged,
+		/// <summary>
+		/// 
+		/// </summary>
+		Editing,
+		/// <summary>
+		/// 
+		/// </summary>
+		Changed,
+	}
+}

@@ -1,0 +1,18 @@
+namespace MelveLor.UserManagement {
+	/// <summary>
+	/// Event handler for the OnChangeEnabled event
+	/// </summary>
+	///
+	/// <param name="sender">Sender of the event</param>
+	/// <param name="e">Event arguments</param>
+	/// <note>
+	/// The value of IsEnabled in AuthorizationEventArgs is always an old value,
+	/// as the event is fired before the state change to make it possible to stop the event. You
+	/// can however access the current state using the Enabled property of the Authorization
+	/// object.
+	/// </note>
+	public delegate void ChangeEnabledHandler(
+		object sender,
+		AuthorizationEventArgs e
+	);
+}
