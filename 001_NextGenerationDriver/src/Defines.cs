@@ -476,6 +476,14 @@ namespace Next_Generation_Driver
 		}
 	}
 
+	/// <summary>
+	/// Defines a write command of a single (non-structure) item, handed to SyncWrite with Type
+	/// Single. The driver sets the quality of the write.
+	/// </summary>
+	public interface IWriteDataSingle : IWriteDataBit, IDriverData
+	{
+	}
+
 	#endregion
 
 	#region Structure Members...
@@ -697,6 +705,14 @@ namespace Next_Generation_Driver
 	}
 
 
+	/// <summary>
+	/// Defines a read command of a single (non-structure) item, handed to SyncRead with Type
+	/// Single. The driver fills in the value, time stamp and quality.
+	/// </summary>
+	public interface IReadDataSingle : IReadData, IDriverData
+	{
+	}
+
 	#endregion
 
 	#region Structures
@@ -883,6 +899,21 @@ namespace Next_Generation_Driver
 		}
 	}
 
+
+	/// <summary>
+	/// Defines the value change of a single (non-structure) item, as returned by GetResults with
+	/// Type Single.
+	/// </summary>
+	public interface IChangeDataSingle : IReadData, IDriverResult
+	{
+	}
+
+	/// <summary>
+	/// Defines the value change of a structure, as returned by GetResults with Type Struct.
+	/// </summary>
+	public interface IChangeDataStruct : IReadDataStruct, IDriverResult
+	{
+	}
 
 	#endregion
 
@@ -1228,6 +1259,14 @@ namespace Next_Generation_Driver
 			// interface requires.
 			get;
 		}
+	}
+
+	/// <summary>
+	/// Activation or deactivation of a single item, or of one element or member of it
+	/// (Type Single).
+	/// </summary>
+	public interface IActivateSingle : IActivationData, IItemHandle
+	{
 	}
 
 	#endregion

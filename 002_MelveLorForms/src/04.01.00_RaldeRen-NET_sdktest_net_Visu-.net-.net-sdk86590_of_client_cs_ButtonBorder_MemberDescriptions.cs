@@ -1,4 +1,3 @@
-using MelveLor.ComponentModel;
 
 namespace MelveLor.Forms
 {

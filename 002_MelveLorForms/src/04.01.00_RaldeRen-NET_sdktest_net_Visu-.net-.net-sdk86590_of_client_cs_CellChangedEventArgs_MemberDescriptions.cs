@@ -1,5 +1,4 @@
 using MelveLor;
-using MelveLor.ComponentModel;
 
 namespace MelveLor.Forms
 {

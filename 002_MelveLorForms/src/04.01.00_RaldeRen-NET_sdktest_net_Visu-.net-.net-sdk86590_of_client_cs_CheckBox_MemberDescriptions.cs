@@ -1,8 +1,5 @@
-using MelveLor.ComponentModel;
 using System.Drawing.Design;
 using System.Xml.Serialization;
-using MelveLor.Drawing;
-using MelveLor.Items;
 using System.Windows.Forms;
 
 namespace MelveLor.Forms {

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing.Design;
-using MelveLor.Internals.Graphics;
 using MelveLor.Project;
 
 using MelveLor.DataAccess;
@@ -12,7 +11,6 @@ using MelveLor.LanguageSwitching;
 using System.Drawing.Drawing2D;
 using MelveLor.Forms.Internals;
 using MelveLor.Internals.DataAccess;
-using MelveLor.Forms.Internals.Design;
 using System.Runtime.CompilerServices;
 
 namespace MelveLor.Forms {
@@ -139,7 +137,7 @@ namespace MelveLor.Forms {
 			m_ControlScale._scaleImpl.LayoutChanged += new EventHandler(_scaleImpl_LayoutChanged);
 			m_ControlScale._scaleImpl.Unit.PropertyChanged += new TextRegion.PropertyChangedHandler(Unit_PropertyChanged);
 			m_ControlScale._scaleImpl.Unit.Border.Style = BorderStyle.None;
-			m_Limits.CollectionChanged += new LimitCollectionChangedHandler(LimitsCollectionChanged);
+			m_Limits.CollectionChanged += new LimitCollection.LimitCollectionChangedHandler(LimitsCollectionChanged);
 			m_Limits.ViewChanged += new EventHandler(LimitsViewChanged);
 			m_Border.ViewChanged += new EventHandler(OnViewChangedBorder);
 			m_DataBorder.ViewChanged += new EventHandler(OnViewChangedBorder);
@@ -152,7 +150,7 @@ namespace MelveLor.Forms {
 
 			m_Border._parent = ControlBorder.RaldeRenControlType.Bar;
 			m_Label.Border._parent = ControlBorder.RaldeRenControlType.TextRegion;
-			ForeColor = System.Windows.Forms.SystemColors.ControlText;
+			ForeColor = System.Drawing.SystemColors.ControlText;
 		}
 
 		void Unit_PropertyChanged(object sender, TextRegion.PropertyChangedEventArgs e) {
@@ -183,7 +181,7 @@ namespace MelveLor.Forms {
 			m_ControlScale._scaleImpl.LayoutChanged -= new EventHandler(_scaleImpl_LayoutChanged);
 			m_ControlScale._scaleImpl.LimitsChanged -= new System.ComponentModel.PropertyChangedEventHandler(_scaleImpl_LimitsChanged);
 			m_ControlScale._scaleImpl.Unit.PropertyChanged -= new TextRegion.PropertyChangedHandler(Unit_PropertyChanged);
-			m_Limits.CollectionChanged -= new LimitCollectionChangedHandler(LimitsCollectionChanged);
+			m_Limits.CollectionChanged -= new LimitCollection.LimitCollectionChangedHandler(LimitsCollectionChanged);
 			m_Limits.ViewChanged -= new EventHandler(LimitsViewChanged);
 			m_Localization.LanguageChange -= new LanguageChangeHandler(OnLanguageChange);
 			m_MaxValue.Change -= new AnalogValueChangeEventHandler(OnChangeEventMax);
@@ -276,7 +274,7 @@ namespace MelveLor.Forms {
 				// For forms that control variable activation, the item is attached at init only in
 				// default mode or when the form is already visible. In other cases attaching is
 				// left to the form's own AttachItems call.
-				if (activator.VariableActivationMode == VarActivationModes.Default || form.Visible) { // attach logic
+				if (activator.VariableActivationMode == VariableActivationMode.ActivateOnLoad || form.Visible) { // attach logic
 					AttachItem();
 				}
 			} else { // if not IVariableActivator, play safe
@@ -494,7 +492,7 @@ namespace MelveLor.Forms {
 			string numericString;
 			// String items have no numeric value to convert, and zero decimals also takes the
 			// second branch. In both cases the item's State is formatted instead of m_dblValue.
-			if (m_Item.DataType != DataTypes.TYPE_STRING && m_Item.DataType != DataTypes.TYPE_WSTRING && m_Item.CalculatedDecPoint > 0) {
+			if (m_Item.DataType != DataTypes.VT_BSTR && m_Item.CalculatedDecPoint > 0) {
 				double dVal;
 				m_ItemCalculateValue(m_dblValue, out dVal);
 				numericString = MelveLor.Forms.Internals.NumToStringConverter.FormatValueString(dVal, VWItem.DataType, VWItem.CalculatedDecPoint, this.Format);
@@ -969,7 +967,7 @@ namespace MelveLor.Forms {
 
 			// When the bound item itself changed, its data type, decimal point and unit class are
 			// pushed to the scale. BeginInit/EndInit groups these so the scale recomputes once.
-			if (e.Source == ChangeSources.ItemChanged) {
+			if (e.Source == ChangeSources.Configuration) {
 				if (m_bUseItemText) {
 					m_Label.ExternalText = m_Item.Text;
 				} else {

@@ -16,7 +16,7 @@ namespace MelveLor.Forms
 	/// </summary>
 	[Designer("MelveLor.Forms.Design.CheckBoxDesigner, MelveLor.Embedded.Design, Version=6.4.0.0, Culture=neutral, PublicKeyToken=3d70d0e64510241c")]
 	[System.ComponentModel.Description("Steuerelement, das ein Kontrollkästchen mit erweiterten Funktionen darstellt")]
-	public class CheckBox : ButtonBase
+	public class CheckBox : MelveLor.Forms.Internals.ButtonBase
 	{
 		/// <summary>
 		/// Wird ausgelöst, wenn das Objekt den Editierstatus ändert
@@ -470,7 +470,7 @@ namespace MelveLor.Forms
 			// In EditControl mode an edit copy is opened before the first toggle, so the base
 			// toggle works on the copy and not on the process variable; an edit already open is
 			// reused.
-			if (m_bEditControl && ((InternalsDataAccess.ItemBase) m_Item).EditState != EditStates.Edit)
+			if (m_bEditControl && ((InternalsDataAccess.ItemBase) m_Item).EditState != EditStates.Editing)
 				m_Item.StartEdit();
 			base.HandleBit();
 		}
@@ -561,7 +561,7 @@ namespace MelveLor.Forms
 			base.OnChange (sender, e);
 			// Only changes from user input or from verification count as editing; changes arriving
 			// from the process do not raise ChangedByEditing.
-			if (e.Source == ChangeSources.UserChange || e.Source == ChangeSources.VerifyChange)
+			if (e.Source == ChangeSources.ValueProperty || e.Source == ChangeSources.StopEdit)
 			{
 				OnChangedByEditing(this, e);
 			}

@@ -423,7 +423,7 @@ namespace MelveLor.Forms
                 case ApplicationCommands.ChangeLanguage:
                     // Param must hold an integer LCID, such as "1031". Non-numeric text makes
                     // Convert.ToInt32 throw.
-                    LanguageSwitching.LanguageManager.CurrentLCID = Convert.ToInt32(m_Command.Param);
+                    MelveLor.LanguageSwitching.LanguageManager.CurrentLCID = Convert.ToInt32(m_Command.Param);
                     break;
             }
         }

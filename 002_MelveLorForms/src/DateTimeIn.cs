@@ -408,7 +408,7 @@ namespace MelveLor.Forms
 
             if (form != null && form is IVariableActivator)
             {
-                if (((IVariableActivator)form).VariableActivationMode == VariableActivationModes.AttachOnStartup ||
+                if (((IVariableActivator)form).VariableActivationMode == VariableActivationMode.ActivateOnLoad ||
                     form.Visible == true)
                 {
                     AttachItem();
@@ -3017,7 +3017,7 @@ namespace MelveLor.Forms
         {
             // ChangedByEditing is raised for write and notify changes before the editing check, so
             // OnChangedByEditing does its own filtering.
-            if (e.Source == MelveLor.DataAccess.ChangeSources.ByWrite  || e.Source == MelveLor.DataAccess.ChangeSources.ByNotify)
+            if (e.Source == MelveLor.DataAccess.ChangeSources.ValueProperty  || e.Source == MelveLor.DataAccess.ChangeSources.StopEdit)
                 OnChangedByEditing(this, e);
             if (_userInput)
                 return;                        

@@ -680,7 +680,7 @@ namespace MelveLor.Forms
         {
             // Item-related settings for the scale are rebuilt only on the first value from
             // Initialization. Later changes only refresh the unit text and pass the event on.
-            if (e.Source == ChangeSources.Initialization)
+            if (e.Source == ChangeSources.Configuration)
             {
                 if (_UseItemText)
                 {
@@ -1306,17 +1306,17 @@ namespace MelveLor.Forms
         {
             switch (dataType)
             {
-                case DataTypes.VT_I1_A:
+                case DataTypes.VT_I1 | DataTypes.VT_ARRAY:
                 case DataTypes.VT_I2:
                 case DataTypes.VT_I4:
                 case DataTypes.VT_I1:
                 case DataTypes.VT_R4:
                 case DataTypes.VT_UI1:
-                case DataTypes.VT_UI1_A:
+                case DataTypes.VT_UI1 | DataTypes.VT_ARRAY:
                 case DataTypes.VT_UI2:
-                case DataTypes.VT_UI2_A:
+                case DataTypes.VT_UI2 | DataTypes.VT_ARRAY:
                 case DataTypes.VT_UI4:
-                case DataTypes.VT_UI4_A:
+                case DataTypes.VT_UI4 | DataTypes.VT_ARRAY:
                     return true;
             }
             return false;

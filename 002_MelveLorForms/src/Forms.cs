@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using MelveLor.Commands;
-using MelveLor.Interface;
 namespace MelveLor.Forms {
     /// <summary>
     /// Richtungsangaben

@@ -3,7 +3,6 @@ using System;
 
 using System.Windows.Forms;
 
-using MelveLor.Common;
 
 using MelveLor.DataAccess;
 

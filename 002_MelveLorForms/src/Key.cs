@@ -18,7 +18,7 @@ namespace MelveLor.Forms {
 	/// <summary>Steuerelement, das eine Schaltfl?che darstellt</summary>
 	[Designer("MelveLor.Forms.Design.KeyDesigner, MelveLor.Embedded.Design, Version=6.4.0.0, Culture=neutral, PublicKeyToken=3d70d0e64510241c")]
 	[Description("Steuerelement, das eine Schaltfläche darstellt")]
-	public class Key : ButtonBase
+	public class Key : MelveLor.Forms.Internals.ButtonBase
 	{
 		#region Das CLB-Schl?sselwort :-)
 		private Image m_ImageOn;
@@ -97,7 +97,7 @@ namespace MelveLor.Forms {
 			Form parent = FindForm();
 			if (parent != null && parent is IVariableActivator)
 			{
-				if (((IVariableActivator)parent).VariableActivationMode == VariablenActivationMode.WIndowLoadMode ||
+				if (((IVariableActivator)parent).VariableActivationMode == VariableActivationMode.ActivateOnLoad ||
 					parent.Visible)
 				{
 					AttachItemMonitor();
@@ -415,7 +415,7 @@ namespace MelveLor.Forms {
 		{
 			// In edit-copy mode the first operation opens an edit copy, so HandleBit changes the
 			// copy and not the variable; StopEdit later writes or drops it.
-			if (m_bEditControl && m_Item.EditState != EditStates.InEditing)
+			if (m_bEditControl && m_Item.EditState != EditStates.Editing)
             {
                 m_Item.StartEdit();
 			}
@@ -635,8 +635,8 @@ namespace MelveLor.Forms {
 
 			// ChangedByEditing is raised only for changes that came from the control or the edit
 			// copy, not for changes from the process side.
-			if (e.Source == ChangeSources.EditControl ||
-				e.Source == ChangeSources.VarToControl)
+			if (e.Source == ChangeSources.ValueProperty ||
+				e.Source == ChangeSources.StopEdit)
 			{
 				OnChangedByEditing(this, e);
 			}

@@ -13,6 +13,7 @@ using MelveLor.Internals.DataAccess;
 using MelveLor.DataAccess;
 using MelveLor.Internals;
 using MelveLor.LanguageSwitching;
+using MelveLor.Forms.Internals;
 
 namespace MelveLor.Forms {
 	/// <summary>
@@ -107,7 +108,7 @@ namespace MelveLor.Forms {
             Form parent = FindForm();
             if (parent != null && parent is IVariableActivator)
             {
-                if (((IVariableActivator)parent).VariableActivationMode == VariablenActivationMode.WIndowLoadMode ||
+                if (((IVariableActivator)parent).VariableActivationMode == VariableActivationMode.ActivateOnLoad ||
                     parent.Visible)
                 {
                     AttachItem();
@@ -383,7 +384,7 @@ namespace MelveLor.Forms {
 		/// <summary>
 		/// The state text is loaded before the repaint so the new text is what gets drawn.
 		/// </summary>
-		protected virtual void OnChange(object sender, StateChangeEventArgs e)
+		protected virtual void OnChange(object sender, MelveLor.DataAccess.StateChangeEventArgs e)
 		{
 			// auf jeden Fall auch m_Text.StateText zuweisen
 			m_Text.LoadStateText(e.State);

@@ -276,7 +276,7 @@ namespace MelveLor.Forms
                     item.CalculateValue(limit.Value, out limit.internalValue);
                     // Integer types keep the decimal point as a scale; e.g. a converted 1234 with
                     // CalculatedDecPoint 2 becomes 12.34. Float types already carry it.
-                    if (item.CalculatedDecPoint > 0 && ((ItemBase)item).DataType != DataTypes.Single && ((ItemBase)item).DataType != DataTypes.Double)
+                    if (item.CalculatedDecPoint > 0 && ((ItemBase)item).DataType != DataTypes.VT_R4 && ((ItemBase)item).DataType != DataTypes.VT_R8)
                     {
                         double_Value = limit.internalValue;
                         double_Value *= Math.Pow(10.0, -item.CalculatedDecPoint);

@@ -305,7 +305,7 @@ namespace MelveLor.Forms
             // always link immediately.
             if (frm != null && frm is IVariableActivator) // frm can be null during design mode
             {
-                if (((IVariableActivator)frm).VariableActivationMode == VariableActivationMode.AlwaysWhenHandleCreated || frm.Visible)
+                if (((IVariableActivator)frm).VariableActivationMode == VariableActivationMode.ActivateOnLoad || frm.Visible)
                 {
                     AttachItem();
                 }
@@ -1958,7 +1958,7 @@ namespace MelveLor.Forms
 			}
 			// ChangedByEditing is only raised for changes whose source is one of these two
 			// messages. Every change raises Change.
-			if (e.Source == ChangeSources.SetMessageFromRaldeRen || e.Source == ChangeSources.SetMessageFromWinNET)
+			if (e.Source == ChangeSources.ValueProperty || e.Source == ChangeSources.StopEdit)
 				OnChangedByEditing(this, e);
 		}
 

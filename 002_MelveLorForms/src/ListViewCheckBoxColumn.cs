@@ -3,7 +3,6 @@ using System.Drawing.Design;
 using System.ComponentModel;
 using System.ComponentModel.Design;
 using MelveLor.Internals.DataAccess;
-using MelveLor.Forms.Design;
 using MelveLor.DataAccess;
 using MelveLor.LanguageSwitching;
 using MelveLor.Forms.Internals;

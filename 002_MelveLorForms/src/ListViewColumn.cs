@@ -7,6 +7,7 @@ using System.Runtime.Serialization;
 using System.Windows.Forms;
 using MelveLor.Forms.Internals;
 using MelveLor.LanguageSwitching;
+using DateTimeFormat = MelveLor.LanguageSwitching.DateTimeFormat;
 
 namespace MelveLor.Forms
 {

@@ -191,7 +191,7 @@ namespace MelveLor.Forms
 												// DecPoint or unit conversion.
 												if (item.UnitConversion == false)
 												{
-													if (item.DataType == DataTypes.BOOL)
+													if (item.DataType == DataTypes.VT_BOOL)
 													{
 														if ((bool)item.State == true)
 														{
@@ -212,7 +212,7 @@ namespace MelveLor.Forms
 												}
 												else
 												{
-													if (item.DataType == DataTypes.BOOL)
+													if (item.DataType == DataTypes.VT_BOOL)
 													{
 														if ((bool)item.State == true)
 														{

@@ -50,7 +50,7 @@ namespace MelveLor.Forms
             string txt = Item.Value.ToString();
             if (!Item.UnitConversion)
             {
-                if (Item.DataType == DataTypes.Bool)
+                if (Item.DataType == DataTypes.VT_BOOL)
                 {
                     if ((bool)Item.State == true)
                         txt = "1";
@@ -66,7 +66,7 @@ namespace MelveLor.Forms
             }
             else
             {
-                if (Item.DataType == DataTypes.Bool)
+                if (Item.DataType == DataTypes.VT_BOOL)
                 {
                     if ((bool)Item.State == true)
                         txt = "1";
@@ -104,15 +104,15 @@ namespace MelveLor.Forms
                 if (index < 0 || index >= m_Items.Count)
                     throw new IndexOutOfRangeException();
 
-                if (m_Columns[index].ColumnType == ColumnTypes.LocalizedText)
+                if (((ListViewColumn)m_Columns[index]).ColumnType == ColumnTypes.LocalizedText)
                 {
                     string txt = "Invalid LocalizedText";
                     // The cell holds a text key, and the translated text for the current language
                     // is returned.
-                    txt = LanguageSwitching.Localization.GetText((string)m_Items[index]);
+                    txt = MelveLor.LanguageSwitching.Localization.GetText((string)m_Items[index]);
                     return txt;
                 }
-                if (m_Columns[index].ColumnType == ColumnTypes.VWItem)
+                if (((ListViewColumn)m_Columns[index]).ColumnType == ColumnTypes.VWItem)
                 {
                     if (((ListViewVWItemColumn)m_Columns[index]).Mode == ListViewVWItemColumnModes.ShowVWItemValue)
                     {
@@ -179,13 +179,13 @@ namespace MelveLor.Forms
                 if (x < 0 || x >= m_Items.Count)
                     throw new IndexOutOfRangeException();
 
-                if (m_Columns[x].ColumnType == ColumnTypes.LocalizedText)
+                if (((ListViewColumn)m_Columns[x]).ColumnType == ColumnTypes.LocalizedText)
                 {
                     string txt = "Invalid LocalizedText";
-                    txt = LanguageSwitching.Localization.GetText((string)m_Items[x]);
+                    txt = MelveLor.LanguageSwitching.Localization.GetText((string)m_Items[x]);
                     return txt;
                 }
-                if (m_Columns[x].ColumnType == ColumnTypes.VWItem)
+                if (((ListViewColumn)m_Columns[x]).ColumnType == ColumnTypes.VWItem)
                 {
                     if (((ListViewVWItemColumn)m_Columns[x]).Mode == ListViewVWItemColumnModes.ShowVWItemValue)
                     {

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.ComponentModel;
-using MelveLor.Forms.Design;
 using MelveLor.DataAccess;
 using MelveLor.LanguageSwitching;
 

@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using System.Drawing.Design;
 using System.ComponentModel;
 using System.ComponentModel.Design;
-using MelveLor.Forms.Design;
 using MelveLor.DataAccess;
 using MelveLor.LanguageSwitching;
 namespace MelveLor.Forms

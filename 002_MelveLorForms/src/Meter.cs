@@ -157,7 +157,7 @@ namespace MelveLor.Forms
         private void AttachItemLogic() {
             Form parent = FindForm();
             if (parent != null && parent is IVariableActivator) {
-                if ( (((IVariableActivator)parent).VariableActivationMode == VariableActivationMode.Automatic) || parent.Visible) {
+                if ( (((IVariableActivator)parent).VariableActivationMode == VariableActivationMode.ActivateOnLoad) || parent.Visible) {
                     AttachItem();
                 }
             } else {

@@ -185,7 +185,7 @@ namespace MelveLor.Forms
 			// to activate all windows; any other form attaches immediately.
 			if ( form != null && form is IVariableActivator )
 			{
-				if ( ((IVariableActivator)form).VariableActivationMode == VariableActivationMode.AllWindows || 
+				if ( ((IVariableActivator)form).VariableActivationMode == VariableActivationMode.ActivateOnLoad || 
 					form.Visible  )
 				{
 					AttachItemX();

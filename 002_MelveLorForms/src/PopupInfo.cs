@@ -54,7 +54,7 @@ namespace MelveLor.Forms
 		private System.Drawing.Color _ForeColor = System.Drawing.SystemColors.InfoText;
 		private System.Drawing.Color _LimitColor = Color.Yellow;
 		private System.Drawing.Font _Font;
-		private MelveLor.LanguageSwitching.LocalizedFont _LocalizedFont = new LanguageSwitching.LocalizedFont();
+		private MelveLor.LanguageSwitching.LocalizedFont _LocalizedFont = new MelveLor.LanguageSwitching.LocalizedFont();
 		private PopupInfoPositions _PopupPosition = PopupInfoPositions.Beside;
 		private PopupInfoActivationModes _ActivationMode = PopupInfoActivationModes.ClickAndGotFocus;
 		private bool _ShowLimits = true;
@@ -607,7 +607,7 @@ namespace MelveLor.Forms
 			// Only the start of editing computes limits from the VarIn itself: the raw LimitMax
 			// and LimitMin values are converted through the item and formatted by the control. The
 			// sender must therefore be a VarIn here, or the cast throws.
-			if (e.EditState == EditStates.MouseDownOrDragEnter)
+			if (e.EditState == EditStates.Editing)
 			{
 				CreateLimitForm();
 				object oValue;

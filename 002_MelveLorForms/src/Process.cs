@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.ComponentModel.Design;
 using System.Diagnostics;
-using MelveLor.Tools;
 using MelveLor.Commands;
 using MelveLor.Project;
 

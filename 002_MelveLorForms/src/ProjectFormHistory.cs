@@ -1,6 +1,5 @@
 using System.Collections;
 
-using MelveLor.Data;
 
 namespace MelveLor.Forms
 {

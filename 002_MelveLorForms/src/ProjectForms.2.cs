@@ -7,8 +7,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using MelveLor.Controls;
-using MelveLor.Data;
 
 namespace MelveLor.Forms
 {
@@ -457,7 +455,7 @@ namespace MelveLor.Forms
                 // be loaded, depending on its behaviour setting.
                 if (Sandglass.IsAvailable == true && Sandglass.UseSandglass == true)
                 {
-                    if (Sandglass.Instance.ShowBehavior == SandglassShowBehavior.ShowOnFormShow || (Sandglass.Instance.ShowBehavior == SandglassShowBehavior.ShowOnLoadOnly && projectForm.IsLoaded == false))
+                    if (Sandglass.Instance.ShowBehavior == SandglassShowBehavior.Always || (Sandglass.Instance.ShowBehavior == SandglassShowBehavior.ShowOnLoadOnly && projectForm.IsLoaded == false))
                     {
                         Sandglass.Show();
                     }
@@ -621,7 +619,7 @@ namespace MelveLor.Forms
             {
                 if (Sandglass.IsAvailable == true && Sandglass.UseSandglass == true)
                 {
-                    if (Sandglass.Instance.ShowBehavior == SandglassShowBehavior.ShowOnFormShow || (Sandglass.Instance.ShowBehavior == SandglassShowBehavior.ShowOnLoadOnly && projectForm.IsLoaded == false))
+                    if (Sandglass.Instance.ShowBehavior == SandglassShowBehavior.Always || (Sandglass.Instance.ShowBehavior == SandglassShowBehavior.ShowOnLoadOnly && projectForm.IsLoaded == false))
                     {
                         Sandglass.Show();
                     }
@@ -691,7 +689,7 @@ namespace MelveLor.Forms
 			{
                 if (Sandglass.IsAvailable == true && Sandglass.UseSandglass == true)
                 {
-                    if (Sandglass.Instance.ShowBehavior == SandglassShowBehavior.ShowOnFormShow || (Sandglass.Instance.ShowBehavior == SandglassShowBehavior.ShowOnLoadOnly && projectForm.IsLoaded == false))
+                    if (Sandglass.Instance.ShowBehavior == SandglassShowBehavior.Always || (Sandglass.Instance.ShowBehavior == SandglassShowBehavior.ShowOnLoadOnly && projectForm.IsLoaded == false))
                     {
                         Sandglass.Show();
                     }
@@ -783,7 +781,7 @@ namespace MelveLor.Forms
 
                 if (Sandglass.IsAvailable == true && Sandglass.UseSandglass == true)
                 {
-                    if (Sandglass.Instance.ShowBehavior == SandglassShowBehavior.ShowOnFormShow || (Sandglass.Instance.ShowBehavior == SandglassShowBehavior.ShowOnLoadOnly && projectForm.IsLoaded == false))
+                    if (Sandglass.Instance.ShowBehavior == SandglassShowBehavior.Always || (Sandglass.Instance.ShowBehavior == SandglassShowBehavior.ShowOnLoadOnly && projectForm.IsLoaded == false))
                     {
                         Sandglass.Show();
                     }
@@ -846,7 +844,7 @@ namespace MelveLor.Forms
 				{
                     if (Sandglass.IsAvailable == true && Sandglass.UseSandglass == true)
                     {
-                        if (Sandglass.Instance.ShowBehavior == SandglassShowBehavior.ShowOnFormShow || (Sandglass.Instance.ShowBehavior == SandglassShowBehavior.ShowOnLoadOnly && nextForm.IsLoaded == false))
+                        if (Sandglass.Instance.ShowBehavior == SandglassShowBehavior.Always || (Sandglass.Instance.ShowBehavior == SandglassShowBehavior.ShowOnLoadOnly && nextForm.IsLoaded == false))
                         {
                             Sandglass.Show();
                         }
@@ -934,7 +932,7 @@ namespace MelveLor.Forms
 				{
                     if (Sandglass.IsAvailable == true && Sandglass.UseSandglass == true)
                     {
-                        if (Sandglass.Instance.ShowBehavior == SandglassShowBehavior.ShowOnFormShow || (Sandglass.Instance.ShowBehavior == SandglassShowBehavior.ShowOnLoadOnly && nextForm.IsLoaded == false))
+                        if (Sandglass.Instance.ShowBehavior == SandglassShowBehavior.Always || (Sandglass.Instance.ShowBehavior == SandglassShowBehavior.ShowOnLoadOnly && nextForm.IsLoaded == false))
                         {
                             Sandglass.Show();
                         }

@@ -484,7 +484,7 @@ namespace MelveLor.Forms
     {
       // Changes raised by the control side are skipped, so control writes are not echoed back onto
       // the control. Changes from any other source update the property and raise the event.
-      if (e.Source != MelveLor.DataAccess.ChangeSources.Control)
+      if (e.Source != MelveLor.DataAccess.ChangeSources.ValueProperty)
       {
         this.SetPropertyValue(this.Value);
         this.OnPropertyBindingChanged(this.Value);
@@ -1049,7 +1049,7 @@ namespace MelveLor.Forms
 
     private void _item_Change(object sender, DigitalChangeEventArgs e)
     {
-      if (e.Source != MelveLor.DataAccess.ChangeSources.Control)
+      if (e.Source != MelveLor.DataAccess.ChangeSources.ValueProperty)
       {
         // The property receives the inverted state, but the event reports the item's own state,
         // not what the control shows.
@@ -1233,7 +1233,7 @@ namespace MelveLor.Forms
 
     private void _item_Change(object sender, MelveLor.DataAccess.ChangeEventArgs e)
     {
-      if (e.Source != MelveLor.DataAccess.ChangeSources.Control)
+      if (e.Source != MelveLor.DataAccess.ChangeSources.ValueProperty)
       {
         // The item state is handed to SetPropertyValue, which converts it to the property type or
         // leaves the property alone when conversion fails.

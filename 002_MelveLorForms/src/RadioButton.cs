@@ -5,9 +5,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using MelveLor.DataAccess;
-using MelveLor.V_Runtime;
 using MelveLor.Internals.DataAccess;
-using MelveLor.Internals.DataAccess.V_Runtime;
 
 namespace MelveLor.Forms
 {
@@ -816,7 +814,7 @@ namespace MelveLor.Forms
 
 			// Only changes that come from editing raise ChangedByEditing. All other sources raise
 			// only the base Change.
-			if(e.Source == ChangeSources.ItemEditState || e.Source == ChangeSources.EditDaDaChange)
+			if(e.Source == ChangeSources.ValueProperty || e.Source == ChangeSources.StopEdit)
 				OnChangedByEditing(this, e);
 		}
 

@@ -55,7 +55,7 @@ namespace MelveLor.Forms
 			// Must be created before the other fields are wired, because the handlers below and
 			// every property getter read it.
 			_scaleImpl = new ScaleImpl(this);
-			_scaleImpl.ItemDataType = DataTypes.AnalogValue;			
+			_scaleImpl.ItemDataType = DataTypes.VT_R8;			
 			
 			SetStyle(ControlStyles.UserPaint, true);
 			SetStyle(ControlStyles.AllPaintingInWmPaint, true);

@@ -94,7 +94,7 @@ namespace MelveLor.Forms
 			if(form != null && form is IVariableActivator)
 			{
 				// Attach now if the form is in WhenAppearing mode or is already shown.
-				if(((IVariableActivator)form).VariableActivationMode == VariableActivationModeConstants.WhenAppearing ||
+				if(((IVariableActivator)form).VariableActivationMode == VariableActivationMode.ActivateOnLoad ||
 					form.Visible)
 					AttachItem();
 			}

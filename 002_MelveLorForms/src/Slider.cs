@@ -99,7 +99,7 @@ namespace MelveLor.Forms
 				Change(this, e) ;
 
 			// Change by editing
-			if (e.Source == ChangeSources.Editor || e.Source == ChangeSources.GUI)
+			if (e.Source == ChangeSources.ValueProperty || e.Source == ChangeSources.StopEdit)
 				OnChangedByEditing(this, e);
 		}
 
@@ -398,7 +398,7 @@ namespace MelveLor.Forms
 			Form form = FindForm();
 			if (form != null && form is IVariableActivator)
 			{
-				if (((IVariableActivator)form).VariableActivationMode == VariableActivationModes.Immediately || form.Visible)
+				if (((IVariableActivator)form).VariableActivationMode == VariableActivationMode.ActivateOnLoad || form.Visible)
 					AttachItem();
 			}
 			else
@@ -428,7 +428,7 @@ namespace MelveLor.Forms
 				// while loading, where the designer sets the size itself.
 				if(m_eSizeMode == ImageSizeModes.AutoSize && !this.m_bLoading)
 				{
-					if (this.m_eSliderStyle == SliderStyles.Image)
+					if (this.m_eSliderStyle == SliderStyles.Graphical)
 						FitToImageSize(m_imgImage);
 				}
 				Invalidate();
@@ -451,7 +451,7 @@ namespace MelveLor.Forms
 				// only then is it drawn.
 				if(m_eSizeMode == ImageSizeModes.AutoSize &&
 				   !this.m_bLoading &&
-				   (this.m_eSliderStyle == SliderStyles.Image) &&
+				   (this.m_eSliderStyle == SliderStyles.Graphical) &&
 				   !this.Enabled)
 				{
 					FitToImageSize(m_ImageDisabled);
@@ -474,7 +474,7 @@ namespace MelveLor.Forms
 				m_eSliderStyle = value ;
 				if(m_eSizeMode == ImageSizeModes.AutoSize && 
 				   !this.m_bLoading &&
-				   (this.m_eSliderStyle == SliderStyles.Image))
+				   (this.m_eSliderStyle == SliderStyles.Graphical))
 				{
 					FitToImageSize(m_imgImage);
 				}
@@ -496,7 +496,7 @@ namespace MelveLor.Forms
 				m_eSizeMode = value;
 				if(m_eSizeMode == ImageSizeModes.AutoSize && 
 				   !this.m_bLoading &&
-				   (this.m_eSliderStyle == SliderStyles.Image))
+				   (this.m_eSliderStyle == SliderStyles.Graphical))
 				{
 					FitToImageSize(m_imgImage);
 				}
@@ -871,7 +871,7 @@ namespace MelveLor.Forms
 			// Style
 			if (m_eSliderStyle == SliderStyles.Thumb || m_eSliderStyle == SliderStyles.Arrow)
 				DrawPreparedSlider(g);
-			else if (m_eSliderStyle == SliderStyles.Image && m_imgImage == null)
+			else if (m_eSliderStyle == SliderStyles.Graphical && m_imgImage == null)
 				DrawTextSlider(g);
 			else
 				DrawImageSlider(g);

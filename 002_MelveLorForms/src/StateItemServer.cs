@@ -3,7 +3,6 @@ namespace MelveLor.Forms
     using System;
     using System.ComponentModel;
     using MelveLor.DataAccess;
-    using MelveLor.Forms.Design;
     using MelveLor.Project;
 
     [Description("Komponente zum Zugriff auf einen Bereich einer ganzzahligen Prozessvariablen")]

@@ -4,7 +4,6 @@ namespace MelveLor.Forms
     using System.ComponentModel;
     using System.Drawing;
     using System.Drawing.Design;
-    using MelveLor.Forms.Design;
     using MelveLor.Services;
 
     /// <summary>

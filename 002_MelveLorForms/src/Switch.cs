@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using MelveLor.DataAccess;
 using MelveLor.Internals.DataAccess;
-using MelveLor.Internals.Forms;
-using MelveLor.Internals.Forms.Design;
 using System.Diagnostics;
 using MelveLor.Forms.Internals;
 
@@ -98,7 +96,7 @@ namespace MelveLor.Forms
 			// deferred to AttachItems.
 			if (form != null && form is IVariableActivator)
 			{
-				if (((IVariableActivator)form).VariableActivationMode == VariableActivationModes.Immediate ||
+				if (((IVariableActivator)form).VariableActivationMode == VariableActivationMode.ActivateOnLoad ||
 					form.Visible)
 				{
 					AttachItemMonitor();
@@ -673,8 +671,8 @@ namespace MelveLor.Forms
 
 			// ChangedByEditing is raised only for changes that come from buffered editing or from
 			// the option group, and not for process updates.
-			if (e.Source == ChangeSources.Editing ||
-				e.Source == ChangeSources.OptionGroup)
+			if (e.Source == ChangeSources.ValueProperty ||
+				e.Source == ChangeSources.StopEdit)
 			{
 				OnChangedByEditing(this, e);
 			}

@@ -112,7 +112,7 @@ namespace MelveLor.Forms
 			Form parent = this.FindForm();
 			if ( parent != null && parent as IVariableActivator != null ) 
 			{
-				if( ((IVariableActivator)parent).VariableActivationMode == VariableActivationModes.Always || parent.Visible ) 
+				if( ((IVariableActivator)parent).VariableActivationMode == VariableActivationMode.ActivateOnLoad || parent.Visible ) 
 				{ 
 					AttachItem(); 
 				}

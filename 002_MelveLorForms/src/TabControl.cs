@@ -1477,7 +1477,7 @@ namespace MelveLor.Forms
 				rc.Y += m_iScrollTabButton;
 			}
 
-			if (_controlStyle == TabControlStyle.TabControlStyleStandard)
+			if (_controlStyle == TabControlStyle.Normal)
 			{
 				switch (m_enumTabPosition)
 				{
@@ -1718,7 +1718,7 @@ namespace MelveLor.Forms
 				brush.Color = this.BackColor;
 			}
 
-			if (_controlStyle == TabControlStyle.TabControlStyleStandard)
+			if (_controlStyle == TabControlStyle.Normal)
 			{
             
 				switch (m_enumTabPosition)
@@ -1934,7 +1934,7 @@ namespace MelveLor.Forms
                 rc.Location = SelectedTab.TabButton.Location;
                 rc.Size = SelectedTab.TabButton.Size;
 
-				if (_controlStyle == TabControlStyle.TabControlStyleStandard)
+				if (_controlStyle == TabControlStyle.Normal)
 				{
 					if ((m_enumTabPosition == TabPositions.Top)||(m_enumTabPosition == TabPositions.Bottom))
 					{

@@ -103,10 +103,10 @@ namespace MelveLor.Forms
             {
                 switch (m_Authorization.Mode)
                 {
-                    case AuthorizationModes.Enabled:
+                    case AuthorizationModes.Disabled:
                         this.Enabled = m_Authorization.Enabled && m_Authorization.IsAuthorized;
                         break;
-                    case AuthorizationModes.Visible:
+                    case AuthorizationModes.Invisible:
                         this.Visible = m_Authorization.Visible && m_Authorization.IsAuthorized;
                         break;
                 }
@@ -277,7 +277,7 @@ namespace MelveLor.Forms
                     return true;
 
                 if (!String.IsNullOrEmpty(this.m_Authorization.Right) &&
-                    this.m_Authorization.Mode == AuthorizationModes.Visible)
+                    this.m_Authorization.Mode == AuthorizationModes.Invisible)
                 {
                     return this.m_Authorization.IsAuthorized
                         && this.m_Authorization.Visible;
@@ -300,7 +300,7 @@ namespace MelveLor.Forms
                     return true;
 
                 if (!String.IsNullOrEmpty(this.m_Authorization.Right) &&
-                    this.m_Authorization.Mode == AuthorizationModes.Enabled)
+                    this.m_Authorization.Mode == AuthorizationModes.Disabled)
                 {
                     return this.m_Authorization.IsAuthorized
                     && this.m_Authorization.Enabled;

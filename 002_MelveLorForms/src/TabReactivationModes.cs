@@ -6,6 +6,7 @@ namespace MelveLor.Forms
         /// Which tab is selected when the control becomes active again.
         /// </summary>
         NoSelection,
-        FirstPossible
+        FirstPossible,
+        NoChange
     }
 }

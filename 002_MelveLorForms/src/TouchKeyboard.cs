@@ -211,18 +211,16 @@ namespace MelveLor.Forms
 					VarIn vi = editControl as VarIn;
 					switch (vi.VWItem.DataType)
 					{
-						case DataAccess.DataTypes.BYTE:		// 1 Byte
-						case DataAccess.DataTypes.SBYTE:		// 1 Byte
-						case DataAccess.DataTypes.INT:		// 4 Byte
-						case DataAccess.DataTypes.UINT:		// 4 Byte
-						case DataAccess.DataTypes.FLOAT:		// 4 Byte Float nach DIN
-						case DataAccess.DataTypes.SHORT:		// 2 Byte
-						case DataAccess.DataTypes.DOUBLE:		// 8 Byte Float nach DIN
-						case DataAccess.DataTypes.LONG:		// 8 Byte
-						case DataAccess.DataTypes.ULONG:		// 8 Byte
-						case DataAccess.DataTypes.USHORT:		// 2 Byte
-						case DataAccess.DataTypes.SINGLE:		// 4 Byte .Net/ IEEE754-Format
-						case DataAccess.DataTypes.DOUBLEFLOAT:	// 8 Byte .Net/ IEEE754-Format
+						case DataAccess.DataTypes.VT_UI1:		// 1 Byte
+						case DataAccess.DataTypes.VT_I1:		// 1 Byte
+						case DataAccess.DataTypes.VT_INT:		// 4 Byte
+						case DataAccess.DataTypes.VT_UINT:		// 4 Byte
+						case DataAccess.DataTypes.VT_R4:		// 4 Byte Float nach DIN
+						case DataAccess.DataTypes.VT_I2:		// 2 Byte
+						case DataAccess.DataTypes.VT_R8:		// 8 Byte Float nach DIN
+						case DataAccess.DataTypes.VT_I4:		// 4 Byte
+						case DataAccess.DataTypes.VT_UI4:		// 4 Byte
+						case DataAccess.DataTypes.VT_UI2:		// 2 Byte
 							{
 								if (vi.Format==Format.Hex)
 									m_Instance.ShowHexPad(editControl);
@@ -232,7 +230,7 @@ namespace MelveLor.Forms
 									m_Instance.ShowNumPad(editControl);
 								break;
 							}
-						case DataAccess.DataTypes.STRING:		//beliebig viele Bytes
+						case DataAccess.DataTypes.VT_BSTR:		//beliebig viele Bytes
 							{
 								m_Instance.ShowAlphaPad(editControl);
 								break;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using MelveLor;
 using MelveLor.Commands;
-using MelveLor.Drawing;
 using MelveLor.Forms;
 using MelveLor.Forms.Internals;
 using MelveLor.UserManagement;
@@ -550,7 +549,7 @@ namespace MelveLor.Forms
 			if (Result != DialogResult.OK)
 			{
 				string Tag = "ChangePassword";
-				Tools.EventLog.Log(Tools.EventSource.UserManagementNet, Tools.EventCategory.UserManagemennt, Tag + " : ChangePassword failed - no user logged in");
+				Tools.EventLog.Log(EventSource.UserManagementNet, EventCategory.UserManagemennt, Tag + " : ChangePassword failed - no user logged in");
 				return Result;
 			}
 			

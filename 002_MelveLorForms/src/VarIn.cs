@@ -92,7 +92,7 @@ namespace MelveLor.Forms
 
             // The edit box draws no border of its own, since OnPaint draws the data border around
             // it.
-            m_NumEdit.BorderStyle = BorderStyle.None;
+            m_NumEdit.BorderStyle = System.Windows.Forms.BorderStyle.None;
             m_NumEdit.TextAlign = HorizontalAlignment.Right;
             // Mouse, key and click events of the edit box are forwarded so that handlers attached
             // to the VarIn also see input made inside the text field.
@@ -529,7 +529,7 @@ namespace MelveLor.Forms
                 base.Text = value;
 
                 // don't let the non-numeric values pass
-                if (VWItem.DataType != DataTypes.DateTime && VWItem.DataType != DataTypes.Bool)
+                if (VWItem.DataType != DataTypes.VT_DATE && VWItem.DataType != DataTypes.VT_BOOL)
                 {
                     try
                     {
@@ -549,7 +549,7 @@ namespace MelveLor.Forms
                 }
 
                 // For Bool items, any text other than "true", ignoring case, becomes "0".
-                if (VWItem.DataType == DataTypes.Bool)
+                if (VWItem.DataType == DataTypes.VT_BOOL)
                 {
                     if (value.ToLower().Equals("true"))
                         value = "1";
@@ -1017,11 +1017,11 @@ namespace MelveLor.Forms
         {
             // The unit is counted as shown when it is visible, or when it is set Visible and takes
             // its text from the item.
-            get { return m_UnitRegion.IsVisible || (m_UnitRegion.Visibility == TextRegionVisibilities.Visible && m_bUseItemUnit); }
+            get { return m_UnitRegion.IsVisible || (m_UnitRegion.Visibility == Visibilities.Automatic && m_bUseItemUnit); }
         }
         private bool ShowLabel
         {
-            get { return m_LabelRegion.IsVisible || (m_LabelRegion.Visibility == TextRegionVisibilities.Visible && m_bUseItemText); }
+            get { return m_LabelRegion.IsVisible || (m_LabelRegion.Visibility == Visibilities.Automatic && m_bUseItemText); }
         }
 
         void AttachItem()
@@ -1249,8 +1249,8 @@ namespace MelveLor.Forms
         {
             // A language or unit change refreshes the item texts and the layout before Change is
             // raised, so handlers see the updated display.
-            if ((e.Source == ChangeSources.SourceChangeByLanguageChange) ||     // when language has been changed,
-                (e.Source == ChangeSources.SourceChangeByUnitSwitching))        // or unit conversion has been changed
+            if ((e.Source == ChangeSources.Configuration) ||     // when the item configuration has been changed,
+                (e.Source == ChangeSources.UnitConversion))        // or unit conversion has been changed
             {
                 if (m_bUseItemText)
                     m_LabelRegion.ExternalText = VWItem.Text;
@@ -1271,8 +1271,8 @@ namespace MelveLor.Forms
 
             // Only changes that come from the text field or from a value edit also raise
             // ChangedByEditing, and always after Change.
-            if (e.Source == ChangeSources.SourceChangeByTextField ||            // when edit field has been changed
-                e.Source == ChangeSources.SourceChangeByValueEdit)              // or variable has been changed by VBA
+            if (e.Source == ChangeSources.ValueProperty ||            // when edit field has been changed
+                e.Source == ChangeSources.StopEdit)              // or variable has been changed by VBA
                 OnChangedByEditing(this, e);
         }
         #endregion // Change
@@ -1471,7 +1471,7 @@ namespace MelveLor.Forms
         #region OnLabelRegionPropertyChanged
         void OnLabelRegionPropertyChanged(object sender, TextRegion.PropertyChangedEventArgs e)
         {
-            if (e.Property == TextRegion.Properties.Text // text property changed
+            if (e.Property == TextRegionProperties.Text // text property changed
                 && m_bUseItemText
                 && Label.Text.Text != VWItem.Text
                 && !ProjectInfo.IsInDesignMode)   // not during design mode
@@ -1485,7 +1485,7 @@ namespace MelveLor.Forms
         #region OnUnitRegionPropertyChanged
         void OnUnitRegionPropertyChanged(object sender, TextRegion.PropertyChangedEventArgs e)
         {
-            if (e.Property == TextRegion.Properties.Text // text property changed
+            if (e.Property == TextRegionProperties.Text // text property changed
                 && m_bUseItemUnit
                 && m_UnitRegion.Text.Text != VWItem.UnitText
                 && !ProjectInfo.IsInDesignMode)   // not during design mode

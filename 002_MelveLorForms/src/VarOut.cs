@@ -52,7 +52,7 @@ namespace MelveLor.Forms
 		public event ChangeHandler Change;		
 		#endregion
 
-		private LanguageSwitching.Localization m_Localization = new LanguageSwitching.Localization();
+		private MelveLor.LanguageSwitching.Localization m_Localization = new MelveLor.LanguageSwitching.Localization();
 
 		///////////////////////////////////////////////////////////////
 		// endregion					Members						 //
@@ -175,7 +175,7 @@ namespace MelveLor.Forms
 				// activation is automatic or the form is already visible. Otherwise AttachItems
 				// links it when the screen is shown. Controls on any other form, or with no form,
 				// are always linked here.
-				if (((IVariableActivator)form).VariableActivationMode == VariableActivationModes.Automatic || form.Visible)
+				if (((IVariableActivator)form).VariableActivationMode == VariableActivationMode.ActivateOnLoad || form.Visible)
 				{
 					AttachItem();
 				}
@@ -241,7 +241,7 @@ namespace MelveLor.Forms
 				}
 				CtrlPaint.DrawText(g, strText, this.Font, this.ForeColor, rcData, TextAlign);
 			}
-			else if (m_Item.DataType == DataTypes.SV_TEXT)
+			else if (m_Item.DataType == DataTypes.VT_BSTR)
 			{
 				CtrlPaint.DrawText(g, this.Text, this.Font, this.ForeColor, rcData, TextAlign, false);
 			}
@@ -760,7 +760,7 @@ namespace MelveLor.Forms
 			base.Text = NumToStringConverter.FormatValueString(VWItem, this.Format, this.ProjectDesignMode);
 
 			// Kontext ändert sich: evtl. Label- oder Einheit ändern
-			if (e.Source == ChangeSources.ContextChange || e.Source == ChangeSources.RESTART)
+			if (e.Source == ChangeSources.UnitConversion || e.Source == ChangeSources.Configuration)
 			{
 				if (m_bUseItemText)
 				{
@@ -789,7 +789,7 @@ namespace MelveLor.Forms
 		{
 			// In runtime mode with UseItemText set, any text change that differs from the item
 			// text is overwritten again with the item text.
-			if (e.Property == TextRegion.Props.Text
+			if (e.Property == TextRegionProperties.Text
 			 && m_bUseItemText == true
 			 && (this.Label.Text.Text != this.VWItem.Text)
 			 && !ProjectInfo.IsInDesignMode)
@@ -808,7 +808,7 @@ namespace MelveLor.Forms
 		{
 			// The unit region follows the same rule as the label region, using the item's unit
 			// text.
-			if (e.Property == TextRegion.Props.Text 
+			if (e.Property == TextRegionProperties.Text 
 			 && m_bUseItemUnit == true
 			 && (m_UnitRegion.Text.Text != this.VWItem.UnitText)
 			 && !ProjectInfo.IsInDesignMode)

@@ -6,6 +6,7 @@ namespace MelveLor.Forms
         /// Never keeps variables active after the form closes.
         /// </summary>
         Auto,
-        Never
+        Never,
+        SelectedTabChange
     }
 }

@@ -79,7 +79,7 @@ namespace MelveLor.Forms
 				// With a form that controls activation, the variable is attached at load only if
 				// the form activates at startup or is already visible. Otherwise the form is
 				// expected to attach it later through AttachItems.
-				if ( (vm == VariableActivationMode.StartupOnly) || (frm.Visible))
+				if ( (vm == VariableActivationMode.ActivateOnLoad) || (frm.Visible))
 					AttachItem();
 			}
 			else

@@ -2,7 +2,6 @@ using System;
 
 using MelveLor.Internals;
 using MelveLor.Internals.Trend;
-using MelveLor.Configuration;
 using MelveLor.Internals.DataAccess;
 using MelveLor.Internals.LanguageSwitching;
 

@@ -28,5 +28,16 @@ namespace MelveLor
 		Forms				= 0x0800,
 		Drivers				= 0x1000,
 		Application			= 0x2000,
+		MelveLor			= 0x4000,
+		CsScriptEngine		= 0x8000,
+		Client				= 0x10000,
+		FormManagement		= 0x20000,
+		ApplicationFramework	= 0x40000,
+		Warning				= 0x80000,
+		Condition			= 0x100000,
+		WinClient			= 0x200000,
+		ProjectPrinterForm	= 0x400000,
+		UserManagementNet	= 0x800000,
+		Unknown				= 0x1000000,
 	}
 }

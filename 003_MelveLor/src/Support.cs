@@ -4,10 +4,8 @@ using System.Windows.Forms;			//for WinControl (and others)
 using System.IO;							//for File access
 
 using MelveLor.Internals.DataAccess;
-using MelveLor.Internals.Alarming;
 using MelveLor.Internals.Logbook;
 using MelveLor.Internals.LanguageSwitching;
-using MelveLor.Internals.Report;
 using MelveLor.LanguageSwitching;
 using MelveLor.Internals.UserManagement;
 using MelveLor.UserManagement;

@@ -37,7 +37,7 @@ namespace MelveLor.Forms.Alarm
     /// <summary>
     /// Each collection holds its own Localization instance, which Dispose must release.
     /// </summary>
-    private LanguageSwitching.Localization m_Localization=new LanguageSwitching.Localization();
+    private MelveLor.LanguageSwitching.Localization m_Localization=new MelveLor.LanguageSwitching.Localization();
     private string m_ComponentTextType="";
 
     private int m_nWidth;

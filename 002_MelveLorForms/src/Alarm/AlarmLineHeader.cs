@@ -15,7 +15,7 @@ namespace MelveLor.Forms.Alarm
 
         #region Properties
 
-        private MelveLor.LanguageSwitching.LocalizedFont _localizedFont = new LanguageSwitching.LocalizedFont();
+        private MelveLor.LanguageSwitching.LocalizedFont _localizedFont = new MelveLor.LanguageSwitching.LocalizedFont();
         /// <summary>Determines if this props already loaded during design (Special FB)</summary>
         private bool
             m_bLoading = true;

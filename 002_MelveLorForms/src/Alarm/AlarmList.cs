@@ -1055,7 +1055,7 @@ namespace MelveLor.Forms.Alarm
 
 			// Without a border, a left grid line is drawn by hand, and only when the list is not
 			// scrolled horizontally.
-			if(m_Border.Style != ControlBorderStyle.None)
+			if(m_Border.Style != BorderStyle.None)
 				m_Border.DrawBorder(g, ref rc, false);
 			else
 			if(this.grid && this.m_nCurrentListHeight > 0 && this.hScrollBar.Value == 0)

@@ -6,14 +6,10 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using MelveLor.Alarm.Commands;
-using MelveLor.Alarm.Messaging;
-using MelveLor.Alarm.Messaging.Messages;
 using MelveLor.Alarm;
 using MelveLor;
 using MelveLor.Forms.Alarm;
 using MelveLor.Forms.Internals;
-using MelveLor.Diagnostics.Logging;
-using MelveLor.Support;
 using MelveLor.Commands;
 
 namespace MelveLor.Forms.Alarm

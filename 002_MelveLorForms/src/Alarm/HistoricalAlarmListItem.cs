@@ -4,8 +4,6 @@ using System.Windows.Forms;
 
 using MelveLor.Alarm;
 using MelveLor.Forms.Internals;
-using MelveLor.Collections;
-using MelveLor.Utilities;
 
 namespace MelveLor.Forms.Alarm
 {
@@ -161,7 +159,7 @@ namespace MelveLor.Forms.Alarm
                                 tmpString = m_hAlarmItem.Param1;
                                 break;
                             case HistoricalAlarmProperties.Param2:
-                                Int16 param2 = m_hAlarmItem.Param2;
+                                int param2 = m_hAlarmItem.Param2;
                                 tmpString = param2.ToString();
                                 break;
                             case HistoricalAlarmProperties.Group:
@@ -323,7 +321,7 @@ namespace MelveLor.Forms.Alarm
                                 size = grf.MeasureString(m_hAlarmItem.Param1, font, hAlarmListItem.Width - 2, strForm);
                                 break;
                             case HistoricalAlarmProperties.Param2:
-                                Int16 param2 = m_hAlarmItem.Param2;
+                                int param2 = m_hAlarmItem.Param2;
                                 size = grf.MeasureString(m_hAlarmItem.Param2.ToString(), font, hAlarmListItem.Width - 2, strForm);
                                 break;
                             case HistoricalAlarmProperties.Group:

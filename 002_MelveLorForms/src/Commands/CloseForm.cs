@@ -4,7 +4,6 @@ using System.Reflection;
 using System.ComponentModel;
 using System.ComponentModel.Design.Serialization;
 using System.Globalization;
-using MelveLor.Tools;
 
 namespace MelveLor.Forms.Commands
 {

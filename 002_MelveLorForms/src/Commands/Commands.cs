@@ -114,7 +114,7 @@ namespace MelveLor.Forms.Commands
 		}
 	}
 
-	[Description( "" )]
+	[Description( "Blendet den Mauszeiger aus dem Bildschirmbereich der Applikation aus" )]
 	[TypeConverterAttribute(typeof( HideMouseCursorCommandConverter ))]
 	public class HideMouseCursor : MelveLor.Commands.Command
 	{

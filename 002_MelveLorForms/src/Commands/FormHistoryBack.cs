@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.ComponentModel.Design.Serialization;
 using System.Globalization;
 using System.Reflection;
-using MelveLor.Tools;
 
 namespace MelveLor.Forms.Commands
 {

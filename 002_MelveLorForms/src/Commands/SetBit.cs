@@ -1,11 +1,9 @@
 using System;
-using MelveLor.Internals.Basics;
-using MelveLor.Basics;
 using System.ComponentModel;
 using MelveLor.Commands;
 using MelveLor.Forms.Commands.Internal;
 using MelveLor.DataAccess;
-using Tools;
+using static MelveLor.Tools;
 
 namespace MelveLor.Forms.Commands
 {

@@ -1,10 +1,8 @@
 using System;
-using MelveLor.Internals.Basics;
-using MelveLor.Basics;
 using System.ComponentModel;
 using MelveLor.Commands;
 using MelveLor.DataAccess;
-using Tools;
+using static MelveLor.Tools;
 
 namespace MelveLor.Forms.Commands
 {

@@ -4,10 +4,11 @@ using System.ComponentModel;
 using System.ComponentModel.Design.Serialization;
 using System.Globalization;
 using System.Diagnostics;
-using MelveLor.Tools;
 
 namespace MelveLor.Forms.Commands
 {
+    using Process = System.Diagnostics.Process;
+
     /// <summary>
     /// Persists only Depth for ShowCommandPrompt. Conversion needs the public (int) constructor;
     /// without it, GetConstructor returns null and the base converter is used.

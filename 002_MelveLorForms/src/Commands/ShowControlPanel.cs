@@ -4,10 +4,11 @@ using System.Reflection;
 using System.ComponentModel;
 using System.ComponentModel.Design.Serialization;
 using System.Globalization;
-using MelveLor.Tools;
 
 namespace MelveLor.Forms.Commands
 {
+    using Process = System.Diagnostics.Process;
+
     /// <summary>
     /// Persists Arguments and Depth, in the order of the (ControlPanelElement, int) constructor.
     /// </summary>

@@ -4,10 +4,11 @@ using System.Reflection;
 using System.ComponentModel;
 using System.ComponentModel.Design.Serialization;
 using System.Globalization;
-using MelveLor.Tools;
 
 namespace MelveLor.Forms.Commands
 {
+    using Process = System.Diagnostics.Process;
+
     /// <summary>
     /// Persists only Depth. Conversion depends on the public (int) constructor; without it, the
     /// base converter is used.

@@ -26,7 +26,7 @@ namespace MelveLor.Forms.Internals
 		Localization m_Localization = new Localization();
 		private MelveLor.Forms.CommandButton cmdDel;
 		private MelveLor.Forms.CommandButton cmdEsc;
-		private MelveLor.Forms.NumEdit numEdit;
+		private MelveLor.Forms.Internals.NumEdit numEdit;
 		private MelveLor.Forms.CommandButton cmd10;
 		private MelveLor.Forms.CommandButton cmd00;
 		private MelveLor.Forms.CommandButton cmd01;
@@ -256,7 +256,7 @@ namespace MelveLor.Forms.Internals
 			this.cmdDel = new MelveLor.Forms.CommandButton();
 			this.cmdEsc = new MelveLor.Forms.CommandButton();
 			this.cmdDown = new MelveLor.Forms.CommandButton();
-			this.numEdit = new MelveLor.Forms.NumEdit();
+			this.numEdit = new MelveLor.Forms.Internals.NumEdit();
 			this.cmdHome = new MelveLor.Forms.CommandButton();
 			this.cmdEnd = new MelveLor.Forms.CommandButton();
 			this.lbInputBack = new MelveLor.Forms.Label();
@@ -1320,8 +1320,8 @@ namespace MelveLor.Forms.Internals
 			this.numEdit.BorderStyle = System.Windows.Forms.BorderStyle.None;
 			this.numEdit.FocusNext = false;
 			this.numEdit.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
-			this.numEdit.Format = MelveLor.DataAccess.Format.Number;
-			this.numEdit.LimitCheck = MelveLor.DataAccess.LimitCheckMode.None;
+			this.numEdit.Format = MelveLor.Forms.Format.Number;
+			this.numEdit.LimitCheck = MelveLor.Forms.LimitCheckMode.None;
 			this.numEdit.Location = new System.Drawing.Point(44, 14);
 			this.numEdit.Name = "numEdit";
 			this.numEdit.RestoreOnLostFocus = true;

@@ -274,8 +274,8 @@ namespace MelveLor.Forms.Internals
             else
             {
                 _sText = Localization.GetText(TextTypes.HardCoded, "Dialogs.TouchKeyboards.NumPad.Caption");
-                _DataType = DataTypes.NULL_Variable;
-                // Without a VarIn the pad opens with value 0 and type NULL_Variable. That gives 0
+                _DataType = DataTypes.VT_NULL;
+                // Without a VarIn the pad opens with value 0 and type VT_NULL. That gives 0
                 // bits, so every switch is disabled and Enter is off.
                 _oState = 0;
             }
@@ -322,21 +322,18 @@ namespace MelveLor.Forms.Internals
         private Int32 GetBitCount(DataTypes dataType)
         {
             // Types not listed here get 0 bits, which disables every switch and the Enter button.
-            // The I2/UI2 constants are handled like their variable forms.
             switch (dataType)
             {
-                case DataTypes.BOOL_Variable:
+                case DataTypes.VT_BOOL:
                     return 1;
-                case DataTypes.I1_Variable:
-                case DataTypes.UI1_Variable:
+                case DataTypes.VT_I1:
+                case DataTypes.VT_UI1:
                     return 8;
-                case DataTypes.I2_Variable:
-                case DataTypes.UI2_Variable:
-                case DataTypes.I2_Constant:
-                case DataTypes.UI2_Constant:
+                case DataTypes.VT_I2:
+                case DataTypes.VT_UI2:
                     return 16;
-                case DataTypes.INT_Variable:
-                case DataTypes.UINT_Variable:
+                case DataTypes.VT_I4:
+                case DataTypes.VT_UI4:
                     return 32;
                 default:
                     return 0;
@@ -353,21 +350,19 @@ namespace MelveLor.Forms.Internals
             // the displays format the value with the width the switches allow.
             switch (dataType)
             {
-                case DataTypes.BOOL_Variable:
+                case DataTypes.VT_BOOL:
                     return "__UNLINKED_BOOL";
-                case DataTypes.I1_Variable:
+                case DataTypes.VT_I1:
                     return "__UNLINKED_I1";
-                case DataTypes.UI1_Variable:
+                case DataTypes.VT_UI1:
                     return "__UNLINKED_UI1";
-                case DataTypes.I2_Variable:
-                case DataTypes.I2_Constant:
+                case DataTypes.VT_I2:
                     return "__UNLINKED_I2";
-                case DataTypes.UI2_Variable:
-                case DataTypes.UI2_Constant:
+                case DataTypes.VT_UI2:
                     return "__UNLINKED_UI2";
-                case DataTypes.INT_Variable:
+                case DataTypes.VT_I4:
                     return "__UNLINKED_I4";
-                case DataTypes.UINT_Variable:
+                case DataTypes.VT_UI4:
                     return "__UNLINKED_UI4";
                 default:
                     return "";
@@ -487,43 +482,43 @@ namespace MelveLor.Forms.Internals
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(BinaryPad));
-            this.cmdEnter = new MelveLor.Forms.Internals.CommandButton();
-            this.cmdBit0 = new MelveLor.Forms.Internals.Switch();
-            this.cmdBit1 = new MelveLor.Forms.Internals.Switch();
-            this.cmdBit2 = new MelveLor.Forms.Internals.Switch();
-            this.cmdBit3 = new MelveLor.Forms.Internals.Switch();
-            this.cmdBit7 = new MelveLor.Forms.Internals.Switch();
-            this.cmdBit6 = new MelveLor.Forms.Internals.Switch();
-            this.cmdBit5 = new MelveLor.Forms.Internals.Switch();
-            this.cmdBit4 = new MelveLor.Forms.Internals.Switch();
-            this.cmdBit8 = new MelveLor.Forms.Internals.Switch();
-            this.cmdBit9 = new MelveLor.Forms.Internals.Switch();
-            this.cmdBit10 = new MelveLor.Forms.Internals.Switch();
-            this.cmdBit11 = new MelveLor.Forms.Internals.Switch();
-            this.cmdBit12 = new MelveLor.Forms.Internals.Switch();
-            this.cmdBit13 = new MelveLor.Forms.Internals.Switch();
-            this.cmdBit14 = new MelveLor.Forms.Internals.Switch();
-            this.cmdBit15 = new MelveLor.Forms.Internals.Switch();
-            this.cmdBit16 = new MelveLor.Forms.Internals.Switch();
-            this.cmdBit17 = new MelveLor.Forms.Internals.Switch();
-            this.cmdBit18 = new MelveLor.Forms.Internals.Switch();
-            this.cmdBit19 = new MelveLor.Forms.Internals.Switch();
-            this.cmdBit20 = new MelveLor.Forms.Internals.Switch();
-            this.cmdBit21 = new MelveLor.Forms.Internals.Switch();
-            this.cmdBit22 = new MelveLor.Forms.Internals.Switch();
-            this.cmdBit23 = new MelveLor.Forms.Internals.Switch();
-            this.cmdBit24 = new MelveLor.Forms.Internals.Switch();
-            this.cmdBit25 = new MelveLor.Forms.Internals.Switch();
-            this.cmdBit26 = new MelveLor.Forms.Internals.Switch();
-            this.cmdBit27 = new MelveLor.Forms.Internals.Switch();
-            this.cmdBit28 = new MelveLor.Forms.Internals.Switch();
-            this.cmdBit29 = new MelveLor.Forms.Internals.Switch();
-            this.cmdBit30 = new MelveLor.Forms.Internals.Switch();
-            this.cmdBit31 = new MelveLor.Forms.Internals.Switch();
-            this.vouDecimal = new MelveLor.Forms.Internals.VarOut();
-            this.vouHex = new MelveLor.Forms.Internals.VarOut();
-            this.vouBinary = new MelveLor.Forms.Internals.VarOut();
-            this.cmdEsc = new MelveLor.Forms.Internals.CommandButton();
+            this.cmdEnter = new MelveLor.Forms.CommandButton();
+            this.cmdBit0 = new MelveLor.Forms.Switch();
+            this.cmdBit1 = new MelveLor.Forms.Switch();
+            this.cmdBit2 = new MelveLor.Forms.Switch();
+            this.cmdBit3 = new MelveLor.Forms.Switch();
+            this.cmdBit7 = new MelveLor.Forms.Switch();
+            this.cmdBit6 = new MelveLor.Forms.Switch();
+            this.cmdBit5 = new MelveLor.Forms.Switch();
+            this.cmdBit4 = new MelveLor.Forms.Switch();
+            this.cmdBit8 = new MelveLor.Forms.Switch();
+            this.cmdBit9 = new MelveLor.Forms.Switch();
+            this.cmdBit10 = new MelveLor.Forms.Switch();
+            this.cmdBit11 = new MelveLor.Forms.Switch();
+            this.cmdBit12 = new MelveLor.Forms.Switch();
+            this.cmdBit13 = new MelveLor.Forms.Switch();
+            this.cmdBit14 = new MelveLor.Forms.Switch();
+            this.cmdBit15 = new MelveLor.Forms.Switch();
+            this.cmdBit16 = new MelveLor.Forms.Switch();
+            this.cmdBit17 = new MelveLor.Forms.Switch();
+            this.cmdBit18 = new MelveLor.Forms.Switch();
+            this.cmdBit19 = new MelveLor.Forms.Switch();
+            this.cmdBit20 = new MelveLor.Forms.Switch();
+            this.cmdBit21 = new MelveLor.Forms.Switch();
+            this.cmdBit22 = new MelveLor.Forms.Switch();
+            this.cmdBit23 = new MelveLor.Forms.Switch();
+            this.cmdBit24 = new MelveLor.Forms.Switch();
+            this.cmdBit25 = new MelveLor.Forms.Switch();
+            this.cmdBit26 = new MelveLor.Forms.Switch();
+            this.cmdBit27 = new MelveLor.Forms.Switch();
+            this.cmdBit28 = new MelveLor.Forms.Switch();
+            this.cmdBit29 = new MelveLor.Forms.Switch();
+            this.cmdBit30 = new MelveLor.Forms.Switch();
+            this.cmdBit31 = new MelveLor.Forms.Switch();
+            this.vouDecimal = new MelveLor.Forms.VarOut();
+            this.vouHex = new MelveLor.Forms.VarOut();
+            this.vouBinary = new MelveLor.Forms.VarOut();
+            this.cmdEsc = new MelveLor.Forms.CommandButton();
             ((System.ComponentModel.ISupportInitialize)(this.cmdEnter)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.cmdBit0)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.cmdBit1)).BeginInit();
@@ -1034,7 +1029,7 @@ namespace MelveLor.Forms.Internals
             this.vouDecimal.Label.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.vouDecimal.Location = new System.Drawing.Point(2, 30);
             this.vouDecimal.Name = "vouDecimal";
-            this.vouDecimal.RegionLayout = MelveLor.Forms.Internals.VarOutRegionLayouts.LabelLeft;
+            this.vouDecimal.RegionLayout = MelveLor.Forms.VarOutRegionLayouts.LabelLeft;
             this.vouDecimal.Size = new System.Drawing.Size(160, 24);
             this.vouDecimal.Unit.Border.Style = BorderStyle.None;
             this.vouDecimal.Unit.Font = new System.Drawing.Font("Arial", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -1051,7 +1046,7 @@ namespace MelveLor.Forms.Internals
             this.vouHex.Label.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.vouHex.Location = new System.Drawing.Point(166, 30);
             this.vouHex.Name = "vouHex";
-            this.vouHex.RegionLayout = MelveLor.Forms.Internals.VarOutRegionLayouts.LabelLeft;
+            this.vouHex.RegionLayout = MelveLor.Forms.VarOutRegionLayouts.LabelLeft;
             this.vouHex.Size = new System.Drawing.Size(160, 24);
             this.vouHex.Unit.Border.Style = BorderStyle.None;
             this.vouHex.Unit.Font = new System.Drawing.Font("Arial", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -1183,43 +1178,43 @@ namespace MelveLor.Forms.Internals
         #region "Private Class Fields"
 
         private System.ComponentModel.IContainer components;
-        private MelveLor.Forms.Internals.CommandButton cmdEnter;
-        private MelveLor.Forms.Internals.Switch cmdBit0;
-        private MelveLor.Forms.Internals.Switch cmdBit1;
-        private MelveLor.Forms.Internals.Switch cmdBit2;
-        private MelveLor.Forms.Internals.Switch cmdBit3;
-        private MelveLor.Forms.Internals.Switch cmdBit7;
-        private MelveLor.Forms.Internals.Switch cmdBit6;
-        private MelveLor.Forms.Internals.Switch cmdBit5;
-        private MelveLor.Forms.Internals.Switch cmdBit4;
-        private MelveLor.Forms.Internals.Switch cmdBit8;
-        private MelveLor.Forms.Internals.Switch cmdBit9;
-        private MelveLor.Forms.Internals.Switch cmdBit10;
-        private MelveLor.Forms.Internals.Switch cmdBit11;
-        private MelveLor.Forms.Internals.Switch cmdBit12;
-        private MelveLor.Forms.Internals.Switch cmdBit13;
-        private MelveLor.Forms.Internals.Switch cmdBit14;
-        private MelveLor.Forms.Internals.Switch cmdBit15;
-        private MelveLor.Forms.Internals.Switch cmdBit16;
-        private MelveLor.Forms.Internals.Switch cmdBit17;
-        private MelveLor.Forms.Internals.Switch cmdBit18;
-        private MelveLor.Forms.Internals.Switch cmdBit19;
-        private MelveLor.Forms.Internals.Switch cmdBit20;
-        private MelveLor.Forms.Internals.Switch cmdBit21;
-        private MelveLor.Forms.Internals.Switch cmdBit22;
-        private MelveLor.Forms.Internals.Switch cmdBit23;
-        private MelveLor.Forms.Internals.Switch cmdBit24;
-        private MelveLor.Forms.Internals.Switch cmdBit25;
-        private MelveLor.Forms.Internals.Switch cmdBit26;
-        private MelveLor.Forms.Internals.Switch cmdBit27;
-        private MelveLor.Forms.Internals.Switch cmdBit28;
-        private MelveLor.Forms.Internals.Switch cmdBit29;
-        private MelveLor.Forms.Internals.Switch cmdBit30;
-        private MelveLor.Forms.Internals.Switch cmdBit31;
-        private MelveLor.Forms.Internals.VarOut vouDecimal;
-        private MelveLor.Forms.Internals.VarOut vouHex;
-        private MelveLor.Forms.Internals.VarOut vouBinary;
-        private MelveLor.Forms.Internals.CommandButton cmdEsc;
+        private MelveLor.Forms.CommandButton cmdEnter;
+        private MelveLor.Forms.Switch cmdBit0;
+        private MelveLor.Forms.Switch cmdBit1;
+        private MelveLor.Forms.Switch cmdBit2;
+        private MelveLor.Forms.Switch cmdBit3;
+        private MelveLor.Forms.Switch cmdBit7;
+        private MelveLor.Forms.Switch cmdBit6;
+        private MelveLor.Forms.Switch cmdBit5;
+        private MelveLor.Forms.Switch cmdBit4;
+        private MelveLor.Forms.Switch cmdBit8;
+        private MelveLor.Forms.Switch cmdBit9;
+        private MelveLor.Forms.Switch cmdBit10;
+        private MelveLor.Forms.Switch cmdBit11;
+        private MelveLor.Forms.Switch cmdBit12;
+        private MelveLor.Forms.Switch cmdBit13;
+        private MelveLor.Forms.Switch cmdBit14;
+        private MelveLor.Forms.Switch cmdBit15;
+        private MelveLor.Forms.Switch cmdBit16;
+        private MelveLor.Forms.Switch cmdBit17;
+        private MelveLor.Forms.Switch cmdBit18;
+        private MelveLor.Forms.Switch cmdBit19;
+        private MelveLor.Forms.Switch cmdBit20;
+        private MelveLor.Forms.Switch cmdBit21;
+        private MelveLor.Forms.Switch cmdBit22;
+        private MelveLor.Forms.Switch cmdBit23;
+        private MelveLor.Forms.Switch cmdBit24;
+        private MelveLor.Forms.Switch cmdBit25;
+        private MelveLor.Forms.Switch cmdBit26;
+        private MelveLor.Forms.Switch cmdBit27;
+        private MelveLor.Forms.Switch cmdBit28;
+        private MelveLor.Forms.Switch cmdBit29;
+        private MelveLor.Forms.Switch cmdBit30;
+        private MelveLor.Forms.Switch cmdBit31;
+        private MelveLor.Forms.VarOut vouDecimal;
+        private MelveLor.Forms.VarOut vouHex;
+        private MelveLor.Forms.VarOut vouBinary;
+        private MelveLor.Forms.CommandButton cmdEsc;
         #endregion
 
         #region IInputPad Member

@@ -4,6 +4,7 @@ namespace MelveLor.Forms.Internals
 	using System.Drawing;
 	using System.ComponentModel;
 	using System.Windows.Forms;
+	using ListBox = MelveLor.Forms.ListBox;
 
 	/// <summary>
 	/// Summary description for ComboListForm.

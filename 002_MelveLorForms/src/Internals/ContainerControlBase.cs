@@ -11,7 +11,7 @@ namespace MelveLor.Forms.Internals
   /// Shared base for container controls: app-wide blinking, rights-based enabling or hiding, event
   /// agents and property bindings, all wired up in EndInit and torn down in Dispose.
   /// </summary>
-  public abstract class ContainerControlBase : System.Windows.Forms.ContainerControl, System.ComponentModel.ISupportInitialize, MelveLor.Forms.Internals.IEventAgentProvider, MelveLor.Forms.Internals.IVariableContainer
+  public abstract class ContainerControlBase : System.Windows.Forms.ContainerControl, System.ComponentModel.ISupportInitialize, MelveLor.Forms.IEventAgentProvider, MelveLor.Forms.IVariableContainer
   {
     [Category("MelveLor")]
 	[Description("Meldet den Phasenwechsel des applikationsweit synchronisierten Blinkens")]
@@ -386,7 +386,7 @@ namespace MelveLor.Forms.Internals
     #region IEventAgentProvider Members
     public virtual  Type[] GetSupportedEventAgents()
     {
-      return new Type[]{typeof(MelveLor.Forms.Internals.ControlEventAgent)};
+      return new Type[]{typeof(MelveLor.Forms.ControlEventAgent)};
     }
 
     public virtual string GetDefaultEvent()

@@ -30,7 +30,7 @@ namespace MelveLor.Forms.Internals
     /// </summary>
     [ Category( "MelveLor" ) ]
     [ Description( "Wird ausgelöst, wenn sich durch das An-/Abmelden eines Benutzers eine Änderung der Darstellung ergibt" ) ]
-    public event UserManagement.AuthorizationChangedHandler AuthorizationChanged;
+    public event MelveLor.UserManagement.AuthorizationChangedHandler AuthorizationChanged;
 
     #endregion
 
@@ -52,8 +52,8 @@ namespace MelveLor.Forms.Internals
     /// </summary>
     protected BlinkService m_Blink=new BlinkService();
 
-    protected UserManagement.AuthorizationObject m_Authorization=
-      new UserManagement.AuthorizationObject();
+    protected MelveLor.UserManagement.AuthorizationObject m_Authorization=
+      new MelveLor.UserManagement.AuthorizationObject();
 
     protected EventAgentCollection _eventAgents=new EventAgentCollection();
 
@@ -138,11 +138,11 @@ namespace MelveLor.Forms.Internals
           // In Enabled mode the control is enabled only if both the configured Enabled value and
           // the current authorization are true; Visible mode combines Visible and the
           // authorization in the same way.
-          case UserManagement.AuthorizationModes.Enabled:
+          case MelveLor.UserManagement.AuthorizationModes.Enabled:
             OnAuthorizationChangedEnabled( 
               Authorization.Enabled && Authorization.IsAuthorized );
             break;
-          case UserManagement.AuthorizationModes.Visible :
+          case MelveLor.UserManagement.AuthorizationModes.Visible :
             OnAuthorizationChangedVisible( 
               Authorization.Visible && Authorization.IsAuthorized );
             break;
@@ -339,7 +339,7 @@ namespace MelveLor.Forms.Internals
     [ DesignerSerializationVisibility( DesignerSerializationVisibility.Content ) ]
     [ Category( "MelveLor" ) ]
     [ Description( "Legt das Verhalten des Steuerelementes bezüglich der Anbindung an die Benutzerverwaltung fest" ) ]
-    public UserManagement.AuthorizationObject Authorization
+    public MelveLor.UserManagement.AuthorizationObject Authorization
     {
       get{  return m_Authorization;  }
     }
@@ -348,7 +348,7 @@ namespace MelveLor.Forms.Internals
     {
       // The authorization settings are compared with a new default object, in the same way as the
       // blink settings.
-      UserManagement.AuthorizationObject authorization=new UserManagement.AuthorizationObject();
+      MelveLor.UserManagement.AuthorizationObject authorization=new MelveLor.UserManagement.AuthorizationObject();
       if ((authorization.Enabled==m_Authorization.Enabled)      &&
           (authorization.Mode   ==m_Authorization.Mode)         &&
           (authorization.Right  ==m_Authorization.Right)        &&
@@ -415,13 +415,13 @@ namespace MelveLor.Forms.Internals
       // added so that none are registered twice.
       if ( ProjectInfo.IsInRunMode)
       {
-        m_Authorization.AuthorizationChanged-=new UserManagement.AuthorizationChangedHandler(OnAuthorizationChanged);
-        m_Authorization.ChangeEnabled-=new UserManagement.ChangeEnabledHandler(OnChangeEnabled);
-        m_Authorization.ChangeVisible-=new UserManagement.ChangeVisibleHandler(OnChangeVisible);
+        m_Authorization.AuthorizationChanged-=new MelveLor.UserManagement.AuthorizationChangedHandler(OnAuthorizationChanged);
+        m_Authorization.ChangeEnabled-=new MelveLor.UserManagement.ChangeEnabledHandler(OnChangeEnabled);
+        m_Authorization.ChangeVisible-=new MelveLor.UserManagement.ChangeVisibleHandler(OnChangeVisible);
         
-        m_Authorization.AuthorizationChanged+=new UserManagement.AuthorizationChangedHandler(OnAuthorizationChanged);
-        m_Authorization.ChangeEnabled+=new UserManagement.ChangeEnabledHandler(OnChangeEnabled);
-        m_Authorization.ChangeVisible+=new UserManagement.ChangeVisibleHandler(OnChangeVisible);
+        m_Authorization.AuthorizationChanged+=new MelveLor.UserManagement.AuthorizationChangedHandler(OnAuthorizationChanged);
+        m_Authorization.ChangeEnabled+=new MelveLor.UserManagement.ChangeEnabledHandler(OnChangeEnabled);
+        m_Authorization.ChangeVisible+=new MelveLor.UserManagement.ChangeVisibleHandler(OnChangeVisible);
       }
       return true;
     }
@@ -435,9 +435,9 @@ namespace MelveLor.Forms.Internals
         return;
       if ( ProjectInfo.IsInRunMode)
       {
-        m_Authorization.AuthorizationChanged-=new UserManagement.AuthorizationChangedHandler(OnAuthorizationChanged);
-        m_Authorization.ChangeEnabled-=new UserManagement.ChangeEnabledHandler(OnChangeEnabled);
-        m_Authorization.ChangeVisible-=new UserManagement.ChangeVisibleHandler(OnChangeVisible);
+        m_Authorization.AuthorizationChanged-=new MelveLor.UserManagement.AuthorizationChangedHandler(OnAuthorizationChanged);
+        m_Authorization.ChangeEnabled-=new MelveLor.UserManagement.ChangeEnabledHandler(OnChangeEnabled);
+        m_Authorization.ChangeVisible-=new MelveLor.UserManagement.ChangeVisibleHandler(OnChangeVisible);
       }
       // The authorization object is disposed in design mode as well, where no handlers were
       // attached.
@@ -460,7 +460,7 @@ namespace MelveLor.Forms.Internals
         // Blinking changes visibility only if the authorization mode does not control visibility
         // itself, so that blinking cannot show a hidden control.
         if (m_Blink.Mode == BlinkMode.Visible
-          && Authorization.Mode != UserManagement.AuthorizationModes.Visible)
+          && Authorization.Mode != MelveLor.UserManagement.AuthorizationModes.Visible)
           Visible=e.BlinkState;
         if ( m_Blink.Mode == BlinkMode.BlinkColor ) 
         {
@@ -480,12 +480,12 @@ namespace MelveLor.Forms.Internals
       }
     }
 
-    private void OnChangeEnabled(object sender, UserManagement.AuthorizationEventArgs e)
+    private void OnChangeEnabled(object sender, MelveLor.UserManagement.AuthorizationEventArgs e)
     {
       OnAuthorizationChangedEnabled(e.IsAuthorized);
     }
 
-    private void OnChangeVisible(object sender, UserManagement.AuthorizationEventArgs e)
+    private void OnChangeVisible(object sender, MelveLor.UserManagement.AuthorizationEventArgs e)
     {
       OnAuthorizationChangedVisible(e.IsAuthorized);
     }
@@ -517,7 +517,7 @@ namespace MelveLor.Forms.Internals
     /// </summary>
     /// <param name="sender">Die auslösende Instanz</param>
     /// <param name="e">Die zugehörigen Argumente dazu</param>
-    protected virtual void OnAuthorizationChanged(object sender,UserManagement.AuthorizationEventArgs e)
+    protected virtual void OnAuthorizationChanged(object sender,MelveLor.UserManagement.AuthorizationEventArgs e)
     {
       if ( AuthorizationChanged != null )
         AuthorizationChanged( this,e );

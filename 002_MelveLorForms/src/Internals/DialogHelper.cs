@@ -46,7 +46,7 @@ namespace MelveLor.Forms.Internals
                 // Attach comes first so the data type and maximum value are available. Strings
                 // reserve thirty digit widths; other types measure the maximum value plus four
                 // spare digits.
-                if (input.VWItem.DataType == MelveLor.DataAccess.DataTypes.String)
+                if (input.VWItem.DataType == MelveLor.DataAccess.DataTypes.VT_BSTR)
                 {
                     sizeItem = g.MeasureString("000000000000000000000000000000", input.Font).ToSize();
                 }

@@ -310,40 +310,44 @@ namespace MelveLor.Forms.Internals
                     break;
             }
             
-            // The text key is built from the enum name. IncorrectPassword, for example, reads
-            // "Dialogs.UserManagement.LogOnSuccess.IncorrectPassword".
+            // The text key is built from the enum name. InvalidPassword, for example, reads
+            // "Dialogs.UserManagement.LogOnSuccess.InvalidPassword".
             message = MelveLor.LanguageSwitching.Localization.GetText(MelveLor.LanguageSwitching.TextTypes.Label, "Dialogs.UserManagement.LogOnSuccess." + success.ToString());
             
-            // Only Success closes the dialog. Each listed failure shows the message and moves
+            // Only a success closes the dialog. Each listed failure shows the message and moves
             // focus to the field the user should correct. Unlisted results leave the dialog open
             // without a message.
             switch (success)
             {
-                case MelveLor.UserManagement.LogOnSuccess.Success:
+                case MelveLor.UserManagement.LogOnSuccess.Succeeded:
+                case MelveLor.UserManagement.LogOnSuccess.SucceededChangePasswordSoon:
                     this.DialogResult = DialogResult.OK;
                     this.Close();
                     break;
                     
-                case MelveLor.UserManagement.LogOnSuccess.IncorrectPassword:
+                case MelveLor.UserManagement.LogOnSuccess.InvalidPassword:
                     FMessageBox.Show(this.mDialogConfig, message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     this.vinPassword.Focus();
                     break;
                 
-                case MelveLor.UserManagement.LogOnSuccess.IncorrectUserName:
                 case MelveLor.UserManagement.LogOnSuccess.UnknownUser:
                     FMessageBox.Show(this.mDialogConfig, message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     this.vinUserName.Focus();
                     break;
 
-                case MelveLor.UserManagement.LogOnSuccess.UnknownUserGroup:
-                case MelveLor.UserManagement.LogOnSuccess.VerificationFailed:
+                case MelveLor.UserManagement.LogOnSuccess.UserDeactivated:
+                case MelveLor.UserManagement.LogOnSuccess.TooManyFailedLogOns:
+                case MelveLor.UserManagement.LogOnSuccess.TooLongSinceLastLogon:
+                case MelveLor.UserManagement.LogOnSuccess.NoCorrespondingLocalUserClass:
+                case MelveLor.UserManagement.LogOnSuccess.CantAccessDomainInfo:
+                case MelveLor.UserManagement.LogOnSuccess.MethodCallFailed:
                     FMessageBox.Show(this.mDialogConfig, message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     // Neither field can cure these results, so focus goes to Cancel.
                     this.cmdCancel.Focus();
                     break;
                 
                 case MelveLor.UserManagement.LogOnSuccess.PasswordExpired:
-                case MelveLor.UserManagement.LogOnSuccess.NoPassword:
+                case MelveLor.UserManagement.LogOnSuccess.RenewPassword:
                     FMessageBox.Show(this.mDialogConfig, message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     // The user name is passed on as typed. After a successful change, focus
                     // returns to the password field so the new password can be entered.

@@ -275,7 +275,7 @@ namespace MelveLor.Forms.Internals
         {
             FMessageBoxTouch240x320 f = new FMessageBoxTouch240x320();
 
-            f.SetText(LanguageSwitching.TextTypes.NoText, text);
+            f.SetText(MelveLor.LanguageSwitching.TextTypes.NoText, text);
             f.SetCaption(caption);
             f.SetIcon(icon);
 
@@ -511,13 +511,13 @@ namespace MelveLor.Forms.Internals
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FMessageBoxTouch240x320));
-            this.cmdClose = new MelveLor.Forms.Internals.CommandButton();
-            this.lblCaption = new MelveLor.Forms.Internals.Label();
-            this.cmd2 = new MelveLor.Forms.Internals.CommandButton();
-            this.cmd1 = new MelveLor.Forms.Internals.CommandButton();
+            this.cmdClose = new MelveLor.Forms.CommandButton();
+            this.lblCaption = new MelveLor.Forms.Label();
+            this.cmd2 = new MelveLor.Forms.CommandButton();
+            this.cmd1 = new MelveLor.Forms.CommandButton();
             this.picMessageIcon = new System.Windows.Forms.PictureBox();
-            this.cmd3 = new MelveLor.Forms.Internals.CommandButton();
-            this.lblMessage = new MelveLor.Forms.Internals.Label();
+            this.cmd3 = new MelveLor.Forms.CommandButton();
+            this.lblMessage = new MelveLor.Forms.Label();
             this.pnlButtons = new System.Windows.Forms.Panel();
             this.pnlButtons.SuspendLayout();
             this.SuspendLayout();

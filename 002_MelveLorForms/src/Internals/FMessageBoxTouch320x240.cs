@@ -501,13 +501,13 @@ namespace MelveLor.Forms.Internals
 		private void InitializeComponent()
 		{
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FMessageBoxTouch320x240));
-			this.cmdClose = new MelveLor.Forms.Internals.CommandButton();
-			this.lblCaption = new MelveLor.Forms.Internals.Label();
-			this.cmd2 = new MelveLor.Forms.Internals.CommandButton();
-			this.cmd1 = new MelveLor.Forms.Internals.CommandButton();
+			this.cmdClose = new MelveLor.Forms.CommandButton();
+			this.lblCaption = new MelveLor.Forms.Label();
+			this.cmd2 = new MelveLor.Forms.CommandButton();
+			this.cmd1 = new MelveLor.Forms.CommandButton();
 			this.picMessageIcon = new System.Windows.Forms.PictureBox();
-			this.cmd3 = new MelveLor.Forms.Internals.CommandButton();
-			this.lblMessage = new MelveLor.Forms.Internals.Label();
+			this.cmd3 = new MelveLor.Forms.CommandButton();
+			this.lblMessage = new MelveLor.Forms.Label();
 			this.pnlButtons = new System.Windows.Forms.Panel();
 			this.pnlButtons.SuspendLayout();
 			this.SuspendLayout();
@@ -517,7 +517,7 @@ namespace MelveLor.Forms.Internals
 			this.cmdClose.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
 			this.cmdClose.Authorization.Mode = MelveLor.UserManagement.AuthorizationModes.None;
 			this.cmdClose.Blink.Mode = MelveLor.Services.BlinkMode.None;
-			this.cmdClose.Command.Command = MelveLor.ApplicationCommands.None;
+			this.cmdClose.Command.Command = MelveLor.Forms.ApplicationCommands.None;
 			this.cmdClose.DialogResult = System.Windows.Forms.DialogResult.Cancel;
 			this.cmdClose.Image = ((System.Drawing.Image)(resources.GetObject("cmdClose.Image")));
 			this.cmdClose.LocalizedText.TextType = MelveLor.LanguageSwitching.TextTypes.Non;
@@ -542,7 +542,7 @@ namespace MelveLor.Forms.Internals
 			this.lblCaption.Location = new System.Drawing.Point(0, 0);
 			this.lblCaption.Name = "lblCaption";
 			this.lblCaption.Size = new System.Drawing.Size(320, 40);
-			this.lblCaption.TextAlign = MelveLor.Forms.Internals.ContentAlign.MiddleLeft;
+			this.lblCaption.TextAlign = MelveLor.Forms.ContentAlign.MiddleLeft;
 			this.lblCaption.VWItem.BitEvents = false;
 			this.lblCaption.VWItem.Mode = MelveLor.DataAccess.ItemMode.VWInput;
 			// 
@@ -550,7 +550,7 @@ namespace MelveLor.Forms.Internals
 			// 
 			this.cmd2.Authorization.Mode = MelveLor.UserManagement.AuthorizationModes.None;
 			this.cmd2.Blink.Mode = MelveLor.Services.BlinkMode.None;
-			this.cmd2.Command.Command = MelveLor.ApplicationCommands.None;
+			this.cmd2.Command.Command = MelveLor.Forms.ApplicationCommands.None;
 			this.cmd2.DialogResult = System.Windows.Forms.DialogResult.None;
 			this.cmd2.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular);
 			this.cmd2.FontClass = "Buttons";
@@ -565,7 +565,7 @@ namespace MelveLor.Forms.Internals
 			// 
 			this.cmd1.Authorization.Mode = MelveLor.UserManagement.AuthorizationModes.None;
 			this.cmd1.Blink.Mode = MelveLor.Services.BlinkMode.None;
-			this.cmd1.Command.Command = MelveLor.ApplicationCommands.None;
+			this.cmd1.Command.Command = MelveLor.Forms.ApplicationCommands.None;
 			this.cmd1.DialogResult = System.Windows.Forms.DialogResult.None;
 			this.cmd1.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular);
 			this.cmd1.FontClass = "Buttons";
@@ -587,7 +587,7 @@ namespace MelveLor.Forms.Internals
 			// 
 			this.cmd3.Authorization.Mode = MelveLor.UserManagement.AuthorizationModes.None;
 			this.cmd3.Blink.Mode = MelveLor.Services.BlinkMode.None;
-			this.cmd3.Command.Command = MelveLor.ApplicationCommands.None;
+			this.cmd3.Command.Command = MelveLor.Forms.ApplicationCommands.None;
 			this.cmd3.DialogResult = System.Windows.Forms.DialogResult.None;
 			this.cmd3.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular);
 			this.cmd3.FontClass = "Buttons";
@@ -608,7 +608,7 @@ namespace MelveLor.Forms.Internals
 			this.lblMessage.Location = new System.Drawing.Point(9, 46);
 			this.lblMessage.Name = "lblMessage";
 			this.lblMessage.Size = new System.Drawing.Size(302, 145);
-			this.lblMessage.TextAlign = MelveLor.Forms.Internals.ContentAlign.MiddleLeft;
+			this.lblMessage.TextAlign = MelveLor.Forms.ContentAlign.MiddleLeft;
 			this.lblMessage.VWItem.BitEvents = false;
 			this.lblMessage.VWItem.Mode = MelveLor.DataAccess.ItemMode.VWInput;
 			// 

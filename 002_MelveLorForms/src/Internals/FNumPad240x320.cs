@@ -45,7 +45,7 @@ namespace MelveLor.Forms.Internals
         private Forms.Label lblCaption;
         private Forms.VarOut vouMinValue;
         private Forms.VarOut vouMaxValue;
-        private Forms.NumEdit numEdit;
+        private MelveLor.Forms.Internals.NumEdit numEdit;
         private Forms.Label lbInputBack;
         private Forms.Label lbUnit;
         private Forms.CommandButton cmdClear;
@@ -179,7 +179,7 @@ namespace MelveLor.Forms.Internals
                     {
                         // Bit items receive the text "true" or "false" rather than a number. Any
                         // non-zero entry means true.
-                        if (((ItemBase)varIn.VWItem).DataType == DataAccess.DataTypes.Bit)
+                        if (((ItemBase)varIn.VWItem).DataType == DataAccess.DataTypes.VT_BOOL)
                         {
                             double val = 0.0;
                             try
@@ -323,7 +323,7 @@ namespace MelveLor.Forms.Internals
             double limitMin = 0;
             double limitMax = 0;
             object value = 0;
-            DataAccess.DataTypes dataType = DataAccess.DataTypes.Float64Bit;
+            DataAccess.DataTypes dataType = DataAccess.DataTypes.VT_R8;
             string caption = Localization.GetText(TextTypes.Dialogs, "Dialogs.TouchKeyboards.NumPad.Caption");
             string unit = "";
             #endregion
@@ -417,7 +417,7 @@ namespace MelveLor.Forms.Internals
 
                 #region check decimal point
                 // no decpoint scaling for floating point values
-                if((decPoint > 0) && (dataType != DataAccess.DataTypes.Float32Bit) && (dataType != DataAccess.DataTypes.Float64Bit))
+                if((decPoint > 0) && (dataType != DataAccess.DataTypes.VT_R4) && (dataType != DataAccess.DataTypes.VT_R8))
                 {
                     // Integer items keep their limits in raw units, so the limits are shifted by
                     // the decimal point to match the shown value. For example, with decPoint 2 a
@@ -477,7 +477,7 @@ namespace MelveLor.Forms.Internals
                 // Float32 items use the R4 name and every other valid type uses R8. The limit
                 // labels copy this name, so they show the limits with the same precision as the
                 // entry field.
-                if (dataType == DataTypes.Float32Bit)
+                if (dataType == DataTypes.VT_R4)
                 {
                     ((ItemBase)this.numEdit.VWItem).Name = "__UNLINKED_R4";
                 }
@@ -586,17 +586,17 @@ namespace MelveLor.Forms.Internals
         {
             switch (dataType)
             {
-                case DataAccess.DataTypes.Int8Bit:
-                case DataAccess.DataTypes.Int16Bit:
-                case DataAccess.DataTypes.Int32Bit:
-                case DataAccess.DataTypes.Float32Bit:
-                case DataAccess.DataTypes.Float64Bit:
-                case DataAccess.DataTypes.Bit:
-                case DataAccess.DataTypes.UInt8Bit:
-                case DataAccess.DataTypes.UInt16Bit:
-                case DataAccess.DataTypes.UInt32Bit:
-                case DataAccess.DataTypes.DWordTime:
-                case DataAccess.DataTypes.Time:
+                case DataAccess.DataTypes.VT_I1:
+                case DataAccess.DataTypes.VT_I2:
+                case DataAccess.DataTypes.VT_I4:
+                case DataAccess.DataTypes.VT_R4:
+                case DataAccess.DataTypes.VT_R8:
+                case DataAccess.DataTypes.VT_BOOL:
+                case DataAccess.DataTypes.VT_UI1:
+                case DataAccess.DataTypes.VT_UI2:
+                case DataAccess.DataTypes.VT_UI4:
+                case DataAccess.DataTypes.VT_INT:
+                case DataAccess.DataTypes.VT_UINT:
                     return true;
                 default:
                     return false;
@@ -611,11 +611,11 @@ namespace MelveLor.Forms.Internals
         {
             switch (dataType)
             {
-                case DataAccess.DataTypes.Bit:
-                case DataAccess.DataTypes.UInt8Bit:
-                case DataAccess.DataTypes.UInt16Bit:
-                case DataAccess.DataTypes.UInt32Bit:
-                case DataAccess.DataTypes.Time:
+                case DataAccess.DataTypes.VT_BOOL:
+                case DataAccess.DataTypes.VT_UI1:
+                case DataAccess.DataTypes.VT_UI2:
+                case DataAccess.DataTypes.VT_UI4:
+                case DataAccess.DataTypes.VT_UINT:
                     return false;
                 default:
                     return true;
@@ -630,25 +630,25 @@ namespace MelveLor.Forms.Internals
         {
             switch (dataType)
             {
-                case DataAccess.DataTypes.Int8Bit:
+                case DataAccess.DataTypes.VT_I1:
                     return -128;
-                case DataAccess.DataTypes.Int16Bit:
+                case DataAccess.DataTypes.VT_I2:
                     return -32768;
-                case DataAccess.DataTypes.Int32Bit:
-                case DataAccess.DataTypes.DWordTime:
+                case DataAccess.DataTypes.VT_I4:
+                case DataAccess.DataTypes.VT_INT:
                     return -2147483648;
-                case DataAccess.DataTypes.Float32Bit:
+                case DataAccess.DataTypes.VT_R4:
                     return -3.40282346638528859E38;
-                case DataAccess.DataTypes.Float64Bit:
+                case DataAccess.DataTypes.VT_R8:
                     return Double.MinValue;
-                case DataAccess.DataTypes.UInt8Bit:
+                case DataAccess.DataTypes.VT_UI1:
                     return 0;
-                case DataAccess.DataTypes.UInt16Bit:
+                case DataAccess.DataTypes.VT_UI2:
                     return 0;
-                case DataAccess.DataTypes.UInt32Bit:
-                case DataAccess.DataTypes.Time:
+                case DataAccess.DataTypes.VT_UI4:
+                case DataAccess.DataTypes.VT_UINT:
                     return 0;
-                case DataAccess.DataTypes.Bit:
+                case DataAccess.DataTypes.VT_BOOL:
                     return 0;
                 default:
                     return 0;
@@ -659,25 +659,25 @@ namespace MelveLor.Forms.Internals
         {
             switch (dataType)
             {
-                case DataAccess.DataTypes.Int8Bit:
+                case DataAccess.DataTypes.VT_I1:
                     return 127;
-                case DataAccess.DataTypes.Int16Bit:
+                case DataAccess.DataTypes.VT_I2:
                     return 32767;
-                case DataAccess.DataTypes.Int32Bit:
-                case DataAccess.DataTypes.DWordTime:
+                case DataAccess.DataTypes.VT_I4:
+                case DataAccess.DataTypes.VT_INT:
                     return 2147483647;
-                case DataAccess.DataTypes.Float32Bit:
+                case DataAccess.DataTypes.VT_R4:
                     return 3.40282346638528859E38;
-                case DataAccess.DataTypes.Float64Bit:
+                case DataAccess.DataTypes.VT_R8:
                     return Double.MaxValue;
-                case DataAccess.DataTypes.UInt8Bit:
+                case DataAccess.DataTypes.VT_UI1:
                     return 255;
-                case DataAccess.DataTypes.UInt16Bit:
+                case DataAccess.DataTypes.VT_UI2:
                     return 65535;
-                case DataAccess.DataTypes.UInt32Bit:
-                case DataAccess.DataTypes.Time:
+                case DataAccess.DataTypes.VT_UI4:
+                case DataAccess.DataTypes.VT_UINT:
                     return 4294967295;
-                case DataAccess.DataTypes.Bit:
+                case DataAccess.DataTypes.VT_BOOL:
                     return 1;
                 // Types without a listed range give 0, matching the lower bound.
                 default:
@@ -822,7 +822,7 @@ namespace MelveLor.Forms.Internals
             this.lblCaption = new MelveLor.Forms.Label();
             this.vouMinValue = new MelveLor.Forms.VarOut();
             this.vouMaxValue = new MelveLor.Forms.VarOut();
-            this.numEdit = new MelveLor.Forms.NumEdit();
+            this.numEdit = new MelveLor.Forms.Internals.NumEdit();
             this.lbInputBack = new MelveLor.Forms.Label();
             this.lbUnit = new MelveLor.Forms.Label();
             this.cmdClear = new MelveLor.Forms.CommandButton();
@@ -1111,7 +1111,7 @@ namespace MelveLor.Forms.Internals
             this.numEdit.BorderStyle = System.Windows.Forms.BorderStyle.None;
             this.numEdit.FocusNext = false;
             this.numEdit.Font = new System.Drawing.Font("Tahoma", 11.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.numEdit.Format = MelveLor.DataAccess.Format.Number;
+            this.numEdit.Format = MelveLor.Forms.Format.Number;
             this.numEdit.LimitCheck = MelveLor.Forms.LimitCheckMode.None;
             this.numEdit.Location = new System.Drawing.Point(4, 51);
             this.numEdit.Name = "numEdit";
@@ -1125,7 +1125,7 @@ namespace MelveLor.Forms.Internals
             this.numEdit.WriteOnReturn = true;
             this.numEdit.EditStateChange += new MelveLor.DataAccess.EditStateChangeHandler(this.numEdit_EditStateChange);
             this.numEdit.KeyDown += new System.Windows.Forms.KeyEventHandler(this.numEdit_KeyDown);
-            this.numEdit.Limit += new MelveLor.Forms.NumEditLimitEventHandler(this.numEdit_Limit);
+            this.numEdit.Limit += new MelveLor.Forms.Internals.NumEditLimitEventHandler(this.numEdit_Limit);
             this.numEdit.ValidInput += new System.EventHandler(this.numEdit_ValidInput);
             // 
             // lbInputBack

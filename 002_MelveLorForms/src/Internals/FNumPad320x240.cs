@@ -180,7 +180,7 @@ namespace MelveLor.Forms.Internals
                     {
                         // A BOOL field takes "true" or "false" text. Any nonzero value counts as
                         // true, and a value that does not convert counts as false.
-                        if (editControl.VWItem.DataType == DataTypes.BOOL)
+                        if (editControl.VWItem.DataType == DataTypes.VT_BOOL)
                         {
                             double val = 0;
                             
@@ -303,7 +303,7 @@ namespace MelveLor.Forms.Internals
             double limitMin = 0;
             double limitMax = 0;
             object inputValue = 0;
-            DataTypes dataType = DataTypes.REAL8;
+            DataTypes dataType = DataTypes.VT_R8;
             string caption = Localization.GetText(TextTypes.RaldeRenElementText, "Dialogs.TouchKeyboards.NumPad.Caption");
             string unit = "";
 
@@ -383,7 +383,7 @@ namespace MelveLor.Forms.Internals
                 // For integer types with a decimal point the item stores a scaled integer, so the
                 // limits are shifted into display units. Example: INT with decPoint 2 gives a
                 // maximum of 32767 * 10^-2 = 327.67.
-                if (decPoint > 0 && dataType != DataTypes.REAL4 && dataType != DataTypes.REAL8)
+                if (decPoint > 0 && dataType != DataTypes.VT_R4 && dataType != DataTypes.VT_R8)
                 {
                     limitMin = (double)(limitMin * System.Math.Pow(10, -decPoint));
                     limitMax = (double)(limitMax * System.Math.Pow(10, -decPoint));
@@ -433,7 +433,7 @@ namespace MelveLor.Forms.Internals
                 // The NumEdit is bound to an unlinked REAL4 or REAL8 item, so it never writes to a
                 // process variable. The value goes back to the field only through the Enter
                 // handling in numEdit_KeyDown.
-                if (dataType == DataTypes.REAL4)
+                if (dataType == DataTypes.VT_R4)
                     numEdit.VWItem.Name = "__UNLINKED_R4";
                 else
                     numEdit.VWItem.Name = "__UNLINKED_R8";
@@ -522,17 +522,17 @@ namespace MelveLor.Forms.Internals
         {
             switch (dataType)
             {
-                case DataTypes.INT:
-                case DataTypes.DINT:
-                case DataTypes.REAL4:
-                case DataTypes.REAL8:
-                case DataTypes.SINT:
-                case DataTypes.USINT:
-                case DataTypes.UINT:
-                case DataTypes.UDINT:
-                case DataTypes.BOOL:
-                case DataTypes.DATE_AND_TIME:
-                case DataTypes.TIME_OF_DAY:
+                case DataTypes.VT_I2:
+                case DataTypes.VT_I4:
+                case DataTypes.VT_R4:
+                case DataTypes.VT_R8:
+                case DataTypes.VT_I1:
+                case DataTypes.VT_UI1:
+                case DataTypes.VT_UI2:
+                case DataTypes.VT_UI4:
+                case DataTypes.VT_BOOL:
+                case DataTypes.VT_DATE:
+                case DataTypes.VT_UINT:
 
                     return true;
             }
@@ -544,11 +544,11 @@ namespace MelveLor.Forms.Internals
         {
             switch (dataType)
             {
-                case DataTypes.BOOL:
-                case DataTypes.USINT:
-                case DataTypes.UINT:
-                case DataTypes.UDINT:
-                case DataTypes.TIME_OF_DAY:
+                case DataTypes.VT_BOOL:
+                case DataTypes.VT_UI1:
+                case DataTypes.VT_UI2:
+                case DataTypes.VT_UI4:
+                case DataTypes.VT_UINT:
 
                     return false;
             }
@@ -561,33 +561,33 @@ namespace MelveLor.Forms.Internals
         {
             switch (dataType)
             {
-                case DataTypes.SINT:
+                case DataTypes.VT_I1:
                     return (double)System.SByte.MinValue;
 
-                case DataTypes.INT:
+                case DataTypes.VT_I2:
                     return (double)System.Int16.MinValue;
 
-                case DataTypes.DINT:
-                case DataTypes.DATE_AND_TIME:
+                case DataTypes.VT_I4:
+                case DataTypes.VT_DATE:
                     return (double)System.Int32.MinValue;
 
-                case DataTypes.REAL4:
+                case DataTypes.VT_R4:
                     return (double)System.Single.MinValue;
 
-                case DataTypes.REAL8:
+                case DataTypes.VT_R8:
                     return (double)System.Double.MinValue;
 
-                case DataTypes.USINT:
+                case DataTypes.VT_UI1:
                     return 0.0;
 
-                case DataTypes.UINT:
+                case DataTypes.VT_UI2:
                     return 0.0;
 
-                case DataTypes.UDINT:
-                case DataTypes.TIME_OF_DAY:
+                case DataTypes.VT_UI4:
+                case DataTypes.VT_UINT:
                     return 0.0;
 
-                case DataTypes.BOOL:
+                case DataTypes.VT_BOOL:
                     return 0.0;
                 default:
                     return 0;
@@ -600,33 +600,33 @@ namespace MelveLor.Forms.Internals
         {
             switch (dataType)
             {
-                case DataTypes.SINT:
+                case DataTypes.VT_I1:
                     return (double)System.SByte.MaxValue;
 
-                case DataTypes.INT:
+                case DataTypes.VT_I2:
                     return (double)System.Int16.MaxValue;
 
-                case DataTypes.DINT:
-                case DataTypes.DATE_AND_TIME:
+                case DataTypes.VT_I4:
+                case DataTypes.VT_DATE:
                     return (double)System.Int32.MaxValue;
 
-                case DataTypes.REAL4:
+                case DataTypes.VT_R4:
                     return (double)System.Single.MaxValue;
 
-                case DataTypes.REAL8:
+                case DataTypes.VT_R8:
                     return (double)System.Double.MaxValue;
 
-                case DataTypes.USINT:
+                case DataTypes.VT_UI1:
                     return (double)System.Byte.MaxValue;
 
-                case DataTypes.UINT:
+                case DataTypes.VT_UI2:
                     return (double)System.UInt16.MaxValue;
 
-                case DataTypes.UDINT:
-                case DataTypes.TIME_OF_DAY:
+                case DataTypes.VT_UI4:
+                case DataTypes.VT_UINT:
                     return (double)System.UInt32.MaxValue;
 
-                case DataTypes.BOOL:
+                case DataTypes.VT_BOOL:
                     return 1;
             }
 
@@ -748,28 +748,28 @@ namespace MelveLor.Forms.Internals
 		private void InitializeComponent()
 		{
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FNumPad320x240));
-            this.cmd0 = new MelveLor.Forms.Internals.CommandButton();
-            this.cmdDecSep = new MelveLor.Forms.Internals.CommandButton();
-            this.cmd1 = new MelveLor.Forms.Internals.CommandButton();
-            this.cmd2 = new MelveLor.Forms.Internals.CommandButton();
-            this.cmd4 = new MelveLor.Forms.Internals.CommandButton();
-            this.cmd7 = new MelveLor.Forms.Internals.CommandButton();
-            this.cmd5 = new MelveLor.Forms.Internals.CommandButton();
-            this.cmd8 = new MelveLor.Forms.Internals.CommandButton();
-            this.cmd9 = new MelveLor.Forms.Internals.CommandButton();
-            this.cmd6 = new MelveLor.Forms.Internals.CommandButton();
-            this.cmd3 = new MelveLor.Forms.Internals.CommandButton();
-            this.cmdSign = new MelveLor.Forms.Internals.CommandButton();
-            this.cmdEnter = new MelveLor.Forms.Internals.CommandButton();
-            this.cmdExponent = new MelveLor.Forms.Internals.CommandButton();
-            this.lblCaption = new MelveLor.Forms.Internals.Label();
-            this.vouMinValue = new MelveLor.Forms.Internals.VarOut();
-            this.vouMaxValue = new MelveLor.Forms.Internals.VarOut();
+            this.cmd0 = new MelveLor.Forms.CommandButton();
+            this.cmdDecSep = new MelveLor.Forms.CommandButton();
+            this.cmd1 = new MelveLor.Forms.CommandButton();
+            this.cmd2 = new MelveLor.Forms.CommandButton();
+            this.cmd4 = new MelveLor.Forms.CommandButton();
+            this.cmd7 = new MelveLor.Forms.CommandButton();
+            this.cmd5 = new MelveLor.Forms.CommandButton();
+            this.cmd8 = new MelveLor.Forms.CommandButton();
+            this.cmd9 = new MelveLor.Forms.CommandButton();
+            this.cmd6 = new MelveLor.Forms.CommandButton();
+            this.cmd3 = new MelveLor.Forms.CommandButton();
+            this.cmdSign = new MelveLor.Forms.CommandButton();
+            this.cmdEnter = new MelveLor.Forms.CommandButton();
+            this.cmdExponent = new MelveLor.Forms.CommandButton();
+            this.lblCaption = new MelveLor.Forms.Label();
+            this.vouMinValue = new MelveLor.Forms.VarOut();
+            this.vouMaxValue = new MelveLor.Forms.VarOut();
             this.numEdit = new MelveLor.Forms.Internals.NumEdit();
-            this.lbInputBack = new MelveLor.Forms.Internals.Label();
-            this.lbUnit = new MelveLor.Forms.Internals.Label();
-            this.cmdClear = new MelveLor.Forms.Internals.CommandButton();
-            this.cmdEsc = new MelveLor.Forms.Internals.CommandButton();
+            this.lbInputBack = new MelveLor.Forms.Label();
+            this.lbUnit = new MelveLor.Forms.Label();
+            this.cmdClear = new MelveLor.Forms.CommandButton();
+            this.cmdEsc = new MelveLor.Forms.CommandButton();
             this.pnlPicLimitMin = new System.Windows.Forms.Panel();
             this.pnlPicLimitMax = new System.Windows.Forms.Panel();
             ((System.ComponentModel.ISupportInitialize)(this.cmd0)).BeginInit();

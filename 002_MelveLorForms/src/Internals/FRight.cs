@@ -75,7 +75,7 @@ namespace MelveLor.Forms.Internals
 			((System.ComponentModel.ISupportInitialize)(this.lvwGroups)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.chkActive)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.vinComment)).BeginInit();
-			this.grpBorder.Border.Style = MelveLor.BorderStyle.ButtonUp;
+			this.grpBorder.Border.Style = MelveLor.Forms.BorderStyle.ButtonUp;
 			this.grpBorder.Controls.Add(this.grp);
 			this.grpBorder.Controls.Add(this.tabControl1);
 			this.grpBorder.Controls.Add(this.cmdOK);
@@ -83,9 +83,9 @@ namespace MelveLor.Forms.Internals
 			this.grpBorder.Controls.Add(this.cmdClose2);
 			this.grpBorder.Controls.Add(this.lblCaption);
 			this.grpBorder.Location = new System.Drawing.Point(0, 0);
-			this.grpBorder.TextAlign = MelveLor.ContentAlign.TopLeft;
-			this.grp.Border.Style = MelveLor.BorderStyle.GroupBox;
-			this.grp.TextAlign = MelveLor.ContentAlign.TopLeft;
+			this.grpBorder.TextAlign = MelveLor.Forms.ContentAlign.TopLeft;
+			this.grp.Border.Style = MelveLor.Forms.BorderStyle.GroupBox;
+			this.grp.TextAlign = MelveLor.Forms.ContentAlign.TopLeft;
 			this.cmdOK.LocalizedText.Text = "cmdOK";
 			this.cmdOK.LocalizedText.TextGroup = "Dialogs.Common";
 			this.cmdOK.LocalizedText.TextType = MelveLor.LanguageSwitching.TextTypes.Standard;
@@ -102,12 +102,12 @@ namespace MelveLor.Forms.Internals
 			this.cmdClose2.LocalizedText.Text = "x";
 			DialogsHelper.ResizeControl(this.cmdClose2, config);
 			this.lblCaption.BackColor = SystemColors.ActiveCaption;
-			this.lblCaption.Border.Style = MelveLor.BorderStyle.None;
+			this.lblCaption.Border.Style = MelveLor.Forms.BorderStyle.None;
 			this.lblCaption.ForeColor = SystemColors.ActiveCaptionText;
 			this.lblCaption.LocalizedText.Text = "capAddRight";
 			this.lblCaption.LocalizedText.TextGroup = "Dialogs.UserManagement";
 			this.lblCaption.LocalizedText.TextType = MelveLor.LanguageSwitching.TextTypes.Standard;
-			this.lblCaption.TextAlign = MelveLor.ContentAlign.MiddleLeft;
+			this.lblCaption.TextAlign = MelveLor.Forms.ContentAlign.MiddleLeft;
 			this.lblCaption.MouseDown	+= new System.Windows.Forms.MouseEventHandler(this.lblCaption_MouseDown);
 			this.lblCaption.MouseMove	+= new System.Windows.Forms.MouseEventHandler(this.lblCaption_MouseMove);
 			this.lblCaption.MouseUp		+= new System.Windows.Forms.MouseEventHandler(this.lblCaption_MouseUp);
@@ -120,62 +120,62 @@ namespace MelveLor.Forms.Internals
 			this.tabControl1.TabPages.AddRange(new MelveLor.Forms.Internals.Embedded.WinForms.TabPage[] {
 																											  this.tabPage1,
 																											  this.tabPage2});
-			this.tabControl1.TabPosition = MelveLor.TabPositions.Top;
-			this.tabControl1.TabReactivationMode = MelveLor.TabReactivationModes.NoSelection;
+			this.tabControl1.TabPosition = MelveLor.Forms.TabPositions.Top;
+			this.tabControl1.TabReactivationMode = MelveLor.Forms.TabReactivationModes.NoSelection;
 			DialogsHelper.ResizeControl(this.tabControl1, config);
 			this.tabPage1.Tab.LocalizedText.Text = "tpgStandard";
 			this.tabPage1.Tab.LocalizedText.TextGroup = "Dialogs.UserManagement";
 			this.tabPage1.Tab.LocalizedText.TextType = MelveLor.LanguageSwitching.TextTypes.Standard;
-			this.tabPage1.Tab.TextAlign = MelveLor.ContentAlign.MiddleCenter;
+			this.tabPage1.Tab.TextAlign = MelveLor.Forms.ContentAlign.MiddleCenter;
 			this.tabPage1.Tab.UseMnemonic = false;
 			this.tabPage2.Tab.LocalizedText.Text = "tpgExtended";
 			this.tabPage2.Tab.LocalizedText.TextGroup = "Dialogs.UserManagement";
 			this.tabPage2.Tab.LocalizedText.TextType = MelveLor.LanguageSwitching.TextTypes.Standard;
-			this.tabPage2.Tab.TextAlign = MelveLor.ContentAlign.MiddleCenter;
+			this.tabPage2.Tab.TextAlign = MelveLor.Forms.ContentAlign.MiddleCenter;
 			this.tabPage2.Tab.UseMnemonic = false;
-			this.vinName.Border.Style = MelveLor.BorderStyle.None;
+			this.vinName.Border.Style = MelveLor.Forms.BorderStyle.None;
 			this.vinName.FocusNext = true;
-			this.vinName.Label.Border.Style = MelveLor.BorderStyle.None;
+			this.vinName.Label.Border.Style = MelveLor.Forms.BorderStyle.None;
 			this.vinName.Label.ForeColor = SystemColors.WindowText;
 			this.vinName.Label.Text.Text = "lblName";
 			this.vinName.Label.Text.TextGroup = "Dialogs.UserManagement";
 			this.vinName.Label.Text.TextType = MelveLor.LanguageSwitching.TextTypes.Standard;
 			this.vinName.Label.TextAlign = HorizontalAlignment.Right;
 			this.vinName.Padding = 0;
-			this.vinName.RegionLayout = MelveLor.VarInRegionLayouts.LabelLeft;
+			this.vinName.RegionLayout = MelveLor.Forms.VarInRegionLayouts.LabelLeft;
 			this.vinName.RestoreOnLostFocus = false;
 			this.vinName.TextAlign = HorizontalAlignment.Left;
 			this.vinName.VWItem.Name = "__UNLINKED_BSTR";
 			DialogsHelper.ResizeControl(this.vinName, config);
 			this.lvwGroups.Columns.AddRange(new MelveLor.Forms.Internals.Embedded.WinForms.ListViewBaseColumn[] {
-																													  new MelveLor.Forms.Internals.Embedded.WinForms.ListViewCheckBoxColumn("", "", MelveLor.LanguageSwitching.TextTypes.Any, "Selected", 40, HorizontalAlignment.Left, MelveLor.ColumnTypes.CheckBox, true, true, ((short)(36)), true),
-																													  new MelveLor.Forms.Internals.Embedded.WinForms.ListViewTextColumn("hdrUserGroups", "Dialogs.UserManagement", MelveLor.LanguageSwitching.TextTypes.Standard, "UserGroup", 352, HorizontalAlignment.Left, MelveLor.ColumnTypes.Text, true, true)});
+																													  new MelveLor.Forms.Internals.Embedded.WinForms.ListViewCheckBoxColumn("", "", MelveLor.LanguageSwitching.TextTypes.Any, "Selected", 40, HorizontalAlignment.Left, MelveLor.Forms.ColumnTypes.CheckBox, true, true, ((short)(36)), true),
+																													  new MelveLor.Forms.Internals.Embedded.WinForms.ListViewTextColumn("hdrUserGroups", "Dialogs.UserManagement", MelveLor.LanguageSwitching.TextTypes.Standard, "UserGroup", 352, HorizontalAlignment.Left, MelveLor.Forms.ColumnTypes.Text, true, true)});
 			this.lvwGroups.ItemAutoHeight = true;
 			this.lvwGroups.ScrollBarProperties.ShowEndButtons = true;
 			this.lvwGroups.ScrollBarProperties.ShowPageButtons = true;
-			this.lvwGroups.ScrollBarProperties.Visibility = MelveLor.ScrollBarVisibility.Both;
+			this.lvwGroups.ScrollBarProperties.Visibility = MelveLor.Forms.ScrollBarVisibility.Both;
 			this.lvwGroups.SuspendResize = false;
 			DialogsHelper.ResizeControl(this.lvwGroups, config);
-			this.chkActive.CheckAlign = MelveLor.CheckAlignment.Right;
+			this.chkActive.CheckAlign = MelveLor.Forms.CheckAlignment.Right;
 			this.chkActive.LocalizedText.Text = "chkRightActive";
 			this.chkActive.LocalizedText.TextGroup = "Dialogs.UserManagement";
 			this.chkActive.LocalizedText.TextType = MelveLor.LanguageSwitching.TextTypes.Standard;
-			this.chkActive.TextAlign = MelveLor.ContentAlign.MiddleRight;
+			this.chkActive.TextAlign = MelveLor.Forms.ContentAlign.MiddleRight;
 			this.chkActive.VWItem.Name = "__UNLINKED_BOOL";
 			// Hidden inputs still exist, but the height calculation and placement below skip their
 			// rows when the config flag is off.
 			this.chkActive.Visible = config.m_ConfigRightDialog.InputActive;
 			DialogsHelper.ResizeControl(this.chkActive, config);
-			this.vinComment.Border.Style = MelveLor.BorderStyle.None;
+			this.vinComment.Border.Style = MelveLor.Forms.BorderStyle.None;
 			this.vinComment.FocusNext = true;
-			this.vinComment.Label.Border.Style = MelveLor.BorderStyle.None;
+			this.vinComment.Label.Border.Style = MelveLor.Forms.BorderStyle.None;
 			this.vinComment.Label.ForeColor = SystemColors.WindowText;
 			this.vinComment.Label.Text.Text = "lblComment";
 			this.vinComment.Label.Text.TextGroup = "Dialogs.UserManagement";
 			this.vinComment.Label.Text.TextType = MelveLor.LanguageSwitching.TextTypes.Standard;
 			this.vinComment.Label.TextAlign = HorizontalAlignment.Right;
 			this.vinComment.Padding = 0;
-			this.vinComment.RegionLayout = MelveLor.VarInRegionLayouts.LabelLeft;
+			this.vinComment.RegionLayout = MelveLor.Forms.VarInRegionLayouts.LabelLeft;
 			this.vinComment.RestoreOnLostFocus = false;
 			this.vinComment.TextAlign = HorizontalAlignment.Left;
 			this.vinComment.VWItem.Name = "__UNLINKED_BSTR";

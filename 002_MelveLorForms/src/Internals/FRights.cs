@@ -62,7 +62,7 @@ namespace MelveLor.Forms.Internals
       // 
       // grpBorder
       // 
-      this.grpBorder.Border.Style = MelveLor.BorderStyle.ButtonUp;
+      this.grpBorder.Border.Style = MelveLor.Forms.BorderStyle.ButtonUp;
       this.grpBorder.Controls.Add(this.lvwRights);
       this.grpBorder.Controls.Add(this.cmdAdd);
       this.grpBorder.Controls.Add(this.cmdChange);
@@ -84,7 +84,7 @@ namespace MelveLor.Forms.Internals
       // lblCaption
       // 
       this.lblCaption.BackColor = System.Drawing.SystemColors.ActiveCaption;
-      this.lblCaption.Border.Style = MelveLor.BorderStyle.None;
+      this.lblCaption.Border.Style = MelveLor.Forms.BorderStyle.None;
       this.lblCaption.ForeColor = System.Drawing.SystemColors.ActiveCaptionText;
       this.lblCaption.LocalizedText.Text = "capRightsOverview";
       this.lblCaption.LocalizedText.TextGroup = "Dialogs.UserManagement";
@@ -161,7 +161,7 @@ namespace MelveLor.Forms.Internals
       this.lvwRights.ItemAutoHeight = true;
       this.lvwRights.ScrollBarProperties.ShowEndButtons = true;
       this.lvwRights.ScrollBarProperties.ShowPageButtons = true;
-      this.lvwRights.ScrollBarProperties.Visibility = MelveLor.ScrollBarVisibility.Both;
+      this.lvwRights.ScrollBarProperties.Visibility = MelveLor.Forms.ScrollBarVisibility.Both;
       this.lvwRights.SuspendResize = false;
       this.lvwRights.SelectedIndexChanged += new SelectedIndexChangedEventHandler(this.lvwRights_SelectedIndexChanged);
       this.lvwRights.Columns["Active"].Visible = config.m_ConfigRightsDialog.ColumnActive;

@@ -212,7 +212,7 @@ namespace MelveLor.Forms.Internals
       this.lvwRights.BackColorItemEven = System.Drawing.SystemColors.Info;
       this.lvwRights.BackColorItemOdd = System.Drawing.SystemColors.Window;
       this.lvwRights.BackColorSelected = System.Drawing.SystemColors.Highlight;
-      this.lvwRights.Columns.AddRange(new MelveLor.Forms.ListViewBaseColumn[] {
+      this.lvwRights.Columns.AddRange(new MelveLor.Forms.Internals.ListViewBaseColumn[] {
             new MelveLor.Forms.ListViewCheckBoxColumn("", "", MelveLor.LanguageSwitching.TextTypes.Specific, "Selected", 40, System.Windows.Forms.HorizontalAlignment.Left, MelveLor.Forms.ColumnTypes.CheckBox, true, true, ((short)(36)), true),
             new MelveLor.Forms.ListViewTextColumn("hdrRights", "Dialogs.UserManagement", MelveLor.LanguageSwitching.TextTypes.Resource, "Name", 352, System.Windows.Forms.HorizontalAlignment.Left, MelveLor.Forms.ColumnTypes.Text, true, true)});
       this.lvwRights.ForeColorItemEven = System.Drawing.SystemColors.InfoText;

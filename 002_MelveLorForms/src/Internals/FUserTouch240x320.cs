@@ -251,20 +251,20 @@ namespace MelveLor.Forms.Internals
     private void InitializeComponent()
     {
 	  	System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FUserTouch240x320));
-		this.cmdOK = new MelveLor.Forms.Internals.CommandButton();
-		this.lblState = new MelveLor.Forms.Internals.Label();
-		this.cboState = new MelveLor.Forms.Internals.ComboBox();
-		this.vinFullName = new MelveLor.Forms.Internals.VarIn();
-		this.cboUserGroups = new MelveLor.Forms.Internals.ComboBox();
-		this.lblUserGroup = new MelveLor.Forms.Internals.Label();
-		this.vinName = new MelveLor.Forms.Internals.VarIn();
-		this.cmdClose = new MelveLor.Forms.Internals.CommandButton();
-		this.lblCaption = new MelveLor.Forms.Internals.Label();
-		this.tab = new MelveLor.Forms.Internals.TabControl();
-		this.tpgExtended = new MelveLor.Forms.Internals.TabPage();
-		this.vinRepeatPassword = new MelveLor.Forms.Internals.VarIn();
-		this.vinPassword = new MelveLor.Forms.Internals.VarIn();
-		this.tpgStandard = new MelveLor.Forms.Internals.TabPage();
+		this.cmdOK = new MelveLor.Forms.CommandButton();
+		this.lblState = new MelveLor.Forms.Label();
+		this.cboState = new MelveLor.Forms.ComboBox();
+		this.vinFullName = new MelveLor.Forms.VarIn();
+		this.cboUserGroups = new MelveLor.Forms.ComboBox();
+		this.lblUserGroup = new MelveLor.Forms.Label();
+		this.vinName = new MelveLor.Forms.VarIn();
+		this.cmdClose = new MelveLor.Forms.CommandButton();
+		this.lblCaption = new MelveLor.Forms.Label();
+		this.tab = new MelveLor.Forms.TabControl();
+		this.tpgExtended = new MelveLor.Forms.TabPage();
+		this.vinRepeatPassword = new MelveLor.Forms.VarIn();
+		this.vinPassword = new MelveLor.Forms.VarIn();
+		this.tpgStandard = new MelveLor.Forms.TabPage();
 		((System.ComponentModel.ISupportInitialize)(this.cmdOK)).BeginInit();
 		((System.ComponentModel.ISupportInitialize)(this.lblState)).BeginInit();
 		((System.ComponentModel.ISupportInitialize)(this.cboState)).BeginInit();
@@ -321,7 +321,7 @@ namespace MelveLor.Forms.Internals
 		this.cboState.ScrollBarProperties.BackColorThumb = System.Drawing.SystemColors.Control;
 		this.cboState.ScrollBarProperties.ForeColorButton = System.Drawing.SystemColors.ControlText;
 		this.cboState.ScrollBarProperties.ForeColorButtonDisabled = System.Drawing.SystemColors.GrayText;
-		this.cboState.ScrollBarProperties.Visibility = MelveLor.Forms.Internals.ScrollBarVisibility.Both;
+		this.cboState.ScrollBarProperties.Visibility = MelveLor.Forms.ScrollBarVisibility.Both;
 		this.cboState.ScrollBarProperties.Width = 20;
 		this.cboState.Size = new System.Drawing.Size(222, 40);
 		this.cboState.TabIndex = 8;
@@ -367,7 +367,7 @@ namespace MelveLor.Forms.Internals
 		this.cboUserGroups.ScrollBarProperties.BackColorThumb = System.Drawing.SystemColors.Control;
 		this.cboUserGroups.ScrollBarProperties.ForeColorButton = System.Drawing.SystemColors.ControlText;
 		this.cboUserGroups.ScrollBarProperties.ForeColorButtonDisabled = System.Drawing.SystemColors.GrayText;
-		this.cboUserGroups.ScrollBarProperties.Visibility = MelveLor.Forms.Internals.ScrollBarVisibility.Both;
+		this.cboUserGroups.ScrollBarProperties.Visibility = MelveLor.Forms.ScrollBarVisibility.Both;
 		this.cboUserGroups.ScrollBarProperties.Width = 20;
 		this.cboUserGroups.Size = new System.Drawing.Size(222, 40);
 		this.cboUserGroups.TabIndex = 4;
@@ -454,10 +454,10 @@ namespace MelveLor.Forms.Internals
 		this.tab.Name = "tab";
 		this.tab.ScrollButtonSize = 25;
 		this.tab.Size = new System.Drawing.Size(234, 260);
-		this.tab.TabControlStyle = MelveLor.Forms.Internals.TabControlStyle.Normal;
+		this.tab.TabControlStyle = MelveLor.Forms.TabControlStyle.Normal;
 		this.tab.TabIndex = 19;
 		this.tab.TabMinSize = new System.Drawing.Size(40, 40);
-		this.tab.TabPages.AddRange(new MelveLor.Forms.Internals.TabPage[] {
+		this.tab.TabPages.AddRange(new MelveLor.Forms.TabPage[] {
 																				 this.tpgStandard,
 																				 this.tpgExtended});
 		// 

@@ -7,20 +7,20 @@ namespace MelveLor.Forms.Internals
 		private FUserTouch320x240.DialogType mDialogType;
 
 		private System.ComponentModel.IContainer components;
-		private Internals.CommandButton cmdOK;
-		private Internals.VarIn vinFullName;
-		private Internals.ComboBox cboUserGroups;
-		private Internals.Label lblUserGroup;
-		private Internals.Label lblState;
-		private Internals.VarIn vinName;
-		private Internals.ComboBox cboState;
-		private Internals.CommandButton cmdClose;
-		private Internals.Label lblCaption;
-		private Internals.TabControl tab;
-		private Internals.TabPage tpgStandard;
-		private Internals.TabPage tpgExtended;
-		private Internals.VarIn vinRepeatPassword;
-		private Internals.VarIn vinPassword;
+		private MelveLor.Forms.CommandButton cmdOK;
+		private MelveLor.Forms.VarIn vinFullName;
+		private MelveLor.Forms.ComboBox cboUserGroups;
+		private MelveLor.Forms.Label lblUserGroup;
+		private MelveLor.Forms.Label lblState;
+		private MelveLor.Forms.VarIn vinName;
+		private MelveLor.Forms.ComboBox cboState;
+		private MelveLor.Forms.CommandButton cmdClose;
+		private MelveLor.Forms.Label lblCaption;
+		private MelveLor.Forms.TabControl tab;
+		private MelveLor.Forms.TabPage tpgStandard;
+		private MelveLor.Forms.TabPage tpgExtended;
+		private MelveLor.Forms.VarIn vinRepeatPassword;
+		private MelveLor.Forms.VarIn vinPassword;
 
 		private enum DialogType
 		{
@@ -51,9 +51,9 @@ namespace MelveLor.Forms.Internals
 			FUserTouch320x240 uc = new FUserTouch320x240();
 			uc.lblCaption.LocalizedText.Text = "capAddUser";
 			uc.mDialogType = FUserTouch320x240.DialogType.Add;
-			uc.cboState.Items.Add(LanguageSwitching.Localization.GetText(LanguageSwitching.TextTypes.Constant, "Dialogs.UserManagement.UserStates.Deactivated"), MelveLor.UserManagement.UserStates.Deactivated);
-			uc.cboState.Items.Add(LanguageSwitching.Localization.GetText(LanguageSwitching.TextTypes.Constant, "Dialogs.UserManagement.UserStates.Active"), MelveLor.UserManagement.UserStates.Active);
-			uc.cboState.Items.Add(LanguageSwitching.Localization.GetText(LanguageSwitching.TextTypes.Constant, "Dialogs.UserManagement.UserStates.PasswordExpired"), MelveLor.UserManagement.UserStates.ChangePasswordRequired);
+			uc.cboState.Items.Add(MelveLor.LanguageSwitching.Localization.GetText(MelveLor.LanguageSwitching.TextTypes.Constant, "Dialogs.UserManagement.UserStates.Deactivated"), MelveLor.UserManagement.UserStates.Deactivated);
+			uc.cboState.Items.Add(MelveLor.LanguageSwitching.Localization.GetText(MelveLor.LanguageSwitching.TextTypes.Constant, "Dialogs.UserManagement.UserStates.Active"), MelveLor.UserManagement.UserStates.Active);
+			uc.cboState.Items.Add(MelveLor.LanguageSwitching.Localization.GetText(MelveLor.LanguageSwitching.TextTypes.Constant, "Dialogs.UserManagement.UserStates.PasswordExpired"), MelveLor.UserManagement.UserStates.ChangePasswordRequired);
 			uc.cboState.SelectedIndex = 2;
 			if (uc.ShowDialog() != System.Windows.Forms.DialogResult.OK)
 				uc.mUser = null;
@@ -69,10 +69,10 @@ namespace MelveLor.Forms.Internals
 
 			uc.lblCaption.LocalizedText.Text = "capChangeUser";
 			uc.mDialogType = FUserTouch320x240.DialogType.Change;
-			uc.cboState.Items.Add(LanguageSwitching.Localization.GetText(LanguageSwitching.TextTypes.Constant, "Dialogs.UserManagement.UserStates.Deactivated"), MelveLor.UserManagement.UserStates.Deactivated);
-			uc.cboState.Items.Add(LanguageSwitching.Localization.GetText(LanguageSwitching.TextTypes.Constant, "Dialogs.UserManagement.UserStates.Active"), MelveLor.UserManagement.UserStates.Active);
-			uc.cboState.Items.Add(LanguageSwitching.Localization.GetText(LanguageSwitching.TextTypes.Constant, "Dialogs.UserManagement.UserStates.Invalidated"), MelveLor.UserManagement.UserStates.Invalidated);
-			uc.cboState.Items.Add(LanguageSwitching.Localization.GetText(LanguageSwitching.TextTypes.Constant, "Dialogs.UserManagement.UserStates.PasswordExpired"), MelveLor.UserManagement.UserStates.ChangePasswordRequired);
+			uc.cboState.Items.Add(MelveLor.LanguageSwitching.Localization.GetText(MelveLor.LanguageSwitching.TextTypes.Constant, "Dialogs.UserManagement.UserStates.Deactivated"), MelveLor.UserManagement.UserStates.Deactivated);
+			uc.cboState.Items.Add(MelveLor.LanguageSwitching.Localization.GetText(MelveLor.LanguageSwitching.TextTypes.Constant, "Dialogs.UserManagement.UserStates.Active"), MelveLor.UserManagement.UserStates.Active);
+			uc.cboState.Items.Add(MelveLor.LanguageSwitching.Localization.GetText(MelveLor.LanguageSwitching.TextTypes.Constant, "Dialogs.UserManagement.UserStates.Invalidated"), MelveLor.UserManagement.UserStates.Invalidated);
+			uc.cboState.Items.Add(MelveLor.LanguageSwitching.Localization.GetText(MelveLor.LanguageSwitching.TextTypes.Constant, "Dialogs.UserManagement.UserStates.PasswordExpired"), MelveLor.UserManagement.UserStates.ChangePasswordRequired);
 
 			uc.vinPassword.Label.Text.TextGroup = "";
 			uc.vinPassword.Label.Text.Text = " ";
@@ -84,7 +84,7 @@ namespace MelveLor.Forms.Internals
 				uc.vinName.Enabled = false;
 				uc.vinFullName.VWItem.EditableValue = uc.mUser.FullName;
 				uc.vinFullName.Enabled = false;
-				foreach (Internals.ListItem li in uc.cboUserGroups.Items)
+				foreach (MelveLor.Forms.ListItem li in uc.cboUserGroups.Items)
 				{
 					if ((string)li.Tag == uc.mUser.GroupName)
 					{
@@ -143,7 +143,7 @@ namespace MelveLor.Forms.Internals
 						else
 						{
 							FMessageBox.Show(new ConfigDialogs(),
-												LanguageSwitching.Localization.GetText(LanguageSwitching.TextTypes.Constant, "Dialogs.UserManagement.AddUserSuccess."),
+												MelveLor.LanguageSwitching.Localization.GetText(MelveLor.LanguageSwitching.TextTypes.Constant, "Dialogs.UserManagement.AddUserSuccess."),
 												this.lblCaption.Text,
 												System.Windows.Forms.MessageBoxButtons.OK,
 												System.Windows.Forms.MessageBoxIcon.Warning);
@@ -161,7 +161,7 @@ namespace MelveLor.Forms.Internals
 						else
 						{
 							FMessageBox.Show(new ConfigDialogs(),
-												LanguageSwitching.Localization.GetText(LanguageSwitching.TextTypes.Constant, "Dialogs.UserManagement.ChangeUserSuccess."),
+												MelveLor.LanguageSwitching.Localization.GetText(MelveLor.LanguageSwitching.TextTypes.Constant, "Dialogs.UserManagement.ChangeUserSuccess."),
 												this.lblCaption.Text,
 												System.Windows.Forms.MessageBoxButtons.OK,
 												System.Windows.Forms.MessageBoxIcon.Warning);
@@ -177,7 +177,7 @@ namespace MelveLor.Forms.Internals
 			if ((string)this.vinName.VWItem.EditableValue == "")
 			{
 				FMessageBox.Show(new ConfigDialogs(),
-									LanguageSwitching.TextTypes.Constant,
+									MelveLor.LanguageSwitching.TextTypes.Constant,
 									"@Dialogs.UserManagement.AddUserSuccess.NoName",
 									this.lblCaption.Text,
 									System.Windows.Forms.MessageBoxButtons.OK,
@@ -189,7 +189,7 @@ namespace MelveLor.Forms.Internals
 			if (this.cboUserGroups.SelectedIndex < 0)
 			{
 				FMessageBox.Show(new ConfigDialogs(),
-									LanguageSwitching.TextTypes.Constant,
+									MelveLor.LanguageSwitching.TextTypes.Constant,
 									"@Dialogs.UserManagement.AddUserSuccess.NoUserGroup",
 									this.lblCaption.Text,
 									System.Windows.Forms.MessageBoxButtons.OK,
@@ -201,7 +201,7 @@ namespace MelveLor.Forms.Internals
 			if (!object.Equals((object)this.vinPassword.VWItem.EditableValue, (object)this.vinRepeatPassword.VWItem.EditableValue))
 			{
 				FMessageBox.Show(new ConfigDialogs(),
-									LanguageSwitching.TextTypes.Constant,
+									MelveLor.LanguageSwitching.TextTypes.Constant,
 									"@Dialogs.UserManagement.AddUserSuccess.PasswordsNotEqual",
 									this.lblCaption.Text,
 									System.Windows.Forms.MessageBoxButtons.OK,
@@ -234,20 +234,20 @@ namespace MelveLor.Forms.Internals
 		private void InitializeComponent()
 		{
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MelveLor.Forms.Internals.FUserTouch320x240));
-			this.cmdOK = new MelveLor.Forms.Internals.CommandButton();
-			this.lblState = new MelveLor.Forms.Internals.Label();
-			this.cboState = new MelveLor.Forms.Internals.ComboBox();
-			this.vinFullName = new MelveLor.Forms.Internals.VarIn();
-			this.cboUserGroups = new MelveLor.Forms.Internals.ComboBox();
-			this.lblUserGroup = new MelveLor.Forms.Internals.Label();
-			this.vinName = new MelveLor.Forms.Internals.VarIn();
-			this.cmdClose = new MelveLor.Forms.Internals.CommandButton();
-			this.lblCaption = new MelveLor.Forms.Internals.Label();
-			this.tab = new MelveLor.Forms.Internals.TabControl();
-			this.tpgStandard = new MelveLor.Forms.Internals.TabPage();
-			this.tpgExtended = new MelveLor.Forms.Internals.TabPage();
-			this.vinRepeatPassword = new MelveLor.Forms.Internals.VarIn();
-			this.vinPassword = new MelveLor.Forms.Internals.VarIn();
+			this.cmdOK = new MelveLor.Forms.CommandButton();
+			this.lblState = new MelveLor.Forms.Label();
+			this.cboState = new MelveLor.Forms.ComboBox();
+			this.vinFullName = new MelveLor.Forms.VarIn();
+			this.cboUserGroups = new MelveLor.Forms.ComboBox();
+			this.lblUserGroup = new MelveLor.Forms.Label();
+			this.vinName = new MelveLor.Forms.VarIn();
+			this.cmdClose = new MelveLor.Forms.CommandButton();
+			this.lblCaption = new MelveLor.Forms.Label();
+			this.tab = new MelveLor.Forms.TabControl();
+			this.tpgStandard = new MelveLor.Forms.TabPage();
+			this.tpgExtended = new MelveLor.Forms.TabPage();
+			this.vinRepeatPassword = new MelveLor.Forms.VarIn();
+			this.vinPassword = new MelveLor.Forms.VarIn();
 			((System.ComponentModel.ISupportInitialize)(this.cmdOK)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.lblState)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.cboState)).BeginInit();
@@ -272,7 +272,7 @@ namespace MelveLor.Forms.Internals
 			this.cmdOK.FontClass = "Buttons";
 			this.cmdOK.LocalizedText.Text = "cmdOK";
 			this.cmdOK.LocalizedText.TextGroup = "Dialogs.Common";
-			this.cmdOK.LocalizedText.TextType = LanguageSwitching.TextTypes.Constant;
+			this.cmdOK.LocalizedText.TextType = MelveLor.LanguageSwitching.TextTypes.Constant;
 			this.cmdOK.Location = new System.Drawing.Point(242, 2);
 			this.cmdOK.Name = "cmdOK";
 			this.cmdOK.Size = new System.Drawing.Size(36, 36);
@@ -280,16 +280,16 @@ namespace MelveLor.Forms.Internals
 			// 
 			// lblState
 			// 
-			this.lblState.Border.Style = MelveLor.Forms.Internals.BorderStyle.None;
+			this.lblState.Border.Style = MelveLor.Forms.BorderStyle.None;
 			this.lblState.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
 			this.lblState.FontClass = "Labels";
 			this.lblState.LocalizedText.Text = "lblState";
 			this.lblState.LocalizedText.TextGroup = "Dialogs.UserManagement";
-			this.lblState.LocalizedText.TextType = LanguageSwitching.TextTypes.Constant;
+			this.lblState.LocalizedText.TextType = MelveLor.LanguageSwitching.TextTypes.Constant;
 			this.lblState.Location = new System.Drawing.Point(2, 104);
 			this.lblState.Name = "lblState";
 			this.lblState.Size = new System.Drawing.Size(90, 40);
-			this.lblState.TextAlign = MelveLor.Forms.Internals.ContentAlign.MiddleRight;
+			this.lblState.TextAlign = MelveLor.Forms.ContentAlign.MiddleRight;
 			// 
 			// cboState
 			// 
@@ -305,7 +305,7 @@ namespace MelveLor.Forms.Internals
 			this.cboState.ScrollBarProperties.BackColorThumb = System.Drawing.SystemColors.Control;
 			this.cboState.ScrollBarProperties.ForeColorButton = System.Drawing.SystemColors.ControlText;
 			this.cboState.ScrollBarProperties.ForeColorButtonDisabled = System.Drawing.SystemColors.GrayText;
-			this.cboState.ScrollBarProperties.Visibility = MelveLor.Forms.Internals.ScrollBarVisibility.Both;
+			this.cboState.ScrollBarProperties.Visibility = MelveLor.Forms.ScrollBarVisibility.Both;
 			this.cboState.ScrollBarProperties.Width = 20;
 			this.cboState.Size = new System.Drawing.Size(214, 40);
 			this.cboState.TabIndex = 8;
@@ -315,27 +315,27 @@ namespace MelveLor.Forms.Internals
 			this.vinFullName.Anchor =
 				System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left
 				 | System.Windows.Forms.AnchorStyles.Right;
-			this.vinFullName.Border.Style = MelveLor.Forms.Internals.BorderStyle.None;
+			this.vinFullName.Border.Style = MelveLor.Forms.BorderStyle.None;
 			this.vinFullName.FocusNext = true;
 			this.vinFullName.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
 			this.vinFullName.FontClass = "Inputs";
-			this.vinFullName.Label.Border.Style = MelveLor.Forms.Internals.BorderStyle.None;
+			this.vinFullName.Label.Border.Style = MelveLor.Forms.BorderStyle.None;
 			this.vinFullName.Label.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
 			this.vinFullName.Label.FontClass = "Labels";
 			this.vinFullName.Label.ForeColor = System.Drawing.SystemColors.WindowText;
 			this.vinFullName.Label.SizeRatio = 0.295;
 			this.vinFullName.Label.Text.Text = "lblFullName";
 			this.vinFullName.Label.Text.TextGroup = "Dialogs.UserManagement";
-			this.vinFullName.Label.Text.TextType = LanguageSwitching.TextTypes.Constant;
+			this.vinFullName.Label.Text.TextType = MelveLor.LanguageSwitching.TextTypes.Constant;
 			this.vinFullName.Label.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 			this.vinFullName.Location = new System.Drawing.Point(4, 56);
 			this.vinFullName.Name = "vinFullName";
-			this.vinFullName.RegionLayout = MelveLor.Forms.Internals.VarInRegionLayouts.LabelLeft;
+			this.vinFullName.RegionLayout = MelveLor.Forms.VarInRegionLayouts.LabelLeft;
 			this.vinFullName.RestoreOnLostFocus = false;
 			this.vinFullName.Size = new System.Drawing.Size(302, 40);
 			this.vinFullName.TabIndex = 2;
 			this.vinFullName.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
-			this.vinFullName.Unit.Border.Style = MelveLor.Forms.Internals.BorderStyle.None;
+			this.vinFullName.Unit.Border.Style = MelveLor.Forms.BorderStyle.None;
 			this.vinFullName.Unit.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);
 			this.vinFullName.Unit.ForeColor = System.Drawing.SystemColors.WindowText;
 			this.vinFullName.Unit.SizeRatio = 0.25;
@@ -356,50 +356,50 @@ namespace MelveLor.Forms.Internals
 			this.cboUserGroups.ScrollBarProperties.BackColorThumb = System.Drawing.SystemColors.Control;
 			this.cboUserGroups.ScrollBarProperties.ForeColorButton = System.Drawing.SystemColors.ControlText;
 			this.cboUserGroups.ScrollBarProperties.ForeColorButtonDisabled = System.Drawing.SystemColors.GrayText;
-			this.cboUserGroups.ScrollBarProperties.Visibility = MelveLor.Forms.Internals.ScrollBarVisibility.Both;
+			this.cboUserGroups.ScrollBarProperties.Visibility = MelveLor.Forms.ScrollBarVisibility.Both;
 			this.cboUserGroups.ScrollBarProperties.Width = 20;
 			this.cboUserGroups.Size = new System.Drawing.Size(214, 40);
 			this.cboUserGroups.TabIndex = 4;
 			// 
 			// lblUserGroup
 			// 
-			this.lblUserGroup.Border.Style = MelveLor.Forms.Internals.BorderStyle.None;
+			this.lblUserGroup.Border.Style = MelveLor.Forms.BorderStyle.None;
 			this.lblUserGroup.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
 			this.lblUserGroup.FontClass = "Labels";
 			this.lblUserGroup.LocalizedText.Text = "lblUserGroup";
 			this.lblUserGroup.LocalizedText.TextGroup = "Dialogs.UserManagement";
-			this.lblUserGroup.LocalizedText.TextType = LanguageSwitching.TextTypes.Constant;
+			this.lblUserGroup.LocalizedText.TextType = MelveLor.LanguageSwitching.TextTypes.Constant;
 			this.lblUserGroup.Location = new System.Drawing.Point(4, 104);
 			this.lblUserGroup.Name = "lblUserGroup";
 			this.lblUserGroup.Size = new System.Drawing.Size(88, 40);
-			this.lblUserGroup.TextAlign = MelveLor.Forms.Internals.ContentAlign.MiddleRight;
+			this.lblUserGroup.TextAlign = MelveLor.Forms.ContentAlign.MiddleRight;
 			// 
 			// vinName
 			// 
 			this.vinName.Anchor =
 				System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left
 				 | System.Windows.Forms.AnchorStyles.Right;
-			this.vinName.Border.Style = MelveLor.Forms.Internals.BorderStyle.None;
+			this.vinName.Border.Style = MelveLor.Forms.BorderStyle.None;
 			this.vinName.FocusNext = true;
 			this.vinName.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
 			this.vinName.FontClass = "Inputs";
-			this.vinName.Label.Border.Style = MelveLor.Forms.Internals.BorderStyle.None;
+			this.vinName.Label.Border.Style = MelveLor.Forms.BorderStyle.None;
 			this.vinName.Label.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
 			this.vinName.Label.FontClass = "Labels";
 			this.vinName.Label.ForeColor = System.Drawing.SystemColors.WindowText;
 			this.vinName.Label.SizeRatio = 0.295;
 			this.vinName.Label.Text.Text = "lblName";
 			this.vinName.Label.Text.TextGroup = "Dialogs.UserManagement";
-			this.vinName.Label.Text.TextType = LanguageSwitching.TextTypes.Constant;
+			this.vinName.Label.Text.TextType = MelveLor.LanguageSwitching.TextTypes.Constant;
 			this.vinName.Label.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 			this.vinName.Location = new System.Drawing.Point(4, 8);
 			this.vinName.Name = "vinName";
-			this.vinName.RegionLayout = MelveLor.Forms.Internals.VarInRegionLayouts.LabelLeft;
+			this.vinName.RegionLayout = MelveLor.Forms.VarInRegionLayouts.LabelLeft;
 			this.vinName.RestoreOnLostFocus = false;
 			this.vinName.Size = new System.Drawing.Size(302, 40);
 			this.vinName.TabIndex = 1;
 			this.vinName.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
-			this.vinName.Unit.Border.Style = MelveLor.Forms.Internals.BorderStyle.None;
+			this.vinName.Unit.Border.Style = MelveLor.Forms.BorderStyle.None;
 			this.vinName.Unit.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);
 			this.vinName.Unit.ForeColor = System.Drawing.SystemColors.WindowText;
 			this.vinName.Unit.SizeRatio = 0.25;
@@ -424,17 +424,17 @@ namespace MelveLor.Forms.Internals
 				System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left
 				 | System.Windows.Forms.AnchorStyles.Right;
 			this.lblCaption.BackColor = System.Drawing.SystemColors.ActiveCaption;
-			this.lblCaption.Border.Style = MelveLor.Forms.Internals.BorderStyle.None;
+			this.lblCaption.Border.Style = MelveLor.Forms.BorderStyle.None;
 			this.lblCaption.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
 			this.lblCaption.FontClass = "Captions";
 			this.lblCaption.ForeColor = System.Drawing.SystemColors.ActiveCaptionText;
 			this.lblCaption.LocalizedText.Text = "capAddUser";
 			this.lblCaption.LocalizedText.TextGroup = "Dialogs.UserManagement";
-			this.lblCaption.LocalizedText.TextType = LanguageSwitching.TextTypes.Constant;
+			this.lblCaption.LocalizedText.TextType = MelveLor.LanguageSwitching.TextTypes.Constant;
 			this.lblCaption.Location = new System.Drawing.Point(0, 0);
 			this.lblCaption.Name = "lblCaption";
 			this.lblCaption.Size = new System.Drawing.Size(321, 40);
-			this.lblCaption.TextAlign = MelveLor.Forms.Internals.ContentAlign.MiddleLeft;
+			this.lblCaption.TextAlign = MelveLor.Forms.ContentAlign.MiddleLeft;
 			// 
 			// tab
 			// 
@@ -449,11 +449,11 @@ namespace MelveLor.Forms.Internals
 			this.tab.Name = "tab";
 			this.tab.ScrollButtonSize = 25;
 			this.tab.Size = new System.Drawing.Size(314, 188);
-			this.tab.TabControlStyle = MelveLor.Forms.Internals.TabControlStyle.Normal;
+			this.tab.TabControlStyle = MelveLor.Forms.TabControlStyle.Normal;
 			this.tab.TabIndex = 19;
 			this.tab.TabMinSize = new System.Drawing.Size(40, 40);
 			this.tab.TabPages.AddRange(
-				new MelveLor.Forms.Internals.TabPage[]
+				new MelveLor.Forms.TabPage[]
 				{this.tpgStandard,
 				this.tpgExtended
 				});
@@ -474,13 +474,13 @@ namespace MelveLor.Forms.Internals
 			this.tpgStandard.Tab.ForeColor = System.Drawing.SystemColors.ControlText;
 			this.tpgStandard.Tab.ForeColorSelected = System.Drawing.SystemColors.ControlText;
 			this.tpgStandard.Tab.Image = null;
-			this.tpgStandard.Tab.ImageAlign = MelveLor.Forms.Internals.ContentAlign.MiddleCenter;
+			this.tpgStandard.Tab.ImageAlign = MelveLor.Forms.ContentAlign.MiddleCenter;
 			this.tpgStandard.Tab.ImageSelected = null;
 			this.tpgStandard.Tab.LocalizedText.Text = "tpgStandard";
 			this.tpgStandard.Tab.LocalizedText.TextGroup = "Dialogs.UserManagement";
-			this.tpgStandard.Tab.LocalizedText.TextType = LanguageSwitching.TextTypes.Constant;
+			this.tpgStandard.Tab.LocalizedText.TextType = MelveLor.LanguageSwitching.TextTypes.Constant;
 			this.tpgStandard.Tab.Size = new System.Drawing.Size(80, 40);
-			this.tpgStandard.Tab.TextAlign = MelveLor.Forms.Internals.ContentAlign.MiddleCenter;
+			this.tpgStandard.Tab.TextAlign = MelveLor.Forms.ContentAlign.MiddleCenter;
 			this.tpgStandard.Tab.TransparentColor = System.Drawing.Color.Black;
 			this.tpgStandard.Tab.UseMnemonic = false;
 			this.tpgStandard.TabIndex = 2;
@@ -501,13 +501,13 @@ namespace MelveLor.Forms.Internals
 			this.tpgExtended.Tab.ForeColor = System.Drawing.SystemColors.ControlText;
 			this.tpgExtended.Tab.ForeColorSelected = System.Drawing.SystemColors.ControlText;
 			this.tpgExtended.Tab.Image = null;
-			this.tpgExtended.Tab.ImageAlign = MelveLor.Forms.Internals.ContentAlign.MiddleCenter;
+			this.tpgExtended.Tab.ImageAlign = MelveLor.Forms.ContentAlign.MiddleCenter;
 			this.tpgExtended.Tab.ImageSelected = null;
 			this.tpgExtended.Tab.LocalizedText.Text = "tpgExtended";
 			this.tpgExtended.Tab.LocalizedText.TextGroup = "Dialogs.UserManagement";
-			this.tpgExtended.Tab.LocalizedText.TextType = LanguageSwitching.TextTypes.Constant;
+			this.tpgExtended.Tab.LocalizedText.TextType = MelveLor.LanguageSwitching.TextTypes.Constant;
 			this.tpgExtended.Tab.Size = new System.Drawing.Size(80, 80);
-			this.tpgExtended.Tab.TextAlign = MelveLor.Forms.Internals.ContentAlign.MiddleCenter;
+			this.tpgExtended.Tab.TextAlign = MelveLor.Forms.ContentAlign.MiddleCenter;
 			this.tpgExtended.Tab.TransparentColor = System.Drawing.Color.Black;
 			this.tpgExtended.Tab.UseMnemonic = false;
 			this.tpgExtended.TabIndex = 3;
@@ -517,28 +517,28 @@ namespace MelveLor.Forms.Internals
 			this.vinRepeatPassword.Anchor =
 				System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left
 				 | System.Windows.Forms.AnchorStyles.Right;
-			this.vinRepeatPassword.Border.Style = MelveLor.Forms.Internals.BorderStyle.None;
+			this.vinRepeatPassword.Border.Style = MelveLor.Forms.BorderStyle.None;
 			this.vinRepeatPassword.FocusNext = true;
 			this.vinRepeatPassword.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
 			this.vinRepeatPassword.FontClass = "Inputs";
-			this.vinRepeatPassword.Label.Border.Style = MelveLor.Forms.Internals.BorderStyle.None;
+			this.vinRepeatPassword.Label.Border.Style = MelveLor.Forms.BorderStyle.None;
 			this.vinRepeatPassword.Label.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
 			this.vinRepeatPassword.Label.FontClass = "Labels";
 			this.vinRepeatPassword.Label.ForeColor = System.Drawing.SystemColors.WindowText;
 			this.vinRepeatPassword.Label.SizeRatio = 0.295;
 			this.vinRepeatPassword.Label.Text.Text = "lblRepeatPassword";
 			this.vinRepeatPassword.Label.Text.TextGroup = "Dialogs.UserManagement";
-			this.vinRepeatPassword.Label.Text.TextType = LanguageSwitching.TextTypes.Constant;
+			this.vinRepeatPassword.Label.Text.TextType = MelveLor.LanguageSwitching.TextTypes.Constant;
 			this.vinRepeatPassword.Label.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 			this.vinRepeatPassword.Location = new System.Drawing.Point(4, 56);
 			this.vinRepeatPassword.Name = "vinRepeatPassword";
 			this.vinRepeatPassword.PasswordChar = '•';
-			this.vinRepeatPassword.RegionLayout = MelveLor.Forms.Internals.VarInRegionLayouts.LabelLeft;
+			this.vinRepeatPassword.RegionLayout = MelveLor.Forms.VarInRegionLayouts.LabelLeft;
 			this.vinRepeatPassword.RestoreOnLostFocus = false;
 			this.vinRepeatPassword.Size = new System.Drawing.Size(302, 40);
 			this.vinRepeatPassword.TabIndex = 19;
 			this.vinRepeatPassword.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
-			this.vinRepeatPassword.Unit.Border.Style = MelveLor.Forms.Internals.BorderStyle.None;
+			this.vinRepeatPassword.Unit.Border.Style = MelveLor.Forms.BorderStyle.None;
 			this.vinRepeatPassword.Unit.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);
 			this.vinRepeatPassword.Unit.ForeColor = System.Drawing.SystemColors.WindowText;
 			this.vinRepeatPassword.Unit.SizeRatio = 0.25;
@@ -550,28 +550,28 @@ namespace MelveLor.Forms.Internals
 			this.vinPassword.Anchor =
 				System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left
 				 | System.Windows.Forms.AnchorStyles.Right;
-			this.vinPassword.Border.Style = MelveLor.Forms.Internals.BorderStyle.None;
+			this.vinPassword.Border.Style = MelveLor.Forms.BorderStyle.None;
 			this.vinPassword.FocusNext = true;
 			this.vinPassword.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
 			this.vinPassword.FontClass = "Inputs";
-			this.vinPassword.Label.Border.Style = MelveLor.Forms.Internals.BorderStyle.None;
+			this.vinPassword.Label.Border.Style = MelveLor.Forms.BorderStyle.None;
 			this.vinPassword.Label.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
 			this.vinPassword.Label.FontClass = "Labels";
 			this.vinPassword.Label.ForeColor = System.Drawing.SystemColors.WindowText;
 			this.vinPassword.Label.SizeRatio = 0.295;
 			this.vinPassword.Label.Text.Text = "lblPassword";
 			this.vinPassword.Label.Text.TextGroup = "Dialogs.UserManagement";
-			this.vinPassword.Label.Text.TextType = LanguageSwitching.TextTypes.Constant;
+			this.vinPassword.Label.Text.TextType = MelveLor.LanguageSwitching.TextTypes.Constant;
 			this.vinPassword.Label.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 			this.vinPassword.Location = new System.Drawing.Point(4, 8);
 			this.vinPassword.Name = "vinPassword";
 			this.vinPassword.PasswordChar = '•';
-			this.vinPassword.RegionLayout = MelveLor.Forms.Internals.VarInRegionLayouts.LabelLeft;
+			this.vinPassword.RegionLayout = MelveLor.Forms.VarInRegionLayouts.LabelLeft;
 			this.vinPassword.RestoreOnLostFocus = false;
 			this.vinPassword.Size = new System.Drawing.Size(302, 40);
 			this.vinPassword.TabIndex = 18;
 			this.vinPassword.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
-			this.vinPassword.Unit.Border.Style = MelveLor.Forms.Internals.BorderStyle.None;
+			this.vinPassword.Unit.Border.Style = MelveLor.Forms.BorderStyle.None;
 			this.vinPassword.Unit.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);
 			this.vinPassword.Unit.ForeColor = System.Drawing.SystemColors.WindowText;
 			this.vinPassword.Unit.SizeRatio = 0.25;

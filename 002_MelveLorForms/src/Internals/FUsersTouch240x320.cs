@@ -354,7 +354,7 @@ namespace MelveLor.Forms.Internals
             // lvwUsers
             // 
             this.lvwUsers.Anchor = (System.Windows.Forms.AnchorStyles)(System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right);
-            this.lvwUsers.Columns.AddRange(new MelveLor.Forms.ListViewBaseColumn[] {
+            this.lvwUsers.Columns.AddRange(new MelveLor.Forms.Internals.ListViewBaseColumn[] {
             new MelveLor.Forms.ListViewTextColumn("hdrName", "Dialogs.UserManagement", MelveLor.LanguageSwitching.TextTypes.Dialog, "Name", 78, System.Windows.Forms.HorizontalAlignment.Left, MelveLor.Forms.ColumnTypes.Text, true, true),
             new MelveLor.Forms.ListViewTextColumn("hdrUserGroup", "Dialogs.UserManagement", MelveLor.LanguageSwitching.TextTypes.Dialog, "UserGroup", 79, System.Windows.Forms.HorizontalAlignment.Left, MelveLor.Forms.ColumnTypes.Text, true, true),
             new MelveLor.Forms.ListViewTextColumn("hdrUserState", "Dialogs.UserManagement", MelveLor.LanguageSwitching.TextTypes.Dialog, "State", 79, System.Windows.Forms.HorizontalAlignment.Left, MelveLor.Forms.ColumnTypes.Text, true, true)});
@@ -377,7 +377,7 @@ namespace MelveLor.Forms.Internals
             this.lvwUsers.Size = new System.Drawing.Size(240, 194);
             this.lvwUsers.SuspendResize = false;
             this.lvwUsers.TabIndex = 1;
-            this.lvwUsers.SelectedIndexChanged += new MelveLor.Forms.SelectedIndexChangedEventHandler(this.lvwUsers_SelectedIndexChanged);
+            this.lvwUsers.SelectedIndexChanged += new MelveLor.Forms.Internals.SelectedIndexChangedEventHandler(this.lvwUsers_SelectedIndexChanged);
             // 
             // cmdAdd
             // 

@@ -25,34 +25,34 @@ namespace MelveLor.Forms.Internals
 
 		#region auto genereated
 		private System.ComponentModel.IContainer components;
-		private MelveLor.Forms.Internals.CommandButton cmd0;
-		private MelveLor.Forms.Internals.CommandButton cmd1;
-		private MelveLor.Forms.Internals.CommandButton cmd2;
-		private MelveLor.Forms.Internals.CommandButton cmd3;
-		private MelveLor.Forms.Internals.CommandButton cmd4;
-		private MelveLor.Forms.Internals.CommandButton cmd5;
-		private MelveLor.Forms.Internals.CommandButton cmd6;
-		private MelveLor.Forms.Internals.CommandButton cmd7;
-		private MelveLor.Forms.Internals.CommandButton cmd8;
-		private MelveLor.Forms.Internals.CommandButton cmd9;
-		private MelveLor.Forms.Internals.CommandButton cmdDel;
-		private MelveLor.Forms.Internals.CommandButton cmdEnd;
-		private MelveLor.Forms.Internals.CommandButton cmdHome;
-		private MelveLor.Forms.Internals.CommandButton cmdBack;
-		private MelveLor.Forms.Internals.CommandButton cmdEnter;
-		private MelveLor.Forms.Internals.CommandButton cmdLeft;
-		private MelveLor.Forms.Internals.CommandButton cmdRight;
-		private MelveLor.Forms.Internals.VarOut vouMinValue;
-		private MelveLor.Forms.Internals.VarOut vouMaxValue;
+		private MelveLor.Forms.CommandButton cmd0;
+		private MelveLor.Forms.CommandButton cmd1;
+		private MelveLor.Forms.CommandButton cmd2;
+		private MelveLor.Forms.CommandButton cmd3;
+		private MelveLor.Forms.CommandButton cmd4;
+		private MelveLor.Forms.CommandButton cmd5;
+		private MelveLor.Forms.CommandButton cmd6;
+		private MelveLor.Forms.CommandButton cmd7;
+		private MelveLor.Forms.CommandButton cmd8;
+		private MelveLor.Forms.CommandButton cmd9;
+		private MelveLor.Forms.CommandButton cmdDel;
+		private MelveLor.Forms.CommandButton cmdEnd;
+		private MelveLor.Forms.CommandButton cmdHome;
+		private MelveLor.Forms.CommandButton cmdBack;
+		private MelveLor.Forms.CommandButton cmdEnter;
+		private MelveLor.Forms.CommandButton cmdLeft;
+		private MelveLor.Forms.CommandButton cmdRight;
+		private MelveLor.Forms.VarOut vouMinValue;
+		private MelveLor.Forms.VarOut vouMaxValue;
 		private MelveLor.Forms.Internals.NumEdit numEdit;
-		private MelveLor.Forms.Internals.Label lblUnit;
-		private MelveLor.Forms.Internals.CommandButton cmdB;
-		private MelveLor.Forms.Internals.CommandButton cmdA;
-		private MelveLor.Forms.Internals.CommandButton cmdD;
-		private MelveLor.Forms.Internals.CommandButton cmdC;
-		private MelveLor.Forms.Internals.CommandButton cmdF;
-		private MelveLor.Forms.Internals.CommandButton cmdE;
-		private MelveLor.Forms.Internals.CommandButton cmdEsc;
+		private MelveLor.Forms.Label lblUnit;
+		private MelveLor.Forms.CommandButton cmdB;
+		private MelveLor.Forms.CommandButton cmdA;
+		private MelveLor.Forms.CommandButton cmdD;
+		private MelveLor.Forms.CommandButton cmdC;
+		private MelveLor.Forms.CommandButton cmdF;
+		private MelveLor.Forms.CommandButton cmdE;
+		private MelveLor.Forms.CommandButton cmdEsc;
 		private System.Windows.Forms.Label lbMin;
 		private System.Windows.Forms.Label lbMax;
 		#endregion
@@ -98,7 +98,7 @@ namespace MelveLor.Forms.Internals
 			// If the caller is a VarIn that writes on return and is still editing, its edit is
 			// stopped with false. This way a half-typed value does not stay pending on the caller
 			// after the pad closes.
-			Internals.VarIn IIValue = this._Control as Internals.VarIn;
+			MelveLor.Forms.VarIn IIValue = this._Control as MelveLor.Forms.VarIn;
 			if(IIValue != null)
 			{
 				if(IIValue.WriteOnReturn && IIValue.VWItem.EditState == EditStates.IsEditing)
@@ -193,7 +193,7 @@ namespace MelveLor.Forms.Internals
 		/// <param name="e"></param>
 		private void numEdit_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			MelveLor.Forms.Internals.VarIn IIValue = this._Control as MelveLor.Forms.Internals.VarIn;
+			MelveLor.Forms.VarIn IIValue = this._Control as MelveLor.Forms.VarIn;
 			if(e.KeyData == System.Windows.Forms.Keys.Return)
 			{
 				// The caller's Text is assigned on every Return. StopEdit(true) is called only for
@@ -224,7 +224,7 @@ namespace MelveLor.Forms.Internals
 		/// <param name="e"></param>
 		private void numEdit_EditStateChange(object sender, MelveLor.DataAccess.EditStateChangeEventArgs e)
 		{
-			MelveLor.Forms.Internals.VarIn IIValue = this._Control as MelveLor.Forms.Internals.VarIn;
+			MelveLor.Forms.VarIn IIValue = this._Control as MelveLor.Forms.VarIn;
 			if(IIValue != null)
 			{
 				// The caller's item is started only when numEdit is editing and the item is not
@@ -352,7 +352,7 @@ namespace MelveLor.Forms.Internals
 		{
 			//save the control let it work and give the value back to it
 			this._Control = editControl;
-			Internals.VarIn IIValue = this._Control as Internals.VarIn;
+			MelveLor.Forms.VarIn IIValue = this._Control as MelveLor.Forms.VarIn;
 
 			//set the limits according to the data type
 			LimitCheckMode limCheck = LimitCheckMode.None;
@@ -361,7 +361,7 @@ namespace MelveLor.Forms.Internals
 			double minValue = 0;
 			double maxValue = 0;
 			object editValue = 0;
-			DataTypes type = DataTypes.I4;
+			DataTypes type = DataTypes.VT_I4;
 			string text = MelveLor.LanguageSwitching.Localization.GetText(MelveLor.LanguageSwitching.TextTypes.Message, "Dialogs.TouchKeyboards.NumPad.Caption");
 			string unit = "";
 
@@ -468,14 +468,14 @@ namespace MelveLor.Forms.Internals
 			// branch in Initialize, even though the limit methods have cases for them.
 			switch (dataType)
 			{
-				case MelveLor.DataAccess.DataTypes.I2:
-				case MelveLor.DataAccess.DataTypes.I4:
-				case MelveLor.DataAccess.DataTypes.I1:
-				case MelveLor.DataAccess.DataTypes.UI1:
-				case MelveLor.DataAccess.DataTypes.UI2:
-				case MelveLor.DataAccess.DataTypes.UI4:
-				case MelveLor.DataAccess.DataTypes.S4:
-				case MelveLor.DataAccess.DataTypes.U4:
+				case MelveLor.DataAccess.DataTypes.VT_I2:
+				case MelveLor.DataAccess.DataTypes.VT_I4:
+				case MelveLor.DataAccess.DataTypes.VT_I1:
+				case MelveLor.DataAccess.DataTypes.VT_UI1:
+				case MelveLor.DataAccess.DataTypes.VT_UI2:
+				case MelveLor.DataAccess.DataTypes.VT_UI4:
+				case MelveLor.DataAccess.DataTypes.VT_INT:
+				case MelveLor.DataAccess.DataTypes.VT_UINT:
 					return true;
 				default:
 					return false;
@@ -491,16 +491,16 @@ namespace MelveLor.Forms.Internals
 		{
 			switch (dataType)
 			{
-				case MelveLor.DataAccess.DataTypes.I1:	return sbyte.MinValue;
-				case MelveLor.DataAccess.DataTypes.I2:	return Int16.MinValue;
-				case MelveLor.DataAccess.DataTypes.I4:    
-				case MelveLor.DataAccess.DataTypes.S4:	return Int32.MinValue;
-				case MelveLor.DataAccess.DataTypes.R4:	return Single.MinValue;
-				case MelveLor.DataAccess.DataTypes.R8:    return double.MinValue;
-				case MelveLor.DataAccess.DataTypes.UI1:	return 0;
-				case MelveLor.DataAccess.DataTypes.UI2:   return 0;
-				case MelveLor.DataAccess.DataTypes.UI4:
-				case MelveLor.DataAccess.DataTypes.U4:    return 0;
+				case MelveLor.DataAccess.DataTypes.VT_I1:	return sbyte.MinValue;
+				case MelveLor.DataAccess.DataTypes.VT_I2:	return Int16.MinValue;
+				case MelveLor.DataAccess.DataTypes.VT_I4:    
+				case MelveLor.DataAccess.DataTypes.VT_INT:	return Int32.MinValue;
+				case MelveLor.DataAccess.DataTypes.VT_R4:	return Single.MinValue;
+				case MelveLor.DataAccess.DataTypes.VT_R8:    return double.MinValue;
+				case MelveLor.DataAccess.DataTypes.VT_UI1:	return 0;
+				case MelveLor.DataAccess.DataTypes.VT_UI2:   return 0;
+				case MelveLor.DataAccess.DataTypes.VT_UI4:
+				case MelveLor.DataAccess.DataTypes.VT_UINT:    return 0;
 			}
 			// Any type without a case yields 0 for both minimum and maximum.
 			return 0;
@@ -515,17 +515,17 @@ namespace MelveLor.Forms.Internals
 		{
 			switch (dataType)
 			{
-				case MelveLor.DataAccess.DataTypes.I1: return sbyte.MaxValue;
-				case MelveLor.DataAccess.DataTypes.I2:	return Int16.MaxValue;
-				case MelveLor.DataAccess.DataTypes.S4:
-				case MelveLor.DataAccess.DataTypes.I4:
+				case MelveLor.DataAccess.DataTypes.VT_I1: return sbyte.MaxValue;
+				case MelveLor.DataAccess.DataTypes.VT_I2:	return Int16.MaxValue;
+				case MelveLor.DataAccess.DataTypes.VT_INT:
+				case MelveLor.DataAccess.DataTypes.VT_I4:
 					return Int32.MaxValue;	//it's 2147483647
-				case MelveLor.DataAccess.DataTypes.R4:	return Single.MaxValue;
-				case MelveLor.DataAccess.DataTypes.R8:    return double.MaxValue;
-				case MelveLor.DataAccess.DataTypes.UI1:	return byte.MaxValue;
-				case MelveLor.DataAccess.DataTypes.UI2:   return UInt16.MaxValue;
-				case MelveLor.DataAccess.DataTypes.UI4:
-				case MelveLor.DataAccess.DataTypes.U4:    return UInt32.MaxValue;	//it's 4294967295
+				case MelveLor.DataAccess.DataTypes.VT_R4:	return Single.MaxValue;
+				case MelveLor.DataAccess.DataTypes.VT_R8:    return double.MaxValue;
+				case MelveLor.DataAccess.DataTypes.VT_UI1:	return byte.MaxValue;
+				case MelveLor.DataAccess.DataTypes.VT_UI2:   return UInt16.MaxValue;
+				case MelveLor.DataAccess.DataTypes.VT_UI4:
+				case MelveLor.DataAccess.DataTypes.VT_UINT:    return UInt32.MaxValue;	//it's 4294967295
 			}
 			return 0;
 		}
@@ -537,17 +537,17 @@ namespace MelveLor.Forms.Internals
 		{
 			switch (dataType)
 			{
-				case MelveLor.DataAccess.DataTypes.I1:	return "__UNLINKED_I1";
-				case MelveLor.DataAccess.DataTypes.UI1:	return "__UNLINKED_UI1";
-				case MelveLor.DataAccess.DataTypes.I2:	
-				case MelveLor.DataAccess.DataTypes.S4:
+				case MelveLor.DataAccess.DataTypes.VT_I1:	return "__UNLINKED_I1";
+				case MelveLor.DataAccess.DataTypes.VT_UI1:	return "__UNLINKED_UI1";
+				case MelveLor.DataAccess.DataTypes.VT_I2:	
+				case MelveLor.DataAccess.DataTypes.VT_INT:
 					return "__UNLINKED_I2";
-				case MelveLor.DataAccess.DataTypes.UI2:	
-				case MelveLor.DataAccess.DataTypes.U4:
+				case MelveLor.DataAccess.DataTypes.VT_UI2:	
+				case MelveLor.DataAccess.DataTypes.VT_UINT:
 					return "__UNLINKED_UI2";
-				case MelveLor.DataAccess.DataTypes.I4:
+				case MelveLor.DataAccess.DataTypes.VT_I4:
 					return "__UNLINKED_I4";
-				case MelveLor.DataAccess.DataTypes.UI4:	
+				case MelveLor.DataAccess.DataTypes.VT_UI4:	
 					return "__UNLINKED_UI4";
 			}
 			// An empty name is returned for types without a case. Initialize calls this only after
@@ -953,7 +953,7 @@ namespace MelveLor.Forms.Internals
             vouMinValue.Location = new System.Drawing.Point(176, 32);
             vouMinValue.Margin = new System.Windows.Forms.Padding(0, 3, 3, 3);
             vouMinValue.Name = "vouMinValue";
-            vouMinValue.RegionLayout = Internals.VarOutRegionLayouts.LabelLeft;
+            vouMinValue.RegionLayout = MelveLor.Forms.VarOutRegionLayouts.LabelLeft;
             vouMinValue.Size = new System.Drawing.Size(104, 21);
             vouMinValue.Unit.Border.Style = BorderStyle.None;
             vouMinValue.Unit.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);
@@ -970,7 +970,7 @@ namespace MelveLor.Forms.Internals
             vouMaxValue.Location = new System.Drawing.Point(176, 4);
             vouMaxValue.Margin = new System.Windows.Forms.Padding(0, 3, 3, 3);
             vouMaxValue.Name = "vouMaxValue";
-            vouMaxValue.RegionLayout = Internals.VarOutRegionLayouts.LabelLeft;
+            vouMaxValue.RegionLayout = MelveLor.Forms.VarOutRegionLayouts.LabelLeft;
             vouMaxValue.Size = new System.Drawing.Size(104, 21);
             vouMaxValue.Unit.Border.Style = BorderStyle.None;
             vouMaxValue.Unit.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);

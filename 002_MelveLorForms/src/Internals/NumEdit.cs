@@ -651,9 +651,9 @@ namespace MelveLor.Forms.Internals
 
 				switch(VWItem.DataType)
 				{
-					case DataTypes.Float:
-					case DataTypes.Double:
-					case DataTypes.Any:
+					case DataTypes.VT_R4:
+					case DataTypes.VT_R8:
+					case DataTypes.VT_UINT:
 					{
 						if (Format == Forms.Format.AutoFloat || Format == Forms.Format.Scientific)
 						{
@@ -676,12 +676,12 @@ namespace MelveLor.Forms.Internals
 						}
 						break;
 					}
-					case DataTypes.UShort:
-					case DataTypes.UInteger:
-					case DataTypes.Byte:
-					case DataTypes.SByte:
-					case DataTypes.Integer:
-					case DataTypes.Short:
+					case DataTypes.VT_UI2:
+					case DataTypes.VT_UI4:
+					case DataTypes.VT_UI1:
+					case DataTypes.VT_I1:
+					case DataTypes.VT_I4:
+					case DataTypes.VT_I2:
 					default:
 						if (Format == Forms.Format.AutoFloat || Format == Forms.Format.Scientific)
 							bInput  = InsertFloat(cEntry, ref newText);
@@ -703,13 +703,13 @@ namespace MelveLor.Forms.Internals
 
 						break;
 
-					case DataTypes.String:
+					case DataTypes.VT_BSTR:
 						
 						bInput  = InsertText(cEntry, ref newText);
 						
 						break;
 
-					case DataTypes.DateTime:
+					case DataTypes.VT_DATE:
 						
 						bInput = false;
 						
@@ -744,7 +744,7 @@ namespace MelveLor.Forms.Internals
 
 		private bool IsValidCharakter(char c)
 		{
-			if (VWItem.DataType == DataTypes.String)
+			if (VWItem.DataType == DataTypes.VT_BSTR)
 			{
 				switch ((Keys)c)
 				{
@@ -1034,7 +1034,7 @@ namespace MelveLor.Forms.Internals
 			bool      bValid    = true;
 
 			// check empty strings and concatenated minus character
-			if (eDataType != DataTypes.String)
+			if (eDataType != DataTypes.VT_BSTR)
 			{
 				// A lone minus sign on a signed type counts as valid so that a number can still be
 				// typed after it; nothing is written.
@@ -1077,7 +1077,7 @@ namespace MelveLor.Forms.Internals
 			{
 				switch (eDataType)
 				{
-					case DataTypes.SByte:
+					case DataTypes.VT_I1:
 						
 						switch (m_eFormat)
 						{
@@ -1121,7 +1121,7 @@ namespace MelveLor.Forms.Internals
 
 						break;
 
-					case DataTypes.Short:
+					case DataTypes.VT_I2:
 
 						switch (m_eFormat)
 						{
@@ -1156,7 +1156,7 @@ namespace MelveLor.Forms.Internals
 
 						break;
 
-					case DataTypes.Integer:
+					case DataTypes.VT_I4:
 
 						switch (m_eFormat)
 						{
@@ -1192,7 +1192,7 @@ namespace MelveLor.Forms.Internals
 
 						break;
 
-						case DataTypes.Byte:
+						case DataTypes.VT_UI1:
 
 						switch (m_eFormat)
 						{
@@ -1228,7 +1228,7 @@ namespace MelveLor.Forms.Internals
 
 						break;
 
-					case DataTypes.UShort:
+					case DataTypes.VT_UI2:
 
 						switch (m_eFormat)
 						{
@@ -1263,7 +1263,7 @@ namespace MelveLor.Forms.Internals
 
 						break;
 
-					case DataTypes.UInteger:
+					case DataTypes.VT_UI4:
 
 						switch( m_eFormat )
 						{
@@ -1297,7 +1297,7 @@ namespace MelveLor.Forms.Internals
 						}
 						break;
 
-					case DataTypes.Float:
+					case DataTypes.VT_R4:
 						// Float and Double values are never scaled by decimal places; the parsed
 						// value is taken as it is.
 						dValue = Double.Parse(strVal, m_NumberStyle);
@@ -1305,26 +1305,26 @@ namespace MelveLor.Forms.Internals
 						objVal = f;
 						break;
 
-					case DataTypes.Double:
+					case DataTypes.VT_R8:
 						dValue = Double.Parse(strVal, m_NumberStyle);
 						objVal = dValue;
 						break;
 
-					case DataTypes.DateTime:
+					case DataTypes.VT_DATE:
 
 						bNum = false;
 						DateTime dt = DateTime.Parse(strVal);
 						objVal = dt;
 						break;
 
-					case DataTypes.String:
+					case DataTypes.VT_BSTR:
 						// For strings the length stands in as the numeric value, so limit checks
 						// compare the character count against LimitMin/LimitMax.
 						dValue = strVal.Length;
 						objVal = strVal;
 						break;
 
-					case DataTypes.Bool:
+					case DataTypes.VT_BOOL:
 						bNum = false;
 						// Bool accepts only the text "0" or "1"; anything else is rejected without
 						// raising a limit or invalid-input event.
@@ -1394,7 +1394,7 @@ namespace MelveLor.Forms.Internals
 
 				}
 			
-				if (eDataType  != DataTypes.String)
+				if (eDataType  != DataTypes.VT_BSTR)
 				{
 					// The value reported in the event is converted back to engineering units when
 					// unit conversion is active.
@@ -1584,22 +1584,22 @@ namespace MelveLor.Forms.Internals
 			{
 				switch (VWItem.DataType)
 				{
-					case DataTypes.SByte: return sbyte.MinValue;
-					case DataTypes.Short: return Int16.MinValue;
+					case DataTypes.VT_I1: return sbyte.MinValue;
+					case DataTypes.VT_I2: return Int16.MinValue;
 
-					case DataTypes.Integer:
-					case DataTypes.Int: return Int32.MinValue;
+					case DataTypes.VT_I4:
+					case DataTypes.VT_INT: return Int32.MinValue;
 
-					case DataTypes.Float:	return float.MinValue;
-					case DataTypes.Double:	return Double.MinValue;
+					case DataTypes.VT_R4:	return float.MinValue;
+					case DataTypes.VT_R8:	return Double.MinValue;
 
-					case DataTypes.Byte:	return byte.MinValue;
-					case DataTypes.UShort:	return ushort.MinValue;
+					case DataTypes.VT_UI1:	return byte.MinValue;
+					case DataTypes.VT_UI2:	return ushort.MinValue;
 
-					case DataTypes.UInteger:
-					case DataTypes.Any:		return uint.MinValue;
+					case DataTypes.VT_UI4:
+					case DataTypes.VT_UINT:		return uint.MinValue;
 
-					case DataTypes.Bool:	return 0;
+					case DataTypes.VT_BOOL:	return 0;
 				}
 
 				return 0;
@@ -1612,22 +1612,22 @@ namespace MelveLor.Forms.Internals
 			{
 				switch (VWItem.DataType)
 				{
-					case DataTypes.SByte: return SByte.MaxValue;
-					case DataTypes.Short: return Int16.MaxValue;
+					case DataTypes.VT_I1: return SByte.MaxValue;
+					case DataTypes.VT_I2: return Int16.MaxValue;
 
-					case DataTypes.Integer:
-					case DataTypes.Int: return Int32.MaxValue;
+					case DataTypes.VT_I4:
+					case DataTypes.VT_INT: return Int32.MaxValue;
 
-					case DataTypes.Float:	return float.MaxValue;
-					case DataTypes.Double:	return Double.MaxValue;
+					case DataTypes.VT_R4:	return float.MaxValue;
+					case DataTypes.VT_R8:	return Double.MaxValue;
 
-					case DataTypes.Byte:	return Byte.MaxValue;
-					case DataTypes.UShort:	return UInt16.MaxValue;
+					case DataTypes.VT_UI1:	return Byte.MaxValue;
+					case DataTypes.VT_UI2:	return UInt16.MaxValue;
 
-					case DataTypes.UInteger:
-					case DataTypes.Any:		return uint.MaxValue;
+					case DataTypes.VT_UI4:
+					case DataTypes.VT_UINT:		return uint.MaxValue;
 
-					case DataTypes.Bool:	return 1;
+					case DataTypes.VT_BOOL:	return 1;
 				}
 
 				return 0;
@@ -1674,9 +1674,9 @@ namespace MelveLor.Forms.Internals
 
 			switch( VWItem.DataType )
 			{
-				case DataTypes.SByte:
-				case DataTypes.Short:
-				case DataTypes.Integer:
+				case DataTypes.VT_I1:
+				case DataTypes.VT_I2:
+				case DataTypes.VT_I4:
 				{
 					switch (m_eFormat)
 					{
@@ -1718,9 +1718,9 @@ namespace MelveLor.Forms.Internals
 					break;
 				}
 
-				case DataTypes.Byte:
-				case DataTypes.UShort:
-				case DataTypes.UInteger:
+				case DataTypes.VT_UI1:
+				case DataTypes.VT_UI2:
+				case DataTypes.VT_UI4:
 				{
 					m_bSigned = false;
 
@@ -1757,8 +1757,8 @@ namespace MelveLor.Forms.Internals
 					break;
 				}
 
-				case DataTypes.Float:
-				case DataTypes.Double:
+				case DataTypes.VT_R4:
+				case DataTypes.VT_R8:
 				{
 					switch (m_eFormat)
 					{
@@ -1792,19 +1792,19 @@ namespace MelveLor.Forms.Internals
 				}
 
 				//for Conversions allowed because of this BOOL is managed as 1|0 and not as true | false
-				case DataTypes.Bool:
+				case DataTypes.VT_BOOL:
 
 					m_NumberStyle = NumberStyles.Number;
 					m_bSigned = false;
 					m_NumberStyle &= ~NumberStyles.AllowDecimalPoint;
 					break;
 
-				case DataTypes.String:
+				case DataTypes.VT_BSTR:
 					m_NumberStyle = NumberStyles.Number;
 					m_bSigned = true;
 					break;
 
-				case DataTypes.DateTime:
+				case DataTypes.VT_DATE:
 
 					m_bFormatError = true;
 
@@ -1827,7 +1827,7 @@ namespace MelveLor.Forms.Internals
 		{
 			if (IsEditing())
 			{
-				if (m_Item.DataType != DataTypes.String)
+				if (m_Item.DataType != DataTypes.VT_BSTR)
 				{
 					// ItemValue is already in engineering units, so limits are checked in the same
 					// units as CurrentMinLimit and CurrentMaxLimit.
@@ -1993,17 +1993,17 @@ namespace MelveLor.Forms.Internals
 		{
 			switch (dataType)
 			{
-				case DataTypes.Integer:
-				case DataTypes.Short:
-				case DataTypes.Float:
-				case DataTypes.Double:
-				case DataTypes.Bool:
-				case DataTypes.Byte:
-				case DataTypes.SByte:
-				case DataTypes.UInteger:
-				case DataTypes.UShort:
-				case DataTypes.Int:
-				case DataTypes.Any:
+				case DataTypes.VT_I4:
+				case DataTypes.VT_I2:
+				case DataTypes.VT_R4:
+				case DataTypes.VT_R8:
+				case DataTypes.VT_BOOL:
+				case DataTypes.VT_UI1:
+				case DataTypes.VT_I1:
+				case DataTypes.VT_UI4:
+				case DataTypes.VT_UI2:
+				case DataTypes.VT_INT:
+				case DataTypes.VT_UINT:
 					return true;
 				default:
 					return false;

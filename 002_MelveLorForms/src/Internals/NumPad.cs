@@ -145,7 +145,7 @@ namespace MelveLor.Forms.Internals
                {
                   // A BOOL item gets "true" for any nonzero numeric entry and "false" for zero.
                   // Text that cannot be converted also counts as zero, so it gives "false".
-                  if (varIn.VWItem.DataType == MelveLor.DataAccess.DataTypes.BOOL)
+                  if (varIn.VWItem.DataType == MelveLor.DataAccess.DataTypes.VT_BOOL)
                   {
                      double value = 0.0f;
                      try
@@ -432,7 +432,7 @@ namespace MelveLor.Forms.Internals
          // decimals and no limit check, so the limits stay at 0.
          int decPoint = 2;
          LimitCheckMode limitCheck = LimitCheckMode.None;
-         MelveLor.DataAccess.DataTypes dataType = MelveLor.DataAccess.DataTypes.R8;
+         MelveLor.DataAccess.DataTypes dataType = MelveLor.DataAccess.DataTypes.VT_R8;
          string sCaption = Localization.GetText(TextTypes.System, "Dialogs.TouchKeyboards.NumPad.Caption");
          string sUnit = "";
 
@@ -517,7 +517,7 @@ namespace MelveLor.Forms.Internals
                }
             }
 
-            if (decPoint > 0 && dataType != MelveLor.DataAccess.DataTypes.R4 && dataType != MelveLor.DataAccess.DataTypes.R8)
+            if (decPoint > 0 && dataType != MelveLor.DataAccess.DataTypes.VT_R4 && dataType != MelveLor.DataAccess.DataTypes.VT_R8)
             {
                // Integer types carry a decimal-point count, so the raw limits are scaled down to
                // the displayed value; e.g. raw limit 1500 with decPoint 2 shows as 15.00. Float
@@ -578,7 +578,7 @@ namespace MelveLor.Forms.Internals
             // The edit field is always bound to an unlinked float item, R4 only for R4 and R8 for
             // every other type, including integers and BOOL. The real data type is applied only
             // through the limits, the sign key and the decimal point.
-            if (dataType == MelveLor.DataAccess.DataTypes.R4)
+            if (dataType == MelveLor.DataAccess.DataTypes.VT_R4)
             {
                numEdit.VWItem.Name = "__UNLINKED_R4";
             }
@@ -685,17 +685,16 @@ namespace MelveLor.Forms.Internals
       {
          switch (dataType)
          {
-            case MelveLor.DataAccess.DataTypes.UINT:
-            case MelveLor.DataAccess.DataTypes.UDINT:
-            case MelveLor.DataAccess.DataTypes.R4:
-            case MelveLor.DataAccess.DataTypes.R8:
-            case MelveLor.DataAccess.DataTypes.BOOL:
-            case MelveLor.DataAccess.DataTypes.SINT:
-            case MelveLor.DataAccess.DataTypes.INT:
-            case MelveLor.DataAccess.DataTypes.DINT:
-            case MelveLor.DataAccess.DataTypes.USINT:
-            case MelveLor.DataAccess.DataTypes.DATE_AND_TIME:
-            case MelveLor.DataAccess.DataTypes.DWORD:
+            case MelveLor.DataAccess.DataTypes.VT_UI2:
+            case MelveLor.DataAccess.DataTypes.VT_UI4:
+            case MelveLor.DataAccess.DataTypes.VT_R4:
+            case MelveLor.DataAccess.DataTypes.VT_R8:
+            case MelveLor.DataAccess.DataTypes.VT_BOOL:
+            case MelveLor.DataAccess.DataTypes.VT_I1:
+            case MelveLor.DataAccess.DataTypes.VT_I2:
+            case MelveLor.DataAccess.DataTypes.VT_I4:
+            case MelveLor.DataAccess.DataTypes.VT_UI1:
+            case MelveLor.DataAccess.DataTypes.VT_DATE:
                return true;
             default:
                return false;
@@ -711,11 +710,10 @@ namespace MelveLor.Forms.Internals
       {
          switch (dataType)
          {
-            case MelveLor.DataAccess.DataTypes.BOOL:
-            case MelveLor.DataAccess.DataTypes.USINT:
-            case MelveLor.DataAccess.DataTypes.UINT:
-            case MelveLor.DataAccess.DataTypes.UDINT:
-            case MelveLor.DataAccess.DataTypes.DWORD:
+            case MelveLor.DataAccess.DataTypes.VT_BOOL:
+            case MelveLor.DataAccess.DataTypes.VT_UI1:
+            case MelveLor.DataAccess.DataTypes.VT_UI2:
+            case MelveLor.DataAccess.DataTypes.VT_UI4:
                return false;
             default:
                return true;
@@ -733,23 +731,22 @@ namespace MelveLor.Forms.Internals
          // Minimum value
          switch (dataType)
          {
-            case MelveLor.DataAccess.DataTypes.SINT:
+            case MelveLor.DataAccess.DataTypes.VT_I1:
                return SByte.MinValue;
-            case MelveLor.DataAccess.DataTypes.INT:
+            case MelveLor.DataAccess.DataTypes.VT_I2:
                return Int16.MinValue;
-            case MelveLor.DataAccess.DataTypes.DINT:
+            case MelveLor.DataAccess.DataTypes.VT_I4:
             // DATE_AND_TIME is bounded like a 32-bit signed integer.
-            case MelveLor.DataAccess.DataTypes.DATE_AND_TIME:
+            case MelveLor.DataAccess.DataTypes.VT_DATE:
                return Int32.MinValue;
-            case MelveLor.DataAccess.DataTypes.R4:
+            case MelveLor.DataAccess.DataTypes.VT_R4:
                return Single.MinValue;
-            case MelveLor.DataAccess.DataTypes.R8:
+            case MelveLor.DataAccess.DataTypes.VT_R8:
                return double.MinValue;
-            case MelveLor.DataAccess.DataTypes.USINT:
-            case MelveLor.DataAccess.DataTypes.UINT:
-            case MelveLor.DataAccess.DataTypes.UDINT:
-            case MelveLor.DataAccess.DataTypes.DWORD:
-            case MelveLor.DataAccess.DataTypes.BOOL:
+            case MelveLor.DataAccess.DataTypes.VT_UI1:
+            case MelveLor.DataAccess.DataTypes.VT_UI2:
+            case MelveLor.DataAccess.DataTypes.VT_UI4:
+            case MelveLor.DataAccess.DataTypes.VT_BOOL:
             // Unsigned types, BOOL and unknown types all have a minimum of 0.
             default:
                return 0;
@@ -766,25 +763,24 @@ namespace MelveLor.Forms.Internals
          // Maximum value
          switch (dataType)
          {
-            case MelveLor.DataAccess.DataTypes.SINT:
+            case MelveLor.DataAccess.DataTypes.VT_I1:
                return SByte.MaxValue;
-            case MelveLor.DataAccess.DataTypes.INT:
+            case MelveLor.DataAccess.DataTypes.VT_I2:
                return Int16.MaxValue;
-            case MelveLor.DataAccess.DataTypes.DINT:
-            case MelveLor.DataAccess.DataTypes.DATE_AND_TIME:
+            case MelveLor.DataAccess.DataTypes.VT_I4:
+            case MelveLor.DataAccess.DataTypes.VT_DATE:
                return Int32.MaxValue;
-            case MelveLor.DataAccess.DataTypes.R4:
+            case MelveLor.DataAccess.DataTypes.VT_R4:
                return Single.MaxValue;
-            case MelveLor.DataAccess.DataTypes.R8:
+            case MelveLor.DataAccess.DataTypes.VT_R8:
                return double.MaxValue;
-            case MelveLor.DataAccess.DataTypes.USINT:
+            case MelveLor.DataAccess.DataTypes.VT_UI1:
                return Byte.MaxValue;
-            case MelveLor.DataAccess.DataTypes.UINT:
+            case MelveLor.DataAccess.DataTypes.VT_UI2:
                return UInt16.MaxValue;
-            case MelveLor.DataAccess.DataTypes.UDINT:
-            case MelveLor.DataAccess.DataTypes.DWORD:
+            case MelveLor.DataAccess.DataTypes.VT_UI4:
                return UInt32.MaxValue;
-            case MelveLor.DataAccess.DataTypes.BOOL:
+            case MelveLor.DataAccess.DataTypes.VT_BOOL:
                return 1;
             // Unknown types get a maximum of 0, so with a minimum of 0 the range collapses to
             // zero.

@@ -22,28 +22,28 @@ namespace MelveLor.Forms.Internals
 			{
 				switch (type)
 				{
-					case DataTypes.Bool:
+					case DataTypes.VT_BOOL:
 						// Booleans always show as "1" or "0", whatever the format.
 						return (Convert.ToBoolean(val) ? "1" : "0");
-					case DataTypes.String:
+					case DataTypes.VT_BSTR:
 						return val.ToString();
-					case DataTypes.DateTime:
+					case DataTypes.VT_DATE:
 						return Convert.ToDateTime(val).ToString();
-					case DataTypes.SByte:
+					case DataTypes.VT_I1:
 						return FormatSByteString(val, format, nDecPoint, false);
-					case DataTypes.Byte:
+					case DataTypes.VT_UI1:
 						return FormatByteString(val, format, nDecPoint, false);
-					case DataTypes.Short:
+					case DataTypes.VT_I2:
 						return FormatShortString(val, format, nDecPoint, false);
-					case DataTypes.UShort:
+					case DataTypes.VT_UI2:
 						return FormatUShortString(val, format, nDecPoint, false);
-					case DataTypes.Int:
+					case DataTypes.VT_INT:
 						return FormatIntString(val, format, nDecPoint, false);
-					case DataTypes.UInt:
+					case DataTypes.VT_UINT:
 						return FormatUIntString(val, format, nDecPoint, false);
-					case DataTypes.Single:
+					case DataTypes.VT_R4:
 						return FormatFloatString(val, format, nDecPoint, false);
-					case DataTypes.Double:
+					case DataTypes.VT_R8:
 						return FormatDoubleString(val, format, nDecPoint, false);
 					default:
 						// Data types outside this switch are reported as text rather than
@@ -93,27 +93,27 @@ namespace MelveLor.Forms.Internals
 		{
 			switch (type)
 			{
-				case DataTypes.Bool:
+				case DataTypes.VT_BOOL:
 					return "0";
-				case DataTypes.String:
+				case DataTypes.VT_BSTR:
 					return "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
-				case DataTypes.DateTime:
+				case DataTypes.VT_DATE:
 					return DateTime.Now.ToString();
-				case DataTypes.SByte:
+				case DataTypes.VT_I1:
 					return FormatSByteString(0, format, nDecPoint, true);
-				case DataTypes.Byte:
+				case DataTypes.VT_UI1:
 					return FormatByteString(0, format, nDecPoint, true);
-				case DataTypes.Short:
+				case DataTypes.VT_I2:
 					return FormatShortString(0, format, nDecPoint, true);
-				case DataTypes.UShort:
+				case DataTypes.VT_UI2:
 					return FormatUShortString(0, format, nDecPoint, true);
-				case DataTypes.Int:
+				case DataTypes.VT_INT:
 					return FormatIntString(0, format, nDecPoint, true);
-				case DataTypes.UInt:
+				case DataTypes.VT_UINT:
 					return FormatUIntString(0, format, nDecPoint, true);
-				case DataTypes.Single:
+				case DataTypes.VT_R4:
 					return FormatFloatString(0, format, nDecPoint, true);
-				case DataTypes.Double:
+				case DataTypes.VT_R8:
 					return FormatDoubleString(0, format, nDecPoint, true);
 				default:
 					return "INVALID ITEM";

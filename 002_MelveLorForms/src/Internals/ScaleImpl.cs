@@ -90,7 +90,7 @@ namespace MelveLor.Forms.Internals
         private bool _AutoSizeUnit;
         private UnitLayouts _UnitLayout;
         private UnitClass _UnitClass;
-        private DataTypes _ItemDataType = DataTypes.Double;
+        private DataTypes _ItemDataType = DataTypes.VT_R8;
         private int _ItemDecPoint;
         private Format _Format;
         #endregion
@@ -2925,8 +2925,8 @@ namespace MelveLor.Forms.Internals
                         spacing = decAdd / primes[j];
                         int i1 = (int)(-Math.Floor(Math.Log10(spacing)));
                         i1 = (i1 > 0) ? i1 : 0;
-                        SizeF t1 = g.MeasureString(NumToStringConverter.FormatValueString(maxValue, DataTypes.Double, i1, _Format), this.Font);
-                        SizeF t2 = g.MeasureString(NumToStringConverter.FormatValueString(minValue, DataTypes.Double, i1, _Format), this.Font);
+                        SizeF t1 = g.MeasureString(NumToStringConverter.FormatValueString(maxValue, DataTypes.VT_R8, i1, _Format), this.Font);
+                        SizeF t2 = g.MeasureString(NumToStringConverter.FormatValueString(minValue, DataTypes.VT_R8, i1, _Format), this.Font);
                         double scaleWidth = Math.Max(t1.Width, t2.Width);
                         num = (int)((Math.Floor((maxValue + (spacing / 2)) / spacing))
                                     - Math.Ceiling((minValue + (spacing / 2)) / spacing) + 1);
@@ -3082,8 +3082,8 @@ namespace MelveLor.Forms.Internals
                     Format currentFormat = _Format == Format.Scientific ? Format.Scientific : Format.Fixed;
                     int currentDecPoint = _ItemDecPoint + (_UnitClass != null ? _UnitClass.DecPoint : 0);
 
-                    SizeF t1 = g.MeasureString(NumToStringConverter.FormatValueString(_internalMaxValue, DataTypes.Double, currentDecPoint, currentFormat), this.Font);
-                    SizeF t2 = g.MeasureString(NumToStringConverter.FormatValueString(_internalMinValue, DataTypes.Double, currentDecPoint, currentFormat), this.Font);
+                    SizeF t1 = g.MeasureString(NumToStringConverter.FormatValueString(_internalMaxValue, DataTypes.VT_R8, currentDecPoint, currentFormat), this.Font);
+                    SizeF t2 = g.MeasureString(NumToStringConverter.FormatValueString(_internalMinValue, DataTypes.VT_R8, currentDecPoint, currentFormat), this.Font);
                     double scaleWidth = Math.Max(t1.Width, t2.Width);
 
                     while (((range * scaleWidth) * _AutoAlignment.ScaleSpacing) > this._ScaleRect.Width)
@@ -3111,7 +3111,7 @@ namespace MelveLor.Forms.Internals
             {
                 for (int i = 0; i < this._ScalePoints.Count; i++)
                 {
-                    this._ScalePoints[i].Text = NumToStringConverter.FormatValueString(this._ScalePoints[i].Value, DataTypes.Double, _CalculatedDecPoint, _Format);
+                    this._ScalePoints[i].Text = NumToStringConverter.FormatValueString(this._ScalePoints[i].Value, DataTypes.VT_R8, _CalculatedDecPoint, _Format);
 
                     if (this._UnitLayout == UnitLayouts.BehindScaleValues && this._UnitRegion.IsVisible)
                     {
@@ -3127,7 +3127,7 @@ namespace MelveLor.Forms.Internals
 
                 for (int i = 0; i < this._ScalePoints.Count; i++)
                 {
-                    string s = NumToStringConverter.FormatValueString(this._ScalePoints[i].Value, DataTypes.Double, this._CalculatedDecPoint, this._Format);
+                    string s = NumToStringConverter.FormatValueString(this._ScalePoints[i].Value, DataTypes.VT_R8, this._CalculatedDecPoint, this._Format);
 
                     if (this._ScalePoints[i].Visible)
                     {
@@ -3207,7 +3207,7 @@ namespace MelveLor.Forms.Internals
                         // Now that we have the maximum amount of decimal places we can recalculate the actual strings for each scale point.
                         for (int i = 0; i < this._ScalePoints.Count; i++)
                         {
-                            this._ScalePoints[i].Text = NumToStringConverter.FormatValueString(this._ScalePoints[i].Value, DataTypes.Double, maxUnitCnt, Format.Scientific);
+                            this._ScalePoints[i].Text = NumToStringConverter.FormatValueString(this._ScalePoints[i].Value, DataTypes.VT_R8, maxUnitCnt, Format.Scientific);
 
                             if (this._UnitLayout == UnitLayouts.BehindScaleValues && this._UnitRegion.IsVisible)
                             {
@@ -3232,7 +3232,7 @@ namespace MelveLor.Forms.Internals
             {
                 // Logarithmic labels are always formatted as AutoFloat first, whatever _Format is
                 // set to.
-                string s = NumToStringConverter.FormatValueString(this._ScalePoints[i].Value, DataTypes.Double, this._CalculatedDecPoint, Format.AutoFloat);
+                string s = NumToStringConverter.FormatValueString(this._ScalePoints[i].Value, DataTypes.VT_R8, this._CalculatedDecPoint, Format.AutoFloat);
 
                 if (this._ScalePoints[i].Visible)
                 {
@@ -3301,7 +3301,7 @@ namespace MelveLor.Forms.Internals
                     // Now that we have the maximum amount of decimal places we can recalculate the actual strings for each scale point.
                     for (int i = 0; i < this._ScalePoints.Count; i++)
                     {
-                        this._ScalePoints[i].Text = NumToStringConverter.FormatValueString(this._ScalePoints[i].Value, DataTypes.Double, maxUnitCnt, Format.Scientific);
+                        this._ScalePoints[i].Text = NumToStringConverter.FormatValueString(this._ScalePoints[i].Value, DataTypes.VT_R8, maxUnitCnt, Format.Scientific);
 
                         if (this._UnitLayout == UnitLayouts.BehindScaleValues && this._UnitRegion.IsVisible)
                         {
@@ -3331,7 +3331,7 @@ namespace MelveLor.Forms.Internals
                 decPoint += _UnitClass.DecPoint;
             }
 
-            if (_ItemDataType != DataTypes.Single && _ItemDataType != DataTypes.Double)
+            if (_ItemDataType != DataTypes.VT_R4 && _ItemDataType != DataTypes.VT_R8)
             {
                 result /= Math.Pow(10, decPoint);
             }
@@ -3355,7 +3355,7 @@ namespace MelveLor.Forms.Internals
                 decPoint += _UnitClass.DecPoint;
             }
 
-            if (_ItemDataType != DataTypes.Single && _ItemDataType != DataTypes.Double)
+            if (_ItemDataType != DataTypes.VT_R4 && _ItemDataType != DataTypes.VT_R8)
             {
                 // This applies to the unconverted input value, so for integer types the unit
                 // result above is discarded.

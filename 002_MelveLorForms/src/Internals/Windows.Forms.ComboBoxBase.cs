@@ -9,6 +9,8 @@ namespace MelveLor.Forms.Internals
 	using MelveLor.LanguageSwitching;
 	using MelveLor.DataAccess;
 	using MelveLor.Forms;
+	using BorderStyle = MelveLor.Forms.BorderStyle;
+	using ListBox = MelveLor.Forms.ListBox;
 	
 	[Designer("MelveLor.Forms.Internals.Design.ComboBoxBaseDesigner, MelveLor.Embedded.Design, Version=6.4.0.0, Culture=neutral, PublicKeyToken=3d70d0e64510241c")]
 	/// <summary>

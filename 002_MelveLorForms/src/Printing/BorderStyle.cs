@@ -3,7 +3,6 @@ namespace MelveLor.Forms.Printing
     using System.ComponentModel;
     using System.Runtime.CompilerServices;
     using System.Windows.Forms;
-    using MelveLor.Forms.Printing.Design;
 
     /// <summary>
     /// Shown as an expandable group in the property grid, so the four edges and the fallback can be

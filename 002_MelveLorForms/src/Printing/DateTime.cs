@@ -7,17 +7,11 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Resources;
 using MelveLor.LanguageSwitching;
-using MelveLor.Resources;
-using MelveLor.Forms.Printing.Design;
 using MelveLor.Forms.Internals;
 using MelveLor.Internals;
 
 using MelveLor.Project;
 using MelveLor.Internals.DataAccess;
-using MelveLor.Utils;
-using MelveLor.Utils.Automation;
-using MelveLor.Automation.ParameterReflection;
-using MelveLor.Automation.ParameterClasses;
 using MelveLor.DataAccess;
 
 namespace MelveLor.Forms.Printing

@@ -5,7 +5,7 @@ using System.Drawing.Printing;
 using System.Threading;
 using System.Windows.Forms;
 
-using Tools;
+using static MelveLor.Tools;
 
 using MelveLor.Commands;
 using MelveLor.LanguageSwitching;

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 
-using MelveLor.Tools;
+using static MelveLor.Tools;
 
 namespace MelveLor.Forms.Printing
 {

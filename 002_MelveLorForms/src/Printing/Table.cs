@@ -13,7 +13,6 @@ namespace MelveLor.Forms.Printing
     using MelveLor.Forms;
     using MelveLor.Forms.Internals;
     using MelveLor.LanguageSwitching;
-    using MelveLor.Systems;
 
     [ToolboxItem(false)]
     [Designer("MelveLor.Forms.Printing.Design.TableDesigner, MelveLor.Embedded.Design, Version=6.4.0.0, Culture=neutral, PublicKeyToken=3d70d0e64510241c")]

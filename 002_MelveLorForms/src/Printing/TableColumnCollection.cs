@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using MelveLor.LanguageSwitching;
 using MelveLor.Forms.Printing.Alarm;
 using MelveLor.Forms.Printing.Recipe;
-using MelveLor.Internals.Forms;
 using MelveLor.Internals;
 
 #endregion
@@ -337,13 +336,13 @@ namespace MelveLor.Forms.Printing
             if (col is MelveLor.Forms.Printing.Alarm.HistoricalAlarmTableColumn ||
                 col is MelveLor.Forms.Printing.Alarm.AlarmTableColumn)
             { 
-                return LanguageSwitching.Localization.GetText(TextTypes.Runtime,
+                return MelveLor.LanguageSwitching.Localization.GetText(TextTypes.Runtime,
                                                               String.Format("Components.{0}.{1}",
                                                               "AlarmList", col.ToString() ));
             }
             else if (col is MelveLor.Forms.Printing.Recipe.RecipeTableColumn)
             {
-                return LanguageSwitching.Localization.GetText(TextTypes.Runtime,
+                return MelveLor.LanguageSwitching.Localization.GetText(TextTypes.Runtime,
                                                               String.Format("Components.{0}.{1}",
                                                               "RecipeList", col.ToString()));
             }
@@ -353,7 +352,7 @@ namespace MelveLor.Forms.Printing
             }
             else
             {
-                return LanguageSwitching.Localization.GetText(TextTypes.Runtime,
+                return MelveLor.LanguageSwitching.Localization.GetText(TextTypes.Runtime,
                                                               String.Format("Components.{0}.{1}",
                                                               m_ComponentTextType, col.ToString() ));
             }

@@ -8,16 +8,14 @@ using System.ComponentModel.Design;
 
 using MelveLor.Internals.DataAccess;
 using MelveLor.DataAccess;
-using MelveLor.Utilities;
 using MelveLor.Forms.Internals;
-using MelveLor.Tasking;
 using MelveLor.LanguageSwitching;
 using MelveLor.Project;
 
 namespace MelveLor.Forms.Printing {
     [Description("Steuerelement zur Ausgabe eines Prozessvariablenwertes auf einem Druckerformular")]
 	[Designer("MelveLor.Forms.Printing.Design.VariableDesigner, MelveLor.Embedded.Design, Version=6.4.0.0, Culture=neutral, PublicKeyToken=3d70d0e64510241c")]
-	public class Variable : MelveLor.Forms.Printing.PageElement, MelveLor.Forms.Printing.IVariableContainer {
+	public class Variable : MelveLor.Forms.Printing.PageElement, MelveLor.Forms.IVariableContainer {
 		private MelveLor.Forms.Format m_eFormat;
 		private VarOutRegionLayouts m_eLayout;
 		private bool m_bUseItemUnit;

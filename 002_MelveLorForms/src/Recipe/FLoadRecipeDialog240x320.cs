@@ -6,24 +6,23 @@ namespace MelveLor.Forms.Recipe
 	using MelveLor;
 	using MelveLor.LanguageSwitching;
 	using MelveLor.Internals;
-	using MelveLor.Controls;
 
 	/// <summary>
 	/// Portrait layout of the load dialog, with the list above the Load and Delete buttons.
 	/// </summary>
 	internal class FLoadRecipeDialog240x320 : System.Windows.Forms.Form
 	{
-		private MelveLor.RecipeList lvFiles;
-		private MelveLor.Controls.CommandButton cmdDelete;
-		private MelveLor.Controls.CommandButton cmdOK;
-		private MelveLor.RecipeClassHandler recipeClassHandler;
-		private MelveLor.Controls.Label lbHeader;
-		private MelveLor.Controls.CommandButton cmdCancel;
+		private MelveLor.Forms.Recipe.RecipeList lvFiles;
+		private MelveLor.Forms.CommandButton cmdDelete;
+		private MelveLor.Forms.CommandButton cmdOK;
+		private MelveLor.Forms.Recipe.RecipeClassHandler recipeClassHandler;
+		private MelveLor.Forms.Label lbHeader;
+		private MelveLor.Forms.CommandButton cmdCancel;
 
 		private string _fileNameBackup = "";
 		private string _fileDescriptionBackup = "";
 
-		public FLoadRecipeDialog240x320(MelveLor.RecipeClassHandler recipeClassHandler)
+		public FLoadRecipeDialog240x320(MelveLor.Forms.Recipe.RecipeClassHandler recipeClassHandler)
 		{
 			// Both init calls must run before the handler is bound, because the list's properties
 			// are only complete after EndInit.
@@ -63,11 +62,11 @@ namespace MelveLor.Forms.Recipe
 		private void InitializeComponent()
 		{
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FLoadRecipeDialog240x320));
-			this.cmdDelete = new MelveLor.Controls.CommandButton();
-			this.lvFiles = new MelveLor.RecipeList();
-			this.cmdOK = new MelveLor.Controls.CommandButton();
-			this.lbHeader = new MelveLor.Controls.Label();
-			this.cmdCancel = new MelveLor.Controls.CommandButton();
+			this.cmdDelete = new MelveLor.Forms.CommandButton();
+			this.lvFiles = new MelveLor.Forms.Recipe.RecipeList();
+			this.cmdOK = new MelveLor.Forms.CommandButton();
+			this.lbHeader = new MelveLor.Forms.Label();
+			this.cmdCancel = new MelveLor.Forms.CommandButton();
 			((System.ComponentModel.ISupportInitialize)(this.cmdDelete)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.lvFiles)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.cmdOK)).BeginInit();
@@ -87,8 +86,8 @@ namespace MelveLor.Forms.Recipe
 			// lvFiles
 			// 
 			this.lvFiles.Columns.AddRange(new MelveLor.Forms.Internals.ListViewBaseColumn[] {
-																								  new MelveLor.RecipeListColumn(MelveLor.RecipeListProperties.FileName, "FileName", "Dateiname", 190, System.Windows.Forms.HorizontalAlignment.Center, true, true),
-																								  new MelveLor.RecipeListColumn(MelveLor.RecipeListProperties.FileDescription, "FileDescription", "Beschreibung", 169, System.Windows.Forms.HorizontalAlignment.Center, true, true)});
+																								  new MelveLor.Forms.Recipe.RecipeListColumn(MelveLor.Forms.Recipe.RecipeListProperties.FileName, "FileName", "Dateiname", 190, System.Windows.Forms.HorizontalAlignment.Center, true, true),
+																								  new MelveLor.Forms.Recipe.RecipeListColumn(MelveLor.Forms.Recipe.RecipeListProperties.FileDescription, "FileDescription", "Beschreibung", 169, System.Windows.Forms.HorizontalAlignment.Center, true, true)});
 			this.lvFiles.Header.Alignment = System.Windows.Forms.HorizontalAlignment.Center;
 			this.lvFiles.Header.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);
 			this.lvFiles.Header.Height = 40;
@@ -101,7 +100,7 @@ namespace MelveLor.Forms.Recipe
 			this.lvFiles.ScrollBarProperties.BackColorThumb = System.Drawing.SystemColors.Control;
 			this.lvFiles.ScrollBarProperties.ForeColorButton = System.Drawing.SystemColors.ControlText;
 			this.lvFiles.ScrollBarProperties.ForeColorButtonDisabled = System.Drawing.SystemColors.GrayText;
-			this.lvFiles.ScrollBarProperties.Visibility = MelveLor.Forms.Internals.ScrollBarVisibility.Both;
+			this.lvFiles.ScrollBarProperties.Visibility = MelveLor.Forms.ScrollBarVisibility.Both;
 			this.lvFiles.ScrollBarProperties.Width = 40;
 			this.lvFiles.ScrollBarWidth = 40;
 			this.lvFiles.Size = new System.Drawing.Size(236, 231);
@@ -121,7 +120,7 @@ namespace MelveLor.Forms.Recipe
 			// lbHeader
 			// 
 			this.lbHeader.BackColor = System.Drawing.SystemColors.ActiveCaption;
-			this.lbHeader.Border.Style = MelveLor.Forms.Internals.BorderStyle.None;
+			this.lbHeader.Border.Style = MelveLor.Forms.BorderStyle.None;
 			this.lbHeader.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Bold);
 			this.lbHeader.FontClass = "Captions";
 			this.lbHeader.ForeColor = System.Drawing.SystemColors.ActiveCaptionText;
@@ -129,7 +128,7 @@ namespace MelveLor.Forms.Recipe
 			this.lbHeader.Location = new System.Drawing.Point(0, 0);
 			this.lbHeader.Name = "lbHeader";
 			this.lbHeader.Size = new System.Drawing.Size(240, 40);
-			this.lbHeader.TextAlign = MelveLor.Forms.Internals.ContentAlign.MiddleLeft;
+			this.lbHeader.TextAlign = MelveLor.Forms.ContentAlign.MiddleLeft;
 			// 
 			// cmdCancel
 			// 
@@ -168,7 +167,7 @@ namespace MelveLor.Forms.Recipe
 		}
 		#endregion
 
-		public static DialogResult ShowLoadRecipeDialog(MelveLor.RecipeClassHandler recipeClassHandler)
+		public static DialogResult ShowLoadRecipeDialog(MelveLor.Forms.Recipe.RecipeClassHandler recipeClassHandler)
 		{
 			FLoadRecipeDialog240x320 dlg = new FLoadRecipeDialog240x320(recipeClassHandler);
 			// The form is disposed here, so callers get only the result and must not keep a

@@ -6,24 +6,23 @@ namespace MelveLor.Forms.Recipe
 	using MelveLor;
 	using MelveLor.LanguageSwitching;
 	using MelveLor.Internals;
-	using MelveLor.Controls;
 
 	/// <summary>
 	/// Landscape layout of the load dialog, with Load and Delete in the header row.
 	/// </summary>
 	internal class FLoadRecipeDialog320x240 : System.Windows.Forms.Form
 	{
-		private MelveLor.RecipeList lvFiles;
-		private MelveLor.Controls.CommandButton cmdDelete;
-		private MelveLor.Controls.CommandButton cmdOK;
-		private MelveLor.RecipeClassHandler recipeClassHandler;
-		private MelveLor.Controls.Label lbHeader;
-		private MelveLor.Controls.CommandButton cmdCancel;
+		private MelveLor.Forms.Recipe.RecipeList lvFiles;
+		private MelveLor.Forms.CommandButton cmdDelete;
+		private MelveLor.Forms.CommandButton cmdOK;
+		private MelveLor.Forms.Recipe.RecipeClassHandler recipeClassHandler;
+		private MelveLor.Forms.Label lbHeader;
+		private MelveLor.Forms.CommandButton cmdCancel;
 
 		private string _fileNameBackup = "";
 		private string _fileDescriptionBackup = "";
 
-		public FLoadRecipeDialog320x240(MelveLor.RecipeClassHandler recipeClassHandler)
+		public FLoadRecipeDialog320x240(MelveLor.Forms.Recipe.RecipeClassHandler recipeClassHandler)
 		{
 			InitializeComponent();
 
@@ -60,11 +59,11 @@ namespace MelveLor.Forms.Recipe
 		private void InitializeComponent()
 		{
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FLoadRecipeDialog320x240));
-			this.cmdDelete = new MelveLor.Controls.CommandButton();
-			this.lvFiles = new MelveLor.RecipeList();
-			this.cmdOK = new MelveLor.Controls.CommandButton();
-			this.lbHeader = new MelveLor.Controls.Label();
-			this.cmdCancel = new MelveLor.Controls.CommandButton();
+			this.cmdDelete = new MelveLor.Forms.CommandButton();
+			this.lvFiles = new MelveLor.Forms.Recipe.RecipeList();
+			this.cmdOK = new MelveLor.Forms.CommandButton();
+			this.lbHeader = new MelveLor.Forms.Label();
+			this.cmdCancel = new MelveLor.Forms.CommandButton();
 			((System.ComponentModel.ISupportInitialize)(this.cmdDelete)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.lvFiles)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.cmdOK)).BeginInit();
@@ -84,8 +83,8 @@ namespace MelveLor.Forms.Recipe
 			// lvFiles
 			// 
 			this.lvFiles.Columns.AddRange(new MelveLor.Forms.Internals.ListViewBaseColumn[] {
-																								  new MelveLor.RecipeListColumn(MelveLor.RecipeListProperties.FileName, "FileName", "Dateiname", 271, System.Windows.Forms.HorizontalAlignment.Center, true, true),
-																								  new MelveLor.RecipeListColumn(MelveLor.RecipeListProperties.FileDescription, "FileDescription", "Beschreibung", 169, System.Windows.Forms.HorizontalAlignment.Center, true, true)});
+																								  new MelveLor.Forms.Recipe.RecipeListColumn(MelveLor.Forms.Recipe.RecipeListProperties.FileName, "FileName", "Dateiname", 271, System.Windows.Forms.HorizontalAlignment.Center, true, true),
+																								  new MelveLor.Forms.Recipe.RecipeListColumn(MelveLor.Forms.Recipe.RecipeListProperties.FileDescription, "FileDescription", "Beschreibung", 169, System.Windows.Forms.HorizontalAlignment.Center, true, true)});
 			this.lvFiles.Header.Alignment = System.Windows.Forms.HorizontalAlignment.Center;
 			this.lvFiles.Header.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);
 			this.lvFiles.Header.Height = 40;
@@ -98,7 +97,7 @@ namespace MelveLor.Forms.Recipe
 			this.lvFiles.ScrollBarProperties.BackColorThumb = System.Drawing.SystemColors.Control;
 			this.lvFiles.ScrollBarProperties.ForeColorButton = System.Drawing.SystemColors.ControlText;
 			this.lvFiles.ScrollBarProperties.ForeColorButtonDisabled = System.Drawing.SystemColors.GrayText;
-			this.lvFiles.ScrollBarProperties.Visibility = MelveLor.Forms.Internals.ScrollBarVisibility.Both;
+			this.lvFiles.ScrollBarProperties.Visibility = MelveLor.Forms.ScrollBarVisibility.Both;
 			this.lvFiles.ScrollBarProperties.Width = 40;
 			this.lvFiles.ScrollBarWidth = 40;
 			this.lvFiles.Size = new System.Drawing.Size(315, 193);
@@ -118,7 +117,7 @@ namespace MelveLor.Forms.Recipe
 			// lbHeader
 			// 
 			this.lbHeader.BackColor = System.Drawing.SystemColors.ActiveCaption;
-			this.lbHeader.Border.Style = MelveLor.Forms.Internals.BorderStyle.None;
+			this.lbHeader.Border.Style = MelveLor.Forms.BorderStyle.None;
 			this.lbHeader.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Bold);
 			this.lbHeader.FontClass = "Captions";
 			this.lbHeader.ForeColor = System.Drawing.SystemColors.ActiveCaptionText;
@@ -126,7 +125,7 @@ namespace MelveLor.Forms.Recipe
 			this.lbHeader.Location = new System.Drawing.Point(0, 0);
 			this.lbHeader.Name = "lbHeader";
 			this.lbHeader.Size = new System.Drawing.Size(320, 40);
-			this.lbHeader.TextAlign = MelveLor.Forms.Internals.ContentAlign.MiddleLeft;
+			this.lbHeader.TextAlign = MelveLor.Forms.ContentAlign.MiddleLeft;
 			// 
 			// cmdCancel
 			// 
@@ -163,7 +162,7 @@ namespace MelveLor.Forms.Recipe
 		}
 		#endregion
 
-		public static DialogResult ShowLoadRecipeDialog(MelveLor.RecipeClassHandler recipeClassHandler)
+		public static DialogResult ShowLoadRecipeDialog(MelveLor.Forms.Recipe.RecipeClassHandler recipeClassHandler)
 		{
 			FLoadRecipeDialog320x240 dlg = new FLoadRecipeDialog320x240(recipeClassHandler);
 			// Disposed right after the modal run; only the result is handed back to the caller.

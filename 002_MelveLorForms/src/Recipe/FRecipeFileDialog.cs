@@ -190,7 +190,7 @@ namespace MelveLor.Forms.Recipe
             this.lvFiles.ScrollBarProperties.BackColorThumb = System.Drawing.SystemColors.Control;
             this.lvFiles.ScrollBarProperties.ForeColorButton = System.Drawing.SystemColors.ControlText;
             this.lvFiles.ScrollBarProperties.ForeColorButtonDisabled = System.Drawing.SystemColors.GrayText;
-            this.lvFiles.ScrollBarProperties.Visibility = MelveLor.Forms.Internals.ScrollBarVisibility.Both;
+            this.lvFiles.ScrollBarProperties.Visibility = MelveLor.Forms.ScrollBarVisibility.Both;
             this.lvFiles.ScrollBarProperties.Width = 24;
             this.lvFiles.Size = new System.Drawing.Size(520, 144);
             this.lvFiles.SuspendResize = false;
@@ -208,7 +208,7 @@ namespace MelveLor.Forms.Recipe
             this.lbExistingFiles.Location = new System.Drawing.Point(8, 102);
             this.lbExistingFiles.Name = "lbExistingFiles";
             this.lbExistingFiles.Size = new System.Drawing.Size(510, 23);
-            this.lbExistingFiles.TextAlign = MelveLor.Forms.Internals.ContentAlign.MiddleLeft;
+            this.lbExistingFiles.TextAlign = MelveLor.Forms.ContentAlign.MiddleLeft;
             DialogsHelper.ResizeControl(this.lbExistingFiles, config);
             this.lbExistingFiles.Size = new System.Drawing.Size(510, lbExistingFiles.Height);
             // 

@@ -1,7 +1,5 @@
 using System;
-using MelveLor.Controls;
 using MelveLor.DataAccess;
-using MelveLor.Framework;
 using System.Windows.Forms;
 
 namespace MelveLor.Forms.Recipe
@@ -19,7 +17,7 @@ namespace MelveLor.Forms.Recipe
 
 		private CommandButton cmdOK;
 		private RecipeClassHandler recipeClassHandler;
-		private MelveLor.Controls.Label label1;
+		private MelveLor.Forms.Label label1;
 		private CommandButton cmdCancel;
 
 		public FSaveRecipeDialog320x240(RecipeClassHandler recipeClassHandler)
@@ -57,12 +55,12 @@ namespace MelveLor.Forms.Recipe
 		private void InitializeComponent()
 		{
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FSaveRecipeDialog320x240));
-			this.vinFileDescription = new MelveLor.Controls.VarIn();
-			this.vinFileName = new MelveLor.Controls.VarIn();
-			this.cmdOK = new MelveLor.Controls.CommandButton();
-			this.label1 = new MelveLor.Controls.Label();
-			this.cmdCancel = new MelveLor.Controls.CommandButton();
-			this.cmdClose = new MelveLor.Controls.CommandButton();
+			this.vinFileDescription = new MelveLor.Forms.VarIn();
+			this.vinFileName = new MelveLor.Forms.VarIn();
+			this.cmdOK = new MelveLor.Forms.CommandButton();
+			this.label1 = new MelveLor.Forms.Label();
+			this.cmdCancel = new MelveLor.Forms.CommandButton();
+			this.cmdClose = new MelveLor.Forms.CommandButton();
 			((System.ComponentModel.ISupportInitialize)(this.vinFileDescription)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.vinFileName)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.cmdOK)).BeginInit();
@@ -73,10 +71,10 @@ namespace MelveLor.Forms.Recipe
 			// 
 			// vinFileDescription
 			// 
-			this.vinFileDescription.Border.Style = MelveLor.Controls.BorderStyle.None;
+			this.vinFileDescription.Border.Style = MelveLor.Forms.BorderStyle.None;
 			this.vinFileDescription.DataBackColor = System.Drawing.Color.Empty;
 			this.vinFileDescription.Enabled = false;
-			this.vinFileDescription.Label.Border.Style = MelveLor.Controls.BorderStyle.None;
+			this.vinFileDescription.Label.Border.Style = MelveLor.Forms.BorderStyle.None;
 			this.vinFileDescription.Label.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);
 			this.vinFileDescription.Label.ForeColor = System.Drawing.SystemColors.WindowText;
 			this.vinFileDescription.Label.Text.Text = "Description";
@@ -87,7 +85,7 @@ namespace MelveLor.Forms.Recipe
 			this.vinFileDescription.Size = new System.Drawing.Size(315, 40);
 			this.vinFileDescription.TabIndex = 3;
 			this.vinFileDescription.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
-			this.vinFileDescription.Unit.Border.Style = MelveLor.Controls.BorderStyle.None;
+			this.vinFileDescription.Unit.Border.Style = MelveLor.Forms.BorderStyle.None;
 			this.vinFileDescription.Unit.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);
 			this.vinFileDescription.Unit.ForeColor = System.Drawing.SystemColors.WindowText;
 			this.vinFileDescription.Unit.SizeRatio = 0.25;
@@ -98,10 +96,10 @@ namespace MelveLor.Forms.Recipe
 			// 
 			// vinFileName
 			// 
-			this.vinFileName.Border.Style = MelveLor.Controls.BorderStyle.None;
+			this.vinFileName.Border.Style = MelveLor.Forms.BorderStyle.None;
 			this.vinFileName.DataBackColor = System.Drawing.Color.Empty;
 			this.vinFileName.Enabled = false;
-			this.vinFileName.Label.Border.Style = MelveLor.Controls.BorderStyle.None;
+			this.vinFileName.Label.Border.Style = MelveLor.Forms.BorderStyle.None;
 			this.vinFileName.Label.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);
 			this.vinFileName.Label.ForeColor = System.Drawing.SystemColors.WindowText;
 			this.vinFileName.Label.Text.Text = "Filename";
@@ -112,7 +110,7 @@ namespace MelveLor.Forms.Recipe
 			this.vinFileName.Size = new System.Drawing.Size(315, 40);
 			this.vinFileName.TabIndex = 4;
 			this.vinFileName.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
-			this.vinFileName.Unit.Border.Style = MelveLor.Controls.BorderStyle.None;
+			this.vinFileName.Unit.Border.Style = MelveLor.Forms.BorderStyle.None;
 			this.vinFileName.Unit.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);
 			this.vinFileName.Unit.ForeColor = System.Drawing.SystemColors.WindowText;
 			this.vinFileName.Unit.SizeRatio = 0.25;
@@ -133,7 +131,7 @@ namespace MelveLor.Forms.Recipe
 			// label1
 			// 
 			this.label1.BackColor = System.Drawing.SystemColors.ActiveCaption;
-			this.label1.Border.Style = MelveLor.Controls.BorderStyle.None;
+			this.label1.Border.Style = MelveLor.Forms.BorderStyle.None;
 			this.label1.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Bold);
 			this.label1.FontClass = "Captions";
 			this.label1.ForeColor = System.Drawing.SystemColors.ActiveCaptionText;
@@ -141,7 +139,7 @@ namespace MelveLor.Forms.Recipe
 			this.label1.Location = new System.Drawing.Point(0, 0);
 			this.label1.Name = "label1";
 			this.label1.Size = new System.Drawing.Size(320, 40);
-			this.label1.TextAlign = MelveLor.Controls.ContentAlign.MiddleLeft;
+			this.label1.TextAlign = MelveLor.Forms.ContentAlign.MiddleLeft;
 			// 
 			// cmdCancel
 			// 

@@ -49,9 +49,9 @@ namespace MelveLor.Forms.Recipe
             : base()
         {
             // vertikal
-            this.m_VScrollBar.Scroll += new ScrollEventHandler(this.OnScroll);
+            this.m_VScrollBar.Scroll += new MelveLor.Forms.ScrollEventHandler(this.OnScroll);
             // horizontal
-            this.m_HScrollBar.Scroll += new ScrollEventHandler(this.OnScroll) ;
+            this.m_HScrollBar.Scroll += new MelveLor.Forms.ScrollEventHandler(this.OnScroll) ;
 
             this.m_DateTo = DateTime.Now;
             // The file date range starts on a fixed date in 1999 and runs to the time the control
@@ -60,8 +60,8 @@ namespace MelveLor.Forms.Recipe
 
             // varIn
             this.varIn = new VarIn();
-            this.varIn.DataBorder.Style = BorderStyle.None;
-            this.varIn.Border.Style = BorderStyle.None;
+            this.varIn.DataBorder.Style = MelveLor.Forms.BorderStyle.None;
+            this.varIn.Border.Style = MelveLor.Forms.BorderStyle.None;
             this.varIn.Font = this.Font;
             this.varIn.InnerMargin = 0;
             this.varIn.Padding = 0;
@@ -789,7 +789,7 @@ namespace MelveLor.Forms.Recipe
             this.dateTimeIn.Visible = false;
 
             // Benutzerprüfung
-            if (!Authorization.IsAuthorized && Authorization.Mode == MelveLor.UserManagement.AuthorizationModes.None)
+            if (!Authorization.IsAuthorized && Authorization.Mode == MelveLor.UserManagement.AuthorizationModes.Disabled)
             {
                 return;
             }
@@ -848,7 +848,7 @@ namespace MelveLor.Forms.Recipe
 
                             // For date and time items the separate date editor is bound to the
                             // same alias.
-                            if (varInAlias.DataType == MelveLor.DataAccess.DataTypes.DATE_AND_TIME)
+                            if (varInAlias.DataType == MelveLor.DataAccess.DataTypes.VT_DATE)
                             {
                                 var dateTimeInAlias = this.dateTimeIn.VWItem as ItemBase;
                                 dateTimeInAlias.Name = myRecipeListItemItem.Alias;
@@ -891,8 +891,8 @@ namespace MelveLor.Forms.Recipe
 
                             // FLOAT and DOUBLE items get a float format. All other types are shown
                             // as plain numbers.
-                            if (varInAlias.DataType == MelveLor.DataAccess.DataTypes.FLOAT ||
-                                varInAlias.DataType == MelveLor.DataAccess.DataTypes.DOUBLE)
+                            if (varInAlias.DataType == MelveLor.DataAccess.DataTypes.VT_R4 ||
+                                varInAlias.DataType == MelveLor.DataAccess.DataTypes.VT_R8)
                             {
                                 this.varIn.Format = Format.AutoFloat;
                             }
@@ -905,7 +905,7 @@ namespace MelveLor.Forms.Recipe
                             // localized item name.
                             if (TouchKeyboard.IsAvailable && TouchKeyboard.Enabled)
                             {
-                                if (varInAlias.DataType != MelveLor.DataAccess.DataTypes.DATE_AND_TIME)
+                                if (varInAlias.DataType != MelveLor.DataAccess.DataTypes.VT_DATE)
                                 {
                                     this.varIn.Label.Text.Text = myRecipeListItemItem.ItemInfo.LocalizedName; ;
 
@@ -913,7 +913,7 @@ namespace MelveLor.Forms.Recipe
                                 }
                                 else
                                 {
-                                    if (varInAlias.DataType == MelveLor.DataAccess.DataTypes.DATE_AND_TIME)
+                                    if (varInAlias.DataType == MelveLor.DataAccess.DataTypes.VT_DATE)
                                     {
                                         this.dateTimeIn.Visible = true;
                                         this.dateTimeIn.Focus();
@@ -922,7 +922,7 @@ namespace MelveLor.Forms.Recipe
                             }
                             else
                             {
-                                if (varInAlias.DataType == MelveLor.DataAccess.DataTypes.DATE_AND_TIME)
+                                if (varInAlias.DataType == MelveLor.DataAccess.DataTypes.VT_DATE)
                                 {
                                     this.dateTimeIn.Visible = true;
                                     this.dateTimeIn.Focus();
@@ -1158,7 +1158,7 @@ namespace MelveLor.Forms.Recipe
 
         }
 
-        private void OnScroll(object sender, ScrollEventArgs e)
+        private void OnScroll(object sender, MelveLor.Forms.ScrollEventArgs e)
         {
             // Scrolling moves the rows, so the value editor is hidden instead of being left over
             // the wrong cell.
@@ -1187,9 +1187,9 @@ namespace MelveLor.Forms.Recipe
 
         private void varIn_Change(object sender, MelveLor.DataAccess.ChangeEventArgs e)
         {
-            // Only a Transfer change counts as a committed edit. Other change sources are ignored
+            // Only a StopEdit change counts as a committed edit. Other change sources are ignored
             // here, so the buffer is not written while the value is still being typed.
-            if (e.Source == MelveLor.DataAccess.ChangeSources.Transfer)
+            if (e.Source == MelveLor.DataAccess.ChangeSources.StopEdit)
             {
                 RecipeListItemItem RecipeListItemItem = this.m_ListViewItemCollection[this.SelectedIndex] as RecipeListItemItem;
                 if (RecipeListItemItem != null)

@@ -98,7 +98,7 @@ namespace MelveLor.Forms.Recipe
         cRect = new Rectangle(Left + ch.X + 1-hScrollValue, m_iTop + 1, ch.Width - 1, Height - 1); 
 
         //BOOL designed to be a checkbox
-        if (m_ItemInfo.DataType==DataTypes.Bool  &&  ch.RecipeListProperty == RecipeListProperties.ItemValue)
+        if (m_ItemInfo.DataType==DataTypes.VT_BOOL  &&  ch.RecipeListProperty == RecipeListProperties.ItemValue)
           DrawCheckBox(grf, ch, cRect, foreColor, backColor);
         else
         {
@@ -290,7 +290,7 @@ namespace MelveLor.Forms.Recipe
               else
                 value = NumToStringConverter.FormatValueString(value, m_ItemInfo.DataType, m_ItemInfo.UnitDecPoint, Format.Number);
               // Time items replace either format with the DateTime default string.
-              if (m_ItemInfo.DataType == DataTypes.Time)
+              if (m_ItemInfo.DataType == DataTypes.VT_DATE)
                 value = Convert.ToDateTime(m_ItemValue).ToString();
             }
             return value;

@@ -8,7 +8,6 @@ using System.Security.Permissions;
 using System.Windows.Forms;
 
 using MelveLor.Commands;
-using MelveLor.Forms.Chart;
 using MelveLor.Forms.Internals;
 
 namespace MelveLor.Forms.Trend {
@@ -1626,7 +1625,7 @@ namespace MelveLor.Forms.Trend {
                     c.Draw(graphics);
                 }
 
-                if (_plotArea.BorderStyle != BorderStyle.None) {
+                if (_plotArea.BorderStyle != TrendPlotAreaBorderStyles.None) {
                     _plotArea.DrawBorder(graphics);
                 }
 

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Drawing.Design;
 
 using MelveLor;
-using MelveLor.Forms.Design;
 
 namespace MelveLor.Forms.Trend
 {
@@ -271,7 +270,7 @@ namespace MelveLor.Forms.Trend
 						{
 							slider.StyleDirection = StyleDirections.Primary;
 						}
-						slider.Direction = MelveLor.SliderDirections.Horizontal;
+						slider.Direction = SliderDirections.Horizontal;
 						slider.ControlLocation = controlLocation;
 						slider.MaxValue.Value = plotArea.Width;
 						slider.Distance = (int)slider.MaxValue.Value;

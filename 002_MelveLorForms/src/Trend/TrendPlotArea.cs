@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Design;
 using System.Runtime.CompilerServices;
 
-using MelveLor.Forms.Design;
 
 namespace MelveLor.Forms.Trend
 

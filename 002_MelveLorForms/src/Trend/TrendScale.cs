@@ -5,7 +5,6 @@ using System.ComponentModel;
 using MelveLor.Forms.Internals;
 using System.Drawing.Design;
 using MelveLor.Project;
-using MelveLor.Variables;
 using MelveLor.DataAccess;
 using MelveLor.Trend;
 
@@ -138,7 +137,7 @@ namespace MelveLor.Forms.Trend
         /// <param name="autoAlignment">Gibt ein Objekt zurück, dass eine automatische Skalierung unterstützt</param>
         public TrendScale(int decPoint, Font font, Color foreColor,
             double majorAlignment, double minorAlignment,
-            int position, bool visible, Internals.ScaleAutoAlignment autoAlignment)
+            int position, bool visible, MelveLor.Forms.Internals.ScaleAutoAlignment autoAlignment)
             : this(decPoint, font, foreColor, majorAlignment, minorAlignment,
                 position, visible, autoAlignment,
                 new MelveLor.Forms.Internals.LogarithmProperties())
@@ -159,8 +158,8 @@ namespace MelveLor.Forms.Trend
         /// <param name="logarithm">Legt fest, ob die Skalenaufteilung logarithmisch oder linear eingeteilt werden soll</param>
         public TrendScale(int decPoint, Font font, Color foreColor,
             double majorAlignment, double minorAlignment,
-            int position, bool visible, Internals.ScaleAutoAlignment autoAlignment,
-            Internals.LogarithmProperties logarithm)
+            int position, bool visible, MelveLor.Forms.Internals.ScaleAutoAlignment autoAlignment,
+            MelveLor.Forms.Internals.LogarithmProperties logarithm)
             : this(decPoint, font, foreColor, majorAlignment, minorAlignment,
                 position, visible, autoAlignment, logarithm, TrendScaleUnitLayouts.None,
                 MelveLor.Forms.Format.Number, LimitsVisibilities.Always)
@@ -183,8 +182,8 @@ namespace MelveLor.Forms.Trend
         /// <param name="unitLayout">Legt die Position des Einheitstextes fest</param>
         public TrendScale(int decPoint, Font font, Color foreColor,
             double majorAlignment, double minorAlignment,
-            int position, bool visible, Internals.ScaleAutoAlignment autoAlignment,
-            Internals.LogarithmProperties logarithm, TrendScaleUnitLayouts unitLayout)
+            int position, bool visible, MelveLor.Forms.Internals.ScaleAutoAlignment autoAlignment,
+            MelveLor.Forms.Internals.LogarithmProperties logarithm, TrendScaleUnitLayouts unitLayout)
             : this(decPoint, font, foreColor, majorAlignment, minorAlignment,
                 position, visible, autoAlignment, logarithm)
         {
@@ -212,8 +211,8 @@ namespace MelveLor.Forms.Trend
         /// <param name="limitsVisibility">Legt fest, ob die Skalengrenzen angezeigt werden sollen oder nicht</param>
         public TrendScale(int decPoint, Font font, Color foreColor,
             double majorAlignment, double minorAlignment,
-            int position, bool visible, Internals.ScaleAutoAlignment autoAlignment,
-            Internals.LogarithmProperties logarithm, TrendScaleUnitLayouts unitLayout,
+            int position, bool visible, MelveLor.Forms.Internals.ScaleAutoAlignment autoAlignment,
+            MelveLor.Forms.Internals.LogarithmProperties logarithm, TrendScaleUnitLayouts unitLayout,
             Format format, LimitsVisibilities limitsVisibility)
             : this()
         {
@@ -937,10 +936,10 @@ namespace MelveLor.Forms.Trend
             _scaleImpl.AutoSizeUnit = true;
             CalculateUnitClass();
             _scaleImpl.SetMinMaxValue(_trendCurve.MinValue, _trendCurve.MaxValue);
-            // For LeftRight or BottomUp time axes, values run vertically (Direction.Up); otherwise
+            // For LeftRight or RightLeft time axes, values run vertically (Direction.Up); otherwise
             // they run horizontally. ValueToPosition and the grid methods use the same test.
             if (_trendChart.TimeScale.Orientation == TrendTimeScaleOrientations.LeftRight
-                || _trendChart.TimeScale.Orientation == TrendTimeScaleOrientations.BottomUp)
+                || _trendChart.TimeScale.Orientation == TrendTimeScaleOrientations.RightLeft)
             {
                 _scaleImpl.Direction = Direction.Up;
                 _scaleImpl.EndInit();
@@ -1023,7 +1022,7 @@ namespace MelveLor.Forms.Trend
             int y = _scaleImpl.ValueRect.Top;
 
             fRet = _scaleImpl.ValueToAccuratePosition(d);
-            if (_trendChart.TimeScale.Orientation == TrendTimeScaleOrientations.BottomUp
+            if (_trendChart.TimeScale.Orientation == TrendTimeScaleOrientations.RightLeft
                 || _trendChart.TimeScale.Orientation == TrendTimeScaleOrientations.LeftRight)
             {
                 fRet += y;
@@ -1070,7 +1069,7 @@ namespace MelveLor.Forms.Trend
                 // ones, and DrawMajorGrid draws the major ones over them.
                 foreach (ScalePoint pt in _scaleImpl.RulerPoints)
                 {
-                    if (_trendChart.TimeScale.Orientation == TrendTimeScaleOrientations.BottomUp
+                    if (_trendChart.TimeScale.Orientation == TrendTimeScaleOrientations.RightLeft
                         || _trendChart.TimeScale.Orientation == TrendTimeScaleOrientations.LeftRight)
                     {
                         if (pt.Major == false)
@@ -1105,7 +1104,7 @@ namespace MelveLor.Forms.Trend
 
                 foreach (ScalePoint pt in _scaleImpl.RulerPoints)
                 {
-                    if (_trendChart.TimeScale.Orientation == TrendTimeScaleOrientations.BottomUp
+                    if (_trendChart.TimeScale.Orientation == TrendTimeScaleOrientations.RightLeft
                         || _trendChart.TimeScale.Orientation == TrendTimeScaleOrientations.LeftRight)
                     {
                         if (pt.Major == true)

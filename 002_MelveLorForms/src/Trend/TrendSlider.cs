@@ -2,7 +2,6 @@ using MelveLor;
 using System;
 using System.Drawing;
 using System.ComponentModel;
-using MelveLor.Forms.Design;
 
 
 

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Windows.Forms;
 using MelveLor.Trend;
-using MelveLor.Datatypes;
 using MelveLor.Project;
 using MelveLor.Forms.Internals;
 
@@ -422,7 +421,7 @@ namespace MelveLor.Forms.Trend
 			this._ScrollBarProperties.ShowEndButtons = true;
 			this._ScrollBarProperties.ShowPageButtons = true;
 
-			m_ScrollBar.Scroll += new System.Windows.Forms.ScrollEventHandler(this.m_ScrollBar_Scroll);
+			m_ScrollBar.Scroll += new ScrollEventHandler(this.m_ScrollBar_Scroll);
 
 
 			this._ScrollBarProperties.ScrollBarPropertyChanged += new System.EventHandler(this.m_ScrollBarProperties_ScrollBarPropertyChanged);
@@ -473,7 +472,7 @@ namespace MelveLor.Forms.Trend
 			m_btRight.Click -= new EventHandler(this.btRight_Click);
 			m_btRightRight.Click -= new EventHandler(this.btRightRight_Click);
 
-			m_ScrollBar.Scroll -= new System.Windows.Forms.ScrollEventHandler(this.m_ScrollBar_Scroll);
+			m_ScrollBar.Scroll -= new ScrollEventHandler(this.m_ScrollBar_Scroll);
 			this._ScrollBarProperties.ScrollBarPropertyChanged -= new System.EventHandler(this.m_ScrollBarProperties_ScrollBarPropertyChanged);
 
 
@@ -1154,7 +1153,7 @@ namespace MelveLor.Forms.Trend
 			_TrendChart.TimeScale.To = e.Value;
 		}
 
-		private void m_ScrollBar_Scroll(object sender, System.Windows.Forms.ScrollEventArgs e)
+		private void m_ScrollBar_Scroll(object sender, ScrollEventArgs e)
 		{
 			if (ProjectInfo.IsInDesignMode)
 			{

@@ -185,7 +185,7 @@ namespace MelveLor.Forms.Trend
 
 		[Description("Legt das Format der Datums-/Zeitwerte an der Zeitachse fest"),
 		DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
-		public LanguageSwitching.DateTimeFormat DateTimeFormat
+		public MelveLor.LanguageSwitching.DateTimeFormat DateTimeFormat
 		{
 			get
 			{

@@ -8,9 +8,7 @@ using MelveLor;
 using MelveLor.DataAccess;
 using MelveLor.Internals.DataAccess;
 using MelveLor.Project;
-using MelveLor.Embedded.DataAccess;
 using MelveLor.Forms.Internals;
-using MelveLor.Internals.Agent.EventAgents;
 
 
 namespace MelveLor.Forms.Trend

@@ -6,7 +6,7 @@ namespace MelveLor.Forms.Trend {
   [Description("")]
   [ System.ComponentModel.Designer( "MelveLor.Forms.Trend.Design.XYGraphDesigner, MelveLor.Embedded.Design, Version=6.4.0.0, Culture=neutral, PublicKeyToken=3d70d0e64510241c" )]
   public class XYGraph : MelveLor.Forms.Internals.ControlBase, MelveLor.Commands.ICommandProvider {
-    private MelveLor.Forms.Trend.Margin margin;
+    private MelveLor.Forms.Margin margin;
     private MelveLor.Forms.Trend.XYGraphPlotArea plotArea;
     private MelveLor.Forms.Trend.XYGraphGrid grid;
     private MelveLor.Forms.Trend.XYGraphScale xScale;
@@ -16,7 +16,7 @@ namespace MelveLor.Forms.Trend {
     private System.Drawing.Rectangle rcBounds;
     private System.Drawing.Bitmap memBitmap;
     private bool internalInvalidate;
-    private MelveLor.Forms.Trend.ControlBorder controlBorder = new ControlBorder();
+    private MelveLor.Forms.ControlBorder controlBorder = new ControlBorder();
     private bool init = true;
     private bool reInitAllBeforePaint = false;
     private bool zoomStarted;
@@ -45,7 +45,7 @@ namespace MelveLor.Forms.Trend {
       plotArea.ViewChanged += new System.EventHandler(plotArea_ViewChanged);
 
       margin.ViewChanged += new System.EventHandler(margin_ViewChanged);
-      margin.PropertyChanged += new MelveLor.Forms.Trend.Margin.PropertyChangedChangedHandler(margin_PropertyChanged);
+      margin.PropertyChanged += new MelveLor.Forms.Margin.PropertyChangedChangedHandler(margin_PropertyChanged);
 
       xScale.ViewChanged += new System.EventHandler(xScale_ViewChanged);
       xScale.PropertyChanged += new MelveLor.Forms.Trend.XYGraphScale.PropertyChangedChangedHandler(xScale_PropertyChanged);
@@ -81,7 +81,7 @@ namespace MelveLor.Forms.Trend {
     [Description("Umrandung des Steuerelementes")]
     [System.ComponentModel.DesignerSerializationVisibility(System.ComponentModel.DesignerSerializationVisibility.Content)]
     [Category("Appearance")]
-    public MelveLor.Forms.Trend.ControlBorder Border {
+    public MelveLor.Forms.ControlBorder Border {
       get { return controlBorder; }
     }
 
@@ -90,7 +90,7 @@ namespace MelveLor.Forms.Trend {
     /// ControlBorder.
     /// </summary>
     private bool ShouldSerializeBorder() {
-      MelveLor.Forms.Trend.ControlBorder defaultControlBorder = new MelveLor.Forms.Trend.ControlBorder();
+      MelveLor.Forms.ControlBorder defaultControlBorder = new MelveLor.Forms.ControlBorder();
 
       if ((controlBorder.Color1 == defaultControlBorder.Color1) && (controlBorder.Color2 == defaultControlBorder.Color2) && (controlBorder.Color3 == defaultControlBorder.Color3) && (controlBorder.Style == defaultControlBorder.Style) && (controlBorder.Width == defaultControlBorder.Width)) {
         return (false);
@@ -113,7 +113,7 @@ namespace MelveLor.Forms.Trend {
 
     [Description("Definiert einen Rand zwischen den Steuerelementeabmessungen und dem Bereich, der vom Steuerelement als Ausgabe verwendet wird")]
     [System.ComponentModel.DesignerSerializationVisibility(System.ComponentModel.DesignerSerializationVisibility.Content)]
-    public MelveLor.Forms.Trend.Margin InnerMargin {
+    public MelveLor.Forms.Margin InnerMargin {
       get { return margin; }
     }
   
@@ -418,7 +418,7 @@ namespace MelveLor.Forms.Trend {
             plotArea.DrawBackground(memGraphics, rcPlotArea);
             grid.Draw(memGraphics);
 
-            if (plotArea.BorderStyle != System.Windows.Forms.BorderStyle.None) {
+            if (plotArea.BorderStyle != XYGraphPlotArea.BorderStyles.None) {
               plotArea.DrawBorder(memGraphics, rcPlotArea);
             }
 
@@ -546,7 +546,7 @@ namespace MelveLor.Forms.Trend {
       }
     }
 
-    private void margin_PropertyChanged(object sender, MelveLor.Forms.Trend.Margin.Properties p) {
+    private void margin_PropertyChanged(object sender, MelveLor.Forms.Margin.Properties p) {
       if (!init) {
         // Margin and scale changes affect the layout, so they only set the flag; the new layout is
         // computed at the next internal repaint.

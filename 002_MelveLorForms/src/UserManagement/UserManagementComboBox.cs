@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using MelveLor;
 using MelveLor.DataAccess;
-using MelveLor.Drawing;
 using MelveLor.Forms;
 using MelveLor.Internals.DataAccess;
 using MelveLor.LanguageSwitching;

@@ -18,7 +18,7 @@ namespace MelveLor.Forms.UserManagement
 		private string _Name= "";
 		private int _RemainingLogOns;
 		private int _RenewPassword;
-		private MelveLor.UserManagement.UserStates _State= MelveLor.UserManagement.UserStates.Undefined;
+		private MelveLor.UserManagement.UserStates _State= MelveLor.UserManagement.UserStates.Unknown;
 	
 		/// <summary>
 		/// legt ein Element vom Typ Benutzer an.
@@ -233,7 +233,7 @@ namespace MelveLor.Forms.UserManagement
 				System.Drawing.StringFormat sf= new System.Drawing.StringFormat();
 				sf.Trimming= System.Drawing.StringTrimming.Word;
 				string text;
-				string dt= m_listView.DateTimeFormat;
+				string dt= m_listView.DateTimeFormat.LocalizedDateTimeFormat;
 
 				foreach(UserManagementListColumn colItem in m_listView.Columns) 
 				{
@@ -312,7 +312,7 @@ namespace MelveLor.Forms.UserManagement
 				case UsersViewColumns.State:
 				{
 					// The enum name is the fallback for states that have no localized text, such
-					// as Undefined.
+					// as Unknown.
 					str= _State.ToString();
 					switch(_State) 
 					{
@@ -326,10 +326,8 @@ namespace MelveLor.Forms.UserManagement
 							str= MelveLor.LanguageSwitching.Localization.GetText(MelveLor.LanguageSwitching.TextTypes.Dialog, "Dialogs.UserManagement.UserStates.Deactivated");
 							break;
 						}
-						case MelveLor.UserManagement.UserStates.Invalided:
+						case MelveLor.UserManagement.UserStates.Invalidated:
 						{
-							// The enum member is Invalided, but its text key ends in Invalidated.
-							// Both must stay as they are to match the existing resources.
 							str= MelveLor.LanguageSwitching.Localization.GetText(MelveLor.LanguageSwitching.TextTypes.Dialog, "Dialogs.UserManagement.UserStates.Invalidated");
 							break;
 						}

@@ -9,10 +9,7 @@ namespace MelveLor.Forms.UserManagement
 	using System.Drawing.Design;
 
 	using MelveLor.Project;
-	using MelveLor.Dialogs;
 	using MelveLor.LanguageSwitching;
-	using MelveLor.OperatorInput;
-	using MelveLor.Security;
 	using MelveLor.Commands;
 	using MelveLor.UserManagement;
 	using MelveLor.Forms.Internals;
@@ -477,9 +474,8 @@ namespace MelveLor.Forms.UserManagement
 				Tools.EventLog.Log (EventSource.MelveLor, EventCategory.Debug, debuginfo + " : no User selected");
 				return;
 			}
-			// With ConfirmDelete false result stays None, so no Remove call is made and the user
-			// is not deleted.
-			DialogResult result = DialogResult.None;
+			// With ConfirmDelete false no question is asked and the user is deleted at once.
+			DialogResult result = DialogResult.Yes;
 			// Starts true so that a "No" answer or a skipped deletion is not logged as a failure.
 			bool deleted = true;
 
@@ -518,7 +514,7 @@ namespace MelveLor.Forms.UserManagement
 			User user = UserManager.Users[SelectedUser.Name];
 			user.State = UserStates.Active;
 			ChangeUserSuccess success = UserManager.Users.Change(user);
-			if (success != ChangeUserSuccess.Okay)
+			if (success != ChangeUserSuccess.Succeeded)
 			{
 				debuginfo = "ActivateUser";
 				Tools.EventLog.Log (EventSource.MelveLor, EventCategory.Debug, debuginfo + " : " + success);
@@ -541,9 +537,9 @@ namespace MelveLor.Forms.UserManagement
 				return;
 			}
 			User user = UserManager.Users[SelectedUser.Name];
-			user.State = UserStates.Inactive;
+			user.State = UserStates.Deactivated;
 			ChangeUserSuccess success = UserManager.Users.Change(user);
-			if (success != ChangeUserSuccess.Okay)
+			if (success != ChangeUserSuccess.Succeeded)
 			{
 				debuginfo = "DeactivateUser";
 				Tools.EventLog.Log (EventSource.MelveLor, EventCategory.Debug, debuginfo + " : " + success);
@@ -583,7 +579,7 @@ namespace MelveLor.Forms.UserManagement
 			if (user != null)
 			{
 				ChangeUserSuccess success = UserManager.Users.Change(user);
-				if (success != ChangeUserSuccess.Okay)
+				if (success != ChangeUserSuccess.Succeeded)
 				{
 					debuginfo = "ChangeUser";
 					Tools.EventLog.Log (EventSource.MelveLor, EventCategory.Debug, debuginfo + " : " + success);

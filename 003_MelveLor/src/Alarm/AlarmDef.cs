@@ -1,5 +1,3 @@
-using MelveLor.Internals.Alarm.ASC;
-
 namespace MelveLor.Alarm
 {
     /// <summary>

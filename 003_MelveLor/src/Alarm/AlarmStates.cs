@@ -18,5 +18,9 @@ namespace MelveLor.Alarm
 		InactiveAck			= 0x08,
 		Cleared				= 0x10,
 		Reactivated			= 0x20,
+		/// <summary>
+		/// An alarm that came again: the list controls move it to the top.
+		/// </summary>
+		AlarmStateForward	= Reactivated,
 	}
 }

@@ -1,4 +1,3 @@
-using Tools;
 using System;
 using System.Collections;
 using MelveLor.Internals.Alarm;

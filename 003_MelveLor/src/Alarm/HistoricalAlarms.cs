@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Runtime.CompilerServices;
 using MelveLor.Internals.Alarm;
-using MelveLor.Tools;
+using static MelveLor.Tools;
 
 namespace MelveLor.Alarm
 {

@@ -2,8 +2,6 @@ namespace MelveLor.Alarm
 {
   using MelveLor.Internals;
   using MelveLor.Internals.Alarm;
-  using MelveLor.Config;
-  using MelveLor.Config.AlarmSystem;
   using MelveLor.Internals.LanguageSwitching;
 
   /// <summary>

@@ -1,13 +1,11 @@
 namespace MelveLor.Alarm
 {
-  using MelveLor.Config;
   using MelveLor.DataAccess;
   using MelveLor.Internals;
   using MelveLor.Internals.Alarm;
   using MelveLor.Internals.LanguageSwitching;
   using MelveLor.Internals.XML;
   using MelveLor.UserManagement;
-  using MelveLor.Internals.LanguageSwitching.LSC;
 
   /// <summary>
   /// Class for alarm definition configuration

@@ -1,8 +1,6 @@
 namespace MelveLor.Alarm
 {
   using System.Drawing;
-  using MelveLor.Config;
-  using MelveLor.Config.AlarmSystem;
   using MelveLor.Internals;
   using MelveLor.Internals.Alarm;
   using MelveLor.Internals.LanguageSwitching;

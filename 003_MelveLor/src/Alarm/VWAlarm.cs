@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 
 using MelveLor;
-using Tools;
+using static MelveLor.Tools;
 using MelveLor.Internals.Alarm;
 
 namespace MelveLor.Alarm 

@@ -7,7 +7,6 @@ namespace MelveLor.DataAccess
 
 	using MelveLor.Internals;
 	using MelveLor.Internals.DataAccess;
-	using MelveLor.Internals.IO;
 	
 	/// <summary>
 	/// Zugriffsklasse zu PV72-Daten vom Typ PV-Analog.
@@ -480,9 +479,9 @@ namespace MelveLor.DataAccess
 		/// </summary>
 		private void CancelEdit()
 		{
-			// After a successful write, EditVerified is kept rather than NotEditing, so the state
+			// After a successful write, Changed is kept rather than Unchanged, so the state
 			// shows that this object itself changed the value.
-			m_editState = (ThisObjectModifiedValue ? EditStates.EditVerified : EditStates.NotEditing);
+			m_editState = (ThisObjectModifiedValue ? EditStates.Changed : EditStates.Unchanged);
 			m_dftEditValue = 0;
 		}
 

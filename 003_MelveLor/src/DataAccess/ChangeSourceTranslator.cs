@@ -25,7 +25,7 @@ namespace MelveLor.DataAccess
 					return ChangedBy.ValueProperty;
 				case ChangeSources.StopEdit:
 					// Only StopEdit depends on the recipe mode flag.
-					return bRecipeMode ? ChangedBy.StopEditRecipe : ChangedBy.StopEditValue;
+					return bRecipeMode ? ChangedBy.Recipe : ChangedBy.StopEdit;
 				case ChangeSources.Recipe:
 					return ChangedBy.Recipe;
 				case ChangeSources.View:

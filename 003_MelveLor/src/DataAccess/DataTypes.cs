@@ -83,6 +83,11 @@ namespace MelveLor.DataAccess
         /// <summary>
         /// 
         /// </summary>
-		VT_UINT			=	23	// A unsigned 32 bit integer
+		VT_UINT			=	23,	// A unsigned 32 bit integer
+
+        /// <summary>
+        /// Array flag, combined with the element type
+        /// </summary>
+		VT_ARRAY		=	0x2000
 	}
 }

@@ -11,7 +11,7 @@ namespace MelveLor.DataAccess
 	/// </summary>
 	[Editor("MelveLor.DataAccess.Design.DigitalItemEditor, MelveLor.Embedded.Design, Version=6.4.0.0, Culture=neutral, PublicKeyToken=3d70d0e64510241c", typeof(UITypeEditor))]
 	[TypeConverter(typeof(ExpandableObjectConverter))]
-	[MelveLor.Internals.DataAccess.ItemSelectionFilter(MelveLor.Internals.DataAccess.ItemDefinitionTypeFilter.All, MelveLor.Internals.DataAccess.ItemDataTypeFilter.Integer, MelveLor.Internals.DataAccess.ItemComplexityFilter.Simple)]
+	[MelveLor.Internals.DataAccess.ItemSelectionFilter(ItemDefinitionTypeFilter.All, ItemDataTypeFilter.Integer, ItemComplexityFilter.Simple)]
 	public class DigitalItem : MelveLor.Internals.DataAccess.ItemBase
 	{
 		#region Declaration
@@ -64,9 +64,9 @@ namespace MelveLor.DataAccess
 					{
 						// In recipe mode the value goes to the recipe copy, not to the process.
 						if (RecipeEdit)
-							m_item.WriteRecipeItemValue(this, value, Assignement, MelveLor.Internals.DataAccess.ChangeSources.ValueProperty);
+							m_item.WriteRecipeItemValue(this, value, Assignement, ChangeSources.ValueProperty);
 						else
-							m_item.WriteItemValue(this, value, Assignement, MelveLor.Internals.DataAccess.ChangeSources.ValueProperty, UsedIn);
+							m_item.WriteItemValue(this, value, Assignement, ChangeSources.ValueProperty, UsedIn);
 					}
 				}
 				catch
@@ -131,11 +131,11 @@ namespace MelveLor.DataAccess
 			}
 			set
 			{
-				SetState(value, MelveLor.Internals.DataAccess.ChangeSources.ValueProperty);
+				SetState(value, ChangeSources.ValueProperty);
 			}
 		}
 
-		internal void		SetState(bool bState, MelveLor.Internals.DataAccess.ChangeSources source)
+		internal void		SetState(bool bState, ChangeSources source)
 		{
 			try
 			{
@@ -215,9 +215,9 @@ namespace MelveLor.DataAccess
 
 		private void	CancelEdit()
 		{
-			// The state goes back to EditedValid if this object has written a value before, and to
-			// NoEdit otherwise.
-			m_editState = (ThisObjectModifiedValue ? EditStates.EditedValid : EditStates.NoEdit);
+			// The state goes back to Changed if this object has written a value before, and to
+			// Unchanged otherwise.
+			m_editState = (ThisObjectModifiedValue ? EditStates.Changed : EditStates.Unchanged);
 			m_lEditValue = 0;
 		}
 
@@ -269,12 +269,12 @@ namespace MelveLor.DataAccess
 					{
 						// The whole buffered value is written, not just the bit, and
 						// ThisObjectModifiedValue is set only when the write succeeds.
-						if (m_item.WriteRecipeItemValue(this, m_lEditValue, Assignement, MelveLor.Internals.DataAccess.ChangeSources.StopEdit))
+						if (m_item.WriteRecipeItemValue(this, m_lEditValue, Assignement, ChangeSources.StopEdit))
 							ThisObjectModifiedValue = true;
 					}
 					else
 					{
-						if (m_item.WriteItemValue(this, m_lEditValue, Assignement, MelveLor.Internals.DataAccess.ChangeSources.StopEdit, UsedIn))
+						if (m_item.WriteItemValue(this, m_lEditValue, Assignement, ChangeSources.StopEdit, UsedIn))
 							ThisObjectModifiedValue = true;
 					}
 					CancelEdit();
@@ -321,7 +321,7 @@ namespace MelveLor.DataAccess
 							// built for the old bit.
 							RequestCancelEdit();
 							m_nBitNumber = value;
-							RequestChangeEvent(MelveLor.Internals.DataAccess.ChangeSources.Configuration, RecipeEdit, MelveLor.Internals.DataAccess.UnitSource.None);
+							RequestChangeEvent(ChangeSources.Configuration, RecipeEdit, MelveLor.Internals.DataAccess.UnitSource.None);
 						}
 					}
 				}
@@ -366,7 +366,7 @@ namespace MelveLor.DataAccess
 			}
 		}
 
-        internal override void RequestChangeEvent(MelveLor.Internals.DataAccess.ChangeSources source, bool bRecipeMode, MelveLor.Internals.DataAccess.UnitSource unit)
+        internal override void RequestChangeEvent(ChangeSources source, bool bRecipeMode, MelveLor.Internals.DataAccess.UnitSource unit)
         {
             // With no listener, only the last value is recorded, so a listener added later
             // compares against a current value.
@@ -392,7 +392,7 @@ namespace MelveLor.DataAccess
                 {
                     // Without an item, only configuration changes are reported, with zero values
                     // and the current time.
-                    if (source == MelveLor.Internals.DataAccess.ChangeSources.Configuration)
+                    if (source == ChangeSources.Configuration)
                     {
                         args = new MelveLor.DataAccess.DigitalChangeEventArgs(source, bRecipeMode, 0, 0, false, false,
                                                                                 new OPCQuality(), System.DateTime.Now);
@@ -400,9 +400,9 @@ namespace MelveLor.DataAccess
                     }
                     return;
                 }
-                else if (source == MelveLor.Internals.DataAccess.ChangeSources.UnitConversion)
+                else if (source == ChangeSources.UnitConversion)
                 {
-                    MelveLor.Tools.EventLog.Log(MelveLor.Tools.EventSource.DataAccess, MelveLor.Tools.EventCategory.Error, "DataAccess.NoUnitForDigital", Name);
+                    MelveLor.Tools.EventLog.Log(MelveLor.EventSource.DataAccess, MelveLor.EventCategory.Error, "DataAccess.NoUnitForDigital", Name);
                     return;
                 }
                 // Note: Configuration is always sent to the object and UnitConversion only, if there is really a value assigned, so
@@ -448,7 +448,7 @@ namespace MelveLor.DataAccess
 
                 try
                 {
-                    if (source == MelveLor.Internals.DataAccess.ChangeSources.UnitConversion)
+                    if (source == ChangeSources.UnitConversion)
                         bRecipeMode = RecipeEdit;
                     args = new MelveLor.DataAccess.DigitalChangeEventArgs(source, bRecipeMode, lNewValue, lPrevValue, bState, bPrevState,
                                                                             quality, timeStamp);
@@ -459,7 +459,7 @@ namespace MelveLor.DataAccess
                 }
                 catch (System.Exception exc)
                 {
-                    MelveLor.Tools.EventLog.ExceptionLog(MelveLor.Tools.EventSource.DataAccess, MelveLor.Tools.EventCategory.Error, "DataAccess.Exception",
+                    MelveLor.Tools.EventLog.ExceptionLog(MelveLor.EventSource.DataAccess, MelveLor.EventCategory.Error, "DataAccess.Exception",
                                                            exc, string.Format("DigitalItem.RequestChangeEvent({0})", source), exc.Message);
                 }
             }
@@ -506,8 +506,8 @@ namespace MelveLor.DataAccess
 			}
 			catch (System.Exception exc)
 			{
-				MelveLor.Tools.EventLog.ExceptionLog(MelveLor.Tools.EventSource.DataAccess, 
-													   MelveLor.Tools.EventCategory.Error, 
+				MelveLor.Tools.EventLog.ExceptionLog(MelveLor.EventSource.DataAccess, 
+													   MelveLor.EventCategory.Error, 
 													   "DataAccess.Exception",
 													   exc, 
 													   "DigitalItem.Fire_VerifyEditValue",
@@ -549,8 +549,8 @@ namespace MelveLor.DataAccess
 			}
 			catch (System.Exception exc)
 			{
-				MelveLor.Tools.EventLog.ExceptionLog(MelveLor.Tools.EventSource.DataAccess, 
-													   MelveLor.Tools.EventCategory.Error, 
+				MelveLor.Tools.EventLog.ExceptionLog(MelveLor.EventSource.DataAccess, 
+													   MelveLor.EventCategory.Error, 
 													   "DataAccess.Exception",
 													   exc, 
 													   "DigitalItem.Fire_EditStateChange",

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using MelveLor.Internals.DataAccess;
-using MelveLor.Internals.Project.SC;
+using MelveLor.Internals.Project;
 
 namespace MelveLor.DataAccess
 {

@@ -472,9 +472,9 @@ namespace MelveLor.DataAccess
                 }
 			}
 			
-            // After a successful write the item waits for confirmation instead of returning
-            // straight to the not-editing state.
-            m_editState = ThisObjectModifiedValue? EditStates.WaitingForConfirmation : EditStates.NotEditing;
+            // After a successful write the item goes to Changed instead of returning straight
+            // to Unchanged.
+            m_editState = ThisObjectModifiedValue? EditStates.Changed : EditStates.Unchanged;
             Fire_EditStateChange();
 		}
 		

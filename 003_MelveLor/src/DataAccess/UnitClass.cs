@@ -1,12 +1,10 @@
 using System;
-using Tools;
+using static MelveLor.Tools;
 using System.ComponentModel;
 using System.Collections;
 using System.Xml;
 using MelveLor.Internals;
 using MelveLor.Internals.DataAccess;
-using MelveLor.Internals.ErrorHandling;
-using MelveLor.Internals.Security;
 using MelveLor.Internals.XML;
 
 namespace MelveLor.DataAccess

@@ -141,8 +141,8 @@ namespace MelveLor.LanguageSwitching
             }
 			catch (Exception ex)
 			{
-                Tools.EventLog.ExceptionLog(MelveLor.Tools.EventSource.LanguageSwitching,
-                                                         MelveLor.Tools.EventCategory.Error,
+                Tools.EventLog.ExceptionLog(MelveLor.EventSource.LanguageSwitching,
+                                                         MelveLor.EventCategory.Error,
                                                          "LanguageSwitching.Exception", ex,
                                                          "Localization.LanguageChange", ex.Message);
             }

@@ -283,8 +283,8 @@ namespace MelveLor.LanguageSwitching
 			}
 			catch (Exception exc)
 			{
-				MelveLor.Tools.EventLog.ExceptionLog(MelveLor.Tools.EventSource.LanguageSwitching, 
-													   MelveLor.Tools.EventCategory.Error, 
+				MelveLor.Tools.EventLog.ExceptionLog(MelveLor.EventSource.LanguageSwitching, 
+													   MelveLor.EventCategory.Error, 
 													   "LanguageSwitching.Exception",
 													   exc,
 													   "Fire_TextChange.LanguageChange",

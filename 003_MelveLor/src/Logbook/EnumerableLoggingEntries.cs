@@ -5,7 +5,7 @@ using MelveLor.Internals;
 
 using MelveLor.Internals.Logbook;
 
-using MelveLor.Tools;
+using static MelveLor.Tools;
 
 namespace MelveLor.Logbook
 {

@@ -398,8 +398,7 @@ namespace MelveLor.Logbook
         /// </summary>
         public bool Retrieving
         {
-            // Also false once the job has ended in storage but its result has not yet been
-            // handled.
+            // True from queuing the job until its final result has been handled.
             get { return m_job!=null && m_job.JobActive; }
         }
 

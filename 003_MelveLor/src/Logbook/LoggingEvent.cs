@@ -1,5 +1,4 @@
 using MelveLor.Internals.Logbook;
-using MelveLor.Internals.Logbook.SC;
 
 namespace MelveLor.Logbook
 {

@@ -164,7 +164,7 @@ namespace MelveLor.Project
 				case MachineState.NextIsShutdown:
 					m_eState = MachineState.VeryBusy;
 					SysLogFile.Log("\r\n- - - - - - - - - - - - - - - - - -");
-					Tools.EventLog.Log(Diagnostics.EventSource.Project, MelveLor.Diagnostics.EventCategory.Informational, "Project.ShutdownRequest");
+					Tools.EventLog.Log(EventSource.Project, MelveLor.EventCategory.Informational, "Project.ShutdownRequest");
 					Fire_PreProjectShutdown();
 					ShutDownSystems();
 					m_eState = MachineState.NextIsFinalShutdown;
@@ -180,7 +180,7 @@ namespace MelveLor.Project
 					// the dialog below reports the failure.
 					if(MelveLor.Internals.PInvokeOPCClient.RaldeRenOS.DllExists)
 					{
-                        Tools.EventLog.Log(Diagnostics.EventSource.Project, MelveLor.Diagnostics.EventCategory.Fatal, "Project.StartupFailed");
+                        Tools.EventLog.Log(EventSource.Project, MelveLor.EventCategory.Fatal, "Project.StartupFailed");
 					}
 					strMessage = Internals.LanguageSwitching.LSC.SysConti.GetSystemText("Project.ErrorsWhileProjectStartup");
 					if(DialogResult.Yes == MessageBox.Show(strMessage, SC.SysConti.SystemConfig.ProjectName, MessageBoxButtons.YesNo, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1))
@@ -431,7 +431,7 @@ namespace MelveLor.Project
 			m_bShutdownWindows = true;
 			m_bReboot = reboot;
 			m_bForceShutdown = forceShutdown;
-			Tools.EventLog.Log(Diagnostics.EventSource.Project, MelveLor.Diagnostics.EventCategory.Informational, "Project.ShutdownWin", m_bReboot, m_bForceShutdown);
+			Tools.EventLog.Log(EventSource.Project, MelveLor.EventCategory.Informational, "Project.ShutdownWin", m_bReboot, m_bForceShutdown);
 			ShutdownProject();
 		}
 
@@ -450,7 +450,7 @@ namespace MelveLor.Project
 			if(m_initReady == null) return;
 			try
 			{
-                Tools.EventLog.Log(Diagnostics.EventSource.Project, MelveLor.Diagnostics.EventCategory.Informational, bSuccess ? "Project.SucceededInitReady" : "Project.FailedInitReady");
+                Tools.EventLog.Log(EventSource.Project, MelveLor.EventCategory.Informational, bSuccess ? "Project.SucceededInitReady" : "Project.FailedInitReady");
 				ProjectManagerEventArgs e = new ProjectManagerEventArgs(bSuccess);
 				if(bSuccess) SysLogFile.Log("\r\n+ + + + + + + + + + + + + + + + + +\r\n");
 				// System errors are produced from this point on, even if a handler throws below.
@@ -460,7 +460,7 @@ namespace MelveLor.Project
 			}
 			catch(Exception exc)
 			{
-				Tools.EventLog.ExceptionLog(Diagnostics.EventSource.Project, MelveLor.Diagnostics.EventCategory.Error, "Project.Exception", exc, string.Format("ProjectManager.Fire_InitReady({0})", bSuccess), exc.Message);
+				Tools.EventLog.ExceptionLog(EventSource.Project, MelveLor.EventCategory.Error, "Project.Exception", exc, string.Format("ProjectManager.Fire_InitReady({0})", bSuccess), exc.Message);
 				// A throwing handler causes the start to be recorded as failed, even when bSuccess
 				// was true.
 				SC.SysConti.LogProjectStart(SC.SysConti.SystemConfig.ProjectName, false);

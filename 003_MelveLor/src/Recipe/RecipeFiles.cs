@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using MelveLor.Internals.ExtendedCollections;
 using MelveLor.Internals.Recipe;
 
 namespace MelveLor.Recipe

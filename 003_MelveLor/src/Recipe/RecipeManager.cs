@@ -1,9 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using MelveLor.Internals.ExtendedCollections;
 using MelveLor.Internals.Recipe;
-using MelveLor.Internals.Recipe.RSC;
+using static MelveLor.Internals.Recipe.RSC;
 
 namespace MelveLor.Recipe
 {

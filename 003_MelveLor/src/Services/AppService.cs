@@ -3,7 +3,6 @@ using System.Threading;
 using System.Collections.Generic;
 using System.Linq;
 
-using MelveLor.Configuration;
 using MelveLor.DataAccess;
 using MelveLor.Diagnostics;
 using MelveLor.Internals.DataAccess;
@@ -11,9 +10,7 @@ using MelveLor.Internals.LanguageSwitching;
 using MelveLor.Project;
 using MelveLor.Internals.UserManagement;
 using MelveLor.Internals.Services;
-using MelveLor.Internals.File;
-using MelveLor.PredefinedFunctions.Files;
-using MelveLor.Tools;
+using static MelveLor.Tools;
 
 namespace MelveLor.Services
 {
@@ -243,7 +240,7 @@ namespace MelveLor.Services
 						// We gave the parallel thread no chance to call us back within 10 seconds. This
 						// is an absolute timeout, there is a fatality .....
 						bSuccess = false;
-						EventLog.Log(MelveLor.Diagnostics.EventSource.System, MelveLor.Diagnostics.EventCategory.Fatal, "Timeout in async VWSet for Item: " + VWItem);
+						EventLog.Log(MelveLor.EventSource.System, MelveLor.EventCategory.Fatal, "Timeout in async VWSet for Item: " + VWItem);
 					}
 					// After a timeout this is still Bad, because the posted write has not assigned
 					// it.
@@ -352,7 +349,7 @@ namespace MelveLor.Services
 					if (!resetEvent.WaitOne(10000, false))
 					{
 						bSuccess = false;
-						EventLog.Log(MelveLor.Diagnostics.EventSource.System, MelveLor.Diagnostics.EventCategory.Fatal, "Timeout in async VWSetBit for Item: " + VWItem);
+						EventLog.Log(MelveLor.EventSource.System, MelveLor.EventCategory.Fatal, "Timeout in async VWSetBit for Item: " + VWItem);
 					}
 				}
 				return bSuccess;

@@ -1,9 +1,5 @@
 using MelveLor.Internals.Services;
 using MelveLor.Internals.Project;
-using MelveLor.Internals.Project.SC;
-using MelveLor.Internals.SC;
-using MelveLor.Internals.Utilities;
-using MelveLor.Internals.DataAccess.SC;
 
 
 

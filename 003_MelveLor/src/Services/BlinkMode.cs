@@ -14,6 +14,13 @@ namespace MelveLor.Services {
 		/// <summary>
 		/// An invisibility change request is send which should be directed to RaldeRen
 		/// </summary>
-		ChangeVisible = 0x2
+		ChangeVisible = 0x2,
+		/// <summary>
+		/// Other names of the modes above
+		/// </summary>
+		None = EventOnly,
+		Off = EventOnly,
+		Color = BlinkColor,
+		Visible = ChangeVisible
 	}
 }

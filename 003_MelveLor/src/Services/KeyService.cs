@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using MelveLor.Internals.Enums;
 using MelveLor.Internals.Services;
 
 namespace MelveLor.Services

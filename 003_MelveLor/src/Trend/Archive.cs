@@ -1,7 +1,6 @@
 using System;
 using MelveLor.Internals.Trend;
 using MelveLor;
-using MelveLor.Internals.Ticker;
 
 namespace MelveLor.Trend
 {

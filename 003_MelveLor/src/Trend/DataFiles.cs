@@ -3,7 +3,6 @@ namespace MelveLor.Trend
 	using System;
 	using MelveLor.Internals.Trend;
 	using System.Collections;
-	using MelveLor.XMLTools;
 
 	/// <summary>
 	/// this class gives a list of all saved files of an archive <cf>MelveLor.Trend.Archive</cf>.

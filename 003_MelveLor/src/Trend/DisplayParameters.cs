@@ -2,8 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using MelveLor.Collections;
-using MelveLor.Configuration;
 using MelveLor.Internals.Trend;
 
 namespace MelveLor.Trend

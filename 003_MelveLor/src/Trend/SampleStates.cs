@@ -40,6 +40,10 @@ namespace MelveLor.Trend {
 		/// </summary>
 		BadQuality = 0x1000000,
 		/// <summary>
+		/// The trend was not recording (its archive was inactive)
+		/// </summary>
+		Deaktiviert = 0x2000000,
+		/// <summary>
 		/// Value when trend recording starts
 		/// </summary>
 		StartedRecording = 0x4000000,

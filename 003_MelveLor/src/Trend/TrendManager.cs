@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 using MelveLor.Internals;
 using MelveLor.Internals.Project;
-using MelveLor.Internals.FileFormats.API;
 
 
 namespace MelveLor.Trend

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 
 using MelveLor.Internals.Trend;
-using Tools;
 
 
 namespace MelveLor.Trend 

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using Tools;
+using static MelveLor.Tools;
 
 namespace MelveLor.UserManagement
 {

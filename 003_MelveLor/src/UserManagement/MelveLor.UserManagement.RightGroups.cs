@@ -1,7 +1,5 @@
 namespace MelveLor.UserManagement
 {
-  using MelveLor.Config.UserControl;
-  using MelveLor.Config;
   using System.Collections;
   using MelveLor.Internals;
   using MelveLor.Internals.UserManagement;

@@ -1,9 +1,7 @@
 namespace MelveLor.UserManagement
 {
-  using MelveLor.Config.UserControl;
   using MelveLor.Internals.XML;
   using MelveLor.Internals;
-  using MelveLor.Config;
   using MelveLor.Internals.UserManagement;
 
   /// <summary>

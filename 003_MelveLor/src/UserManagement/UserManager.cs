@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using MelveLor.Internals.UserManagement;
-using MelveLor.Tools;
+using static MelveLor.Tools;
 
 namespace MelveLor.UserManagement
 {

@@ -9,7 +9,7 @@ namespace MelveLor.Forms.Commands.Functions
         /// <summary>
         /// The dialog does not fill this list itself, so it shows whatever other code adds to it.
         /// </summary>
-        private ListBox listBox1;
+        private System.Windows.Forms.ListBox listBox1;
 
         public SystemInfoDialog()
         {
@@ -28,7 +28,7 @@ namespace MelveLor.Forms.Commands.Functions
         private void InitializeComponent()
         {
             this.button1 = new Button();
-            this.listBox1 = new ListBox();
+            this.listBox1 = new System.Windows.Forms.ListBox();
             this.SuspendLayout();
             // 
             // button1

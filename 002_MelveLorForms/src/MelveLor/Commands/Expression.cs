@@ -6,22 +6,6 @@ using System.Reflection;
 
 namespace MelveLor.Commands
 {
-	public enum Operators
-	{
-		Less,
-		LessOrEqual,
-		Equal,
-		NotEqual,
-		GreaterOrEqual,
-		Greater
-	}
-
-	public enum LogicalOperators
-	{
-		And,
-		Or
-	}
-
 	/// <summary>
 	/// Serializes an expression through its four-argument constructor, so the logical operator is
 	/// preserved too.

@@ -358,12 +358,12 @@ namespace MelveLor.Forms.Printing.Alarm
     [Browsable(false)]
     [Category("Behavior")]
     [Description("Gibt den Zeitstempel des letzten aufgezeichneten Alarms zurück")]
-    public DateTime MaxFileTime { get { return m_HAlarms.MaxFileTime; } }
+    public System.DateTime MaxFileTime { get { return m_HAlarms.MaxFileTime; } }
     
     [Category("Behavior")]
     [Description("Gibt den Zeitstempel des ersten aufgezeichneten Alarms zurück")]
     [Browsable(false)]
-    public DateTime MinFileTime { get { return m_HAlarms.MinFileTime; } }
+    public System.DateTime MinFileTime { get { return m_HAlarms.MinFileTime; } }
 
     [Category("MelveLor")]
     [Browsable(false)]

@@ -24,8 +24,8 @@ namespace MelveLor.Forms.Printing.Recipe
         /// </summary>
         public RecipeTable()
         {
-            m_DateTo = DateTime.Now;
-            m_DateFrom = new DateTime(1999, 1, 1);
+            m_DateTo = System.DateTime.Now;
+            m_DateFrom = new System.DateTime(1999, 1, 1);
 
             _printFooter = false;
         }
@@ -342,8 +342,8 @@ namespace MelveLor.Forms.Printing.Recipe
         #region properties
 
         private bool m_bAutoUpdate = true;
-        private DateTime m_DateFrom;
-        private DateTime m_DateTo;
+        private System.DateTime m_DateFrom;
+        private System.DateTime m_DateTo;
         private RecipeListViews m_RecipeListView;
         private bool m_bEventsAttached = false;
         private SortModes m_enumSortMode = SortModes.None;

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 
 using MelveLor.Forms.Recipe;
-using MelveLor.Internals.Forms;
 using MelveLor.Project;
 using MelveLor.Recipe;
 using MelveLor;
@@ -202,7 +201,7 @@ namespace MelveLor.Forms.Printing.Recipe
 			{
 				case RecipeListProperties.FileChangedAt :
 					if(ProjectInfo.IsInDesignMode)
-						theText = DateTime.Now.ToString();
+						theText = System.DateTime.Now.ToString();
 					else
 						theText = _table.DateTimeFormat.FormatDateTime(m_RecipeFile.GetTimeOfLastChange());
 					break;		

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 
 using MelveLor.DataAccess;
-using MelveLor.Internals.Forms;
 using MelveLor.Project;
 using MelveLor.Forms.Recipe;
 using MelveLor.Forms.Printing.Alarm;

@@ -4,7 +4,7 @@ using System.IO;
 using MelveLor.Alarm;
 using MelveLor.Internals.Logbook;
 using MelveLor.Internals.Project;
-using MelveLor.Tools;
+using static MelveLor.Tools;
 
 namespace MelveLor.Internals.Alarm
 {

@@ -307,7 +307,7 @@ namespace MelveLor.Internals.Alarm
                         continue;
                     }
 
-                    entry.nPriority = XMLTools.ReadIntAttribute(reader, "Priority");
+                    entry.nPriority = XMLTools.ReadIntAttribute(reader, "Priority", 0);
                     if (!Filter.CheckPriority(entry.nPriority))
                     {
                         continue;
@@ -335,7 +335,7 @@ namespace MelveLor.Internals.Alarm
                     entry.dtAckTime = XMLTools.ReadDTAttribute(reader, "TimeAck");
                     entry.dtOutTime = XMLTools.ReadDTAttribute(reader, "TimeOut");
                     entry.strParam1 = reader.GetAttribute("Param1");
-                    entry.nParam2 = XMLTools.ReadIntAttribute(reader, "Param2");
+                    entry.nParam2 = XMLTools.ReadIntAttribute(reader, "Param2", 0);
                     entry.strMsgTextSkeleton = reader.GetAttribute("MsgTextID");
                     entry.nActivationCounter = XMLTools.ReadIntAttribute(reader, "Counter",0);
                     entry.strGroupTextID = reader.GetAttribute("GroupTextID");
@@ -386,11 +386,11 @@ namespace MelveLor.Internals.Alarm
                 info.MinTime = XMLTools.ReadDTAttribute(reader, "FirstEntry");
                 info.MaxTime = XMLTools.ReadDTAttribute(reader, "LastEntry");
                 info.AlarmCounter = XMLTools.ReadUIntAttribute(reader, "AlarmCounter", 0);
-                info.MinPriority = XMLTools.ReadIntAttribute(reader, "MinPriority");
+                info.MinPriority = XMLTools.ReadIntAttribute(reader, "MinPriority", 0);
                 // A missing MaxPriority defaults to 999, while MinPriority defaults through the
                 // reader's own default.
                 info.MaxPriority = XMLTools.ReadIntAttribute(reader, "MaxPriority", 999);
-                info.States = (AlarmStates)XMLTools.ReadIntAttribute(reader, "States");
+                info.States = (AlarmStates)XMLTools.ReadIntAttribute(reader, "States", 0);
             }
         }
 

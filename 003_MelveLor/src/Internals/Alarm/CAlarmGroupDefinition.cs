@@ -10,7 +10,7 @@ using MelveLor.Internals.DataAccess;
 using MelveLor.Internals.LanguageSwitching;
 using MelveLor.Internals.Project;
 using MelveLor.Internals.Services;
-using MelveLor.Internals.Tools;
+using static MelveLor.Tools;
 using MelveLor.Internals.XML;
 using MelveLor.Internals.Logbook;
 

@@ -1,9 +1,9 @@
 using System;
 using System.Collections;
 using System.Windows.Forms;
-using Tools;
+using static MelveLor.Tools;
 using MelveLor.Alarm;
-using MelveLor.Internals.Project.SC.SysConti;
+using MelveLor.Internals.Project;
 
 namespace MelveLor.Internals.Alarm
 {
@@ -48,7 +48,7 @@ namespace MelveLor.Internals.Alarm
 			MakeFilterRules();
 
 			m_Timer = new Timer();
-			m_Timer.Interval = SystemConfig.ToggleAlarmLineCycle;
+			m_Timer.Interval = SC.SysConti.SystemConfig.ToggleAlarmLineCycle;
 			m_Timer.Tick += new EventHandler(this.ToggleAlarmTimer);
 
 			m_bLinked = true;
@@ -459,7 +459,7 @@ namespace MelveLor.Internals.Alarm
 			}
 			catch(Exception ex)
 			{
-				EventLog.ExceptionLog(Tools.EventSource.Alarm, Tools.EventCategory.Error, "Alarm.Exception", ex, "AlarmListCopy.NewHighAlarm", ex.Message);
+				EventLog.ExceptionLog(EventSource.Alarm, EventCategory.Error, "Alarm.Exception", ex, "AlarmListCopy.NewHighAlarm", ex.Message);
 				return false;
 			}
 			return false;
@@ -774,7 +774,7 @@ namespace MelveLor.Internals.Alarm
 			}
 			catch(Exception ex)
 			{
-				EventLog.ExceptionLog(Tools.EventSource.Alarm, Tools.EventCategory.Error,"Alarm.Exception", ex, "AlarmListCopy.ProcessToggleList",ex.Message);
+				EventLog.ExceptionLog(EventSource.Alarm, EventCategory.Error,"Alarm.Exception", ex, "AlarmListCopy.ProcessToggleList",ex.Message);
 			}
 		}
 
@@ -821,7 +821,7 @@ namespace MelveLor.Internals.Alarm
 			}
 			catch(Exception ex)
 			{
-				EventLog.ExceptionLog(Tools.EventSource.Alarm, Tools.EventCategory.Error,"Alarm.Exception", ex, "AlarmListCopy.Fire_AlarmChangeChain",ex.Message);
+				EventLog.ExceptionLog(EventSource.Alarm, EventCategory.Error,"Alarm.Exception", ex, "AlarmListCopy.Fire_AlarmChangeChain",ex.Message);
 			}
 		}
 		internal void Fire_HighAlarmChain(InternalAlarmChangeEventArgs e)
@@ -835,7 +835,7 @@ namespace MelveLor.Internals.Alarm
 			}
 			catch(Exception ex)
 			{
-				EventLog.ExceptionLog(Tools.EventSource.Alarm, Tools.EventCategory.Error,"Alarm.Exception", ex, "AlarmListCopy.Fire_HighAlarmChain",ex.Message);
+				EventLog.ExceptionLog(EventSource.Alarm, EventCategory.Error,"Alarm.Exception", ex, "AlarmListCopy.Fire_HighAlarmChain",ex.Message);
 			}
 		}
 
@@ -910,7 +910,7 @@ namespace MelveLor.Internals.Alarm
 			}
 			catch(Exception ex)
 			{
-				EventLog.ExceptionLog(Tools.EventSource.Alarm, Tools.EventCategory.Error,"Alarm.Exception", ex, "AlarmListCopy.OnInternalAlarmChange",ex.Message);
+				EventLog.ExceptionLog(EventSource.Alarm, EventCategory.Error,"Alarm.Exception", ex, "AlarmListCopy.OnInternalAlarmChange",ex.Message);
 			}
 		}
 

@@ -8,10 +8,10 @@ using System.Xml;
 using MelveLor.Internals.Project;
 using MelveLor.Alarm;
 using MelveLor.Internals.XML;
-using MelveLor.Tools;
+using static MelveLor.Tools;
 using MelveLor.Internals.DataAccess;
 using MelveLor.DataAccess;
-using MelveLor.Internals.Service;
+using MelveLor.Internals.Trend;
 using MelveLor.Internals.LanguageSwitching;
 using MelveLor.Internals.Logbook;
 using MelveLor.Logbook;
@@ -1477,7 +1477,7 @@ namespace MelveLor.Internals.Alarm
             return arrResult;
         }
 
-        private void log_AsyncLoggingRequestFinished( System.Object sender, AsyncRequestSuccessArgs e )
+        private void log_AsyncLoggingRequestFinished( System.Object sender, MelveLor.Logbook.AsyncRequestSuccessArgs e )
         {
             try
             {

@@ -5,7 +5,6 @@ using MelveLor.Alarm;
 using MelveLor.Internals.XML;
 using MelveLor.Internals.Services;
 using System.Xml;
-using MelveLor.Tools.WriteProtector;
 
 namespace MelveLor.Internals.Alarm
 {
@@ -44,14 +43,14 @@ namespace MelveLor.Internals.Alarm
                 // Only numerical alarm types read a ResetMode; other types keep the enum's default
                 // value.
                 if (type == AlarmTypes.Numerical)
-                    this.m_ResetMode = (MelveLor.Alarm.ResetMode)XMLTools.ReadIntAttribute(xmlReader, "ResetMode");
+                    this.m_ResetMode = (MelveLor.Alarm.ResetMode)XMLTools.ReadIntAttribute(xmlReader, "ResetMode", 0);
                 // Priority mode and parameter 2 mode default to 2 when the attribute is missing.
                 this.m_PriorityMode = (MelveLor.Alarm.ParamMode)XMLTools.ReadIntAttribute(xmlReader, "PrioMode", 2);
-                this.m_Param1Mode = (MelveLor.Alarm.TextMode)XMLTools.ReadIntAttribute(xmlReader, "P1Mode");
+                this.m_Param1Mode = (MelveLor.Alarm.TextMode)XMLTools.ReadIntAttribute(xmlReader, "P1Mode", 0);
                 this.m_Param2Mode = (MelveLor.Alarm.ParamMode)XMLTools.ReadIntAttribute(xmlReader, "P2Mode", 2);
-                this.m_AckVarMode = (MelveLor.Alarm.TextMode)XMLTools.ReadIntAttribute(xmlReader, "ItmAckMode");
-                this.m_StateVarMode = (MelveLor.Alarm.TextMode)XMLTools.ReadIntAttribute(xmlReader, "ItmStMode");
-                this.m_TextMode = (MelveLor.Alarm.TextMode)XMLTools.ReadIntAttribute(xmlReader, "TxtMode");
+                this.m_AckVarMode = (MelveLor.Alarm.TextMode)XMLTools.ReadIntAttribute(xmlReader, "ItmAckMode", 0);
+                this.m_StateVarMode = (MelveLor.Alarm.TextMode)XMLTools.ReadIntAttribute(xmlReader, "ItmStMode", 0);
+                this.m_TextMode = (MelveLor.Alarm.TextMode)XMLTools.ReadIntAttribute(xmlReader, "TxtMode", 0);
                 this.m_AlarmSystem = CAlarmSystem.GlobalInstance;
 				this.m_AppService = AppServiceSingleton.GetService();
 

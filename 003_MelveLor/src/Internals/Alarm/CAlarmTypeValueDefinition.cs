@@ -2,7 +2,6 @@ namespace MelveLor.Internals.Alarm
 {
 	using System;
 	using System.Xml;
-	using MelveLor.Globalized;
 	using MelveLor.Alarm;
 	using MelveLor.Internals.XML;	
 	

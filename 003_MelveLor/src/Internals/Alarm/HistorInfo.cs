@@ -1,11 +1,8 @@
 using System;
 using System.IO;
 using MelveLor.Alarm;
-using MelveLor.Compiler.Common;
-using MelveLor.Internals.PInvokeRaldeRen;
 using MelveLor.Internals.Project;
 using MelveLor.Internals.PInvokeOPCClient;
-using MelveLor.Compiler.Minicode;
 
 namespace MelveLor.Internals.Alarm
 {

@@ -3,7 +3,6 @@ namespace MelveLor.Internals.Alarm
 	using System;
 	using System.Collections.Generic;
 	using MelveLor.Alarm;
-	using MelveLor.Internals.Project.AX;
 	
 	internal class HistoricalEntryFilter
 	{

@@ -203,7 +203,7 @@ namespace MelveLor.Internals.DataAccess {
         #endregion  // Event Handlers
 
         #region Variables Declaration
-        private ItemSource      m_usedIn = ItemSource.WinLogic;
+        private ItemSource      m_usedIn = ItemSource.Application;
         private string          m_strItem;      //item name
         private long            m_lItemHandle;  //Item Key
         private ArrayList       m_Clients;      //clients of connection

@@ -5,19 +5,15 @@ using System.Windows.Forms;
 using System.Xml;
 
 using MelveLor.DataAccess;
-using MelveLor.Tools;
-using MelveLor.Internals.Base;
+using static MelveLor.Tools;
 using MelveLor.Internals.Project;
 using MelveLor.Internals.XML;
-using MelveLor.Internals.License;
-using MelveLor.Internals.UserAccounts;
 using MelveLor.Internals.LanguageSwitching;
 using MelveLor.Internals.PInvokeOPCClient;
-using MelveLor.Internals.Data;
 using MelveLor.Internals.Recipe;
-using MelveLor.OpcRcw.Comn;
 
 using Next_Generation_Driver;
+using OPCQuality = MelveLor.DataAccess.OPCQuality;
 
 namespace MelveLor.Internals.DataAccess {
   // Interface for OPC Class
@@ -842,15 +838,15 @@ namespace MelveLor.Internals.DataAccess {
           int nTotalJobs = 0;
           foreach( IDriverResult item in jobs )
           {
-            // Results are read through the driver interfaces only; error results carry no values
-            // and are skipped in both passes.
+            // Results are read through the driver interfaces only; only value changes are
+            // processed, asynchronous completions (none are requested) are skipped in both passes.
             IDriverResult result = item; // Force using interfaces !!
             switch( result.Result )
             {
-              case ResultType.SystemError:
-              case ResultType.DriverError:
+              case ResultType.AsyncRead:
+              case ResultType.AsyncWrite:
                 break;
-              case ResultType.OK:
+              case ResultType.Change:
                 switch( result.Type )
                 {
                   case CommandType.Multi:
@@ -858,10 +854,10 @@ namespace MelveLor.Internals.DataAccess {
                     if( multiResult.Values != null )
                       nTotalJobs += multiResult.Values.Length;
                     break;
-                  case CommandType.SimpleChange:
+                  case CommandType.Single:
                     nTotalJobs += 1;
                     break;
-                  case CommandType.StructChange:
+                  case CommandType.Struct:
                     nTotalJobs += 1;
                     break;
                 }
@@ -883,10 +879,10 @@ namespace MelveLor.Internals.DataAccess {
 
             switch( result.Result )
             {
-              case ResultType.SystemError:
-              case ResultType.DriverError:
+              case ResultType.AsyncRead:
+              case ResultType.AsyncWrite:
                 break;
-              case ResultType.OK:
+              case ResultType.Change:
                 switch( result.Type )
                 {
                   case CommandType.Multi:
@@ -897,7 +893,7 @@ namespace MelveLor.Internals.DataAccess {
                       {
                         switch( mr.Type )
                         {
-                          case CommandType.SimpleChange:
+                          case CommandType.Single:
                             IChangeDataSingle dataChange = mr as IChangeDataSingle;
                             OPCQuality quality = new OPCQuality( ( int ) dataChange.Quality.Data
                                                                  + ( int ) dataChange.Quality.Limit );
@@ -906,7 +902,7 @@ namespace MelveLor.Internals.DataAccess {
                                        dataChange.Value, quality,
                                        dataChange.TimeStamp );
                             break;
-                          case CommandType.StructChange:
+                          case CommandType.Struct:
                             IChangeDataStruct structChange = mr as IChangeDataStruct;
                             OPCQuality quality2 = new OPCQuality( ( int ) structChange.Quality.Data
                                                                   + ( int ) structChange.Quality.Limit );
@@ -918,7 +914,7 @@ namespace MelveLor.Internals.DataAccess {
                       }
                     }
                     break;
-                  case CommandType.SimpleChange:
+                  case CommandType.Single:
                     {
                       IChangeDataSingle dataChange = result as IChangeDataSingle;
                       OPCQuality quality = new OPCQuality( ( int ) dataChange.Quality.Data
@@ -929,7 +925,7 @@ namespace MelveLor.Internals.DataAccess {
                                  dataChange.TimeStamp );
                     }
                     break;
-                  case CommandType.StructChange:
+                  case CommandType.Struct:
                     {
                       IChangeDataStruct structChange = result as IChangeDataStruct;
                       OPCQuality quality = new OPCQuality( ( int ) structChange.Quality.Data

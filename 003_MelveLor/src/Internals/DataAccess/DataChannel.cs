@@ -6,12 +6,13 @@ using System.Windows.Forms;
 using MelveLor.Internals;
 using MelveLor.Internals.XML;
 using MelveLor.Internals.Project;
-using MelveLor.Internals.Project.SC;
+using static MelveLor.Internals.Project.SC;
 using MelveLor.DataAccess;
-using MelveLor.Internals.DataAccess.Client;
 using MelveLor.Internals.PInvokeOPCClient;
-using MelveLor.Internals.Tools;
+using static MelveLor.Tools;
 using Next_Generation_Driver;
+using OPCQuality = MelveLor.DataAccess.OPCQuality;
+using DataQualities = Next_Generation_Driver.DataQualities;
 
 namespace MelveLor.Internals.DataAccess
 {
@@ -255,7 +256,7 @@ namespace MelveLor.Internals.DataAccess
                     // the global container by it.
                     DataItem div = DAC.SysConti.GetItem(ii.ClientHandle);
 
-                    if (ii.Result == InitSuccess.OK && div != null)
+                    if (ii.Result == InitSuccess.Success && div != null)
                         CopyServerHandles(div.FlatMembers, div, ii);
                     else
                         EventLog.Log(EventSource.Drivers, EventCategory.Error, "DataAccess.VariableError", div.Name, m_drv.Name);
@@ -722,7 +723,7 @@ namespace MelveLor.Internals.DataAccess
                 if (!m_drv.TheDriver.SyncWrite(wds)) return false;
                 // A write the driver accepts still counts as failed unless its data quality is
                 // GOOD.
-                if (wds.Quality.Data != IQualityValues.GOOD) return false;
+                if (wds.Quality.Data != DataQualities.Good) return false;
 
                 return true;
             }
@@ -762,7 +763,7 @@ namespace MelveLor.Internals.DataAccess
         {
             readValue = null;
             dtTime = DateTime.MinValue;
-            quality = new OPCQuality(IQualityValues.GOOD);
+            quality = new OPCQuality((int)DataQualities.Good);
 
             if (IsDriver)
             {
@@ -790,7 +791,7 @@ namespace MelveLor.Internals.DataAccess
                 {
                     // Quality is built by adding the data part and the limit part, so the driver's
                     // values for the two parts are expected not to overlap.
-                    quality = new OPCQuality(rds.Quality.Data + rds.Quality.Limit);
+                    quality = new OPCQuality((int)rds.Quality.Data + (int)rds.Quality.Limit);
                     dtTime = rds.TimeStamp;
 
                     foreach (IReadMember i in rds.MemberValues)
@@ -803,7 +804,7 @@ namespace MelveLor.Internals.DataAccess
                         // The quality returned from a successful read ends up as the quality of
                         // the last member processed. If there are no members, it stays the
                         // struct-level quality.
-                        quality = new OPCQuality(i.Quality.Data + i.Quality.Limit);
+                        quality = new OPCQuality((int)i.Quality.Data + (int)i.Quality.Limit);
 
                         item.FlatMembers[idx].OnDataFromDriver(null, i.Value, quality, i.TimeStamp);
                     }
@@ -824,7 +825,7 @@ namespace MelveLor.Internals.DataAccess
         {
             readValue = null;
             dtTime = DateTime.MinValue;
-            quality = new OPCQuality(IQualityValues.GOOD);
+            quality = new OPCQuality((int)DataQualities.Good);
 
             if (IsDriver)
             {
@@ -847,14 +848,14 @@ namespace MelveLor.Internals.DataAccess
 
                 if (m_drv.TheDriver.SyncRead(rds))
                 {
-                    quality = new OPCQuality(rds.Quality.Data + rds.Quality.Limit);
+                    quality = new OPCQuality((int)rds.Quality.Data + (int)rds.Quality.Limit);
                     dtTime = rds.TimeStamp;
 
                     readValue = rds.Value;
 
                     // readValue, timestamp and quality are all filled in even when the quality is
                     // not GOOD. Callers get the value together with a false result.
-                    if (rds.Quality.Data != IQualityValues.GOOD) return false;
+                    if (rds.Quality.Data != DataQualities.Good) return false;
 
                     return true;
                 }
@@ -882,7 +883,7 @@ namespace MelveLor.Internals.DataAccess
             // The timestamp defaults to the current time, so a failed OPC read still reports the
             // time of the attempt.
             dtTime        = TimeTools.Now;
-            quality       = new OPCQuality(IQualityValues.GOOD);
+            quality       = new OPCQuality((int)DataQualities.Good);
 
             if (OPCClient.ChkReadItem(m_nChannel, nGroup, nServerItem, bFromDevice ? 1 : 0, out veType, out intVal, out dblVal, out strVal, out wQuality, out ftVal, out arrVal, out nCount) != 0)
             {
@@ -1158,22 +1159,22 @@ namespace MelveLor.Internals.DataAccess
                 {
                     foreach (IDriverData data in multi.Values)
                     {
-                        if (data.Type == CommandType.SimpleValue)
+                        if (data.Type == CommandType.Single)
                         {
                             IReadDataSingle rds = (IReadDataSingle) data;
 
                             DateTime dt = rds.TimeStamp;
-                            OPCQuality q = new OPCQuality(rds.Quality.Data + rds.Quality.Limit);
+                            OPCQuality q = new OPCQuality((int)rds.Quality.Data + (int)rds.Quality.Limit);
 
                             DataItem dah = DAC.SysConti.GetItem(rds.ClientHandle.Item);
                             if (dah != null) dah.OnDataFromDriver(null, rds.Value, q, dt);
                         }
-                        else if (data.Type == CommandType.StructValue)
+                        else if (data.Type == CommandType.Struct)
                         {
                             IReadDataStruct rds = (IReadDataStruct) data;
 
                             DateTime dt = rds.TimeStamp;
-                            OPCQuality q = new OPCQuality(rds.Quality.Data + rds.Quality.Limit);
+                            OPCQuality q = new OPCQuality((int)rds.Quality.Data + (int)rds.Quality.Limit);
 
                             DataItem dah = DAC.SysConti.GetItem(rds.ClientHandle);
                             if (dah == null) continue;
@@ -1186,7 +1187,7 @@ namespace MelveLor.Internals.DataAccess
                                 int idx = i.ClientMemberHandle - 1;
                                 if (idx < 0) continue;
 
-                                q = new OPCQuality(i.Quality.Data + i.Quality.Limit);
+                                q = new OPCQuality((int)i.Quality.Data + (int)i.Quality.Limit);
 
                                 dah.FlatMembers[idx].OnDataFromDriver(null, i.Value, q, i.TimeStamp);
                             }
@@ -1199,21 +1200,21 @@ namespace MelveLor.Internals.DataAccess
                     // driver left on it. No values are delivered.
                     foreach (IDriverData data in multi.Values)
                     {
-                        if (data.Type == CommandType.SimpleValue)
+                        if (data.Type == CommandType.Single)
                         {
                             IReadDataSingle rds = (IReadDataSingle)data;
 
                             // The data and limit parts of the quality are written one after the
                             // other as text, not added together.
                             EventLog.Log(EventSource.DataAccess, EventCategory.Error, "DataAccess.InitialReadError", 
-                                rds.ClientHandle.Item.ToString(), ((int) rds.Quality.Data).ToString() + rds.Quality.Limit.ToString(), rds.Quality.Reason);
+                                rds.ClientHandle.Item.ToString(), ((int) rds.Quality.Data).ToString() + rds.Quality.Limit.ToString(), rds.Quality.Data);
                         }
-                        else if (data.Type == CommandType.StructValue)
+                        else if (data.Type == CommandType.Struct)
                         {
                             IReadDataStruct rds = (IReadDataStruct)data;
 
                             EventLog.Log(EventSource.DataAccess, EventCategory.Error, "DataAccess.InitialReadError", 
-                                rds.ClientHandle.ToString(), ((int) rds.Quality.Data).ToString() + rds.Quality.Limit.ToString(), rds.Quality.Reason);
+                                rds.ClientHandle.ToString(), ((int) rds.Quality.Data).ToString() + rds.Quality.Limit.ToString(), rds.Quality.Data);
                         }
                     }
                 }

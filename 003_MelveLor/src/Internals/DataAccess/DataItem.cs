@@ -10,6 +10,8 @@ using Next_Generation_Driver;
 using System.Runtime.CompilerServices;
 using System.Xml;
 using System.Text;
+using OPCQuality = MelveLor.DataAccess.OPCQuality;
+using DataQualities = MelveLor.DataAccess.DataQualities;
 
 namespace MelveLor.Internals.DataAccess
 {
@@ -274,7 +276,7 @@ namespace MelveLor.Internals.DataAccess
             {
                 case OPCDataTypes.VT_EMPTY:
                 case OPCDataTypes.VT_NULL:
-                case OPCDataTypes.VT_VARIANT:
+                case OPCDataTypes.VT_STRUCT:
                     m_DefaultValue = null;
                     break;
 
@@ -553,7 +555,7 @@ namespace MelveLor.Internals.DataAccess
                     // unless both OnCommFailure and ToHMI are set in the default mode.
                     // IsDefaultMode requires every bit of the mask. The process value is then
                     // discarded.
-                    if (eQuality.Main == OPCQualityMain.Bad
+                    if (eQuality.Main == MainQualities.Bad
                         && !IsDefaultMode(DefaultMode.OnCommFailure | DefaultMode.ToHMI))
                     {
                         m_value = FullDefaultValue;
@@ -1007,7 +1009,7 @@ namespace MelveLor.Internals.DataAccess
                         case OPCDataTypes.VT_INT:
                         case OPCDataTypes.VT_UINT:
                             return 0;
-                        case OPCDataTypes.VT_VARIANT:
+                        case OPCDataTypes.VT_STRUCT:
                             return null;
                     }
                 }
@@ -1867,7 +1869,7 @@ namespace MelveLor.Internals.DataAccess
         internal void OnDataFromDriver(ItemAssignment assignment, object objData, OPCQuality quality, DateTime dtTime)
         {
             bool ignoreBad = m_channel.IgnoreBadQualityValue || objData == null;
-            if (ignoreBad && quality.Main == OPCQualityMain.Bad && quality.Data != DataQualities.LastKnown)
+            if (ignoreBad && quality.Main == MainQualities.Bad && quality.Data != DataQualities.LastKnown)
             {
                 TimeStamp = dtTime;
                 if (!m_bQualityChanged)
@@ -2736,10 +2738,10 @@ namespace MelveLor.Internals.DataAccess
 
         internal SpecialItems IsSpecial { get { return m_eSI; } set { m_eSI = value; } }
         /// <summary>
-        /// Structures are identified by a raw type of VT_VARIANT. Plain VARIANT items would be
+        /// Structures are identified by a raw type of VT_STRUCT. Plain VARIANT items would be
         /// treated as structures too.
         /// </summary>
-        internal bool IsStructure { get { return m_eRawOPCType == OPCDataTypes.VT_VARIANT; } }
+        internal bool IsStructure { get { return m_eRawOPCType == OPCDataTypes.VT_STRUCT; } }
         internal string[] MembersNamespace
         {
             get 
@@ -2860,7 +2862,7 @@ namespace MelveLor.Internals.DataAccess
                 m_eRawOPCType = helper.Value;
                 m_eOPCType = helper.Value;
                 // we need a second instance as identifier for structures
-                if (m_eOPCType == OPCDataTypes.VT_VARIANT)
+                if (m_eOPCType == OPCDataTypes.VT_STRUCT)
                     m_DataItemType = DataItemType.Structure;
 
                 // The array size must be set before the zero value is created, because the value's

@@ -3,8 +3,7 @@ using System.Collections;
 using System.Xml;
 using MelveLor.Internals.XML;
 using MelveLor.Internals.Project;
-using MelveLor.Next_Generation_Driver;
-using MelveLor.Internals.Ticker;
+using Next_Generation_Driver;
 using System.Collections.Generic;
 
 namespace MelveLor.Internals.DataAccess

@@ -4,7 +4,7 @@ using System.Reflection;
 
 using Next_Generation_Driver;
 
-using MelveLor.Tools;
+using static MelveLor.Tools;
 
 namespace MelveLor.Internals.DataAccess
 {
@@ -229,7 +229,7 @@ namespace MelveLor.Internals.DataAccess
 			try
 			{
 				DriverEventLog applicationEventLog = new DriverEventLog(this);
-				bool bOK = m_drv.InitNextGenerationDriver(applicationEventLog, RunTimeType.CompactOrFull);
+				bool bOK = m_drv.InitNextGenerationDriver(applicationEventLog, RunTimeType.Standard);
 
 				if ( bOK )
 				{

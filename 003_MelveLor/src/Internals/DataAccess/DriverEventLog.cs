@@ -81,11 +81,11 @@ namespace MelveLor.Internals.DataAccess
                     // placeholder that does not match, the raw key is logged instead.
                     string str = String.Format(LSC.SysConti.GetSystemText(logText), param1, param2, param3);
 
-                    Tools.EventLog.DriverLog(category, this.Driver, this.Channel, str);
+                    Tools.EventLog.DriverLog((MelveLor.EventCategory)category, this.Driver, this.Channel, str);
                 }
                 catch (Exception)
                 {
-                    Tools.EventLog.DriverLog(category, this.Driver, this.Channel, logText);
+                    Tools.EventLog.DriverLog((MelveLor.EventCategory)category, this.Driver, this.Channel, logText);
                 }
             }
         }
@@ -102,11 +102,11 @@ namespace MelveLor.Internals.DataAccess
                 {
                     string str = String.Format(LSC.SysConti.GetSystemText(logText), param1, param2);
 
-                    Tools.EventLog.DriverLog(category, this.Driver, this.Channel, str);
+                    Tools.EventLog.DriverLog((MelveLor.EventCategory)category, this.Driver, this.Channel, str);
                 }
                 catch (Exception)
                 {
-                    Tools.EventLog.DriverLog(category, this.Driver, this.Channel, logText);
+                    Tools.EventLog.DriverLog((MelveLor.EventCategory)category, this.Driver, this.Channel, logText);
                 }
             }
 
@@ -123,11 +123,11 @@ namespace MelveLor.Internals.DataAccess
                 {
                     string str = String.Format(LSC.SysConti.GetSystemText(logText), param1);
 
-                    Tools.EventLog.DriverLog(category, this.Driver, this.Channel, str);
+                    Tools.EventLog.DriverLog((MelveLor.EventCategory)category, this.Driver, this.Channel, str);
                 }
                 catch (Exception)
                 {
-                    Tools.EventLog.DriverLog(category, this.Driver, this.Channel, logText);
+                    Tools.EventLog.DriverLog((MelveLor.EventCategory)category, this.Driver, this.Channel, logText);
                 }
             }
         }
@@ -141,12 +141,12 @@ namespace MelveLor.Internals.DataAccess
             {
                 try
                 {
-                    Tools.EventLog.DriverLog(category, this.Driver, this.Channel, 
+                    Tools.EventLog.DriverLog((MelveLor.EventCategory)category, this.Driver, this.Channel, 
                         LSC.SysConti.GetSystemText(logText));
                 }
                 catch (Exception)
                 {
-                    Tools.EventLog.DriverLog(category, this.Driver, this.Channel, logText);
+                    Tools.EventLog.DriverLog((MelveLor.EventCategory)category, this.Driver, this.Channel, logText);
                 }
             }
         }

@@ -41,5 +41,10 @@ namespace MelveLor.Internals.DataAccess
 		}
 	}
 
+	/// <summary>
+	/// Handles the state change of an item connection of the state item sink.
+	/// </summary>
+	internal delegate void InternalStateChangeEventHandler(object sender, InternalStateChangeEventArgs e);
+
 	#endregion
 }

@@ -45,4 +45,9 @@ namespace MelveLor.Internals.DataAccess {
             get{return m_dtTimeStamp;}
         }
     }
+
+    /// <summary>
+    /// Handles the value change of an item connection of the value item sink.
+    /// </summary>
+    internal delegate void InternalValueChangeEventHandler(object sender, InternalValueChangeEventArgs e);
 }

@@ -1,4 +1,5 @@
 using System;
+using Next_Generation_Driver;
 
 namespace MelveLor.Internals.DataAccess
 {
@@ -312,7 +313,7 @@ namespace MelveLor.Internals.DataAccess
                                     case '4': return OPCDataTypes.VT_UI4;
                                     case 'E':
                                         {
-                                            return OPCDataTypes.VT_VARIANT;
+                                            return OPCDataTypes.VT_STRUCT;
                                         }
                                 }
                                 return OPCDataTypes.VT_EMPTY;
@@ -322,7 +323,7 @@ namespace MelveLor.Internals.DataAccess
                 }
                 else if (strType == "Struct")
                 {
-                    return OPCDataTypes.VT_VARIANT;
+                    return OPCDataTypes.VT_STRUCT;
                 }
                 return OPCDataTypes.VT_EMPTY;
             }
@@ -340,7 +341,7 @@ namespace MelveLor.Internals.DataAccess
             {
                 case OPCDataTypes.VT_EMPTY:
                 case OPCDataTypes.VT_NULL:
-                case OPCDataTypes.VT_VARIANT:
+                case OPCDataTypes.VT_STRUCT:
                     {
                         return null;
                     }
@@ -401,7 +402,7 @@ namespace MelveLor.Internals.DataAccess
             {
                 case OPCDataTypes.VT_EMPTY:
                 case OPCDataTypes.VT_NULL:
-                case OPCDataTypes.VT_VARIANT:
+                case OPCDataTypes.VT_STRUCT:
                     {
                         break;
                     }

@@ -45,7 +45,7 @@ namespace MelveLor.Internals.DataAccess
 				}
 				catch (Exception e)
 				{
-					Tools.EventLog.ExceptionLog(Tools.EventSource.DataAccess, Tools.EventCategory.Fatal, "DataAccess.OPCExc", e, e.Message);
+					Tools.EventLog.ExceptionLog(EventSource.DataAccess, EventCategory.Fatal, "DataAccess.OPCExc", e, e.Message);
 				}
 				while (reader.Read())
 				{
@@ -82,7 +82,7 @@ namespace MelveLor.Internals.DataAccess
 			}
 			catch (Exception e)
 			{
-				Tools.EventLog.ExceptionLog(Tools.EventSource.DataAccess, Tools.EventCategory.Fatal, "DataAccess.ReaderExc", e, reader.Name, e.Message);
+				Tools.EventLog.ExceptionLog(EventSource.DataAccess, EventCategory.Fatal, "DataAccess.ReaderExc", e, reader.Name, e.Message);
 				return false;
 			}
 		}
@@ -104,7 +104,7 @@ namespace MelveLor.Internals.DataAccess
 			{
 				if (reader.NodeType == XmlNodeType.EndElement)
 					return true;
-				Tools.EventLog.Log(Tools.EventSource.Project, Tools.EventCategory.Fatal, "XML - Struktur bei internen Items nicht korrekt!");
+				Tools.EventLog.Log(EventSource.Project, EventCategory.Fatal, "XML - Struktur bei internen Items nicht korrekt!");
 				// Skips to the end of the Intern branch so the caller resumes at the right depth.
 				while (reader.Depth > nDepth && reader.Read())
 				{
@@ -227,7 +227,7 @@ namespace MelveLor.Internals.DataAccess
 			}
 			catch (Exception e)
 			{
-				Tools.EventLog.ExceptionLog(Tools.EventSource.DataAccess, Tools.EventCategory.Fatal, "DataAccess.ExtItemsReaderExc", e, channel.Name, e.Message);
+				Tools.EventLog.ExceptionLog(EventSource.DataAccess, EventCategory.Fatal, "DataAccess.ExtItemsReaderExc", e, channel.Name, e.Message);
 				return false;
 			}
 		}

@@ -1,10 +1,10 @@
 using System;
-using MelveLor.Next_Generation_Driver;
+using Next_Generation_Driver;
 
 namespace MelveLor.Internals.DataAccess
 {
     /// <summary>
-    /// Holds the result of one single read; every field is settable and Type is always SingleRead.
+    /// Holds the result of one single read; every field is settable and Type is always Single.
     /// </summary>
     class ReadDataSingle : IReadDataSingle
     {
@@ -68,7 +68,7 @@ namespace MelveLor.Internals.DataAccess
 
         public CommandType Type
         {
-            get { return CommandType.SingleRead; }
+            get { return CommandType.Single; }
         }
     }
 

@@ -1,8 +1,7 @@
 using System;
 using System.Xml;
-
-using MelveLor.Internals.Tools;
-using MelveLor.Internals.Base;
+using Next_Generation_Driver;
+using static MelveLor.Tools;
 
 namespace MelveLor.Internals.DataAccess
 {
@@ -210,8 +209,8 @@ namespace MelveLor.Internals.DataAccess
         {
             get
             {
-                // Only nested structures carry VT_VARIANT, as set in the constructor.
-                return m_OPCType.Value == OPCDataTypes.VT_VARIANT;
+                // Only nested structures carry VT_STRUCT, as set in the constructor.
+                return m_OPCType.Value == OPCDataTypes.VT_STRUCT;
             }
         }
 
@@ -238,7 +237,7 @@ namespace MelveLor.Internals.DataAccess
                 m_OrderNum = (uint)orderNum;
                 m_Struct = XML.XMLTools.ReadStringAttribute(reader, "Struct", "");
                 // A non-empty Struct attribute marks a nested structure; its type is forced to
-                // VT_VARIANT and Type, Def, Max, Min, units and Len are never read.
+                // VT_STRUCT and Type, Def, Max, Min, units and Len are never read.
                 if (String.IsNullOrEmpty(m_Struct))
                 {
                     // Without a Type attribute the member is treated as VT_I2.
@@ -262,7 +261,7 @@ namespace MelveLor.Internals.DataAccess
                         bitNumber = ((uint)((orderNum - m_OrderNum + 0.05) * 10));
                 }
                 else
-                    m_OPCType = new OPCTypeHelper(OPCDataTypes.VT_VARIANT);
+                    m_OPCType = new OPCTypeHelper(OPCDataTypes.VT_STRUCT);
             }
             catch (Exception e)
             {

@@ -1,8 +1,7 @@
 using System.Collections;
 
 using MelveLor.Internals.Project;
-using MelveLor.Internals.Project.SC;
-using MelveLor.Tools;
+using static MelveLor.Tools;
 
 namespace MelveLor.Internals.DataAccess
 {

@@ -1,4 +1,4 @@
-using MelveLor.Next_Generation_Driver;
+using Next_Generation_Driver;
 
 namespace MelveLor.Internals.DataAccess
 {
@@ -63,7 +63,7 @@ namespace MelveLor.Internals.DataAccess
 		/// </summary>
 		public CommandType Type
 		{
-			get { return CommandType.Set; }
+			get { return CommandType.Single; }
 		}
 	}
 }

@@ -116,7 +116,7 @@ namespace MelveLor.Internals.DataAccess
 
 		public CommandType Type
 		{
-			get { return CommandType.cmd_Struct; }
+			get { return CommandType.Struct; }
 		}
 
 		#endregion
@@ -189,7 +189,7 @@ namespace MelveLor.Internals.DataAccess
 		private bool m_bActive = true;
 		/// <summary>
 		/// -1 stands for no array or string length and no handle assigned; an item starts as
-		/// active, empty-typed and with const_Impossible as its result.
+		/// active, empty-typed and with None as its result.
 		/// </summary>
 		private int m_nArraySize = -1;
 		private int m_nStringLength = -1;
@@ -197,9 +197,9 @@ namespace MelveLor.Internals.DataAccess
 		private int m_nOffset = 0;
 		private int m_nServerHandle = -1;
 		private string m_strAddress = "";
-		private InitSuccess m_eSuccess = InitSuccess.const_Impossible;
+		private InitSuccess m_eSuccess = InitSuccess.None;
 		private int m_nClientHandle = -1;
-		private OPCDataTypes m_eType = OPCDataTypes.OPC_Empty;
+		private OPCDataTypes m_eType = OPCDataTypes.VT_EMPTY;
 
 		#region IInitItem Members
 
@@ -308,7 +308,7 @@ namespace MelveLor.Internals.DataAccess
 
 		public CommandType Type
 		{
-			get { return CommandType.cmd_Single; }
+			get { return CommandType.Single; }
 		}
 		#endregion
 	}
@@ -348,7 +348,7 @@ namespace MelveLor.Internals.DataAccess
 
 		public CommandType Type
 		{
-			get { return CommandType.cmd_Struct; }
+			get { return CommandType.Struct; }
 		}
 		#endregion
 	}
@@ -373,7 +373,7 @@ namespace MelveLor.Internals.DataAccess
 
 		public CommandType Type
 		{
-			get { return CommandType.cmd_Multi; }
+			get { return CommandType.Multi; }
 		}
 		#endregion
 
@@ -433,7 +433,7 @@ namespace MelveLor.Internals.DataAccess
 
         public CommandType Type
 		{
-			get { return CommandType.cmd_Multi; }
+			get { return CommandType.Multi; }
 		}
 
 		#endregion

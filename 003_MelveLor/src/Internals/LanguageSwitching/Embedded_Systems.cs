@@ -5,16 +5,14 @@ using System.Collections;
 using System.Text;
 using System.Drawing;
 using System.Windows.Forms;
-using Tools;
+using static MelveLor.Tools;
 using MelveLor.Alarm;
 using MelveLor.DataAccess;
 using MelveLor.Internals;
 using MelveLor.Internals.Alarm;
 using MelveLor.Internals.DataAccess;
 using MelveLor.Internals.LanguageSwitching;
-using MelveLor.Internals.Logging;
 using MelveLor.Internals.Project;
-using MelveLor.Internals.Tools.Timer;
 
 namespace MelveLor.Internals.LanguageSwitching {
     internal class LanguageSwitchingManager {

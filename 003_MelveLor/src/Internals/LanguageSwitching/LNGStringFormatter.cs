@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Globalization;
 using MelveLor.Internals.DataAccess;
+using Next_Generation_Driver;
 using MelveLor.Logbook;
 using MelveLor.Internals.Services;
 using MelveLor.Internals.PInvokeOPCClient;

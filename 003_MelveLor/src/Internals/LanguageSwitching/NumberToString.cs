@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using MelveLor.Internals.DataAccess;
+using Next_Generation_Driver;
 
 namespace MelveLor.Internals.LanguageSwitching
 {

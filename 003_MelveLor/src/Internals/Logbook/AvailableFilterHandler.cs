@@ -1,4 +1,5 @@
 using System;
+using MelveLor.Logbook;
 
 namespace MelveLor.Internals.Logbook
 {
@@ -238,7 +239,7 @@ namespace MelveLor.Internals.Logbook
 							if(!bError)
 							{
 								bError = true;
-								Tools.EventLog.Log(Tools.EventSource.Logging, Tools.EventCategory.Error,
+								Tools.EventLog.Log(EventSource.Logging, EventCategory.Error,
 									"Logging.FilterFileCorrupted", strFileName);
 							}
 						}

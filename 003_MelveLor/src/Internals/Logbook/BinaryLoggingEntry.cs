@@ -3,7 +3,7 @@ using System.Linq;
 using System.Text;
 using System.IO;
 using MelveLor.Logbook;
-using MelveLor.Tools;
+using static MelveLor.Tools;
 
 namespace MelveLor.Internals.Logbook
 {

@@ -108,7 +108,7 @@ namespace MelveLor.Internals.Logbook
 			}
 			catch (Exception ex)
 			{
-				MelveLor.Internals.Tools.EventLog.ExceptionLog(EventSource.Logging, EventCategory.Error, "Logging.Exception", ex, "HistoricalStorageManager.SaveHistoricalAlarm", ex.Message);
+				MelveLor.Tools.EventLog.ExceptionLog(EventSource.Logging, EventCategory.Error, "Logging.Exception", ex, "HistoricalStorageManager.SaveHistoricalAlarm", ex.Message);
 			}
 		}
 
@@ -496,7 +496,7 @@ namespace MelveLor.Internals.Logbook
 				}
 				catch (Exception ex)
 				{
-					MelveLor.Internals.Tools.EventLog.ExceptionLog(EventSource.Logging, EventCategory.Error, "Logging.Exception", ex, "HistoricalStorageManager.StartFile", ex.Message);
+					MelveLor.Tools.EventLog.ExceptionLog(EventSource.Logging, EventCategory.Error, "Logging.Exception", ex, "HistoricalStorageManager.StartFile", ex.Message);
 				}
 			}
 		}
@@ -732,6 +732,7 @@ namespace MelveLor.Internals.Logbook
 
 			lock (m_activeJobs)
 			{
+				job.JobActive = true;
 				m_activeJobs.Add(job);
 
 				// The result timer is only turned on for jobs that report back.
@@ -848,7 +849,7 @@ namespace MelveLor.Internals.Logbook
 							{
 								// hackiger fix
 								BasePath = oldPath;
-								MelveLor.Internals.Tools.EventLog.Log(EventSource.Logging, EventCategory.Error, "Logging.BasePathInvalid", m_currentJob.FilePath);
+								MelveLor.Tools.EventLog.Log(EventSource.Logging, EventCategory.Error, "Logging.BasePathInvalid", m_currentJob.FilePath);
 								m_currentJob.FileResult = FileOperationResults.InvalidDirectory;
 								break;
 							}

@@ -37,7 +37,7 @@ namespace MelveLor.Internals.Logbook {
         LogEventDef         m_evt;
         LoggingParameter[]  m_params;
 
-        internal InternalLogEntry() {
+        public InternalLogEntry() {
             TimeStamp = DateTime.MinValue;
             m_strUser = "";
             m_strFormattedLogText = "";
@@ -236,7 +236,7 @@ namespace MelveLor.Internals.Logbook {
                     if (allarmdef.UserAlarm) {
                         retHistAlarm.strMsgText = LSC.SysConti.GetUserText(retHistAlarm.strMsgTextSkeleton, null);
                     }
-                    else if (allarmdef.Type == Alarm.AlarmTypes.Bit) {
+                    else if (allarmdef.Type == MelveLor.Alarm.AlarmTypes.Bit) {
                         retHistAlarm.strMsgText = LSC.SysConti.GetAlarmGroupText(retHistAlarm.strMsgTextSkeleton);
                     }
                     else {
@@ -244,7 +244,7 @@ namespace MelveLor.Internals.Logbook {
                         string strAlarmTypeText = LSC.SysConti.GetAlarmTypeText(allarmdef.Type, allarmdef.TypeTextID);
                         // In Alarm text mode the type text goes into the group text at "@J@";
                         // otherwise the group text goes into the type text.
-                        if (allarmdef.TextMode == Alarm.TextMode.Alarm)
+                        if (allarmdef.TextMode == MelveLor.Alarm.TextMode.Alarm)
                             retHistAlarm.strMsgText = strAlarmGroupText.Replace("@J@", strAlarmTypeText);
                         else
                             retHistAlarm.strMsgText = strAlarmTypeText.Replace("@J@", strAlarmGroupText);

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using MelveLor.Internals;
 using MelveLor.Internals.XML;
 using MelveLor.Internals.LanguageSwitching;
-using MelveLor.Internals.Alarm.DatabaseStorage;
 
 using MelveLor.Logbook;
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using MelveLor.Logbook;
 
 namespace MelveLor.Internals.Logbook
 {

@@ -4,11 +4,9 @@ using System.Collections.Generic;
 using System.IO;
 using MelveLor.Internals;
 using MelveLor.Internals.Project;
-using MelveLor.Internals.Tools;
 using MelveLor.Internals.PInvokeOPCClient;
-using MelveLor.Tools;
+using static MelveLor.Tools;
 using MelveLor.Logbook;
-using MelveLor.Internals.Tools.PI;
 
 namespace MelveLor.Internals.Logbook
 {

@@ -5,9 +5,8 @@ using MelveLor.Internals;
 using MelveLor.Internals.XML;
 using MelveLor.Internals.Alarm;
 using MelveLor.Internals.Logbook;
-using MelveLor.Internals.RuntimeInfo;
 
-using MelveLor.Tools;
+using static MelveLor.Tools;
 
 using MelveLor.Internals.DataAccess;
 using DACDI = MelveLor.Internals.DataAccess.DAC;

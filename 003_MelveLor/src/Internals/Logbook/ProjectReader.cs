@@ -1,7 +1,7 @@
 using System;
 using System.Xml;
 using MelveLor.Internals.Project;
-using MelveLor.Internals.Project.SC;
+using static MelveLor.Internals.Project.SC;
 using MelveLor.Internals.XML;
 
 namespace MelveLor.Internals.Logbook

@@ -1,6 +1,6 @@
 using System;
 using MelveLor;
-using MelveLor.Tools;
+using static MelveLor.Tools;
 using System.Runtime.InteropServices;
 
 namespace MelveLor.Internals.PInvokeOPCClient

@@ -66,7 +66,7 @@ namespace MelveLor.Internals.Project
 					vwdb = pathValue != null ? pathValue.ToString() : null;
 					if (vwdb == null)
 					{
-						Tools.EventLog.Log(EventSource.Project, EventCategory.Fatal, "Project.PathNotInRegistry", strProjectName);
+						Tools.EventLog.Log(EventSource.Project, EventCategory.Fatal, "Project.PathNotInRegistered", strProjectName);
 						return false;
 					}
 				}

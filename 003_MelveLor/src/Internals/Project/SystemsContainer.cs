@@ -566,7 +566,7 @@ namespace MelveLor.Internals.Project
                         // DontWriteSpecial is set only around this write and reset afterwards, so
                         // other writers to this item are not affected.
                         dit.DontWriteSpecial = true;
-                        dit.WriteItemValue(null, lNow, null, MelveLor.DataAccess.ChangeSources.System, MelveLor.Internals.DataAccess.ItemSource.Application);
+                        dit.WriteItemValue(null, lNow, null, MelveLor.DataAccess.ChangeSources.System, MelveLor.ItemSource.Application);
                         dit.DontWriteSpecial = false;
                     }
                     else
@@ -586,27 +586,27 @@ namespace MelveLor.Internals.Project
                         MemoryStatusInfo.UpdateInfo();
                         dit = dam.GetItem("__PROCESS.MEMORY.USED");
                         if (dit != null) {
-                            dit.WriteItemValue(null, MemoryStatusInfo.MemUsedByCurrentProcess, null, MelveLor.DataAccess.ChangeSources.System, MelveLor.Internals.DataAccess.ItemSource.Application);
+                            dit.WriteItemValue(null, MemoryStatusInfo.MemUsedByCurrentProcess, null, MelveLor.DataAccess.ChangeSources.System, MelveLor.ItemSource.Application);
                             m_bUpdateMemInfos = true;
                         }
                         dit = dam.GetItem("__PROCESS.MEMORY.AVAILABLE");
                         if (dit != null) {
-                            dit.WriteItemValue(null, MemoryStatusInfo.AvailableMemForCurrentProcess, null, MelveLor.DataAccess.ChangeSources.System, MelveLor.Internals.DataAccess.ItemSource.Application);
+                            dit.WriteItemValue(null, MemoryStatusInfo.AvailableMemForCurrentProcess, null, MelveLor.DataAccess.ChangeSources.System, MelveLor.ItemSource.Application);
                             m_bUpdateMemInfos = true;
                         }
                         dit = dam.GetItem("__PROCESS.MEMORY.ESTIMATEDMANAGED");
                         if (dit != null) {
-                            dit.WriteItemValue(null, MemoryStatusInfo.GCEstimatedAllocatedMemDontCollect, null, MelveLor.DataAccess.ChangeSources.System, MelveLor.Internals.DataAccess.ItemSource.Application);
+                            dit.WriteItemValue(null, MemoryStatusInfo.GCEstimatedAllocatedMemDontCollect, null, MelveLor.DataAccess.ChangeSources.System, MelveLor.ItemSource.Application);
                             m_bUpdateMemInfos = true;
                         }
                         dit = dam.GetItem("__SYSTEM.MEMORY.PERCENTLOAD");
                         if (dit != null) {
-                            dit.WriteItemValue(null, MemoryStatusInfo.PercentMemLoad, null, MelveLor.DataAccess.ChangeSources.System, MelveLor.Internals.DataAccess.ItemSource.Application);
+                            dit.WriteItemValue(null, MemoryStatusInfo.PercentMemLoad, null, MelveLor.DataAccess.ChangeSources.System, MelveLor.ItemSource.Application);
                             m_bUpdateMemInfos = true;
                         }
                         dit = dam.GetItem("__SYSTEM.MEMORY.PHYSICAL");
                         if (dit != null) {
-                            dit.WriteItemValue(null, MemoryStatusInfo.TotalPhysicalMem, null, MelveLor.DataAccess.ChangeSources.System, MelveLor.Internals.DataAccess.ItemSource.Application);
+                            dit.WriteItemValue(null, MemoryStatusInfo.TotalPhysicalMem, null, MelveLor.DataAccess.ChangeSources.System, MelveLor.ItemSource.Application);
                             m_bUpdateMemInfos = true;
                         }
                     }
@@ -933,7 +933,7 @@ namespace MelveLor.Internals.Project
             LSC.SysConti.AddSystemText("Project.PathNotInRegistered", "Der Pfad fuer Projekt {0} ist nicht registriert!");
             LSC.SysConti.AddSystemText("Project.InvalidProjectFile", "Projektdatei {0} ist kein gueltiges Format! Fehler beim Suchen nach Schluessel MelveLorProjectFile");
             LSC.SysConti.AddSystemText("Project.ProjectFileNotFound", "Die Projektdatei {0} wurde nicht gefunden!");
-            LSC.SysConti.AddSystemText("Project.ProjectFileException", "Das Oeffnen der Projektdatei {0} hat folgenden Ausnahmefehler ausgeloest : {0}");
+            LSC.SysConti.AddSystemText("Project.ProjectFileException", "Das Oeffnen der Projektdatei {0} hat folgenden Ausnahmefehler ausgeloest : {1}");
             LSC.SysConti.AddSystemText("Project.FatalXMLReaderError", "Der XML Reader wurde vom System {0} nicht korrekt zurueckgegeben! {1}");
             LSC.SysConti.AddSystemText("Project.ReaderExc", "Beim Einlesen der Projektdatei wurde ein Ausnahmefehler ausgeloest! Meldung : {0}");
             LSC.SysConti.AddSystemText("Project.InitProject", "Projekt {0} wird gestartet! Projektdatei: {1}");

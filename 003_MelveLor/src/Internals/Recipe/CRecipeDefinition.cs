@@ -15,7 +15,6 @@ using MelveLor.Internals.Services;
 using MelveLor.Internals.Project;
 using MelveLor.Internals.Recipe;
 using MelveLor.Internals.DataAccess;
-using MelveLor.Internals.Project.DAS;
 using MelveLor.UserManagement;
 
 namespace MelveLor.Internals.Recipe

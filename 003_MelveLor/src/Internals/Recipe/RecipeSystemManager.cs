@@ -4,7 +4,6 @@ using System.Collections;
 
 using MelveLor.Internals.Logbook;
 using MelveLor.Internals.DataAccess;
-using MelveLor.Internals.Types;
 using MelveLor.Internals.LanguageSwitching;
 using MelveLor.Internals.Project;
 using MelveLor.Recipe;

@@ -1,10 +1,6 @@
 using System.Collections;
-using MelveLor.Internals.PropertyManager;
 using MelveLor.Internals.Project;
 using MelveLor.Internals;
-using PLC = MelveLor.Internals.Project.SC.SysConti;
-using MelveLor.Internals.Project.SC;
-using Next_Generation_Driver.Tools;
 
 
 namespace MelveLor.Internals.Recipe

@@ -1,6 +1,4 @@
 using MelveLor.Internals.Project;
-using MelveLor.Internals.Project.SC;
-using MelveLor.Internals.SC;
 
 namespace MelveLor.Internals.Recipe
 {
@@ -26,7 +24,7 @@ namespace MelveLor.Internals.Recipe
         {
             m_RecipeSystem.Start();
             // Logged after Start returns, so an exception from Start skips the log entry.
-            Tools.EventLog.Log(Tools.EventSource.Recipe, Tools.EventCategory.Informational, "Project.Started");
+            Tools.EventLog.Log(EventSource.Recipe, EventCategory.Informational, "Project.Started");
             return true;
         }
         /// <summary>
@@ -35,7 +33,7 @@ namespace MelveLor.Internals.Recipe
         public bool Stop()
         {
             m_RecipeSystem.Stop();
-            Tools.EventLog.Log(Tools.EventSource.Recipe, Tools.EventCategory.Informational, "Project.Stopped");
+            Tools.EventLog.Log(EventSource.Recipe, EventCategory.Informational, "Project.Stopped");
             return true;
         }
         public bool EnterSaveState()

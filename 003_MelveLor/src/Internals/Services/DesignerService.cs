@@ -1,6 +1,6 @@
-using MelveLor.Internals.Project.SC;
+using static MelveLor.Internals.Project.SC;
 using MelveLor.Internals.Project;
-using MelveLor.Internals.Project.DSC;
+using static MelveLor.Internals.Project.DSC;
 
 namespace MelveLor.Internals.Services
 {

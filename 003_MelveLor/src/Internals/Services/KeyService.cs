@@ -2,8 +2,6 @@ using System;
 
 using MelveLor.Diagnostics;
 using MelveLor.Services;
-using MelveLor.Behaviours;
-using MelveLor.Runtime;
 
 namespace MelveLor.Internals.Services
 {
@@ -49,7 +47,7 @@ namespace MelveLor.Internals.Services
 			}
 			catch(Exception e)
 			{
-				Tools.EventLog.ExceptionLog(MelveLor.Diagnostics.EventSource.Recipe, MelveLor.Diagnostics.EventCategory.Error, "Services.Exception", e, "KeyServiceManager.Fire_OnKeyPress", e.Message);
+				Tools.EventLog.ExceptionLog(MelveLor.EventSource.Recipe, MelveLor.EventCategory.Error, "Services.Exception", e, "KeyServiceManager.Fire_OnKeyPress", e.Message);
 			}
 		}
 	}

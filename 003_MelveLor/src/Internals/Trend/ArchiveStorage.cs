@@ -6,6 +6,7 @@ using System.IO;
 
 using MelveLor;
 using MelveLor.Internals.PInvokeOPCClient;
+using MelveLor.Trend;
 
 namespace MelveLor.Internals.Trend
 {

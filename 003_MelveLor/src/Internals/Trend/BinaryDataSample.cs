@@ -5,6 +5,7 @@ using System.IO;
 
 using MelveLor.Internals.PInvokeOPCClient;
 using MelveLor.Internals;
+using MelveLor.Trend;
 
 namespace MelveLor.Internals.Trend
 {

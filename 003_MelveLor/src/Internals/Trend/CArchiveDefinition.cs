@@ -5,6 +5,7 @@ namespace MelveLor.Internals.Trend
 	using System.Collections;
 	using System.IO;
 	using System.Xml;
+	using MelveLor.Trend;
 
 	/// <summary>
 	/// Implementation of the definition for one archive

@@ -5,7 +5,8 @@ using System.Xml;
 using MelveLor.DataAccess;
 using MelveLor.Internals.DataAccess;
 using MelveLor.Internals.LanguageSwitching;
-using MelveLor.Internals.Tools;
+using MelveLor.Trend;
+using static MelveLor.Tools;
 using MelveLor.Internals.XML;
 using System.Threading;
 
@@ -788,7 +789,7 @@ namespace MelveLor.Internals.Trend
             // can overwrite the result.
             dftNewValue = (m_Config & TrendConfig.WithSurMax) != 0 ? m_dftSurMaxVal : m_dftMaxVal;
             m_CurrentData.State |= (m_Config & TrendConfig.WithSurMax) != 0 ? 
-              SampleStates.SurrogateHigh : SampleStates.AbsoluteHigh ;
+              SampleStates.SubstitutedMaxValue : SampleStates.MaxValue ;
           }
         }
         if ((m_Config & TrendConfig.WithMin) != 0)
@@ -797,7 +798,7 @@ namespace MelveLor.Internals.Trend
           {
             dftNewValue = (m_Config & TrendConfig.WithSurMin) != 0 ? m_dftSurMinVal : m_dftMinVal;
             m_CurrentData.State |= (m_Config & TrendConfig.WithSurMin) != 0 ? 
-              SampleStates.SurrogateLow : SampleStates.AbsoluteLow;
+              SampleStates.SubstitutedMinValue : SampleStates.MinValue;
           }
         }
       }

@@ -1,4 +1,5 @@
 using System;
+using MelveLor.Trend;
 
 
 namespace MelveLor.Internals.Trend

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using MelveLor.Internals.PInvokeOPCClient;
 using MelveLor.Internals.DataAccess;
-using MelveLor.Drivers.Shared;
+using Next_Generation_Driver;
 
 namespace MelveLor.Internals.Trend
 {

@@ -3,6 +3,7 @@ using System.IO;
 using System.Collections;
 using System.Collections.Generic;
 using MelveLor.Internals.Project;
+using MelveLor.Trend;
 
 namespace MelveLor.Internals.Trend
 {

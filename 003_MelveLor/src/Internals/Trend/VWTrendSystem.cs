@@ -7,7 +7,6 @@ using System.Collections;
 using MelveLor;
 using MelveLor.Internals.PInvokeOPCClient;
 using MelveLor.Internals.Project;
-using Tools;
 using MelveLor.Internals;
 
 namespace MelveLor.Internals.Trend 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using MelveLor.Internals.XML;
-using MelveLor.Tools;
+using static MelveLor.Tools;
 using System.Xml;
 
 

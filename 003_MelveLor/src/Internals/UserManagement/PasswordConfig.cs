@@ -1,11 +1,9 @@
 using System;
 using MelveLor.Internals;
 using MelveLor.Internals.Project;
-using MelveLor.Internals.Tools;
-using MelveLor.Internals.UserManagement.SC;
+using static MelveLor.Tools;
 using MelveLor.Internals.XML;
 using MelveLor.UserManagement;
-using UserRights = MelveLor.UserManagement.UserRights;
 using System.Xml;
 
 namespace MelveLor.Internals.UserManagement

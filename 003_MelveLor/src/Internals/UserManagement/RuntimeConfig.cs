@@ -6,7 +6,7 @@ using MelveLor.UserManagement;
 using MelveLor.Internals;
 using MelveLor.Internals.Const;
 using MelveLor.Internals.XML;
-using MelveLor.Tools;
+using static MelveLor.Tools;
 
 namespace MelveLor.Internals.UserManagement
 {
@@ -90,7 +90,7 @@ namespace MelveLor.Internals.UserManagement
 			{ 
 				// Unknown, deleted, unconfigured or invalidated users are never proposed.
 				UserDefinition user = UMC.SysConti.GetUserDef(m_strProposedLastUser);
-				if (user == null || user.Deleted || user.State == UserStates.Unconfigured || user.State == UserStates.Invalidated)
+				if (user == null || user.Deleted || user.State == UserStates.Unknown || user.State == UserStates.Invalidated)
 				{
 					return "";
 				}

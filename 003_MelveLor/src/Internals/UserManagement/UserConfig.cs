@@ -6,7 +6,7 @@ using MelveLor.UserManagement;
 using MelveLor.Internals;
 using MelveLor.Internals.Const;
 using MelveLor.Internals.XML;
-using MelveLor.Tools;
+using static MelveLor.Tools;
 
 namespace MelveLor.Internals.UserManagement
 {

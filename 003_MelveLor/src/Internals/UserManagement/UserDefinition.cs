@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using MelveLor.UserManagement;
-using MelveLor.Tools;
+using static MelveLor.Tools;
 using MelveLor.Internals.XML;
 
 namespace MelveLor.Internals.UserManagement

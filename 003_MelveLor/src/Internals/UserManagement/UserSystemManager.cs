@@ -8,7 +8,7 @@ using System.Xml;
 using MelveLor.Internals.LanguageSwitching;
 using MelveLor.Internals.Logbook;
 using MelveLor.Internals.Project;
-using MelveLor.Internals.Tools;
+using static MelveLor.Tools;
 using MelveLor.Services;
 using MelveLor.Logbook;
 using MelveLor.UserManagement;

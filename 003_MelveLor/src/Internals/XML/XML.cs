@@ -1,7 +1,32 @@
+using System.Collections.Specialized;
 using System.Xml;
 
 namespace MelveLor.Internals.XML
 {
+	/// <summary>
+	/// Result of XMLTools.ChangeXMLContent
+	/// </summary>
+	internal enum ChangeContentErrors
+	{
+		Succeeded,
+		SourceFileNotFound,
+		TargetNotCreated,
+		WriteError
+	}
+
+	interface IAttributeHandler
+	{
+		/// <summary>
+		/// This method have to write the attributes of the current
+		/// element.
+		/// </summary>
+		/// <param name="reader">Pointed to the element</param>
+		/// <param name="writer">To write data</param>
+		/// <param name="attributes">The attributes of the element</param>
+		void HandleAttributes(XmlTextReader reader,
+			XmlTextWriter writer, NameValueCollection attributes);
+	}
+
 	interface IElementHandler 
 	{
 		/// <summary>

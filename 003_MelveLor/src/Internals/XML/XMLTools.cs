@@ -631,7 +631,7 @@ namespace MelveLor.Internals.XML
       }
       catch (Exception exp)
       {
-        Tools.EventLog.Log(Tools.EventSource.Recipe, Tools.EventCategory.Error, "Common.ConvertFromAttributeFailed", exp.Message);
+        Tools.EventLog.Log(EventSource.Recipe, EventCategory.Error, "Common.ConvertFromAttributeFailed", exp.Message);
       }
       return null;
     }
@@ -672,7 +672,7 @@ namespace MelveLor.Internals.XML
         }
         catch (Exception ex1)
         {
-          Tools.EventLog.Log(Tools.EventSource.Recipe, Tools.EventCategory.Error, "Common.ConvertToAttributeFailed", "Array : " + ex1.Message);
+          Tools.EventLog.Log(EventSource.Recipe, EventCategory.Error, "Common.ConvertToAttributeFailed", "Array : " + ex1.Message);
         }
       }
       else
@@ -687,7 +687,7 @@ namespace MelveLor.Internals.XML
         }
         catch (Exception ex1)
         {
-          Tools.EventLog.Log(Tools.EventSource.Recipe, Tools.EventCategory.Error, "Common.ConvertToAttributeFailed", "Single : " + ex1.Message);
+          Tools.EventLog.Log(EventSource.Recipe, EventCategory.Error, "Common.ConvertToAttributeFailed", "Single : " + ex1.Message);
         }
       }
     }

@@ -100,9 +100,9 @@ namespace MelveLor.UserManagement.Commands
 				MelveLor.Tools.EventLog.Log(MelveLor.EventSource.ApplicationFramework, MelveLor.EventCategory.WarningMessage, systemInfo + "undefined item error");
 			}
 
-			// Every result other than LogOnSuccessful is logged as a warning under its enum name.
+			// Every result other than Succeeded is logged as a warning under its enum name.
 			LogOnSuccess res = UserManager.LogOn(username, password);
-			if(LogOnSuccess.LogOnSuccessful != res)
+			if(LogOnSuccess.Succeeded != res)
 			{
 				string systemInfo2;
 				systemInfo2 = "LogonUser";

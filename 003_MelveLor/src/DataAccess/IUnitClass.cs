@@ -1,0 +1,9 @@
+namespace MelveLor.DataAccess
+{
+	/// <summary>
+	/// Interface of UnitClass, a switchable unit.
+	/// </summary>
+	public interface IUnitClass
+	{
+	}
+}

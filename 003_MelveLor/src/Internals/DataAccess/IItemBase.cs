@@ -1,0 +1,9 @@
+namespace MelveLor.Internals.DataAccess
+{
+	/// <summary>
+	/// Marks the item classes that are built on ItemBase.
+	/// </summary>
+	public interface IItemBase
+	{
+	}
+}
