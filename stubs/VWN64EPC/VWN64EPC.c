@@ -4,6 +4,7 @@
  * - The licence stays refused: ReadLicFile always answers 0 and GetLicInt/GetLicString give
  *   nothing, so the runtime keeps its demo defaults. Nothing here can change that.
  * - GetFirstMAC answers this machine's first network address.
+ * - The OPC client calls and the OPC server behind them are in OPCServer.c.
  * - The window-key, key-listener, notification-window and shutdown calls act on the operating
  *   system of a panel: here they change nothing.
  * Strings cross as UTF-16; a BSTR is a 4-byte length, the characters and a terminating zero,

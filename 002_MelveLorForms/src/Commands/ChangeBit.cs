@@ -108,7 +108,7 @@ namespace MelveLor.Forms.Commands
 			m_systemInfo = "ChangeBit: ";
 			if (m_sName == "")
 			{
-				Tools.EventLog.Log(Tools.EventSource.Forms, Tools.EventCategory.ExtractedInformation, m_systemInfo + " variable not set");
+				Tools.EventLog.Log(EventSource.Forms, EventCategory.ExtractedInformation, m_systemInfo + " variable not set");
 				return;
 			}
 
@@ -119,7 +119,7 @@ namespace MelveLor.Forms.Commands
 			bBool = HelperClass.getBitNumber(m_sBitNo,out iBitNo, m_avoidCache);
 			if (bBool == false)
 			{
-				Tools.EventLog.Log(Tools.EventSource.Forms, Tools.EventCategory.ExtractedInformation, m_systemInfo + " can't get BitNumber from variable");
+				Tools.EventLog.Log(EventSource.Forms, EventCategory.ExtractedInformation, m_systemInfo + " can't get BitNumber from variable");
 				return;
 			}
 
@@ -151,12 +151,12 @@ namespace MelveLor.Forms.Commands
 						// variable is unknown.
 						if (!iinf.IsValid)
 						{
-							Tools.EventLog.Log(Tools.EventSource.Forms, Tools.EventCategory.ExtractedInformation, m_systemInfo + ": destination variable " + m_sName + " is invalid");
+							Tools.EventLog.Log(EventSource.Forms, EventCategory.ExtractedInformation, m_systemInfo + ": destination variable " + m_sName + " is invalid");
 							return;
 						}
 						if (!iinf2.IsValid)
 						{
-							Tools.EventLog.Log(Tools.EventSource.Forms, Tools.EventCategory.ExtractedInformation, m_systemInfo + ": source variable " + sValue2 + " is invalid");
+							Tools.EventLog.Log(EventSource.Forms, EventCategory.ExtractedInformation, m_systemInfo + ": source variable " + sValue2 + " is invalid");
 							return;
 						}
 
@@ -172,12 +172,12 @@ namespace MelveLor.Forms.Commands
 				{
 					// Any exception from the read or write is logged and swallowed. The bit may
 					// then be left unchanged.
-					Tools.EventLog.Log(Tools.EventSource.Forms, Tools.EventCategory.ExtractedInformation, m_systemInfo + "undefined variable error");
+					Tools.EventLog.Log(EventSource.Forms, EventCategory.ExtractedInformation, m_systemInfo + "undefined variable error");
 				}
 			}
 			else
 			{
-				Tools.EventLog.Log(Tools.EventSource.Forms, Tools.EventCategory.ExtractedInformation , m_systemInfo + " Value-variable is undefined");
+				Tools.EventLog.Log(EventSource.Forms, EventCategory.ExtractedInformation , m_systemInfo + " Value-variable is undefined");
 				return;
 			}
 		}

@@ -92,10 +92,10 @@ namespace MelveLor.Forms.Commands
             {
                 // All these types share 32-bit signed arithmetic. For example, a current value of
                 // 10 and an amount "3" store 7.
-                case DataTypes.dtUnsignedInt:
-                case DataTypes.dtInt:
-                case DataTypes.dtChar:
-                case DataTypes.dtByte:
+                case DataTypes.VT_I1:
+                case DataTypes.VT_I2:
+                case DataTypes.VT_I4:
+                case DataTypes.VT_INT:
                     {
                         Int32 iVal = Convert.ToInt32(Value);
                         Int32 incVal = 0;
@@ -113,8 +113,8 @@ namespace MelveLor.Forms.Commands
                         valDecrement = iVal;
                         break;
                     }
-                case DataTypes.dtSingle:
-                case DataTypes.dtDouble:
+                case DataTypes.VT_R4:
+                case DataTypes.VT_R8:
                     {
 
                         // Single variables are also worked in double and stored back as a boxed
@@ -137,10 +137,10 @@ namespace MelveLor.Forms.Commands
                     }
                 // These types are worked as UInt32, so both the current value and the amount must
                 // fit into 0..4294967295. Otherwise Convert.ToUInt32 throws or TryParse fails.
-                case DataTypes.dtUnsignedLong:
-                case DataTypes.dtLong:
-                case DataTypes.dtUnsignedShort:
-                case DataTypes.dtWord:
+                case DataTypes.VT_UI1:
+                case DataTypes.VT_UI2:
+                case DataTypes.VT_UI4:
+                case DataTypes.VT_UINT:
                     {
                         UInt32 iVal = Convert.ToUInt32(Value);
                         UInt32 incVal = 0;
@@ -158,7 +158,7 @@ namespace MelveLor.Forms.Commands
                     }
                 // For date variables the amount is a TimeSpan text. For example, "01:30:00" moves
                 // the date 90 minutes earlier.
-                case DataTypes.dtDate:
+                case DataTypes.VT_DATE:
                     {
                         DateTime iVal = Convert.ToDateTime(Value);
                         TimeSpan ts = new TimeSpan();

@@ -116,7 +116,7 @@ namespace MelveLor.Forms.Commands
         }
 
         /// <summary>
-        /// Accepts only a valid item of type dtDate. The cast throws if the read returns null or a
+        /// Accepts only a valid item of type VT_DATE. The cast throws if the read returns null or a
         /// non-DateTime, and that exception reaches the catch in Execute.
         /// </summary>
         private bool GetDateTimeItemValue(string _datetime, out DateTime dateTime)
@@ -130,7 +130,7 @@ namespace MelveLor.Forms.Commands
                 return false;
             }
 
-            if (tempVar.DataType == DataTypes.dtDate)
+            if (tempVar.DataType == DataTypes.VT_DATE)
             {
                 dateTime = (DateTime)AppService.VWGet(firstItem, _avoidCache);
             }

@@ -74,14 +74,11 @@ namespace MelveLor.Forms.Commands
 
 			switch (itemInfo.DataType)
 			{
-				case DataTypes.Int32:
-				case DataTypes.Int64:
-				case DataTypes.Int16:
-				case DataTypes.Double:
+				case DataTypes.VT_I1:
+				case DataTypes.VT_I2:
+				case DataTypes.VT_I4:
+				case DataTypes.VT_INT:
 					{
-						// Int64 and Double values go through Int32 as well. For example, a Double
-						// value of 2.6 becomes 3 before the amount is added, and the int sum is
-						// what gets written back.
 						int valInt = Convert.ToInt32(val);
 						int valNew = 0;
 						if (int.TryParse(_newValue, System.Globalization.NumberStyles.Any, cultureEn as System.IFormatProvider, out valNew) == true)
@@ -98,8 +95,8 @@ namespace MelveLor.Forms.Commands
 
 					}
 					break;
-				case DataTypes.Single:
-				case DataTypes.Float:
+				case DataTypes.VT_R4:
+				case DataTypes.VT_R8:
 					{
 						double valFloat = Convert.ToDouble(val);
 						double valNew = 0.0;
@@ -117,10 +114,10 @@ namespace MelveLor.Forms.Commands
 
 					}
 					break;
-				case DataTypes.UInt32:
-				case DataTypes.UInt16:
-				case DataTypes.UInt64:
-				case DataTypes.Natural:
+				case DataTypes.VT_UI1:
+				case DataTypes.VT_UI2:
+				case DataTypes.VT_UI4:
+				case DataTypes.VT_UINT:
 					{
 						// All unsigned types are summed as UInt32. A sum that passes
 						// UInt32.MaxValue wraps around, because the code is not checked.
@@ -140,7 +137,7 @@ namespace MelveLor.Forms.Commands
 
 					}
 					break;
-				case DataTypes.DateTime:
+				case DataTypes.VT_DATE:
 					{
 						DateTime valDateTime = Convert.ToDateTime(val);
 						TimeSpan valNew = new TimeSpan();

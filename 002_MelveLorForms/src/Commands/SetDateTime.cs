@@ -113,7 +113,7 @@ namespace MelveLor.Forms.Commands
 					
 			 // Only variables of type DateTime are accepted, because the cast of Value in Execute
 			 // depends on it.
-			 if(info.DataType == DataTypes.DateTime)
+			 if(info.DataType == DataTypes.VT_DATE)
 			 {
 			 	dateTime = new Item();
 			 	dateTime.Name = item;

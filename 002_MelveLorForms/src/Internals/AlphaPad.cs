@@ -5,10 +5,7 @@ using System.Windows.Forms;
 using MelveLor.DataAccess;
 using MelveLor.LanguageSwitching;
 
-using MelveLor.Internals.Gfx;
 using MelveLor.Internals.DataAccess;
-using MelveLor.Internals.MMIStructs;
-using MelveLor.Internals.Interface;
 using MelveLor.Internals;
 
 namespace MelveLor.Forms.Internals
@@ -1982,7 +1979,7 @@ namespace MelveLor.Forms.Internals
 				// inset by 2 pixels on each side and centred vertically. For example, with a
 				// 40-pixel frame and a 15-pixel editor, Top = frame Top + 12.
 				if(m_Control != null) numEdit.Font = m_Control.Font;
-				numEdit.BorderStyle = BorderStyle.None;
+				numEdit.BorderStyle = System.Windows.Forms.BorderStyle.None;
 				lbInputBack.Visible = true;
 				numEdit.Multiline = false;
 
@@ -1993,7 +1990,7 @@ namespace MelveLor.Forms.Internals
 			else
 			{
 				numEdit.Font = lbInputBack.Font;
-				numEdit.BorderStyle = BorderStyle.Fixed3D;
+				numEdit.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
 				lbInputBack.Visible = false;
 				numEdit.Multiline = true;
 
@@ -2012,7 +2009,7 @@ namespace MelveLor.Forms.Internals
 
 		private void numEdit_Change(object sender, ChangeEventArgs e)
 		{
-			if(e.Source == ChangeSources.RaldeRen || e.Source == ChangeSources.Remote)
+			if(e.Source == ChangeSources.ValueProperty || e.Source == ChangeSources.StopEdit)
 			{
 				if(m_Control!=null && m_Control is VarIn)
 				{
@@ -2159,7 +2156,7 @@ namespace MelveLor.Forms.Internals
 				// The field's own item enters edit state as soon as the pad starts editing. This
 				// keeps it from being overwritten by incoming process updates while the user
 				// types.
-				if(numEdit.IsEditing() && var.VWItem.EditState != EditStates.Edit)
+				if(numEdit.IsEditing() && var.VWItem.EditState != EditStates.Editing)
 					var.VWItem.StartEdit();
 			}
 		}

@@ -128,7 +128,7 @@ namespace MelveLor.Forms.Internals
    Form form = FindForm();
    if (form != null && form is IVariableActivator)
    {
-    if (((IVariableActivator)form).VariableActivationMode == VariableActivationMode.Automatic ||
+    if (((IVariableActivator)form).VariableActivationMode == VariableActivationMode.ActivateOnLoad ||
      form.Visible)
     {
      AttachItem();

@@ -121,10 +121,10 @@ namespace MelveLor.Forms.Internals
             {
                 switch (Authorization.Mode)
                 {
-                    case MelveLor.UserManagement.AuthorizationModes.Enable:
+                    case MelveLor.UserManagement.AuthorizationModes.Disabled:
                         OnAuthorizationChangedEnabled(Authorization.Enabled && Authorization.IsAuthorized);
                         break;
-                    case MelveLor.UserManagement.AuthorizationModes.Visible:
+                    case MelveLor.UserManagement.AuthorizationModes.Invisible:
                         OnAuthorizationChangedVisible(Authorization.Visible && Authorization.IsAuthorized);
                         break;
                 }
@@ -335,7 +335,7 @@ namespace MelveLor.Forms.Internals
         {
             // When authorization already drives visibility, blinking must not toggle Visible or it
             // would show a control the user has no right to see.
-            if (m_Blink.Mode == BlinkMode.Visible && Authorization.Mode != MelveLor.UserManagement.AuthorizationModes.Visible)
+            if (m_Blink.Mode == BlinkMode.Visible && Authorization.Mode != MelveLor.UserManagement.AuthorizationModes.Invisible)
                 this.Visible = e.BlinkState;
 
             if (m_Blink.Mode == BlinkMode.Color)

@@ -135,14 +135,14 @@ namespace MelveLor.Forms.Internals
       {
         switch ( Authorization.Mode )
         {
-          // In Enabled mode the control is enabled only if both the configured Enabled value and
-          // the current authorization are true; Visible mode combines Visible and the
+          // In Disabled mode the control is enabled only if both the configured Enabled value and
+          // the current authorization are true; Invisible mode combines Visible and the
           // authorization in the same way.
-          case MelveLor.UserManagement.AuthorizationModes.Enabled:
+          case MelveLor.UserManagement.AuthorizationModes.Disabled:
             OnAuthorizationChangedEnabled( 
               Authorization.Enabled && Authorization.IsAuthorized );
             break;
-          case MelveLor.UserManagement.AuthorizationModes.Visible :
+          case MelveLor.UserManagement.AuthorizationModes.Invisible :
             OnAuthorizationChangedVisible( 
               Authorization.Visible && Authorization.IsAuthorized );
             break;
@@ -460,7 +460,7 @@ namespace MelveLor.Forms.Internals
         // Blinking changes visibility only if the authorization mode does not control visibility
         // itself, so that blinking cannot show a hidden control.
         if (m_Blink.Mode == BlinkMode.Visible
-          && Authorization.Mode != MelveLor.UserManagement.AuthorizationModes.Visible)
+          && Authorization.Mode != MelveLor.UserManagement.AuthorizationModes.Invisible)
           Visible=e.BlinkState;
         if ( m_Blink.Mode == BlinkMode.BlinkColor ) 
         {

@@ -64,8 +64,8 @@ namespace MelveLor.Forms.Internals
 
                 switch (input.RegionLayout)
                 {
-                    case RegionLayouts.TopDown:
-                        // TopDown stacks the label above the input, so the label's ratio is a
+                    case VarInRegionLayouts.LabelTop:
+                        // LabelTop stacks the label above the input, so the label's ratio is a
                         // share of the height, e.g. 18 / (18 + 30) = 0.375.
                         input.Height = sizeLabel.Height + iHeight;
                         input.Label.SizeRatio = (double)sizeLabel.Height / (double)input.Height;

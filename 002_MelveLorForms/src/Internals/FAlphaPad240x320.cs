@@ -2,18 +2,10 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using MelveLor.Internals.Layout;
-using MelveLor.ControlCollections;
 using MelveLor.LanguageSwitching;
-using MelveLor.Dialogs;
 using MelveLor.Internals.DataAccess;
-using MelveLor.UserAccess;
 using MelveLor;
 using MelveLor.Internals;
-using MelveLor.Tracing;
-using MelveLor.Internals.Layout.ControlLayouts;
-using MelveLor.Config;
-using MelveLor.Common;
 
 
 namespace MelveLor.Forms.Internals
@@ -197,7 +189,7 @@ namespace MelveLor.Forms.Internals
 				VarIn vi = (VarIn)m_Control;
 				if (numEdit.IsEditing() == true)
 				{
-					if (vi.VWItem.EditState != MelveLor.DataAccess.EditStates.IsEditing)
+					if (vi.VWItem.EditState != MelveLor.DataAccess.EditStates.Editing)
 						vi.VWItem.StartEdit();
 				}
 			}

@@ -5,6 +5,7 @@ namespace MelveLor.Forms.Internals
     using System.Drawing;
     using System.Globalization;
     using System.Windows.Forms;
+    using Label = MelveLor.Forms.Label;
     using MelveLor;
     using MelveLor.DataAccess;
     using MelveLor.LanguageSwitching;
@@ -160,7 +161,7 @@ namespace MelveLor.Forms.Internals
                 VarIn viControl = (VarIn)this.m_Control;
                 if (this.numEdit.IsEditing())
                 {
-                    if (viControl.VWItem.EditState == MelveLor.DataAccess.EditStates.No)
+                    if (viControl.VWItem.EditState == MelveLor.DataAccess.EditStates.Unchanged)
                         viControl.VWItem.StartEdit();
                 }
             }
@@ -890,7 +891,7 @@ namespace MelveLor.Forms.Internals
             this.lblCaption.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
             | System.Windows.Forms.AnchorStyles.Right)));
             this.lblCaption.BackColor = System.Drawing.SystemColors.ActiveCaption;
-            this.lblCaption.Border.Style = BorderStyle.None;
+            this.lblCaption.Border.Style = MelveLor.Forms.BorderStyle.None;
             this.lblCaption.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.lblCaption.FontClass = "Captions";
             this.lblCaption.ForeColor = System.Drawing.SystemColors.ActiveCaptionText;

@@ -335,23 +335,24 @@ namespace MelveLor.Forms.Internals
 					(string)vinNewPassword.VWItem.EditableValue,
 					(string)vinPassword.VWItem.EditableValue);
 			else
-				success = ChangePasswordSuccess.InvalidUserName;
+				success = ChangePasswordSuccess.UnknownUser;
 
 			// The text key is built from the enum member's name, so every ChangePasswordSuccess
 			// value needs a matching entry in Dialogs.UserManagement.ChangePasswordSuccess.
 			String errorText = Localization.GetText(TextTypes.Base, "Dialogs.UserManagement.ChangePasswordSuccess." + success.ToString());
 			switch (success)
 			{
-				case ChangePasswordSuccess.None:
+				case ChangePasswordSuccess.Succeeded:
 					this.DialogResult = DialogResult.OK;
 					this.Close();
 					break;
 				// Refusals about the user go to Cancel, refusals about the new password go to the
 				// new field, and a wrong old password goes back to the old field.
-				case ChangePasswordSuccess.InvalidUserName:
-				case ChangePasswordSuccess.NoCurrentUser:
-   			case ChangePasswordSuccess.TooLessCharacters:
-				case ChangePasswordSuccess.RepetitionNextLast:
+				case ChangePasswordSuccess.UnknownUser:
+				case ChangePasswordSuccess.UnableToSavePassword:
+				case ChangePasswordSuccess.MethodCallFailed:
+				case ChangePasswordSuccess.CantAccessDomainInfo:
+				case ChangePasswordSuccess.LockedPassword:
 					FMessageBox.Show(
 						mDialogConfig,
 						errorText,
@@ -360,12 +361,12 @@ namespace MelveLor.Forms.Internals
 						MessageBoxIcon.Exclamation);
 					cmdCancel.Focus();
 					break;
-				case ChangePasswordSuccess.InconsistentPasswordConfiguration:
-				case ChangePasswordSuccess.TimeForbidden:
-				case ChangePasswordSuccess.TooSoon:
-				case ChangePasswordSuccess.UserIsAdmin:
-				case ChangePasswordSuccess.NotEnoughPriority:
-				case ChangePasswordSuccess.SamePassword:
+				case ChangePasswordSuccess.NewPasswordInvalidLength:
+				case ChangePasswordSuccess.NewPasswordInvalid:
+				case ChangePasswordSuccess.NoCharactersInPassword:
+				case ChangePasswordSuccess.NoNumbersInPassword:
+				case ChangePasswordSuccess.PasswordMustContainSpecialCharacters:
+				case ChangePasswordSuccess.ForbiddenPassword:
 					FMessageBox.Show(
 						mDialogConfig,
 						errorText,
@@ -374,7 +375,7 @@ namespace MelveLor.Forms.Internals
 						MessageBoxIcon.Exclamation);
 					vinNewPassword.Focus();
 					break;
-				case ChangePasswordSuccess.InvalidPassword:
+				case ChangePasswordSuccess.OldPasswordInvalid:
 					FMessageBox.Show(
 						mDialogConfig,
 						errorText,

@@ -79,7 +79,7 @@ namespace MelveLor.Forms.Internals
                     // The new password goes first, then the old one.
                     success = user.ChangePassword((string)vinNewPassword.VWItem.EditableValue, (string)vinPassword.VWItem.EditableValue);
                 } else {
-                    success = ChangePasswordSuccess.UserNotFound;
+                    success = ChangePasswordSuccess.UnknownUser;
                 }
 
                 // The text key is built from the enum member name, so every ChangePasswordSuccess
@@ -90,16 +90,17 @@ namespace MelveLor.Forms.Internals
                 );
 
                 switch(success) { 
-                    case ChangePasswordSuccess.Successful:
+                    case ChangePasswordSuccess.Succeeded:
                         // Only a successful change closes the dialog; every other outcome leaves
                         // it open for another try.
                         base.DialogResult = DialogResult.OK;
                         break;
                     
-                    case ChangePasswordSuccess.UserNotFound:
-                    case ChangePasswordSuccess.DBError:
-                    case ChangePasswordSuccess.NoSourceSpecified:
-                    case ChangePasswordSuccess.Disabled:
+                    case ChangePasswordSuccess.UnknownUser:
+                    case ChangePasswordSuccess.UnableToSavePassword:
+                    case ChangePasswordSuccess.MethodCallFailed:
+                    case ChangePasswordSuccess.CantAccessDomainInfo:
+                    case ChangePasswordSuccess.LockedPassword:
                         FMessageBox.Show(
                             new ConfigDialogs(),
                             message,
@@ -109,13 +110,12 @@ namespace MelveLor.Forms.Internals
                         );
                         break;
                     
-                    case ChangePasswordSuccess.PasswordEmpty:
-                    case ChangePasswordSuccess.NewPasswordExistsInHistory:
-                    case ChangePasswordSuccess.NewPasswordTooShort:
-                    case ChangePasswordSuccess.NewPasswordVeryLong:
-                    case ChangePasswordSuccess.NewPasswordsNotEqual:
-                    case ChangePasswordSuccess.NoDefaultPasswordInterval:
-                    case ChangePasswordSuccess.Expired:
+                    case ChangePasswordSuccess.NewPasswordInvalidLength:
+                    case ChangePasswordSuccess.NewPasswordInvalid:
+                    case ChangePasswordSuccess.NoCharactersInPassword:
+                    case ChangePasswordSuccess.NoNumbersInPassword:
+                    case ChangePasswordSuccess.PasswordMustContainSpecialCharacters:
+                    case ChangePasswordSuccess.ForbiddenPassword:
                         FMessageBox.Show(
                             new ConfigDialogs(),
                             message,
@@ -129,7 +129,7 @@ namespace MelveLor.Forms.Internals
                         this.vinNewPassword.Focus();
                         break;
 
-                    case ChangePasswordSuccess.PasswordInvalid:
+                    case ChangePasswordSuccess.OldPasswordInvalid:
                         FMessageBox.Show(
                             new ConfigDialogs(),
                             message,

@@ -3,9 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using MelveLor;
-using MelveLor.Collections;
 using MelveLor.LanguageSwitching;
-using MelveLor.Logon;
 using MelveLor.UserManagement;
 
 namespace MelveLor.Forms.Internals
@@ -74,7 +72,7 @@ namespace MelveLor.Forms.Internals
 				{
 					// A missing user goes through the same message path as a rejection from
 					// ChangePassword.
-					success = ChangePasswordSuccess.UserNotFound;
+					success = ChangePasswordSuccess.UnknownUser;
 				}
 
 				// Message key is built from the enum name, so every result needs a text entry
@@ -83,29 +81,29 @@ namespace MelveLor.Forms.Internals
 				string message = Localization.GetText(TextTypes.Designtime, "Dialogs.UserManagement.ChangePasswordSuccess." + success.ToString());
 				switch (success)
 				{
-					case ChangePasswordSuccess.PasswordChanged:
+					case ChangePasswordSuccess.Succeeded:
 						// Setting DialogResult closes the modal dialog; rejections leave it open
 						// for correction.
 						this.DialogResult = DialogResult.OK;
 						break;
-					case ChangePasswordSuccess.UserNotFound:
-					case ChangePasswordSuccess.InputUserNameNotEqualsLogin:
-					case ChangePasswordSuccess.LoginNecessaryForPopUp:
-					case ChangePasswordSuccess.AccountLockedout:
+					case ChangePasswordSuccess.UnknownUser:
+					case ChangePasswordSuccess.UnableToSavePassword:
+					case ChangePasswordSuccess.MethodCallFailed:
+					case ChangePasswordSuccess.CantAccessDomainInfo:
+					case ChangePasswordSuccess.LockedPassword:
 						FMessageBox.Show(new ConfigDialogs(), message, lblCaption.Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 						break;
 
-					case ChangePasswordSuccess.MinCharsInPassword:
-					case ChangePasswordSuccess.MinCharsUpperCase:
-					case ChangePasswordSuccess.MinDigits:
-					case ChangePasswordSuccess.MinLowerCase:
-					case ChangePasswordSuccess.MinSpecialChars:
-					case ChangePasswordSuccess.NotAllowedCharInPassword:
-					case ChangePasswordSuccess.RepeationCheckFailed:
+					case ChangePasswordSuccess.NewPasswordInvalidLength:
+					case ChangePasswordSuccess.NewPasswordInvalid:
+					case ChangePasswordSuccess.NoCharactersInPassword:
+					case ChangePasswordSuccess.NoNumbersInPassword:
+					case ChangePasswordSuccess.PasswordMustContainSpecialCharacters:
+					case ChangePasswordSuccess.ForbiddenPassword:
 						FMessageBox.Show(new ConfigDialogs(), message, lblCaption.Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 						this.vinNewPassword.Focus();
 						break;
-					case ChangePasswordSuccess.WrongOldPassword:
+					case ChangePasswordSuccess.OldPasswordInvalid:
 						FMessageBox.Show(new ConfigDialogs(), message, lblCaption.Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 						this.vinPassword.Focus();
 						break;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Security.Permissions;
 using System.ComponentModel;
 using MelveLor;
-using MelveLor.ApplicationServices;
 using MelveLor.Forms;
 using MelveLor.Forms.Internals;
 
@@ -525,9 +524,9 @@ namespace MelveLor.Forms.Internals
             // cmdClose
             // 
             this.cmdClose.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.cmdClose.Authorization.Mode = MelveLor.UserManagement.AuthorizationModes.Off;
+            this.cmdClose.Authorization.Mode = MelveLor.UserManagement.AuthorizationModes.Disabled;
             this.cmdClose.Blink.Mode = MelveLor.Services.BlinkMode.Off;
-            this.cmdClose.Command.Command = MelveLor.ApplicationServices.ApplicationCommands.None;
+            this.cmdClose.Command.Command = MelveLor.Forms.ApplicationCommands.None;
             this.cmdClose.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.cmdClose.Image = ((System.Drawing.Image)(resources.GetObject("cmdClose.Image")));
             this.cmdClose.LocalizedText.TextType = MelveLor.LanguageSwitching.TextTypes.NoText;
@@ -540,10 +539,10 @@ namespace MelveLor.Forms.Internals
             // 
             // lblCaption
             // 
-            this.lblCaption.Authorization.Mode = MelveLor.UserManagement.AuthorizationModes.Off;
+            this.lblCaption.Authorization.Mode = MelveLor.UserManagement.AuthorizationModes.Disabled;
             this.lblCaption.BackColor = System.Drawing.SystemColors.ActiveCaption;
             this.lblCaption.Blink.Mode = MelveLor.Services.BlinkMode.Off;
-            this.lblCaption.Border.Style = System.Windows.Forms.BorderStyle.None;
+            this.lblCaption.Border.Style = MelveLor.Forms.BorderStyle.None;
             this.lblCaption.Dock = System.Windows.Forms.DockStyle.Top;
             this.lblCaption.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Bold);
             this.lblCaption.FontClass = "Captions";
@@ -552,15 +551,15 @@ namespace MelveLor.Forms.Internals
             this.lblCaption.Location = new System.Drawing.Point(0, 0);
             this.lblCaption.Name = "lblCaption";
             this.lblCaption.Size = new System.Drawing.Size(240, 40);
-            this.lblCaption.TextAlign = MelveLor.Drawing.ContentAlign.MiddleLeft;
+            this.lblCaption.TextAlign = MelveLor.Forms.ContentAlign.MiddleLeft;
             this.lblCaption.VWItem.BitEvents = false;
-            this.lblCaption.VWItem.Mode = MelveLor.DataAccess.ItemMode.ReadWrite;
+            this.lblCaption.VWItem.Mode = MelveLor.DataAccess.ItemMode.Value;
             // 
             // cmd2
             // 
-            this.cmd2.Authorization.Mode = MelveLor.UserManagement.AuthorizationModes.Off;
+            this.cmd2.Authorization.Mode = MelveLor.UserManagement.AuthorizationModes.Disabled;
             this.cmd2.Blink.Mode = MelveLor.Services.BlinkMode.Off;
-            this.cmd2.Command.Command = MelveLor.ApplicationServices.ApplicationCommands.None;
+            this.cmd2.Command.Command = MelveLor.Forms.ApplicationCommands.None;
             this.cmd2.DialogResult = System.Windows.Forms.DialogResult.None;
             this.cmd2.Font = new System.Drawing.Font("Tahoma", 8.25F);
             this.cmd2.FontClass = "Buttons";
@@ -573,9 +572,9 @@ namespace MelveLor.Forms.Internals
             // 
             // cmd1
             // 
-            this.cmd1.Authorization.Mode = MelveLor.UserManagement.AuthorizationModes.Off;
+            this.cmd1.Authorization.Mode = MelveLor.UserManagement.AuthorizationModes.Disabled;
             this.cmd1.Blink.Mode = MelveLor.Services.BlinkMode.Off;
-            this.cmd1.Command.Command = MelveLor.ApplicationServices.ApplicationCommands.None;
+            this.cmd1.Command.Command = MelveLor.Forms.ApplicationCommands.None;
             this.cmd1.DialogResult = System.Windows.Forms.DialogResult.None;
             this.cmd1.Font = new System.Drawing.Font("Tahoma", 8.25F);
             this.cmd1.FontClass = "Buttons";
@@ -595,9 +594,9 @@ namespace MelveLor.Forms.Internals
             // 
             // cmd3
             // 
-            this.cmd3.Authorization.Mode = MelveLor.UserManagement.AuthorizationModes.Off;
+            this.cmd3.Authorization.Mode = MelveLor.UserManagement.AuthorizationModes.Disabled;
             this.cmd3.Blink.Mode = MelveLor.Services.BlinkMode.Off;
-            this.cmd3.Command.Command = MelveLor.ApplicationServices.ApplicationCommands.None;
+            this.cmd3.Command.Command = MelveLor.Forms.ApplicationCommands.None;
             this.cmd3.DialogResult = System.Windows.Forms.DialogResult.None;
             this.cmd3.Font = new System.Drawing.Font("Tahoma", 8.25F);
             this.cmd3.FontClass = "Buttons";
@@ -610,17 +609,17 @@ namespace MelveLor.Forms.Internals
             // 
             // lblMessage
             // 
-            this.lblMessage.Authorization.Mode = MelveLor.UserManagement.AuthorizationModes.Off;
+            this.lblMessage.Authorization.Mode = MelveLor.UserManagement.AuthorizationModes.Disabled;
             this.lblMessage.Blink.Mode = MelveLor.Services.BlinkMode.Off;
-            this.lblMessage.Border.Style = System.Windows.Forms.BorderStyle.None;
+            this.lblMessage.Border.Style = MelveLor.Forms.BorderStyle.None;
             this.lblMessage.LocalizedText.Text = "Text";
             this.lblMessage.LocalizedText.TextType = MelveLor.LanguageSwitching.TextTypes.NoText;
             this.lblMessage.Location = new System.Drawing.Point(9, 46);
             this.lblMessage.Name = "lblMessage";
             this.lblMessage.Size = new System.Drawing.Size(222, 223);
-            this.lblMessage.TextAlign = MelveLor.Drawing.ContentAlign.MiddleLeft;
+            this.lblMessage.TextAlign = MelveLor.Forms.ContentAlign.MiddleLeft;
             this.lblMessage.VWItem.BitEvents = false;
-            this.lblMessage.VWItem.Mode = MelveLor.DataAccess.ItemMode.ReadWrite;
+            this.lblMessage.VWItem.Mode = MelveLor.DataAccess.ItemMode.Value;
             // 
             // pnlButtons
             // 
@@ -657,7 +656,7 @@ namespace MelveLor.Forms.Internals
         private System.ComponentModel.IContainer components;
         private CommandButton cmdClose;
         private Label lblCaption;
-        private PictureBox picMessageIcon;
+        private System.Windows.Forms.PictureBox picMessageIcon;
         private Label lblMessage;
         private CommandButton cmd2;
         private CommandButton cmd1;

@@ -515,7 +515,7 @@ namespace MelveLor.Forms.Internals
 			// cmdClose
 			// 
 			this.cmdClose.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-			this.cmdClose.Authorization.Mode = MelveLor.UserManagement.AuthorizationModes.None;
+			this.cmdClose.Authorization.Mode = MelveLor.UserManagement.AuthorizationModes.Disabled;
 			this.cmdClose.Blink.Mode = MelveLor.Services.BlinkMode.None;
 			this.cmdClose.Command.Command = MelveLor.Forms.ApplicationCommands.None;
 			this.cmdClose.DialogResult = System.Windows.Forms.DialogResult.Cancel;
@@ -530,10 +530,10 @@ namespace MelveLor.Forms.Internals
 			// 
 			// lblCaption
 			// 
-			this.lblCaption.Authorization.Mode = MelveLor.UserManagement.AuthorizationModes.None;
+			this.lblCaption.Authorization.Mode = MelveLor.UserManagement.AuthorizationModes.Disabled;
 			this.lblCaption.BackColor = System.Drawing.SystemColors.ActiveCaption;
 			this.lblCaption.Blink.Mode = MelveLor.Services.BlinkMode.None;
-			this.lblCaption.Border.Style = System.Windows.Forms.BorderStyle.None;
+			this.lblCaption.Border.Style = MelveLor.Forms.BorderStyle.None;
 			this.lblCaption.Dock = System.Windows.Forms.DockStyle.Top;
 			this.lblCaption.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Bold);
 			this.lblCaption.FontClass = "Captions";
@@ -544,11 +544,11 @@ namespace MelveLor.Forms.Internals
 			this.lblCaption.Size = new System.Drawing.Size(320, 40);
 			this.lblCaption.TextAlign = MelveLor.Forms.ContentAlign.MiddleLeft;
 			this.lblCaption.VWItem.BitEvents = false;
-			this.lblCaption.VWItem.Mode = MelveLor.DataAccess.ItemMode.VWInput;
+			this.lblCaption.VWItem.Mode = MelveLor.DataAccess.ItemMode.Value;
 			// 
 			// cmd2
 			// 
-			this.cmd2.Authorization.Mode = MelveLor.UserManagement.AuthorizationModes.None;
+			this.cmd2.Authorization.Mode = MelveLor.UserManagement.AuthorizationModes.Disabled;
 			this.cmd2.Blink.Mode = MelveLor.Services.BlinkMode.None;
 			this.cmd2.Command.Command = MelveLor.Forms.ApplicationCommands.None;
 			this.cmd2.DialogResult = System.Windows.Forms.DialogResult.None;
@@ -563,7 +563,7 @@ namespace MelveLor.Forms.Internals
 			// 
 			// cmd1
 			// 
-			this.cmd1.Authorization.Mode = MelveLor.UserManagement.AuthorizationModes.None;
+			this.cmd1.Authorization.Mode = MelveLor.UserManagement.AuthorizationModes.Disabled;
 			this.cmd1.Blink.Mode = MelveLor.Services.BlinkMode.None;
 			this.cmd1.Command.Command = MelveLor.Forms.ApplicationCommands.None;
 			this.cmd1.DialogResult = System.Windows.Forms.DialogResult.None;
@@ -585,7 +585,7 @@ namespace MelveLor.Forms.Internals
 			// 
 			// cmd3
 			// 
-			this.cmd3.Authorization.Mode = MelveLor.UserManagement.AuthorizationModes.None;
+			this.cmd3.Authorization.Mode = MelveLor.UserManagement.AuthorizationModes.Disabled;
 			this.cmd3.Blink.Mode = MelveLor.Services.BlinkMode.None;
 			this.cmd3.Command.Command = MelveLor.Forms.ApplicationCommands.None;
 			this.cmd3.DialogResult = System.Windows.Forms.DialogResult.None;
@@ -600,9 +600,9 @@ namespace MelveLor.Forms.Internals
 			// 
 			// lblMessage
 			// 
-			this.lblMessage.Authorization.Mode = MelveLor.UserManagement.AuthorizationModes.None;
+			this.lblMessage.Authorization.Mode = MelveLor.UserManagement.AuthorizationModes.Disabled;
 			this.lblMessage.Blink.Mode = MelveLor.Services.BlinkMode.None;
-			this.lblMessage.Border.Style = System.Windows.Forms.BorderStyle.None;
+			this.lblMessage.Border.Style = MelveLor.Forms.BorderStyle.None;
 			this.lblMessage.LocalizedText.Text = "Text";
 			this.lblMessage.LocalizedText.TextType = MelveLor.LanguageSwitching.TextTypes.Non;
 			this.lblMessage.Location = new System.Drawing.Point(9, 46);
@@ -610,7 +610,7 @@ namespace MelveLor.Forms.Internals
 			this.lblMessage.Size = new System.Drawing.Size(302, 145);
 			this.lblMessage.TextAlign = MelveLor.Forms.ContentAlign.MiddleLeft;
 			this.lblMessage.VWItem.BitEvents = false;
-			this.lblMessage.VWItem.Mode = MelveLor.DataAccess.ItemMode.VWInput;
+			this.lblMessage.VWItem.Mode = MelveLor.DataAccess.ItemMode.Value;
 			// 
 			// pnlButtons
 			// 

@@ -250,7 +250,7 @@ namespace MelveLor.Forms.Internals
                 // Once the pad starts editing, the bound item is put into edit state too, unless
                 // it is already in Write state. Without this, the VarIn would not be editing when
                 // Return arrives.
-                if (((ItemBase)varIn.VWItem).EditState != DataAccess.EditStates.Write)
+                if (((ItemBase)varIn.VWItem).EditState != DataAccess.EditStates.Editing)
                 {
                     varIn.VWItem.StartEdit();
                 }
@@ -458,10 +458,10 @@ namespace MelveLor.Forms.Internals
             this.lblCaption.Text = caption;
 
             #region modify limit mode
-            // A mode of None, or a project without the LimitCheck configuration bit, is raised to
+            // A mode of None, or a project without extended limit events, is raised to
             // OnInput. The entry is then still checked against limitMin and limitMax, which for a
             // VarIn without limit checking are the data type range set in AdoptControlSettings.
-            if ((limitCheck == LimitCheckMode.None) || ((ProjectInfo.Configuration & ConfigurationTypes.LimitCheck) == ConfigurationTypes.None))
+            if ((limitCheck == LimitCheckMode.None) || ((ProjectInfo.Configuration & ConfigurationFlags.ExtendedLimitEvents) == 0))
             {
                 limitCheck = LimitCheckMode.OnInput;
             }

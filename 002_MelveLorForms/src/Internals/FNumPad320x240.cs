@@ -3,11 +3,9 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Resources;
 
-using MelveLor.Internals.Common;
 using MelveLor.DataAccess;
 using MelveLor.Project;
 using MelveLor.LanguageSwitching;
-using MelveLor.Forms.Internals.Helpers;
 using System.Globalization;
 
 namespace MelveLor.Forms.Internals
@@ -423,7 +421,7 @@ namespace MelveLor.Forms.Internals
             lblCaption.Text = caption;
             
             //Check for limits, but only for RaldeRen Projects
-            if ((limitCheck == LimitCheckMode.None) || ((ProjectInfo.Configuration & ProjectConfig.FrontendDll) == 0))
+            if ((limitCheck == LimitCheckMode.None) || ((ProjectInfo.Configuration & ConfigurationFlags.ExtendedLimitEvents) == 0))
                 limitCheck = LimitCheckMode.OnInput;
 
             if (IsValidDataType(dataType))

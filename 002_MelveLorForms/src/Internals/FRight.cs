@@ -19,19 +19,19 @@ namespace MelveLor.Forms.Internals
 		private DialogType	mDialogType;
 
 		private ConfigDialogs				mDialogConfig;
-		private Embedded.WinForms.GroupBox	grpBorder;
-		private Embedded.WinForms.CommandButton cmdOK;
-		private Embedded.WinForms.CommandButton cmdCancel;
-		private Embedded.WinForms.ListView	lvwGroups;
-		private Embedded.WinForms.VarIn		vinName;
-		private Embedded.WinForms.CheckBox	chkActive;
-		private Embedded.WinForms.VarIn		vinComment;
-		private Embedded.WinForms.Label lblCaption;
-		private Embedded.WinForms.TabControl tabControl1;
-		private Embedded.WinForms.TabPage tabPage1;
-		private Embedded.WinForms.TabPage tabPage2;
-		private Embedded.WinForms.CommandButton cmdClose2;
-		private Embedded.WinForms.GroupBox grp;
+		private MelveLor.Forms.GroupBox	grpBorder;
+		private MelveLor.Forms.CommandButton cmdOK;
+		private MelveLor.Forms.CommandButton cmdCancel;
+		private MelveLor.Forms.ListView	lvwGroups;
+		private MelveLor.Forms.VarIn		vinName;
+		private MelveLor.Forms.CheckBox	chkActive;
+		private MelveLor.Forms.VarIn		vinComment;
+		private MelveLor.Forms.Label lblCaption;
+		private MelveLor.Forms.TabControl tabControl1;
+		private MelveLor.Forms.TabPage tabPage1;
+		private MelveLor.Forms.TabPage tabPage2;
+		private MelveLor.Forms.CommandButton cmdClose2;
+		private MelveLor.Forms.GroupBox grp;
 
 		/// <summary>
 		/// -1 in mX means no caption drag is in progress. MouseDown stores the grab offset and
@@ -51,19 +51,19 @@ namespace MelveLor.Forms.Internals
 
 		private void Initialize(ConfigDialogs config)
 		{
-			this.grpBorder = new Embedded.WinForms.GroupBox();
-			this.grp = new Embedded.WinForms.GroupBox();
-			this.cmdOK = new Embedded.WinForms.CommandButton();
-			this.cmdCancel = new Embedded.WinForms.CommandButton();
-			this.cmdClose2 = new Embedded.WinForms.CommandButton();
-			this.lblCaption = new Embedded.WinForms.Label();
-			this.tabControl1 = new Embedded.WinForms.TabControl();
-			this.tabPage1 = new Embedded.WinForms.TabPage();
-			this.vinName = new Embedded.WinForms.VarIn();
-			this.lvwGroups = new Embedded.WinForms.ListView();
-			this.tabPage2 = new Embedded.WinForms.TabPage();
-			this.chkActive = new Embedded.WinForms.CheckBox();
-			this.vinComment = new Embedded.WinForms.VarIn();
+			this.grpBorder = new MelveLor.Forms.GroupBox();
+			this.grp = new MelveLor.Forms.GroupBox();
+			this.cmdOK = new MelveLor.Forms.CommandButton();
+			this.cmdCancel = new MelveLor.Forms.CommandButton();
+			this.cmdClose2 = new MelveLor.Forms.CommandButton();
+			this.lblCaption = new MelveLor.Forms.Label();
+			this.tabControl1 = new MelveLor.Forms.TabControl();
+			this.tabPage1 = new MelveLor.Forms.TabPage();
+			this.vinName = new MelveLor.Forms.VarIn();
+			this.lvwGroups = new MelveLor.Forms.ListView();
+			this.tabPage2 = new MelveLor.Forms.TabPage();
+			this.chkActive = new MelveLor.Forms.CheckBox();
+			this.vinComment = new MelveLor.Forms.VarIn();
 			((System.ComponentModel.ISupportInitialize)(this.grpBorder)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.grp)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.cmdOK)).BeginInit();
@@ -117,7 +117,7 @@ namespace MelveLor.Forms.Internals
 			this.tabControl1.FocusRect = true;
 			this.tabControl1.SelectedIndex = 1;
 			this.tabControl1.TabPadding = 0;
-			this.tabControl1.TabPages.AddRange(new MelveLor.Forms.Internals.Embedded.WinForms.TabPage[] {
+			this.tabControl1.TabPages.AddRange(new MelveLor.Forms.TabPage[] {
 																											  this.tabPage1,
 																											  this.tabPage2});
 			this.tabControl1.TabPosition = MelveLor.Forms.TabPositions.Top;
@@ -147,9 +147,9 @@ namespace MelveLor.Forms.Internals
 			this.vinName.TextAlign = HorizontalAlignment.Left;
 			this.vinName.VWItem.Name = "__UNLINKED_BSTR";
 			DialogsHelper.ResizeControl(this.vinName, config);
-			this.lvwGroups.Columns.AddRange(new MelveLor.Forms.Internals.Embedded.WinForms.ListViewBaseColumn[] {
-																													  new MelveLor.Forms.Internals.Embedded.WinForms.ListViewCheckBoxColumn("", "", MelveLor.LanguageSwitching.TextTypes.Any, "Selected", 40, HorizontalAlignment.Left, MelveLor.Forms.ColumnTypes.CheckBox, true, true, ((short)(36)), true),
-																													  new MelveLor.Forms.Internals.Embedded.WinForms.ListViewTextColumn("hdrUserGroups", "Dialogs.UserManagement", MelveLor.LanguageSwitching.TextTypes.Standard, "UserGroup", 352, HorizontalAlignment.Left, MelveLor.Forms.ColumnTypes.Text, true, true)});
+			this.lvwGroups.Columns.AddRange(new MelveLor.Forms.Internals.ListViewBaseColumn[] {
+																													  new MelveLor.Forms.ListViewCheckBoxColumn("", "", MelveLor.LanguageSwitching.TextTypes.Any, "Selected", 40, HorizontalAlignment.Left, MelveLor.Forms.ColumnTypes.CheckBox, true, true, ((short)(36)), true),
+																													  new MelveLor.Forms.ListViewTextColumn("hdrUserGroups", "Dialogs.UserManagement", MelveLor.LanguageSwitching.TextTypes.Standard, "UserGroup", 352, HorizontalAlignment.Left, MelveLor.Forms.ColumnTypes.Text, true, true)});
 			this.lvwGroups.ItemAutoHeight = true;
 			this.lvwGroups.ScrollBarProperties.ShowEndButtons = true;
 			this.lvwGroups.ScrollBarProperties.ShowPageButtons = true;
@@ -350,7 +350,7 @@ namespace MelveLor.Forms.Internals
 			// SelectedGroups returns the keys.
 			foreach (UserGroup i in UserManager.Groups)
 			{
-				this.lvwGroups.Items.Add(i.Name, new Embedded.WinForms.ListViewItem(new object[] {
+				this.lvwGroups.Items.Add(i.Name, new MelveLor.Forms.ListViewItem(new object[] {
 																						false,
 																						i.Text}));
 			}
@@ -460,7 +460,7 @@ namespace MelveLor.Forms.Internals
 				if (this.mDialogType == DialogType.Add)
 				{
 					AddRightSuccess	success = UserManager.Rights.Add(mRight);
-					if (success == AddRightSuccess.Success)
+					if (success == AddRightSuccess.Succeeded)
 					{
 						// The dialog closes only on success. On failure it stays open with the
 						// entered values, so the user can correct them.
@@ -479,7 +479,7 @@ namespace MelveLor.Forms.Internals
 				{
 					ChangeRightSuccess	success = UserManager.Rights.Change(mRight);
 
-					if (success == ChangeRightSuccess.Success)
+					if (success == ChangeRightSuccess.Succeeded)
 					{
 						this.DialogResult = DialogResult.OK;
 						this.Close();
@@ -497,7 +497,7 @@ namespace MelveLor.Forms.Internals
 		{
 			ArrayList	list = new ArrayList();
 
-			foreach(Embedded.WinForms.ListViewItem lvwitem in lvwGroups.Items)
+			foreach(MelveLor.Forms.ListViewItem lvwitem in lvwGroups.Items)
 			{
 				// The cast assumes every checkbox cell holds a bool.
 				if ((bool) lvwitem.Values["Selected"])

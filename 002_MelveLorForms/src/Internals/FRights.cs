@@ -376,7 +376,7 @@ namespace MelveLor.Forms.Internals
           // The row is refreshed only on OK; otherwise the result name picks a localized message
           // under Dialogs.UserManagement.ChangeRightSuccess.
           result = UserManager.Rights.Change(right);
-          if (result == ChangeRightSuccess.OK)
+          if (result == ChangeRightSuccess.Succeeded)
           {
             RightToItem(right, lvitem);
           }

@@ -402,7 +402,7 @@ namespace MelveLor.Forms.Internals
       // well, or the tabbed fallback will trigger at the wrong height.
       int iFormRequiredHeight = this.grpBorder.Border.CalculatedWidth + this.lblCaption.Height + config.m_iPadding + this.grp.Border.CalculatedWidth + config.m_iPadding +
                                 this.vinName.Height + config.m_iPadding + 
-                                (UserManager.AuthorizationSystem == AuthorizationSystemTypes.SimpleNumbering ? this.vinAuthorizationLevel.Height : this.lvwRights.Height) + config.m_iPadding + 
+                                (UserManager.AuthorizationSystem == AuthorizationSystemTypes.Level ? this.vinAuthorizationLevel.Height : this.lvwRights.Height) + config.m_iPadding + 
                                 (config.m_ConfigUserGroupDialog.InputAutoLogOffTime ? this.vinAutoLogOffTime.Height + config.m_iPadding : 0) + 
                                 (config.m_ConfigUserGroupDialog.InputUsersRemovable ? this.chkUsersRemovable.Height + config.m_iPadding : 0) + 
                                 (config.m_ConfigUserGroupDialog.InputRenewPasswordInterval ? this.vinRenewPasswordInterval.Height + config.m_iPadding : 0) + 
@@ -429,7 +429,7 @@ namespace MelveLor.Forms.Internals
 
         this.vinAuthorizationLevel.Left = this.vinName.Left;
         this.lvwRights.Left = this.vinName.Left;
-        if (UserManager.AuthorizationSystem == AuthorizationSystemTypes.SimpleNumbering)
+        if (UserManager.AuthorizationSystem == AuthorizationSystemTypes.Level)
         {
           this.lvwRights.Visible = false;
           // In level mode the hidden list's height is reduced to the level field's height. The tab
@@ -488,7 +488,7 @@ namespace MelveLor.Forms.Internals
 
         this.vinAuthorizationLevel.Left = this.vinName.Left;
         this.lvwRights.Left = this.vinName.Left;
-        if (UserManager.AuthorizationSystem == AuthorizationSystemTypes.SimpleNumbering)
+        if (UserManager.AuthorizationSystem == AuthorizationSystemTypes.Level)
         {
           this.lvwRights.Visible = false;
           this.lvwRights.Height = this.vinAuthorizationLevel.Height;
@@ -525,7 +525,7 @@ namespace MelveLor.Forms.Internals
         this.grp.Controls.Add(this.lvwRights);
         // In rights mode the rights list goes below the last field, and grp grows to contain it.
         // In level mode the hidden list is not counted.
-        if (UserManager.AuthorizationSystem == AuthorizationSystemTypes.SimpleNumbering)
+        if (UserManager.AuthorizationSystem == AuthorizationSystemTypes.Level)
           this.grp.Height = this.vinComment.Top + this.vinComment.Height + config.m_iPadding + this.grp.Border.CalculatedWidth;
         else
         {
@@ -563,7 +563,7 @@ namespace MelveLor.Forms.Internals
       // In level mode, a new or edited group can only get a level below the current user's own
       // group level. With no user logged on, the maximum is −1, so no positive level can be
       // entered.
-      if (UserManager.AuthorizationSystem == AuthorizationSystemTypes.SimpleNumbering)
+      if (UserManager.AuthorizationSystem == AuthorizationSystemTypes.Level)
       {
         if (UserManager.CurrentUser != null)
         {
@@ -666,7 +666,7 @@ namespace MelveLor.Forms.Internals
         dialog.vinMaxFailedLogOns.VWItem.State = dialog.mUserGroup.MaxFailedLogOns;
         dialog.vinComment.VWItem.EditableValue = dialog.mUserGroup.Comment;
 
-        if (UserManager.AuthorizationSystem == AuthorizationSystemTypes.SimpleNumbering)
+        if (UserManager.AuthorizationSystem == AuthorizationSystemTypes.Level)
         {
           dialog.vinAuthorizationLevel.VWItem.State = dialog.mUserGroup.Level;
         }
@@ -734,7 +734,7 @@ namespace MelveLor.Forms.Internals
         this.mUserGroup.RenewPasswordInterval = (int)this.vinRenewPasswordInterval.VWItem.EditableValue;
         // Depending on the authorization system, either the numeric level or the set of ticked
         // rights is stored, never both.
-        if (UserManager.AuthorizationSystem == AuthorizationSystemTypes.SimpleNumbering)
+        if (UserManager.AuthorizationSystem == AuthorizationSystemTypes.Level)
         {
           this.mUserGroup.Level = (int)this.vinAuthorizationLevel.VWItem.EditableValue;
         }
@@ -746,7 +746,7 @@ namespace MelveLor.Forms.Internals
         if (this.mDialogType == DialogType.Add)
         {
           AddGroupSuccess success = UserManager.Groups.Add(this.mUserGroup);
-          if (success == AddGroupSuccess.Success)
+          if (success == AddGroupSuccess.Succeeded)
           {
             this.DialogResult = DialogResult.OK;
             this.Close();
@@ -761,7 +761,7 @@ namespace MelveLor.Forms.Internals
         else if (this.mDialogType == DialogType.Change)
         {
           ChangeGroupSuccess success = UserManager.Groups.Change(this.mUserGroup);
-          if (success == ChangeGroupSuccess.Success)
+          if (success == ChangeGroupSuccess.Succeeded)
           {
             this.DialogResult = DialogResult.OK;
             this.Close();
@@ -786,7 +786,7 @@ namespace MelveLor.Forms.Internals
       }
 
       //  Authorization level given?
-      if (UserManager.AuthorizationSystem == AuthorizationSystemTypes.SimpleNumbering)
+      if (UserManager.AuthorizationSystem == AuthorizationSystemTypes.Level)
       {
         if ((int)this.vinAuthorizationLevel.VWItem.EditableValue == 0)
         {

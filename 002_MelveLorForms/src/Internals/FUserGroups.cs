@@ -193,9 +193,9 @@ namespace MelveLor.Forms.Internals
             this.lvwGroups.SuspendResize = false;
             this.lvwGroups.SelectedIndexChanged += new SelectedIndexChangedEventHandler(lvwGroups_SelectedIndexChanged);
 
-            // The authorization level column is only meaningful with permission-based
+            // The authorization level column is only meaningful with level-based
             // authorization. Otherwise it stays hidden, whatever the configuration says.
-            if (MelveLor.UserManagement.UserManager.AuthorizationSystem == MelveLor.UserManagement.AuthorizationSystemTypes.Permissions)
+            if (MelveLor.UserManagement.UserManager.AuthorizationSystem == MelveLor.UserManagement.AuthorizationSystemTypes.Level)
             {
                 this.lvwGroups.Columns["AuthorizationLevel"].Visible = config.m_ConfigUserGroupsDialog.ColumnAuthorizationLevel;
             }
@@ -285,10 +285,10 @@ namespace MelveLor.Forms.Internals
             this.Location = new Point((Screen.PrimaryScreen.Bounds.Width - this.Width) / 2, (Screen.PrimaryScreen.Bounds.Height - this.Height) / 2);
 
             // -1 stays in place when there is no current user or the system is not
-            // permission-based.
+            // level-based.
             int nCurrentUserAuthorizationLevel;
             nCurrentUserAuthorizationLevel = -1;
-            if (MelveLor.UserManagement.UserManager.AuthorizationSystem == MelveLor.UserManagement.AuthorizationSystemTypes.Permissions)
+            if (MelveLor.UserManagement.UserManager.AuthorizationSystem == MelveLor.UserManagement.AuthorizationSystemTypes.Level)
             {
                 if (MelveLor.UserManagement.UserManager.CurrentUser != null)
                 {
@@ -301,19 +301,19 @@ namespace MelveLor.Forms.Internals
             }
             else
             {
-                // This runs only when the authorization system is not permission-based. The column
+                // This runs only when the authorization system is not level-based. The column
                 // is removed, not just hidden, so the Level writes in UserGroupToItem are expected
                 // to fail and are swallowed there.
                 this.lvwGroups.Columns.Remove(this.lvwGroups.Columns["AuthorizationLevel"]);
             }
             foreach (MelveLor.UserManagement.UserGroup userGroup in MelveLor.UserManagement.UserManager.Groups)
             {
-                // With group-based authorization every group is listed. With permission-based
+                // With rights-based authorization every group is listed. With level-based
                 // authorization only groups whose level is strictly below the current user's level
                 // are shown. Without a logged-on user the level is -1, so in that case no group
                 // passes.
-                if (((MelveLor.UserManagement.UserManager.AuthorizationSystem == MelveLor.UserManagement.AuthorizationSystemTypes.Groups)) ||
-                    ((MelveLor.UserManagement.UserManager.AuthorizationSystem == MelveLor.UserManagement.AuthorizationSystemTypes.Permissions) && (userGroup.Level < nCurrentUserAuthorizationLevel)))
+                if (((MelveLor.UserManagement.UserManager.AuthorizationSystem == MelveLor.UserManagement.AuthorizationSystemTypes.Rights)) ||
+                    ((MelveLor.UserManagement.UserManager.AuthorizationSystem == MelveLor.UserManagement.AuthorizationSystemTypes.Level) && (userGroup.Level < nCurrentUserAuthorizationLevel)))
                 {
                     ListViewItem item = new ListViewItem();
                     // The item key is the group name. The change and remove handlers cast this key
@@ -425,7 +425,7 @@ namespace MelveLor.Forms.Internals
                 {
                     // The row is removed only when the user manager reports success, so the list
                     // stays in step with the stored groups.
-                    if (MelveLor.UserManagement.UserManager.Groups.Remove((string)item.Key) == MelveLor.UserManagement.ChangeGroupSuccess.Yes)
+                    if (MelveLor.UserManagement.UserManager.Groups.Remove((string)item.Key) == MelveLor.UserManagement.ChangeGroupSuccess.Succeeded)
                     {
                         this.lvwGroups.Items.Remove(item);
                     }

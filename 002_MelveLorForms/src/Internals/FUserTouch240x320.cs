@@ -156,7 +156,7 @@ namespace MelveLor.Forms.Internals
 				{
 					case DialogType.Add:
 						success = UserManager.Users.Add (mUser);
-						if(success == AddUserSuccess.OK)
+						if(success == AddUserSuccess.Succeeded)
 						{
 							// DialogResult is set only when the store accepts the user; on failure
 							// the dialog stays open so the operator can correct the input.
@@ -173,7 +173,7 @@ namespace MelveLor.Forms.Internals
 
 						changesuccess = UserManager.Users.Change(mUser);
 
-						if(changesuccess == ChangeUserSuccess.OK)
+						if(changesuccess == ChangeUserSuccess.Succeeded)
 						{
 							this.DialogResult = DialogResult.OK;
 						}

@@ -53,7 +53,7 @@ namespace MelveLor.Forms.Internals
 			uc.mDialogType = FUserTouch320x240.DialogType.Add;
 			uc.cboState.Items.Add(MelveLor.LanguageSwitching.Localization.GetText(MelveLor.LanguageSwitching.TextTypes.Constant, "Dialogs.UserManagement.UserStates.Deactivated"), MelveLor.UserManagement.UserStates.Deactivated);
 			uc.cboState.Items.Add(MelveLor.LanguageSwitching.Localization.GetText(MelveLor.LanguageSwitching.TextTypes.Constant, "Dialogs.UserManagement.UserStates.Active"), MelveLor.UserManagement.UserStates.Active);
-			uc.cboState.Items.Add(MelveLor.LanguageSwitching.Localization.GetText(MelveLor.LanguageSwitching.TextTypes.Constant, "Dialogs.UserManagement.UserStates.PasswordExpired"), MelveLor.UserManagement.UserStates.ChangePasswordRequired);
+			uc.cboState.Items.Add(MelveLor.LanguageSwitching.Localization.GetText(MelveLor.LanguageSwitching.TextTypes.Constant, "Dialogs.UserManagement.UserStates.PasswordExpired"), MelveLor.UserManagement.UserStates.PasswordExpired);
 			uc.cboState.SelectedIndex = 2;
 			if (uc.ShowDialog() != System.Windows.Forms.DialogResult.OK)
 				uc.mUser = null;
@@ -72,7 +72,7 @@ namespace MelveLor.Forms.Internals
 			uc.cboState.Items.Add(MelveLor.LanguageSwitching.Localization.GetText(MelveLor.LanguageSwitching.TextTypes.Constant, "Dialogs.UserManagement.UserStates.Deactivated"), MelveLor.UserManagement.UserStates.Deactivated);
 			uc.cboState.Items.Add(MelveLor.LanguageSwitching.Localization.GetText(MelveLor.LanguageSwitching.TextTypes.Constant, "Dialogs.UserManagement.UserStates.Active"), MelveLor.UserManagement.UserStates.Active);
 			uc.cboState.Items.Add(MelveLor.LanguageSwitching.Localization.GetText(MelveLor.LanguageSwitching.TextTypes.Constant, "Dialogs.UserManagement.UserStates.Invalidated"), MelveLor.UserManagement.UserStates.Invalidated);
-			uc.cboState.Items.Add(MelveLor.LanguageSwitching.Localization.GetText(MelveLor.LanguageSwitching.TextTypes.Constant, "Dialogs.UserManagement.UserStates.PasswordExpired"), MelveLor.UserManagement.UserStates.ChangePasswordRequired);
+			uc.cboState.Items.Add(MelveLor.LanguageSwitching.Localization.GetText(MelveLor.LanguageSwitching.TextTypes.Constant, "Dialogs.UserManagement.UserStates.PasswordExpired"), MelveLor.UserManagement.UserStates.PasswordExpired);
 
 			uc.vinPassword.Label.Text.TextGroup = "";
 			uc.vinPassword.Label.Text.Text = " ";
@@ -136,7 +136,7 @@ namespace MelveLor.Forms.Internals
 					case DialogType.Add:
 						MelveLor.UserManagement.AddUserSuccess addSuccess;
 						addSuccess = MelveLor.UserManagement.UserManager.Users.Add(mUser);
-						if (addSuccess == MelveLor.UserManagement.AddUserSuccess.UserAddedSuccessfully)
+						if (addSuccess == MelveLor.UserManagement.AddUserSuccess.Succeeded)
 						{
 							this.DialogResult = System.Windows.Forms.DialogResult.OK;
 						}
@@ -154,7 +154,7 @@ namespace MelveLor.Forms.Internals
 					case DialogType.Change:
 						MelveLor.UserManagement.ChangeUserSuccess changeSucess;
 						changeSucess = MelveLor.UserManagement.UserManager.Users.Change(mUser);
-						if (changeSucess == MelveLor.UserManagement.ChangeUserSuccess.UserChangedSuccessfully)
+						if (changeSucess == MelveLor.UserManagement.ChangeUserSuccess.Succeeded)
 						{
 							this.DialogResult = System.Windows.Forms.DialogResult.OK;
 						}

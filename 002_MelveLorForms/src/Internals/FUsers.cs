@@ -274,7 +274,7 @@ namespace MelveLor.Forms.Internals
             string myName;
             myGroupLevel = -1;
             myName = "";
-            if (MelveLor.UserManagement.UserManager.AuthorizationSystem == MelveLor.UserManagement.AuthorizationSystemTypes.RaldeRen)
+            if (MelveLor.UserManagement.UserManager.AuthorizationSystem == MelveLor.UserManagement.AuthorizationSystemTypes.Level)
             {
                 if (MelveLor.UserManagement.UserManager.CurrentUser != null)
                 {
@@ -293,7 +293,7 @@ namespace MelveLor.Forms.Internals
                 // current user, plus the current user itself, are listed. With no one logged on
                 // the level stays -1 and the name stays empty, so no user whose group level is 0
                 // or above is shown. Other authorization systems list every user.
-                if (MelveLor.UserManagement.UserManager.AuthorizationSystem != MelveLor.UserManagement.AuthorizationSystemTypes.RaldeRen || MelveLor.UserManagement.UserManager.AuthorizationSystem == MelveLor.UserManagement.AuthorizationSystemTypes.RaldeRen && (user.Group.Level < myGroupLevel || user.Name == myName))
+                if (MelveLor.UserManagement.UserManager.AuthorizationSystem != MelveLor.UserManagement.AuthorizationSystemTypes.Level || MelveLor.UserManagement.UserManager.AuthorizationSystem == MelveLor.UserManagement.AuthorizationSystemTypes.Level && (user.Group.Level < myGroupLevel || user.Name == myName))
                 {
                     li = new ListViewItem();
                     this.lvwUsers.Items.Add(user.Name, li);
@@ -371,7 +371,7 @@ namespace MelveLor.Forms.Internals
             try
             {
                 // The state text is looked up under a key built from the enum name, for example
-                // "Dialogs.UserManagement.UserStates.Activated".
+                // "Dialogs.UserManagement.UserStates.Active".
                 item.SubItems["State"] = MelveLor.LanguageSwitching.Localization.GetText(MelveLor.LanguageSwitching.TextTypes.Business, $"Dialogs.UserManagement.UserStates.{user.State}");
             }
             catch
@@ -478,7 +478,7 @@ namespace MelveLor.Forms.Internals
 
         private void cmdActivate_Click(object sender, System.EventArgs e)
         {
-            this.ChangeUserState(MelveLor.UserManagement.UserStates.Activated);
+            this.ChangeUserState(MelveLor.UserManagement.UserStates.Active);
         }
 
         private void cmdDeactivate_Click(object sender, System.EventArgs e)
@@ -505,9 +505,9 @@ namespace MelveLor.Forms.Internals
                     user.InitialPassword = null;
                     // The row is refreshed only when the change passes. Otherwise the result name
                     // picks the message key, for example
-                    // "Dialogs.UserManagement.ChangeUserSuccess.Passed".
+                    // "Dialogs.UserManagement.ChangeUserSuccess.Succeeded".
                     MelveLor.UserManagement.ChangeUserSuccess result = MelveLor.UserManagement.UserManager.Users.Change(user);
-                    if (result == MelveLor.UserManagement.ChangeUserSuccess.Passed)
+                    if (result == MelveLor.UserManagement.ChangeUserSuccess.Succeeded)
                     {
                         this.UserToItem(user, li);
                     }

@@ -218,7 +218,7 @@ namespace MelveLor.Forms.Internals
 
         private void cmdDeactivate_Click(object sender, System.EventArgs e)
         {
-            this.ChangeUserState(UserStates.Inactive);
+            this.ChangeUserState(UserStates.Deactivated);
         }
 
         private void ChangeUserState(UserStates userState)
@@ -234,7 +234,7 @@ namespace MelveLor.Forms.Internals
                     var e = UserManager.Users.Change(user);
                     // The row is refreshed only when the manager accepts the change. Otherwise it
                     // keeps showing the old values.
-                    if (e == ChangeUserSuccess.Ok)
+                    if (e == ChangeUserSuccess.Succeeded)
                     {
                         this.UserToItem(user, item);
                     }

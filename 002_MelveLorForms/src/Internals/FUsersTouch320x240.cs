@@ -4,15 +4,13 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
 
-using MelveLor.Controls;
-using MelveLor.ErrorManagement;
 using MelveLor.LanguageSwitching;
 using MelveLor.UserManagement;
 
-using Label = MelveLor.Controls.Label;
-using ListView = MelveLor.Controls.ListView;
-using ListViewItem = MelveLor.Controls.ListViewItem;
-using BorderStyle = MelveLor.Controls.BorderStyle;
+using Label = MelveLor.Forms.Label;
+using ListView = MelveLor.Forms.ListView;
+using ListViewItem = MelveLor.Forms.ListViewItem;
+using BorderStyle = MelveLor.Forms.BorderStyle;
 
 namespace MelveLor.Forms.Internals
 {
@@ -347,7 +345,7 @@ namespace MelveLor.Forms.Internals
         //---------------------------------------------------------------------------'
         private void cmdDeactivate_Click(object sender, EventArgs e)
         {
-            this.ChangeUserState(UserStates.Inactive);
+            this.ChangeUserState(UserStates.Deactivated);
         }
 
         //---------------------------------------------------------------------------'
@@ -371,7 +369,7 @@ namespace MelveLor.Forms.Internals
                     // The state change takes effect only through Change. The row is refreshed only
                     // when the result is Ok.
                     ChangeUserSuccess addUserSuccess = UserManager.Users.Change(user);
-                    if (addUserSuccess == ChangeUserSuccess.Ok)
+                    if (addUserSuccess == ChangeUserSuccess.Succeeded)
                     {
                         UserToItem(user, item);
                     }

@@ -101,7 +101,7 @@ namespace MelveLor.Forms.Internals
 			MelveLor.Forms.VarIn IIValue = this._Control as MelveLor.Forms.VarIn;
 			if(IIValue != null)
 			{
-				if(IIValue.WriteOnReturn && IIValue.VWItem.EditState == EditStates.IsEditing)
+				if(IIValue.WriteOnReturn && IIValue.VWItem.EditState == EditStates.Editing)
 					IIValue.StopEdit(false);
 			}
 			// Dropped here so the next Show or ShowDialog has to supply the target control again.
@@ -229,7 +229,7 @@ namespace MelveLor.Forms.Internals
 			{
 				// The caller's item is started only when numEdit is editing and the item is not
 				// already editing. Repeated state changes therefore do not start it twice.
-				if(numEdit.IsEditing() && IIValue.VWItem.EditState != EditStates.IsEditing)
+				if(numEdit.IsEditing() && IIValue.VWItem.EditState != EditStates.Editing)
 				{
 					IIValue.VWItem.StartEdit();
 				}

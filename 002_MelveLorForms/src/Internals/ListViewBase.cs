@@ -714,7 +714,7 @@ namespace MelveLor.Forms.Internals
         {
             // In DisableVisible mode without authorization, the control stays visible but the
             // input override returns before base handling, so no events are raised.
-            if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.DisableVisible)
+            if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.Disabled)
             {
                 return;
             }
@@ -723,7 +723,7 @@ namespace MelveLor.Forms.Internals
 
         private void SetSelection(Point pt)
         {
-            if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.DisableVisible)
+            if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.Disabled)
             {
                 return;
             }
@@ -790,7 +790,7 @@ namespace MelveLor.Forms.Internals
 
         protected override void OnMouseClick(MouseEventArgs e)
         {
-            if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.DisableVisible)
+            if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.Disabled)
             {
                 return;
             }
@@ -861,7 +861,7 @@ namespace MelveLor.Forms.Internals
 
             // The selection and drag handling above run before this check. The check here only
             // blocks base handling and the MouseDown event for unauthorized users.
-            if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.DisableVisible)
+            if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.Disabled)
             {
                 return;
             }
@@ -959,7 +959,7 @@ namespace MelveLor.Forms.Internals
                     this.CurrentCursor = this.Cursor;
                 }
 
-                if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.DisableVisible)
+                if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.Disabled)
                 {
                     return;
                 }
@@ -994,7 +994,7 @@ namespace MelveLor.Forms.Internals
                 }
             }
 
-            if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.DisableVisible)
+            if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.Disabled)
             {
                 return;
             }
@@ -1434,7 +1434,7 @@ namespace MelveLor.Forms.Internals
                 }
             }
 
-            if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.DisableVisible)
+            if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.Disabled)
             {
                 return;
             }
@@ -1443,7 +1443,7 @@ namespace MelveLor.Forms.Internals
 
         protected override void OnMouseCaptureChanged(EventArgs e)
         {
-            if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.DisableVisible)
+            if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.Disabled)
             {
                 return;
             }
@@ -1452,7 +1452,7 @@ namespace MelveLor.Forms.Internals
 
         protected override void OnMouseDoubleClick(MouseEventArgs e)
         {
-            if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.DisableVisible)
+            if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.Disabled)
             {
                 return;
             }
@@ -1461,7 +1461,7 @@ namespace MelveLor.Forms.Internals
 
         protected override void OnMouseEnter(EventArgs e)
         {
-            if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.DisableVisible)
+            if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.Disabled)
             {
                 return;
             }
@@ -1470,7 +1470,7 @@ namespace MelveLor.Forms.Internals
 
         protected override void OnMouseHover(EventArgs e)
         {
-            if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.DisableVisible)
+            if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.Disabled)
             {
                 return;
             }
@@ -1479,7 +1479,7 @@ namespace MelveLor.Forms.Internals
 
         protected override void OnMouseLeave(EventArgs e)
         {
-            if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.DisableVisible)
+            if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.Disabled)
             {
                 return;
             }
@@ -1492,7 +1492,7 @@ namespace MelveLor.Forms.Internals
             this.Invalidate();
             // Focus state and repaint are updated before the authorization check, so the focus
             // rectangle still follows focus for unauthorized users.
-            if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.DisableVisible)
+            if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.Disabled)
             {
                 return;
             }
@@ -1506,7 +1506,7 @@ namespace MelveLor.Forms.Internals
             // when no row is selected.
             m_nLastSelectedIndex = -1;
             this.Invalidate();
-            if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.DisableVisible)
+            if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.Disabled)
             {
                 return;
             }
@@ -1533,7 +1533,7 @@ namespace MelveLor.Forms.Internals
 
         protected override void OnKeyUp(KeyEventArgs e)
         {
-            if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.DisableVisible)
+            if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.Disabled)
             {
                 return;
             }
@@ -1542,7 +1542,7 @@ namespace MelveLor.Forms.Internals
 
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
-            if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.DisableVisible)
+            if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.Disabled)
             {
                 return;
             }
@@ -1565,7 +1565,7 @@ namespace MelveLor.Forms.Internals
                     // Unauthorized users can still scroll with the arrow and page keys, but the
                     // selection does not change. The step is the larger of SmallChange and the
                     // height of the neighbouring row.
-                    if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.DisableVisible)
+                    if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.Disabled)
                     {
                         if (m_VScrollBar.Value > 0)
                         {
@@ -1579,7 +1579,7 @@ namespace MelveLor.Forms.Internals
                     }
                     return;
                 case Keys.Down:
-                    if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.DisableVisible)
+                    if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.Disabled)
                     {
                         if (m_VScrollBar.Value <= m_VScrollBar.Maximum)
                         {
@@ -1593,7 +1593,7 @@ namespace MelveLor.Forms.Internals
                     }
                     return;
                 case Keys.Prior:
-                    if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.DisableVisible)
+                    if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.Disabled)
                     {
                         if (m_VScrollBar.Value > 0)
                         {
@@ -1606,7 +1606,7 @@ namespace MelveLor.Forms.Internals
                     }
                     return;
                 case Keys.Next:
-                    if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.DisableVisible)
+                    if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.Disabled)
                     {
                         if (m_VScrollBar.Value <= m_VScrollBar.Maximum)
                         {
@@ -1620,7 +1620,7 @@ namespace MelveLor.Forms.Internals
                     return;
                 default:
                 {
-                    if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.DisableVisible)
+                    if (!Authorization.IsAuthorized && Authorization.Mode == AuthorizationModes.Disabled)
                     {
                         return;
                     }

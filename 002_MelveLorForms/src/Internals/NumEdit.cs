@@ -114,7 +114,7 @@ namespace MelveLor.Forms.Internals
 			Form form = FindForm();
 			if (form != null && form is IVariableActivator)
 			{
-				if (((IVariableActivator)form).VariableActivationMode == VariableActivationModes.Immediate	||
+				if (((IVariableActivator)form).VariableActivationMode == VariableActivationMode.ActivateOnLoad	||
 					form.Visible)
 					AttachItem();
 			}
@@ -1048,10 +1048,10 @@ namespace MelveLor.Forms.Internals
 				{
 					if (strVal.Equals("") || strVal.Equals(string.Empty))
 					{
-						// Only in embedded configurations does an empty input raise a limit event,
+						// Only with extended limit events does an empty input raise a limit event,
 						// with NaN as the value and -1 as direction, so the panel can show the
 						// allowed range.
-						if ((ProjectInfo.Configuration & ProjectConfigurationModes.Embedded) == ProjectConfigurationModes.Embedded)
+						if ((ProjectInfo.Configuration & ConfigurationFlags.ExtendedLimitEvents) == ConfigurationFlags.ExtendedLimitEvents)
 						{
 							if (LimitCheck != LimitCheckMode.None)
 							{
@@ -1357,9 +1357,9 @@ namespace MelveLor.Forms.Internals
 					}
 				}
 
-				// Embedded configurations check limits on every input whatever LimitCheck says;
+				// With extended limit events, limits are checked on every input whatever LimitCheck says;
 				// other configurations only do so in OnInput mode.
-				if ((ProjectInfo.Configuration & ProjectConfigurationModes.Embedded) == ProjectConfigurationModes.Embedded)
+				if ((ProjectInfo.Configuration & ConfigurationFlags.ExtendedLimitEvents) == ConfigurationFlags.ExtendedLimitEvents)
 				{
 					// check bounds
 					if (bNum)
@@ -1408,7 +1408,7 @@ namespace MelveLor.Forms.Internals
 			
 				OnLimit(new NumEditLimitEventArgs(dValue, dblLimit1, dblLimit2, nMinMaxParam));
 
-				if ((ProjectInfo.Configuration & ProjectConfigurationModes.Embedded) == ProjectConfigurationModes.Embedded)
+				if ((ProjectInfo.Configuration & ConfigurationFlags.ExtendedLimitEvents) == ConfigurationFlags.ExtendedLimitEvents)
 				{
 					// In embedded OnEnter mode an out-of-range keystroke is still accepted; the
 					// final check happens in StopEdit.
@@ -1430,7 +1430,7 @@ namespace MelveLor.Forms.Internals
 
 			if (bValid )
 			{
-				if ((ProjectInfo.Configuration & ProjectConfigurationModes.Embedded) == ProjectConfigurationModes.Embedded)
+				if ((ProjectInfo.Configuration & ConfigurationFlags.ExtendedLimitEvents) == ConfigurationFlags.ExtendedLimitEvents)
 				{
 					// value always inside limits
 					if (m_nMinMax == 0)
@@ -2016,7 +2016,7 @@ namespace MelveLor.Forms.Internals
 		/// </summary>
 		protected virtual void OnChange(object sender, ChangeEventArgs e)
 		{
-			if (e.Source == ChangeSources.Integrity)
+			if (e.Source == ChangeSources.Configuration)
 			{
 				//set new Limits by Item
 				if (UseItemLimits)
@@ -2035,7 +2035,7 @@ namespace MelveLor.Forms.Internals
 				ArrangeInputFormat();
 			}
 
-			if (e.Source == ChangeSources.Edit)
+			if (e.Source == ChangeSources.StopEdit)
 			{
 				ArrangeInputFormat();
 			}

@@ -217,7 +217,7 @@ namespace MelveLor.Forms.Internals
          // This starts an edit on the linked item once the pad's own field begins editing. It is
          // skipped when the item is already Pending, so StartEdit is not called twice for one
          // edit.
-         if (varIn != null && numEdit.IsEditing() && varIn.VWItem.EditState != EditStates.Pending)
+         if (varIn != null && numEdit.IsEditing() && varIn.VWItem.EditState != EditStates.Editing)
          {
             varIn.VWItem.StartEdit();
          }
@@ -563,9 +563,9 @@ namespace MelveLor.Forms.Internals
 
          Text = caption;
          // The pad never runs without a limit check. A mode of None, or any project without the
-         // SafetyModule configuration bit, is forced to OnInput, so the limit check mode taken
-         // from the control only survives when the safety module is configured.
-         if (limitCheck == LimitCheckMode.None || (ProjectInfo.Configuration & ProjectConfiguration.SafetyModule) == 0x00)
+         // extended limit events, is forced to OnInput, so the limit check mode taken
+         // from the control only survives with extended limit events.
+         if (limitCheck == LimitCheckMode.None || (ProjectInfo.Configuration & ConfigurationFlags.ExtendedLimitEvents) == 0x00)
          {
             limitCheck = LimitCheckMode.OnInput;
          }

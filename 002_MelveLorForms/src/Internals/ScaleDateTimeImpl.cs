@@ -628,7 +628,7 @@ namespace MelveLor.Forms.Internals
         public Size GetScaleMinSize()
         {
             Size minSize = Size.Empty;
-            if ( (_Display == ScaleDisplay.All) || (_Display == ScaleDisplay.ScaleOnly) || (_Display == ScaleDisplay.RulerOnlyScaleInvisible) )
+            if ( (_Display == ScaleDisplay.Both) || (_Display == ScaleDisplay.ScaleOnly) || (_Display == ScaleDisplay.RulerOnlyScaleInvisible) )
             {
                 using (Graphics g = _parent.CreateGraphics())
                 {
@@ -880,8 +880,8 @@ namespace MelveLor.Forms.Internals
             SizeF lenS = g.MeasureString("1234567,1234567", Font);
 
             // check mode  
-            bool showScale = ( (_Display == ScaleDisplay.All) || (_Display == ScaleDisplay.ScaleOnly) || this.Display == ScaleDisplay.RulerOnlyScaleInvisible );
-            bool showRuler = ( (_Display == ScaleDisplay.All) || (_Display == ScaleDisplay.RulerOnly) || this.Display == ScaleDisplay.RulerOnlyScaleInvisible) ;
+            bool showScale = ( (_Display == ScaleDisplay.Both) || (_Display == ScaleDisplay.ScaleOnly) || this.Display == ScaleDisplay.RulerOnlyScaleInvisible );
+            bool showRuler = ( (_Display == ScaleDisplay.Both) || (_Display == ScaleDisplay.RulerOnly) || this.Display == ScaleDisplay.RulerOnlyScaleInvisible) ;
 
             switch (_Direction)
             {
@@ -909,14 +909,14 @@ namespace MelveLor.Forms.Internals
                         {
                             // A Secondary scale sits after the ruler, so it is moved across by the
                             // ruler's share of the width, (1 - ScaleSizeRatio).
-                            if (_Display == ScaleDisplay.All)
+                            if (_Display == ScaleDisplay.Both)
                                 _ScaleRect.X += (int)((_OuterRect.Width - _Padding.Horizontal) * (1 - _ScaleSizeRatio));
 
                             if (_Display == ScaleDisplay.RulerOnlyScaleInvisible)
                                 _ScaleRect.X = _OuterRect.Right - _Padding.Right;
                         }
 
-                        if (_Display == ScaleDisplay.All)
+                        if (_Display == ScaleDisplay.Both)
                             _ScaleRect.Width = (int)((_OuterRect.Width - _Padding.Horizontal) * _ScaleSizeRatio);
 
                         if ((_Display == ScaleDisplay.RulerOnlyScaleInvisible) || (_Display == ScaleDisplay.RulerOnly))
@@ -952,14 +952,14 @@ namespace MelveLor.Forms.Internals
                         _ScaleRect = _ValueRect;
                         if (_Position == ScalePositions.Secondary)
                         {
-                            if (_Display == ScaleDisplay.All)
+                            if (_Display == ScaleDisplay.Both)
                                 _ScaleRect.Y += (int)((_OuterRect.Height - _Padding.Vertical) * (1 - _ScaleSizeRatio));
 
                             if (_Display == ScaleDisplay.RulerOnlyScaleInvisible)
                                 _ScaleRect.Y = _OuterRect.Bottom - _Padding.Bottom;
                         }
 
-                        if (_Display == ScaleDisplay.All)
+                        if (_Display == ScaleDisplay.Both)
                             _ScaleRect.Height = (int)((_OuterRect.Height - _Padding.Vertical) * _ScaleSizeRatio);
 
                         if ((_Display == ScaleDisplay.RulerOnlyScaleInvisible) || (_Display == ScaleDisplay.RulerOnly))
@@ -1099,7 +1099,7 @@ namespace MelveLor.Forms.Internals
 
         private void AdjustRectangles(Graphics g)
         {
-            if ((_Display == ScaleDisplay.All) || (_Display == ScaleDisplay.ScaleOnly) || (_Display == ScaleDisplay.RulerOnlyScaleInvisible))
+            if ((_Display == ScaleDisplay.Both) || (_Display == ScaleDisplay.ScaleOnly) || (_Display == ScaleDisplay.RulerOnlyScaleInvisible))
             {
                 Size minScaleSize = GetScaleMinSize();
                 int minHeight = minScaleSize.Height;
@@ -1174,7 +1174,7 @@ namespace MelveLor.Forms.Internals
 
                         // check if ruler width >= ScaleMinWidth
                         // caused by value area
-                        if ((_Display == ScaleDisplay.All || _Display == ScaleDisplay.ScaleOnly) && (maxWidth > _ScaleRect.Width))
+                        if ((_Display == ScaleDisplay.Both || _Display == ScaleDisplay.ScaleOnly) && (maxWidth > _ScaleRect.Width))
                         {
                             int incWidth = maxWidth - _ScaleRect.Width;
                             _ScaleRect.Width += incWidth;
@@ -1245,7 +1245,7 @@ namespace MelveLor.Forms.Internals
 
                         // check if scale height >= ScaleMinHeight
                         // caused by value area
-                        if ((_Display == ScaleDisplay.All || _Display == ScaleDisplay.ScaleOnly) && (minHeight > _ScaleRect.Height))
+                        if ((_Display == ScaleDisplay.Both || _Display == ScaleDisplay.ScaleOnly) && (minHeight > _ScaleRect.Height))
                         {
                             int incHeight = minHeight - _ScaleRect.Height;
                             _ScaleRect.Height += incHeight;
@@ -1282,7 +1282,7 @@ namespace MelveLor.Forms.Internals
             if (_IsXYScale && (value == _OtherScaleAt))
                 scP.Visible = false;
             else
-                scP.Visible = (_LimitVisibility != LimitsVisibilities.Invisible ? true : false);
+                scP.Visible = (_LimitVisibility != LimitsVisibilities.Never ? true : false);
 
             // An end point that matches an existing tick is moved to the front rather than added
             // twice, so index 0 is always the point at MinValue. ShiftTo and DrawRuler rely on
@@ -1317,7 +1317,7 @@ namespace MelveLor.Forms.Internals
             if (_IsXYScale && (value == _OtherScaleAt))
                 scP.Visible = false;
             else
-                scP.Visible = (_LimitVisibility != LimitsVisibilities.Invisible ? true : false);
+                scP.Visible = (_LimitVisibility != LimitsVisibilities.Never ? true : false);
 
             // The point at MaxValue is always kept last in both lists; the ruler base line is
             // drawn from index 0 to the last index.
@@ -2076,15 +2076,15 @@ namespace MelveLor.Forms.Internals
                 return;
             }
 
-            if ((_Display == ScaleDisplay.All) || (_Display == ScaleDisplay.RulerOnly) || (_Display == ScaleDisplay.RulerOnlyScaleInvisible))
+            if ((_Display == ScaleDisplay.Both) || (_Display == ScaleDisplay.RulerOnly) || (_Display == ScaleDisplay.RulerOnlyScaleInvisible))
                 DrawRuler(g);
-            if ((_Display == ScaleDisplay.All) || (_Display == ScaleDisplay.ScaleOnly))
+            if ((_Display == ScaleDisplay.Both) || (_Display == ScaleDisplay.ScaleOnly))
                 DrawScale(g);
 
             // The arrow only belongs on a Line ruler, since it caps the base line.
-            if (_EndArrow && (_RulerType == RulerType.Line))
+            if (_EndArrow && (_RulerType == RulerType.Complete))
             {
-                if ((_Display== ScaleDisplay.All) || (_Display== ScaleDisplay.RulerOnly) || (_Display == ScaleDisplay.RulerOnlyScaleInvisible))
+                if ((_Display== ScaleDisplay.Both) || (_Display== ScaleDisplay.RulerOnly) || (_Display == ScaleDisplay.RulerOnlyScaleInvisible))
                         DrawEndArrow(g);
             }
         }
@@ -2121,8 +2121,8 @@ namespace MelveLor.Forms.Internals
             // The base line is drawn inset by half its width, so the thick line stays inside the
             // ruler rectangle. With an arrow the inset is widened to half the arrow, so the line
             // runs through its centre.
-            int endLineOffsetMax = Math.Max((_RulerType == RulerType.Line) ? (int)(_LineWidthMajor / 2f) : 0, _EndArrow ? (int)(_EndArrowSize / 2f) : 0);
-            int endLineOffsetMin = Math.Max((_RulerType == RulerType.Line) ? _LineWidthMajor - (int)(_LineWidthMajor / 2f) : 1, _EndArrow ? _EndArrowSize - (int)(_EndArrowSize / 2f) : 0);
+            int endLineOffsetMax = Math.Max((_RulerType == RulerType.Complete) ? (int)(_LineWidthMajor / 2f) : 0, _EndArrow ? (int)(_EndArrowSize / 2f) : 0);
+            int endLineOffsetMin = Math.Max((_RulerType == RulerType.Complete) ? _LineWidthMajor - (int)(_LineWidthMajor / 2f) : 1, _EndArrow ? _EndArrowSize - (int)(_EndArrowSize / 2f) : 0);
 
             int maxValue;
             using (Pen p = new Pen(_ForeColorRuler, 1f))
@@ -2194,7 +2194,7 @@ namespace MelveLor.Forms.Internals
                 /*
                  * Draw bounding lines.
                  */
-                if (_RulerType == RulerType.Line)
+                if (_RulerType == RulerType.Complete)
                 {
                     int endArrowSize = (_EndArrow ? _EndArrowSize : 0);
                     switch (_Direction)

@@ -1154,7 +1154,7 @@ namespace MelveLor.Forms.Internals
         {
             Size result = Size.Empty;
             // Only layouts that keep label space get a size. Otherwise the result stays empty.
-            if (_Display == ScaleDisplay.All || _Display == ScaleDisplay.ScaleOnly || _Display == ScaleDisplay.RulerOnlyScaleInvisible)
+            if (_Display == ScaleDisplay.Both || _Display == ScaleDisplay.ScaleOnly || _Display == ScaleDisplay.RulerOnlyScaleInvisible)
             {
                 using (Graphics g = _parent.CreateGraphics())
                 {
@@ -1541,8 +1541,8 @@ namespace MelveLor.Forms.Internals
 
             SizeF sampleSize = g.MeasureString("1234567,1234567", this.Font);
 
-            bool showScale = (_Display == ScaleDisplay.All || _Display == ScaleDisplay.ScaleOnly || _Display == ScaleDisplay.RulerOnlyScaleInvisible);
-            bool showRuler = (_Display == ScaleDisplay.All || _Display == ScaleDisplay.RulerOnly || _Display == ScaleDisplay.RulerOnlyScaleInvisible);
+            bool showScale = (_Display == ScaleDisplay.Both || _Display == ScaleDisplay.ScaleOnly || _Display == ScaleDisplay.RulerOnlyScaleInvisible);
+            bool showRuler = (_Display == ScaleDisplay.Both || _Display == ScaleDisplay.RulerOnly || _Display == ScaleDisplay.RulerOnlyScaleInvisible);
 
             // Normal or mirrored layout
             bool unitLayoutNormal =
@@ -1565,9 +1565,9 @@ namespace MelveLor.Forms.Internals
                 {
                     if ((_Direction == Direction.Up || _Direction == Direction.Down))
                     {
-                        if (_Display == ScaleDisplay.All)
+                        if (_Display == ScaleDisplay.Both)
                         {
-                            // With ScaleDisplay.All the unit column shares the width with the
+                            // With ScaleDisplay.Both the unit column shares the width with the
                             // ruler. Its share is the _ScaleSizeRatio part on the far side.
                             // Example: width 200, ratio 0.5 gives an X offset of 100.
                             _UnitRect.X += (int)((_OuterRect.Width - _Padding.Horizontal) * (1 - _ScaleSizeRatio));
@@ -1596,7 +1596,7 @@ namespace MelveLor.Forms.Internals
 
                     if (_Direction == Direction.Left || _Direction == Direction.Right)
                     {
-                        if (_Display == ScaleDisplay.All)
+                        if (_Display == ScaleDisplay.Both)
                         {
                             _UnitRect.Y += (int)((_OuterRect.Height - _Padding.Vertical) * (1 - _ScaleSizeRatio));
                         }
@@ -1610,7 +1610,7 @@ namespace MelveLor.Forms.Internals
 
                 if (_Direction == Direction.Up || _Direction == Direction.Down)
                 {
-                    if (_Display == ScaleDisplay.All)
+                    if (_Display == ScaleDisplay.Both)
                     {
                         _UnitRect.Width = (int)((_OuterRect.Width - _Padding.Horizontal) * _ScaleSizeRatio);
                     }
@@ -1643,7 +1643,7 @@ namespace MelveLor.Forms.Internals
                         _UnitRect.Width = 0;
                     }
 
-                    if (_Display == ScaleDisplay.All)
+                    if (_Display == ScaleDisplay.Both)
                     {
                         _UnitRect.Height = (int)((_OuterRect.Height - _Padding.Vertical) * _ScaleSizeRatio);
                     }
@@ -1939,7 +1939,7 @@ namespace MelveLor.Forms.Internals
         /// <param name="g">The Graphics device.</param>
         private void AdjustRectangles(Graphics g)
         {
-            if (_Display == ScaleDisplay.All || _Display == ScaleDisplay.ScaleOnly || _Display == ScaleDisplay.RulerOnlyScaleInvisible)
+            if (_Display == ScaleDisplay.Both || _Display == ScaleDisplay.ScaleOnly || _Display == ScaleDisplay.RulerOnlyScaleInvisible)
             {
                 // GetScaleMinSize creates its own Graphics from the parent, which is separate from
                 // g.
@@ -2084,7 +2084,7 @@ namespace MelveLor.Forms.Internals
                                 maxWidth = Math.Max(scaleSize.Width, unitSize2.Width);
                             }
 
-                            if (_Display == ScaleDisplay.All || _Display == ScaleDisplay.ScaleOnly)
+                            if (_Display == ScaleDisplay.Both || _Display == ScaleDisplay.ScaleOnly)
                             {
                                 // The scale column is widened to the widest label or unit, and the
                                 // ruler gives up the same width. On the primary side the ruler
@@ -2232,7 +2232,7 @@ namespace MelveLor.Forms.Internals
                                 scaleHeight = Math.Max(scaleSize.Height, unitSize2.Height);
                             }
 
-                            if (_Display == ScaleDisplay.All || _Display == ScaleDisplay.ScaleOnly)
+                            if (_Display == ScaleDisplay.Both || _Display == ScaleDisplay.ScaleOnly)
                             {
                                 if (_AutoLayout && scaleHeight > _ScaleRect.Height)
                                 {
@@ -3079,7 +3079,7 @@ namespace MelveLor.Forms.Internals
                     break;
                 case Direction.Right:
                 case Direction.Left:
-                    Format currentFormat = _Format == Format.Scientific ? Format.Scientific : Format.Fixed;
+                    Format currentFormat = _Format == Format.Scientific ? Format.Scientific : Format.Number;
                     int currentDecPoint = _ItemDecPoint + (_UnitClass != null ? _UnitClass.DecPoint : 0);
 
                     SizeF t1 = g.MeasureString(NumToStringConverter.FormatValueString(_internalMaxValue, DataTypes.VT_R8, currentDecPoint, currentFormat), this.Font);
@@ -3449,19 +3449,19 @@ namespace MelveLor.Forms.Internals
                 return;
             }
 
-            if (_Display == ScaleDisplay.All || _Display == ScaleDisplay.RulerOnly || _Display == ScaleDisplay.RulerOnlyScaleInvisible)
+            if (_Display == ScaleDisplay.Both || _Display == ScaleDisplay.RulerOnly || _Display == ScaleDisplay.RulerOnlyScaleInvisible)
             {
                 this.DrawRuler(g);
             }
 
-            if (_Display == ScaleDisplay.All || _Display == ScaleDisplay.ScaleOnly)
+            if (_Display == ScaleDisplay.Both || _Display == ScaleDisplay.ScaleOnly)
             {
                 this.DrawScale(g);
             }
 
-            if (_EndArrow && _RulerType == MelveLor.Forms.RulerType.Standard)
+            if (_EndArrow && _RulerType == MelveLor.Forms.RulerType.Complete)
             {
-                if (_Display == ScaleDisplay.All || _Display == ScaleDisplay.RulerOnly || _Display == ScaleDisplay.RulerOnlyScaleInvisible)
+                if (_Display == ScaleDisplay.Both || _Display == ScaleDisplay.RulerOnly || _Display == ScaleDisplay.RulerOnlyScaleInvisible)
                 {
                     this.DrawEndArrow(g);
                 }
@@ -3469,7 +3469,7 @@ namespace MelveLor.Forms.Internals
 
             if (_UnitRegion.IsVisible && (_UnitLayout == UnitLayouts.BehindScaleValues || _UnitLayout == UnitLayouts.AtMinValue))
             {
-                if (_Display == ScaleDisplay.All || _Display == ScaleDisplay.ScaleOnly)
+                if (_Display == ScaleDisplay.Both || _Display == ScaleDisplay.ScaleOnly)
                 {
                     this._UnitRegion.Draw(g);
                 }
@@ -3506,8 +3506,8 @@ namespace MelveLor.Forms.Internals
         {
             // Ticks start after half the major line width, or half the arrow, so they meet the
             // centre of the baseline.
-            int topSpace = Math.Max((_RulerType == Forms.RulerType.Standard) ? (int)(_LineWidthMajor / 2f) : 0, _EndArrow ? (int)(_EndArrowSize / 2f) : 0);
-            int bottomSpace = Math.Max((_RulerType == Forms.RulerType.Standard) ? _LineWidthMajor - (int)(_LineWidthMajor / 2f) : 1, _EndArrow ? _EndArrowSize - (int)(_EndArrowSize / 2f) : 0);
+            int topSpace = Math.Max((_RulerType == Forms.RulerType.Complete) ? (int)(_LineWidthMajor / 2f) : 0, _EndArrow ? (int)(_EndArrowSize / 2f) : 0);
+            int bottomSpace = Math.Max((_RulerType == Forms.RulerType.Complete) ? _LineWidthMajor - (int)(_LineWidthMajor / 2f) : 1, _EndArrow ? _EndArrowSize - (int)(_EndArrowSize / 2f) : 0);
 
             int lineLength;
             using (Pen p = new Pen(_ForeColorRuler, 1))
@@ -3632,7 +3632,7 @@ namespace MelveLor.Forms.Internals
                     }
                 }
 
-                if (_RulerType == Forms.RulerType.Standard)
+                if (_RulerType == Forms.RulerType.Complete)
                 {
                     int spaceForArrow = _EndArrow ? _EndArrowSize : 0;
 

@@ -236,9 +236,9 @@ namespace MelveLor.Forms.UserManagement
 			int newIndex = -1;
 
 			// Only string variables are accepted, because the value is compared with and written
-			// as a name. The check applies only to ItemNewValue changes; other change sources
+			// as a name. The check applies only to Process changes; other change sources
 			// still reach the cast below.
-			if ((e.Source == MelveLor.DataAccess.ChangeSources.ItemNewValue) && (VWItem.DataType != DataTypes.String))
+			if ((e.Source == MelveLor.DataAccess.ChangeSources.Process) && (VWItem.DataType != DataTypes.VT_BSTR))
 			{
 				throw (new ArgumentException("Only item of datatype = VT_BSTR allowed!"));
 			}

@@ -17,7 +17,7 @@ namespace MelveLor.Forms.Commands.Internal
         {
             ItemInfo tags = new ItemInfo(_name);
 
-            dataType = DataTypes.dtNone;
+            dataType = DataTypes.VT_EMPTY;
             if (tags == null || tags.IsValid == false )
                 return false;
 
@@ -87,7 +87,7 @@ namespace MelveLor.Forms.Commands.Internal
 
         public static bool getValue(string parameter, out object value, bool avoidCache)
         {
-            DataTypes dataType = DataTypes.dtNone;
+            DataTypes dataType = DataTypes.VT_EMPTY;
             return getValue(parameter, out value, out dataType, avoidCache);
         }
 
@@ -100,7 +100,7 @@ namespace MelveLor.Forms.Commands.Internal
         {
             bool ok = false;
             value = null;
-            dataType = DataTypes.dtNone;
+            dataType = DataTypes.VT_EMPTY;
 
             string caller = "getValue";
             try
@@ -159,28 +159,28 @@ namespace MelveLor.Forms.Commands.Internal
             {
                 switch (dataType)
                 {
-                    case DataTypes.dtUnsignedInt:
-                    case DataTypes.dtInt:
-                    case DataTypes.dtChar:
-                    case DataTypes.dtByte:
+                    case DataTypes.VT_I1:
+                    case DataTypes.VT_I2:
+                    case DataTypes.VT_I4:
+                    case DataTypes.VT_INT:
                         {
                             Int32 iVal = 0;
                             ok = Int32.TryParse(parameter, NumberStyles.Any, ci, out iVal);
                             value = iVal;
                             break;
                         }
-                    case DataTypes.dtDouble:
-                    case DataTypes.dtSingle:
+                    case DataTypes.VT_R4:
+                    case DataTypes.VT_R8:
                         {
                             double iVal = 0;
                             ok = double.TryParse(parameter, NumberStyles.Any, ci, out iVal);
                             value = iVal;
                             break;
                         }
-                    case DataTypes.dtUnsignedLong:
-                    case DataTypes.dtUnsignedShort:
-                    case DataTypes.dtLong:
-                    case DataTypes.dtWord:
+                    case DataTypes.VT_UI1:
+                    case DataTypes.VT_UI2:
+                    case DataTypes.VT_UI4:
+                    case DataTypes.VT_UINT:
                         {
                             // These types are parsed as float, so large integers lose precision
                             // above 2^24. For example, 16777217 becomes 16777216.
@@ -189,7 +189,7 @@ namespace MelveLor.Forms.Commands.Internal
                             value = iVal;
                             break;
                         }
-                    case DataTypes.dtDate:
+                    case DataTypes.VT_DATE:
                         {
                             DateTime date = new DateTime();
                             // The result of the parse is ignored. Failed text gives
@@ -198,7 +198,7 @@ namespace MelveLor.Forms.Commands.Internal
                             value = date;
                             break;
                         }
-                    case DataTypes.dtBool:
+                    case DataTypes.VT_BOOL:
                         {
                             bool inVar = false;
                             // Only "True" or "False" are accepted, in any letter case. Any other
@@ -207,19 +207,19 @@ namespace MelveLor.Forms.Commands.Internal
                             value = inVar;
                             break;
                         }
-                    case DataTypes.dtString:
+                    case DataTypes.VT_BSTR:
                         {
                             value = parameter;
                             ok = true;
                             break;
                         }
-                    case DataTypes.dtVoid:
+                    case DataTypes.VT_NULL:
                         {
                             value = null;
                             ok = true;
                             break;
                         }
-                    case DataTypes.dtNone:
+                    case DataTypes.VT_EMPTY:
                         {
                             value = null;
                             ok = true;
