@@ -317,7 +317,7 @@ namespace MelveLor.Forms.Internals
 
 		/// <summary>
 		/// cmdOK has no DialogResult, so the form stays open on every refusal and closes only when
-		/// the change reports None.
+		/// the change reports Succeeded.
 		/// </summary>
 		private void cmdOK_Click(Object sender, EventArgs e)
 		{

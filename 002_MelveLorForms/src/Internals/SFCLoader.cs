@@ -114,6 +114,10 @@ namespace MelveLor.Forms.Internals
 				else
 				{
 					builder = documentBuilder.AddChild(root);
+					if (builder.Value == null)
+					{
+						throw new TypeLoadException("SFC: unknown type '" + root.Name + "' in " + fileName);
+					}
 				}
 				Build(builder, xmlRoot);
 
