@@ -53,5 +53,9 @@ namespace MelveLor.DataAccess
 		/// Alarm System
 		/// </summary>
 		Alarm,
+		/// <summary>
+		/// No source given
+		/// </summary>
+		None,
 	}
 }

@@ -9,6 +9,18 @@ namespace MelveLor.DataAccess
 		DataQualities m_eData;
 		MainQualities m_eMain;
 		/// <summary>
+		/// Quality and substatus bits of an OPC quality word, combined with '|'.
+		/// </summary>
+		public enum QualityType
+		{
+			Bad = 0x00,
+			Nonspecific = 0x00,
+			Good = 0xc0,
+		}
+		internal OPCQuality(QualityType eQuality) : this((int)eQuality)
+		{
+		}
+		/// <summary>
 		/// Splits an OPC quality word: bits 0-1 give the limit, bits 2-7 the data quality, bits 6-7
 		/// the main status. For example 0xC1 gives Limit 1, Data 0xC0, Main 3.
 		/// </summary>
