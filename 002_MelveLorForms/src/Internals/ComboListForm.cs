@@ -5,6 +5,7 @@ namespace MelveLor.Forms.Internals
 	using System.ComponentModel;
 	using System.Windows.Forms;
 	using ListBox = MelveLor.Forms.ListBox;
+	using ComboBox = MelveLor.Forms.ComboBox;
 
 	/// <summary>
 	/// Summary description for ComboListForm.

@@ -78,11 +78,12 @@ namespace MelveLor.Internals.Alarm
                         writer.WriteStartElement("MelveLorAlarmarchive");
                         writer.WriteStartElement("Alarms");
                         writer.Flush();
-                        // Length of the bytes just emitted: tab + "<MelveLorAlarmarchive>"
-                        // (22+2) + newline(2) + tab tab + "<Alarms>" (6+2)... Seeking back by this
-                        // sum leaves the stream where the closing tag began. It depends on
-                        // Indentation 1, tab indent and CRLF newlines.
-                        posClosingAlObj = writer.Indentation + "MelveLorAlarmarchive".Length + 4 + "Alarms".Length + 4  +writer.Indentation;
+                        // Length of the bytes just emitted: "<MelveLorAlarmarchive>", newline,
+                        // tab and "<Alarms" (its '>' is still pending), plus the "/>", newline and
+                        // tab before the closing tag. Seeking back by this sum leaves the stream on
+                        // the '>' that ends the last entry, which the pending '>' overwrites. It
+                        // depends on Indentation 1, tab indent and the platform's newline.
+                        posClosingAlObj = writer.Indentation + "MelveLorAlarmarchive".Length + 2 + Environment.NewLine.Length + "Alarms".Length + 2 + Environment.NewLine.Length + writer.Indentation;
                         sr.BaseStream.Seek(-posClosingAlObj, SeekOrigin.Current);
                     }
                 }

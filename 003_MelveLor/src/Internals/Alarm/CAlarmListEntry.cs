@@ -220,7 +220,7 @@ namespace MelveLor.Internals.Alarm
         {
             // This starts as true and is turned off below for entries that are active and do not
             // take the synchronous reset path. Its value also selects the state set further down,
-            // where true gives ActiveAck and false gives InactiveAck.
+            // where true (the alarm leaves the list) gives InactiveAck and false gives ActiveAck.
             bDeleteFromList = true;
             if ((m_AMState == MelveLor.Alarm.AlarmStates.Active) || (m_AMState == MelveLor.Alarm.AlarmStates.Reactivated))
             {
@@ -240,7 +240,7 @@ namespace MelveLor.Internals.Alarm
             // The ack time is set in every case, including for entries that were not active.
             m_dtAckTime = dtTimeStamp;
             // The state comes only from the flag, whatever the earlier state was.
-            m_AMState = bDeleteFromList ? MelveLor.Alarm.AlarmStates.ActiveAck : MelveLor.Alarm.AlarmStates.InactiveAck;
+            m_AMState = bDeleteFromList ? MelveLor.Alarm.AlarmStates.InactiveAck : MelveLor.Alarm.AlarmStates.ActiveAck;
             m_AlarmDef.RefreshState();
             if (m_AlarmDef.Save)
                 m_AlarmSystem.SaveAlarm(this);

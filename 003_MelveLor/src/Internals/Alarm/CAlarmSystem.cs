@@ -792,6 +792,9 @@ namespace MelveLor.Internals.Alarm
 
         internal long AlarmChange( bool bAlarmOn, CAlarmDefinition AlarmDef, DateTime dtTimeStamp, bool bWithParams, string strParam1, int nParam2 )
         {
+            // DateTime.MinValue stands for "now", as in SetNewAlarm.
+            if( dtTimeStamp == DateTime.MinValue )
+                dtTimeStamp = TimeTools.Now;
             bool bRemove = false;
             // The live list is keyed by the definition object. Each definition has at most one
             // entry.
@@ -859,6 +862,8 @@ namespace MelveLor.Internals.Alarm
 
         internal bool AcknowledgeAlarm( CAlarmDefinition AlarmDef, DateTime dtTimeStamp )
         {
+            if( dtTimeStamp == DateTime.MinValue )
+                dtTimeStamp = TimeTools.Now;
             CAlarmListEntry AlarmEntry = (CAlarmListEntry)m_AlarmList[AlarmDef];
             // Acknowledging an alarm that is already ActiveAck is a no-op.
             if( AlarmEntry == null || AlarmEntry.State == AlarmStates.ActiveAck )
@@ -868,15 +873,15 @@ namespace MelveLor.Internals.Alarm
             if( !AlarmEntry.Acknowledge( dtTimeStamp, out bRemove ))
                 return false;
 
-            // The Clear event fires here before the entry is removed. In AlarmChange the order is
-            // the other way round, so handlers here still find the alarm in the list.
+            // The Clear event fires after the entry is removed, as in AlarmChange, so handlers
+            // that look for the next alarm to show no longer find it in the list.
             if( bRemove )
             {
-                Fire_InternalAlarmChange( AlarmEntry, AlarmEvent.Clear );
                 AlarmDef.AlarmListEntry = null;
                 m_AlarmList.Remove( AlarmDef );
                 if( AlarmDef.UserAlarm )
                     AlarmDef.GrpDef.RemoveAlarm( AlarmDef );
+                Fire_InternalAlarmChange( AlarmEntry, AlarmEvent.Clear );
                 return true;
             }
 
@@ -896,12 +901,12 @@ namespace MelveLor.Internals.Alarm
 
             if( bRemove )
             {
-                Fire_InternalAlarmChange( AlarmEntry, AlarmEvent.Clear );
                 CAlarmDefinition AlarmDef = AlarmEntry.AlarmDef;
                 AlarmDef.AlarmListEntry = null;
                 m_AlarmList.Remove( AlarmDef );
                 if( AlarmDef.UserAlarm )
                     AlarmDef.GrpDef.RemoveAlarm( AlarmDef );
+                Fire_InternalAlarmChange( AlarmEntry, AlarmEvent.Clear );
                 return true;
             }
 

@@ -678,7 +678,7 @@ namespace MelveLor.Internals.LanguageSwitching {
     }
 }
 namespace MelveLor.DataAccess {
-    public class ItemInfo {
+    public class ItemInfo : IDisposable {
         private MelveLor.Internals.DataAccess.DataItem m_di = null;
         /// <summary>
         /// Any failure while resolving the item is swallowed. The instance is then invalid, and the
