@@ -1,17 +1,59 @@
 /*
  * Stand-in for the user32.dll calls of the runtime (Windows itself can't be had here), built into
- * libuser32.so: Mono's WinForms has no Windows windows or message queue behind these calls, so
- * the window calls change nothing and no message is posted or sent. RegisterWindowMessage hands out
- * one number per name, VkKeyScan the key code of a character of the US layout.
+ * libuser32.so. PostMessage, SendMessage, GetFocus and ClientToScreen go to Mono's own WinForms
+ * (its internal XplatUI class, called through Mono's embedding API from inside the running
+ * program), which holds the windows and their message queues. The other window calls change
+ * nothing. RegisterWindowMessage hands out one number per name, VkKeyScan the key code of a
+ * character of the US layout.
  */
 #include <stdint.h>
 #include <stdlib.h>
 #include <string.h>
 
+/* The few calls of Mono's embedding API that are needed; the running mono program exports them. */
+typedef struct MonoObject MonoObject;
+extern void *mono_image_loaded(const char *name);
+extern void *mono_class_from_name(void *image, const char *nameSpace, const char *name);
+extern void *mono_method_desc_new(const char *description, int includeNamespace);
+extern void *mono_method_desc_search_in_class(void *description, void *klass);
+extern MonoObject *mono_runtime_invoke(void *method, void *obj, void **params, MonoObject **exc);
+extern void *mono_object_unbox(MonoObject *obj);
+
+/* A static method of System.Windows.Forms.XplatUI, found once by its signature. */
+static void *XplatUI(void **cache, const char *signature)
+{
+	if (*cache == NULL)
+	{
+		void *image = mono_image_loaded("System.Windows.Forms");
+		void *klass = image ? mono_class_from_name(image, "System.Windows.Forms", "XplatUI") : NULL;
+		if (klass) *cache = mono_method_desc_search_in_class(mono_method_desc_new(signature, 0), klass);
+	}
+	return *cache;
+}
+
+static MonoObject *Invoke(void *method, void **args)
+{
+	MonoObject *exc = NULL, *result = method ? mono_runtime_invoke(method, NULL, args, &exc) : NULL;
+	return exc ? NULL : result;
+}
+
 typedef struct { int32_t x, y; } POINT;
 
-int ClientToScreen(void *hWnd, POINT *point) { (void)hWnd; (void)point; return 0; }
-void *GetFocus(void) { return NULL; }
+int ClientToScreen(void *hWnd, POINT *point)
+{
+	static void *method;
+	void *args[] = { &hWnd, &point->x, &point->y };
+	if (!XplatUI(&method, ":ClientToScreen(intptr,int&,int&)")) return 0;
+	Invoke(method, args);
+	return 1;
+}
+
+void *GetFocus(void)
+{
+	static void *method;
+	MonoObject *result = Invoke(XplatUI(&method, ":GetFocus()"), NULL);
+	return result ? *(void **)mono_object_unbox(result) : NULL;
+}
 int GetCaretPos(POINT *point) { (void)point; return 0; }
 int ShowWindow(void *hWnd, int cmdShow) { (void)hWnd; (void)cmdShow; return 0; }
 int SetWindowLong(void *hWnd, int index, uint32_t newLong) { (void)hWnd; (void)index; (void)newLong; return 0; }
@@ -21,8 +63,24 @@ int SetWindowPos(void *hWnd, void *after, int x, int y, int cx, int cy, uint32_t
 	(void)hWnd; (void)after; (void)x; (void)y; (void)cx; (void)cy; (void)flags;
 	return 0;
 }
-int PostMessage(void *hWnd, uint32_t msg, uint32_t wParam, int32_t lParam) { (void)hWnd; (void)msg; (void)wParam; (void)lParam; return 0; }
-int SendMessage(void *hWnd, uint32_t msg, uint32_t wParam, int32_t lParam) { (void)hWnd; (void)msg; (void)wParam; (void)lParam; return 0; }
+int PostMessage(void *hWnd, uint32_t msg, uint32_t wParam, int32_t lParam)
+{
+	static void *method;
+	intptr_t w = wParam, l = lParam;
+	void *args[] = { &hWnd, &msg, &w, &l };
+	MonoObject *result = Invoke(XplatUI(&method, ":PostMessage(intptr,Msg,intptr,intptr)"), args);
+	return result ? *(uint8_t *)mono_object_unbox(result) : 0;
+}
+
+/* The answer of the window procedure; the callers read it as a BOOL. */
+int SendMessage(void *hWnd, uint32_t msg, uint32_t wParam, int32_t lParam)
+{
+	static void *method;
+	intptr_t w = wParam, l = lParam;
+	void *args[] = { &hWnd, &msg, &w, &l };
+	MonoObject *result = Invoke(XplatUI(&method, ":SendMessage(intptr,Msg,intptr,intptr)"), args);
+	return result ? (int)*(intptr_t *)mono_object_unbox(result) : 0;
+}
 
 /* Registered message numbers start at 0xC000, as on Windows. */
 int RegisterWindowMessage(const uint16_t *name)

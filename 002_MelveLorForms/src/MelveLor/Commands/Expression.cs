@@ -205,6 +205,7 @@ namespace MelveLor.Commands
 				if( rightType.Equals( typeof( System.String ) ) && string.IsNullOrEmpty( LeftOperand ) )
 				{
 					objLeft = "";
+					leftType = typeof( System.String );
 				}
 				// The right value is converted to the left value's kind. A failed conversion, such
 				// as "abc" against a number, throws and is reported below.
