@@ -37,8 +37,10 @@ namespace MelveLor.Forms.Internals
 						return FormatShortString(val, format, nDecPoint, false);
 					case DataTypes.VT_UI2:
 						return FormatUShortString(val, format, nDecPoint, false);
+					case DataTypes.VT_I4:
 					case DataTypes.VT_INT:
 						return FormatIntString(val, format, nDecPoint, false);
+					case DataTypes.VT_UI4:
 					case DataTypes.VT_UINT:
 						return FormatUIntString(val, format, nDecPoint, false);
 					case DataTypes.VT_R4:
@@ -107,8 +109,10 @@ namespace MelveLor.Forms.Internals
 					return FormatShortString(0, format, nDecPoint, true);
 				case DataTypes.VT_UI2:
 					return FormatUShortString(0, format, nDecPoint, true);
+				case DataTypes.VT_I4:
 				case DataTypes.VT_INT:
 					return FormatIntString(0, format, nDecPoint, true);
+				case DataTypes.VT_UI4:
 				case DataTypes.VT_UINT:
 					return FormatUIntString(0, format, nDecPoint, true);
 				case DataTypes.VT_R4:

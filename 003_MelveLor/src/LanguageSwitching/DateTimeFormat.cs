@@ -185,9 +185,9 @@ namespace MelveLor.LanguageSwitching
 			{
 				strID = "Components.Time.TimeFormats." + this.m_strFormatTime.Substring(1);
                 this.m_strLocalizedTimeFormat = Localization.GetText(TextTypes.ServerSystem, strID);
-                // A lookup that gives null or only echoes the key name back counts as not found,
-                // so the built-in default pattern is used.
-                if (this.m_strLocalizedTimeFormat == null || this.m_strLocalizedTimeFormat == this.m_strFormatTime.Substring(1))
+                // A lookup that gives null or only echoes the key back (as an unknown text does)
+                // counts as not found, so the built-in default pattern is used.
+                if (this.m_strLocalizedTimeFormat == null || this.m_strLocalizedTimeFormat == strID)
 				{
 					this.m_strLocalizedTimeFormat = "hh:mm:ss tt";
 				}
@@ -203,7 +203,7 @@ namespace MelveLor.LanguageSwitching
                 this.m_strLocalizedDateFormat = Localization.GetText(TextTypes.ServerSystem, strID);
                 // This date branch follows the same rules as the time branch, falling back to
                 // "MM/dd/yyyy".
-                if (this.m_strLocalizedDateFormat == null || this.m_strLocalizedDateFormat == this.m_strFormatDate.Substring(1))
+                if (this.m_strLocalizedDateFormat == null || this.m_strLocalizedDateFormat == strID)
 				{
 					this.m_strLocalizedDateFormat = "MM/dd/yyyy";
 				}

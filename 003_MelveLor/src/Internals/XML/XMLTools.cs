@@ -363,8 +363,10 @@ namespace MelveLor.Internals.XML
       IElementHandler eh, IAttributeHandler ah)
     {
       XmlTextReader reader;
+      // The file is opened here: a reader given only the name opens it on its first Read, so a
+      // missing source would throw from the copy loop instead of being reported.
       try
-      { reader = new XmlTextReader(strSourceFile); }
+      { reader = new XmlTextReader(strSourceFile, System.IO.File.OpenRead(strSourceFile)); }
       catch (Exception)
       { return (ChangeContentErrors.SourceFileNotFound); }
       reader.WhitespaceHandling = WhitespaceHandling.All;

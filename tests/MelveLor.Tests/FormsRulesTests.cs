@@ -1,0 +1,314 @@
+using System;
+using System.ComponentModel;
+using System.ComponentModel.Design.Serialization;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Resources;
+using System.Threading;
+using System.Windows.Forms;
+using MelveLor.DataAccess;
+using MelveLor.Forms;
+using MelveLor.Forms.Internals;
+using MelveLor.Forms.Trend;
+using MelveLor.Trend;
+using Xunit;
+
+namespace MelveLor.Tests
+{
+	/// <summary>
+	/// Rules under the forms: a SmartForm built from a content file, the text a VarIn/VarOut shows
+	/// for a value, the screen history behind Back/Forward, and the trend curve's marker values.
+	/// No runtime is started.
+	/// </summary>
+	public class FormsRulesTests : IDisposable
+	{
+		private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "FormsRules" + Guid.NewGuid().ToString("N"));
+		private readonly CultureInfo m_Culture = Thread.CurrentThread.CurrentCulture;
+
+		public FormsRulesTests()
+		{
+			Directory.CreateDirectory(m_Folder);
+			Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+		}
+
+		public void Dispose()
+		{
+			Thread.CurrentThread.CurrentCulture = m_Culture;
+			Directory.Delete(m_Folder, true);
+		}
+
+		private string WriteSfc(string root)
+		{
+			string path = Path.Combine(m_Folder, "Probe.sfc");
+			File.WriteAllText(path, "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n" + root);
+			return path;
+		}
+
+		// ---- SFCLoader: SmartForm content files ----
+
+		private static readonly string Content =
+			"<SmartForm xmlns:wfml=\"http://www.torrerel.com/DTD/WFML\" Name=\"Probe\" Text=\"Probe\" ClientSize=\"320, 200\" wfml:AcceptButton=\"btnOk\">" +
+			"<Panel Name=\"pnl\" Location=\"0, 100\" Size=\"300, 90\">" +
+			"<Button Name=\"btnOk\" Size=\"80, 24\"><Button.Location X=\"5\" Y=\"6\" /><Button.Text>OK</Button.Text></Button>" +
+			"</Panel>" +
+			"<TextBox Name=\"txt\" Location=\"10, 20\" {0}/>" +
+			"</SmartForm>";
+
+		public class ProbeForm : SmartForm
+		{
+			public int Changes;
+
+			public void OnTextChanged(object sender, EventArgs e)
+			{
+				Changes++;
+			}
+		}
+
+		[Fact]
+		public void ContentFileBuildsFormWithItsControlsAndProperties()
+		{
+			var form = Assert.IsType<SmartForm>(new SFCLoader().Load(WriteSfc(string.Format(Content, ""))));
+			Assert.Equal("Probe", form.Text);
+			Assert.Equal(new Size(320, 200), form.ClientSize);
+			var panel = Assert.IsType<Panel>(form.Controls["pnl"]);
+			Assert.Equal(new Point(0, 100), panel.Location);
+			var button = Assert.IsType<Button>(panel.Controls["btnOk"]);
+			Assert.Equal(new Point(5, 6), button.Location);
+			Assert.Equal("OK", button.Text);
+			Assert.IsType<TextBox>(form.Controls["txt"]);
+		}
+
+		[Fact]
+		public void IdReferenceResolvesOnceAllObjectsExist()
+		{
+			var form = (SmartForm)new SFCLoader().Load(WriteSfc(string.Format(Content, "")));
+			Assert.Same(form.Controls["pnl"].Controls["btnOk"], form.AcceptButton);
+		}
+
+		[Fact]
+		public void LoaderWithFormFillsThatFormAndWiresEvents()
+		{
+			var form = new ProbeForm();
+			Assert.Same(form, new SFCLoader(form).Load(WriteSfc(string.Format(Content, "TextChanged=\"Probe.OnTextChanged\" "))));
+			var text = Assert.IsType<TextBox>(form.Controls["txt"]);
+			text.Text = "changed";
+			Assert.Equal(1, form.Changes);
+		}
+
+		[Fact]
+		public void ResourceValueComesFromTheResxNamedByTheForm()
+		{
+			using (var writer = new ResXResourceWriter(Path.Combine(m_Folder, "Probe.resx")))
+			{
+				writer.AddResource("Caption", "From the resources");
+			}
+			var form = (SmartForm)new SFCLoader().Load(WriteSfc(
+				"<SmartForm xmlns:wfml=\"http://www.torrerel.com/DTD/WFML\" wfml:resource=\"Probe.resx\" Text=\"@SFCRes:Caption\" />"));
+			Assert.Equal("From the resources", form.Text);
+		}
+
+		[Fact]
+		public void UnknownRootTypeThrows()
+		{
+			Assert.Throws<TypeLoadException>(() => new SFCLoader().Load(WriteSfc("<NoSuchForm Text=\"x\" />")));
+		}
+
+		// ---- NumToStringConverter: the text of VarIn, VarOut and list columns ----
+
+		[Fact]
+		public void BoolShowsOneOrZeroWhateverTheFormat()
+		{
+			Assert.Equal("1", NumToStringConverter.FormatValueString(true, DataTypes.VT_BOOL, 2, Format.Hex));
+			Assert.Equal("0", NumToStringConverter.FormatValueString(false, DataTypes.VT_BOOL, 0, Format.Number));
+		}
+
+		[Fact]
+		public void IntegerNumberShowsImpliedDecimals()
+		{
+			Assert.Equal("12.34", NumToStringConverter.FormatValueString((short)1234, DataTypes.VT_I2, 2, Format.Number));
+			Assert.Equal("1234", NumToStringConverter.FormatValueString((short)1234, DataTypes.VT_I2, 0, Format.Number));
+		}
+
+		[Fact]
+		public void ThirtyTwoBitIntegersOfBothVariantTypesAreFormatted()
+		{
+			Assert.Equal("12.34", NumToStringConverter.FormatValueString(1234, DataTypes.VT_I4, 2, Format.Number));
+			Assert.Equal("FF", NumToStringConverter.FormatValueString(255u, DataTypes.VT_UI4, 0, Format.Hex));
+		}
+
+		[Fact]
+		public void BinaryShowsAllBitsOfTheType()
+		{
+			Assert.Equal("11111111", NumToStringConverter.FormatValueString((sbyte)-1, DataTypes.VT_I1, 0, Format.Binary));
+			Assert.Equal("0000000000000101", NumToStringConverter.FormatValueString((ushort)5, DataTypes.VT_UI2, 0, Format.Binary));
+		}
+
+		[Fact]
+		public void ValueOutsideTheTypeGivesFormatError()
+		{
+			Assert.Equal("FORMAT ERROR", NumToStringConverter.FormatValueString(300, DataTypes.VT_UI1, 0, Format.Binary));
+		}
+
+		[Fact]
+		public void FloatHasNoHexForm()
+		{
+			Assert.Equal("FORMAT ERROR", NumToStringConverter.FormatValueString(1.5f, DataTypes.VT_R4, 0, Format.Hex));
+		}
+
+		[Fact]
+		public void FloatNumberUsesDecimalsAsPrecisionOnly()
+		{
+			Assert.Equal("3.14", NumToStringConverter.FormatValueString(3.14159, DataTypes.VT_R8, 2, Format.Number));
+		}
+
+		[Fact]
+		public void MissingValueAndUnknownTypeGiveTexts()
+		{
+			Assert.Equal("unassigned value", NumToStringConverter.FormatValueString(null, DataTypes.VT_I2, 0, Format.Number));
+			Assert.Equal("INVALID ITEM", NumToStringConverter.FormatValueString(1, DataTypes.VT_EMPTY, 0, Format.Number));
+		}
+
+		// ---- ProjectFormHistory: Back / Forward ----
+
+		private static ProjectForm Entry(string name)
+		{
+			return new ProjectForm(name, name + ".sfc");
+		}
+
+		[Fact]
+		public void BackAndForwardWalkTheVisitedScreens()
+		{
+			var history = new ProjectFormHistory();
+			ProjectForm a = Entry("A"), b = Entry("B"), c = Entry("C");
+			history.Navigate(a);
+			history.Navigate(b);
+			history.Navigate(c);
+			Assert.False(history.CanForward);
+			Assert.Same(b, history.Back());
+			Assert.Same(a, history.Back());
+			Assert.False(history.CanBack);
+			Assert.Null(history.Back());
+			Assert.Same(b, history.Forward());
+			Assert.Same(c, history.Forward());
+			Assert.Null(history.Forward());
+		}
+
+		[Fact]
+		public void NavigatingAfterBackDropsTheScreensAhead()
+		{
+			var history = new ProjectFormHistory();
+			history.Navigate(Entry("A"));
+			history.Navigate(Entry("B"));
+			history.Navigate(Entry("C"));
+			history.Back();
+			history.Navigate(Entry("D"));
+			Assert.Equal(new[] { "D", "B", "A" }, history.Forms);
+			Assert.False(history.CanForward);
+		}
+
+		[Fact]
+		public void HistoryKeepsOnlyTheNewestScreens()
+		{
+			var history = new ProjectFormHistory();
+			history.Size = 2;
+			history.Navigate(Entry("A"));
+			history.Navigate(Entry("B"));
+			history.Navigate(Entry("C"));
+			Assert.Equal(new[] { "C", "B" }, history.Forms);
+		}
+
+		[Fact]
+		public void LockedHistoryNeitherRecordsNorMoves()
+		{
+			var history = new ProjectFormHistory();
+			history.Navigate(Entry("A"));
+			history.Navigate(Entry("B"));
+			history.Locked = true;
+			history.Navigate(Entry("C"));
+			Assert.False(history.CanBack);
+			Assert.Null(history.Back());
+			history.Locked = false;
+			Assert.Equal(new[] { "B", "A" }, history.Forms);
+		}
+
+		// ---- TrendCurve ----
+
+		[Fact]
+		public void DesignerWritesCurveAsOneConstructorCall()
+		{
+			var curve = new TrendCurve();
+			curve.SetMinMaxValue(-5, 50);
+			curve.Style = TrendCurveStyles.Step;
+			curve.Archive = "Arc";
+			curve.Trend = "Temp";
+			curve.FileName = "old.dat";
+			curve.UnitConversion = true;
+			var descriptor = Assert.IsType<InstanceDescriptor>(
+				TypeDescriptor.GetConverter(curve).ConvertTo(curve, typeof(InstanceDescriptor)));
+			var copy = (TrendCurve)descriptor.Invoke();
+			Assert.Equal(new object[] { -5.0, 50.0, TrendCurveStyles.Step, "Arc", "Temp", "old.dat", true },
+				new object[] { copy.MinValue, copy.MaxValue, copy.Style, copy.Archive, copy.Trend, copy.FileName, copy.UnitConversion });
+		}
+
+		private static readonly DateTime T0 = new DateTime(2024, 1, 1, 12, 0, 0);
+
+		private static TrendChart ChartWithSamples(TrendCurve curve)
+		{
+			var chart = new TrendChart();
+			((ISupportInitialize)chart).BeginInit();
+			chart.Size = new Size(640, 400);
+			chart.TimeScale.Online = false;
+			chart.TimeScale.Resolution = TimeSpan.FromSeconds(100);
+			chart.TimeScale.To = T0.AddSeconds(100);
+			chart.Curves.Add(curve);
+			((ISupportInitialize)chart).EndInit();
+			var samples = new[]
+			{
+				new TrendSample(T0.AddSeconds(20), 10.0, 0),
+				new TrendSample(T0.AddSeconds(60), 50.0, 0),
+			};
+			var args = (RequestedTrendDataEventArgs)Activator.CreateInstance(typeof(RequestedTrendDataEventArgs),
+				BindingFlags.Instance | BindingFlags.NonPublic, null,
+				new object[] { "", T0, T0.AddSeconds(100), curve.Trend, samples }, null);
+			typeof(TrendCurve).GetMethod("_archive_RequestedTrendData", BindingFlags.Instance | BindingFlags.NonPublic)
+				.Invoke(curve, new object[] { null, args });
+			return chart;
+		}
+
+		private static int PositionOf(TrendChart chart, DateTime time)
+		{
+			return (int)Math.Round(chart.TimeScale.TimeToPosition(time));
+		}
+
+		[Fact]
+		public void InterpolatedCurveGivesValueBetweenSamples()
+		{
+			var curve = new TrendCurve { Trend = "Temp" };
+			var chart = ChartWithSamples(curve);
+			MarkerPoint point = curve.GetMarkerPointAt(PositionOf(chart, T0.AddSeconds(40)));
+			Assert.True(point.Valid);
+			Assert.InRange(point.Value, 28, 32);
+		}
+
+		[Fact]
+		public void StepCurveHoldsTheLastSample()
+		{
+			var curve = new TrendCurve { Trend = "Temp", Style = TrendCurveStyles.Step };
+			var chart = ChartWithSamples(curve);
+			MarkerPoint point = curve.GetMarkerPointAt(PositionOf(chart, T0.AddSeconds(40)));
+			Assert.True(point.Valid);
+			Assert.Equal(10.0, point.Value);
+		}
+
+		[Fact]
+		public void MarkerOutsideTheSamplesIsInvalid()
+		{
+			var curve = new TrendCurve { Trend = "Temp" };
+			var chart = ChartWithSamples(curve);
+			Assert.False(curve.GetMarkerPointAt(PositionOf(chart, T0.AddSeconds(5))).Valid);
+			Assert.False(curve.GetMarkerPointAt(PositionOf(chart, T0.AddSeconds(90))).Valid);
+		}
+	}
+}
