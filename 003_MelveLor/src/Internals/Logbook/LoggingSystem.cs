@@ -456,6 +456,9 @@ namespace MelveLor.Internals.Logbook
                 if (!CheckEntry(categoryName, eventName, ref parameters,out result))
                     return result;
 
+                // DateTime.MinValue stands for the machine's current time.
+                if (timeStamp == DateTime.MinValue)
+                    timeStamp = TimeTools.Now;
                 InternalLogEntry ile = new InternalLogEntry(timeStamp, LoggingEntryTypes.Logbook, UMAC.SysConti.CurrentLoggingUserName, categoryName, eventName, parameters);
 
                 // Ereignis asynchron abspeichern

@@ -1,0 +1,89 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using MelveLor.Alarm;
+using MelveLor.DataAccess;
+using Xunit;
+
+namespace MelveLor.Tests
+{
+	/// <summary>
+	/// The alarm "Plant.Motor" on bit 0 of PLC.Status, as the alarm list and the historical alarm
+	/// list of the forms see it.
+	/// </summary>
+	[Collection("Runtime")]
+	public class AlarmJobTests
+	{
+		private readonly RuntimeFixture F;
+
+		public AlarmJobTests(RuntimeFixture fixture)
+		{
+			F = fixture;
+		}
+
+		[Fact]
+		public void AlarmFollowsItsBitAndIsAcknowledged()
+		{
+			var states = new List<string>();
+			CurrentAlarms alarms = null;
+			DigitalItem bit = null;
+			F.Run(() =>
+			{
+				alarms = new CurrentAlarms();
+				alarms.NewAlarm += (s, e) => states.Add("new " + e.Alarm.Name + " " + e.Alarm.State);
+				alarms.ChangeAlarm += (s, e) => states.Add("change " + e.Alarm.Name + " " + e.Alarm.State);
+				alarms.ClearAlarm += (s, e) => states.Add("clear " + e.Alarm.Name + " " + e.Alarm.State);
+				bit = new DigitalItem { Name = "PLC.Status", BitNumber = 0 };
+				bit.Attach();
+				bit.State = true;
+			});
+			Assert.True(F.WaitFor(() => states.Contains("new Motor Active")), string.Join(", ", states));
+			AlarmItem motor = F.Run(() => alarms.Alarms.Cast<AlarmItem>().Single(a => a.Name == "Motor"));
+
+			F.Run(() => bit.State = false);
+			Assert.True(F.WaitFor(() => states.Contains("change Motor Inactive")), string.Join(", ", states));
+
+			F.Run(() => motor.Acknowledge());
+			Assert.True(F.WaitFor(() => states.Contains("clear Motor InactiveAck")), string.Join(", ", states));
+			Assert.Empty(F.Run(() => alarms.Alarms.Cast<AlarmItem>().ToArray()));
+			F.Run(() => { bit.Dispose(); alarms.Dispose(); });
+		}
+
+		[Fact]
+		public void HistoricalAlarmsHoldTheStatesOfAnAlarm()
+		{
+			DateTime dtStart = DateTime.Now.AddSeconds(-1);
+			CurrentAlarms alarms = null;
+			DigitalItem bit = null;
+			int nCleared = 0;
+			F.Run(() =>
+			{
+				alarms = new CurrentAlarms();
+				alarms.ClearAlarm += (s, e) => nCleared++;
+				bit = new DigitalItem { Name = "PLC.Status", BitNumber = 0 };
+				bit.Attach();
+				bit.State = true;
+			});
+			Assert.True(F.WaitFor(() => alarms.Alarms.Cast<AlarmItem>().Any(a => a.State == AlarmStates.Active)));
+			F.Run(() => { bit.State = false; alarms.AcknowledgeAll(); });
+			Assert.True(F.WaitFor(() => nCleared == 1));
+
+			bool? bSuccess = null;
+			var history = F.Run(() =>
+			{
+				var h = new HistoricalAlarms();
+				h.AsyncAlarmRequestFinished += (s, e) => bSuccess = e.Success;
+				h.GetHistoricalData();
+				return h;
+			});
+			Assert.True(F.WaitFor(() => bSuccess != null));
+			Assert.True(bSuccess);
+			AlarmStates[] stored = F.Run(() => history.Alarms
+				.Where(a => a.Name == "Motor" && a.ActivationTime >= dtStart)
+				.Select(a => a.State).ToArray());
+			Assert.Contains(AlarmStates.Active, stored);
+			Assert.Contains(AlarmStates.InactiveAck, stored);
+			F.Run(() => { history.Dispose(); bit.Dispose(); alarms.Dispose(); });
+		}
+	}
+}

@@ -1,0 +1,70 @@
+using System;
+using MelveLor.DataAccess;
+using Xunit;
+
+namespace MelveLor.Tests
+{
+	/// <summary>
+	/// Items of the Sim channel as the controls use them. Each "...Mirror" item of the project has
+	/// the address of another item and is written by nobody, so what is written through the one
+	/// can come back through the other's Change event from the driver only.
+	/// </summary>
+	[Collection("Runtime")]
+	public class DataAccessJobTests
+	{
+		private readonly RuntimeFixture F;
+
+		public DataAccessJobTests(RuntimeFixture fixture)
+		{
+			F = fixture;
+		}
+
+		/// <summary>Attaches an item that hands on each value it gets.</summary>
+		private void WatchDriver(string name, Action<object> onValue)
+		{
+			F.Run(() =>
+			{
+				var item = new Item { Name = name };
+				item.Change += (s, e) => onValue(e.Value);
+				item.Attach();
+			});
+		}
+
+		[Fact]
+		public void AnalogItemWriteComesBackFromTheDriver()
+		{
+			object fromDriver = null;
+			WatchDriver("PLC.SpeedMirror", v => fromDriver = v);
+			var speed = F.Run(() => new AnalogItem { Name = "PLC.Speed" });
+			F.Run(() => { speed.Attach(); speed.Value = 42.5; });
+			Assert.True(F.WaitFor(() => Equals(42.5f, fromDriver)), "from the driver: " + fromDriver);
+			Assert.Equal(42.5, F.Run(() => speed.Value));
+		}
+
+		[Fact]
+		public void DigitalItemsSetSingleBitsOfTheWord()
+		{
+			object fromDriver = null;
+			WatchDriver("PLC.FlagsMirror", v => fromDriver = v);
+			var bit0 = F.Run(() => new DigitalItem { Name = "PLC.Flags", BitNumber = 0 });
+			var bit3 = F.Run(() => new DigitalItem { Name = "PLC.Flags", BitNumber = 3 });
+			F.Run(() => { bit0.Attach(); bit3.Attach(); bit3.State = true; });
+			Assert.True(F.WaitFor(() => Equals((ushort)8, fromDriver)), "from the driver: " + fromDriver);
+			F.Run(() => bit0.State = true);
+			Assert.True(F.WaitFor(() => Equals((ushort)9, fromDriver)), "from the driver: " + fromDriver);
+			F.Run(() => bit3.State = false);
+			Assert.True(F.WaitFor(() => Equals((ushort)1, fromDriver)), "from the driver: " + fromDriver);
+			Assert.True(F.Run(() => bit0.State && !bit3.State && bit3.Value == 1));
+		}
+
+		[Fact]
+		public void TextItemCarriesAString()
+		{
+			object fromDriver = null;
+			WatchDriver("PLC.MessageMirror", v => fromDriver = v);
+			var message = F.Run(() => new Item { Name = "PLC.Message" });
+			F.Run(() => { message.Attach(); message.Value = "Pump 2 ready"; });
+			Assert.True(F.WaitFor(() => Equals("Pump 2 ready", fromDriver)), "from the driver: " + fromDriver);
+		}
+	}
+}

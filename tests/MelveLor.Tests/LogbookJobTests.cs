@@ -1,0 +1,41 @@
+using System;
+using System.Linq;
+using MelveLor.Logbook;
+using Xunit;
+
+namespace MelveLor.Tests
+{
+	/// <summary>The logbook: an entry of a configured event, read back from the logbook files.</summary>
+	[Collection("Runtime")]
+	public class LogbookJobTests
+	{
+		private readonly RuntimeFixture F;
+
+		public LogbookJobTests(RuntimeFixture fixture)
+		{
+			F = fixture;
+		}
+
+		[Fact]
+		public void LoggedEventIsReadBackFromTheLogbook()
+		{
+			DateTime dtBefore = DateTime.Now.AddSeconds(-1);
+			// DateTime.MinValue stands for the current time
+			Assert.Equal(LogResult.Succeeded, F.Run(() => LogManager.Log("Ops", "Start", DateTime.MinValue)));
+
+			bool? bSuccess = null;
+			var history = F.Run(() =>
+			{
+				var h = new HistoricalLogging();
+				h.AsyncLoggingRequestFinished += (s, e) => bSuccess = e.Success;
+				h.GetHistoricalData();
+				return h;
+			});
+			Assert.True(F.WaitFor(() => bSuccess != null));
+			Assert.True(bSuccess);
+			DateTime[] logged = F.Run(() => history.Result.Entries.Cast<HistoricalLoggingEntry>()
+				.Where(e => e.Category.Name == "Ops" && e.Event.Name == "Start").Select(e => e.TimeStamp).ToArray());
+			Assert.Contains(logged, t => t >= dtBefore && t <= DateTime.Now);
+		}
+	}
+}

@@ -1,0 +1,51 @@
+using System;
+using System.Linq;
+using System.Threading;
+using MelveLor.DataAccess;
+using MelveLor.Trend;
+using Xunit;
+
+namespace MelveLor.Tests
+{
+	/// <summary>The archive "Process" samples PLC.Level every 200 ms; a trend curve reads the samples back.</summary>
+	[Collection("Runtime")]
+	public class TrendJobTests
+	{
+		private readonly RuntimeFixture F;
+
+		public TrendJobTests(RuntimeFixture fixture)
+		{
+			F = fixture;
+		}
+
+		[Fact]
+		public void ArchiveRecordsTheSamplesOfItsItem()
+		{
+			DateTime dtFrom = DateTime.Now.AddSeconds(-1);
+			F.Run(() =>
+			{
+				var level = new AnalogItem { Name = "PLC.Level" };
+				level.Attach();
+				level.Value = 7.25;
+			});
+			TrendSample[] samples = null;
+			var archive = F.Run(() =>
+			{
+				var a = new Archive("Process");
+				a.RequestedTrendData += (s, e) => { if (e.Trend == "Level") samples = e.Data; };
+				return a;
+			});
+			// asks as a trend curve does, until the new value has been sampled
+			for (DateTime end = DateTime.Now.AddSeconds(5); DateTime.Now < end; Thread.Sleep(200))
+			{
+				samples = null;
+				Assert.True(F.Run(() => archive.AsyncGetTrendData("Level", dtFrom, DateTime.Now.AddMinutes(1), "")));
+				Assert.True(F.WaitFor(() => samples != null));
+				if (samples.Any(t => t.Value == 7.25))
+					break;
+			}
+			Assert.Contains(samples, t => t.Value == 7.25 && t.Time >= dtFrom && t.Time <= DateTime.Now);
+			F.Run(archive.Dispose);
+		}
+	}
+}
