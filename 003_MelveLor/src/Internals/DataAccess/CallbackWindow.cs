@@ -51,8 +51,8 @@ namespace MelveLor.Internals.DataAccess
 		}
 
 		/// <summary>
-		/// Registers the window message that announces a power failure. Where the system has no
-		/// registered window messages (as under Mono), no power failure message can arrive.
+		/// Registers the window message that announces a power failure. Where registering fails,
+		/// no power failure message can arrive.
 		/// </summary>
 		internal void InitializePowerFailure(PowerFailureConfig config)
 		{
