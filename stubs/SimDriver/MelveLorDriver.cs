@@ -14,6 +14,7 @@ namespace Next_Generation_Driver
 	{
 		private class Variable
 		{
+			internal OPCDataTypes Type;
 			internal object Value;
 			internal DateTime TimeStamp = DateTime.Now;
 		}
@@ -29,7 +30,6 @@ namespace Next_Generation_Driver
 		private readonly object m_lock = new object();
 		private readonly Dictionary<string, Variable> m_variables = new Dictionary<string, Variable>();
 		private readonly List<Handle> m_handles = new List<Handle>();
-		private readonly Dictionary<string, OPCDataTypes> m_addressTypes = new Dictionary<string, OPCDataTypes>();
 		private readonly HashSet<string> m_inactiveGroups = new HashSet<string>();
 		private readonly List<IDriverResult> m_results = new List<IDriverResult>();
 		private IApplicationEventLog m_log;
@@ -103,17 +103,13 @@ namespace Next_Generation_Driver
 			if (string.IsNullOrEmpty(item.Address)) return InitSuccess.BadAddress;
 			if ((item.Members != null && item.Members.Length > 0) || ClrType(item.OPCType) == null) return InitSuccess.None;
 
-			OPCDataTypes type;
-			if (m_addressTypes.TryGetValue(item.Address, out type) && type != item.OPCType) return InitSuccess.BadAddress;
-
 			Variable variable;
 			if (!m_variables.TryGetValue(item.Address, out variable))
 			{
-				variable = new Variable();
-				variable.Value = DefaultValue(item.OPCType, item.ArraySize);
+				variable = new Variable() { Type = item.OPCType, Value = DefaultValue(item.OPCType, item.ArraySize) };
 				m_variables[item.Address] = variable;
-				m_addressTypes[item.Address] = item.OPCType;
 			}
+			else if (variable.Type != item.OPCType) return InitSuccess.BadAddress;
 			item.ServerHandle = m_handles.Count;
 			m_handles.Add(new Handle() { ClientHandle = item.ClientHandle, Variable = variable, Active = item.Active, Group = group });
 			return InitSuccess.Success;
@@ -323,7 +319,7 @@ namespace Next_Generation_Driver
 				Variable variable;
 				if (!m_variables.TryGetValue(strNewAddress, out variable))
 				{
-					variable = new Variable() { Value = Copy(handle.Variable.Value) };
+					variable = new Variable() { Type = handle.Variable.Type, Value = Copy(handle.Variable.Value) };
 					m_variables[strNewAddress] = variable;
 				}
 				handle.Variable = variable;
