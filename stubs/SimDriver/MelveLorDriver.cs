@@ -110,8 +110,9 @@ namespace Next_Generation_Driver
 				m_variables[item.Address] = variable;
 			}
 			else if (variable.Type != item.OPCType) return InitSuccess.BadAddress;
-			item.ServerHandle = m_handles.Count;
+			// handles start at 1: the runtime takes server handle 0 for an item the driver refused
 			m_handles.Add(new Handle() { ClientHandle = item.ClientHandle, Variable = variable, Active = item.Active, Group = group });
+			item.ServerHandle = m_handles.Count;
 			return InitSuccess.Success;
 		}
 
@@ -330,7 +331,7 @@ namespace Next_Generation_Driver
 
 		private Handle GetHandle(int nServerHandle)
 		{
-			return nServerHandle >= 0 && nServerHandle < m_handles.Count ? m_handles[nServerHandle] : null;
+			return nServerHandle > 0 && nServerHandle <= m_handles.Count ? m_handles[nServerHandle - 1] : null;
 		}
 
 		private bool IsActive(Handle handle)
