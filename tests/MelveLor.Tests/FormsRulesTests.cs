@@ -115,6 +115,39 @@ namespace MelveLor.Tests
 			Assert.Throws<TypeLoadException>(() => new SFCLoader().Load(WriteSfc("<NoSuchForm Text=\"x\" />")));
 		}
 
+		[Fact]
+		public void CommandsNamingOneVariableStaySeparateObjects()
+		{
+			var form = (SmartForm)new SFCLoader().Load(WriteSfc(
+				"<SmartForm xmlns:wfml=\"http://www.torrerel.com/DTD/WFML\"><SmartForm.Events><SmartFormEvents Event=\"Click\"><SmartFormEvents.Commands>" +
+				"<SetBit Name=\"PLC.Alarms\" BitNumber=\"0\" /><SetBit Name=\"PLC.Alarms\" BitNumber=\"1\" />" +
+				"</SmartFormEvents.Commands></SmartFormEvents></SmartForm.Events></SmartForm>"));
+			var commands = form.Events["Click"].Commands;
+			Assert.Equal("0", Assert.IsType<MelveLor.Forms.Commands.SetBit>(commands[0]).BitNumber);
+			Assert.Equal("1", Assert.IsType<MelveLor.Forms.Commands.SetBit>(commands[1]).BitNumber);
+		}
+
+		[Fact]
+		public void LanguageComboBoxAndPrintCommandArePlacedAndComponentKnownByName()
+		{
+			var form = (SmartForm)new SFCLoader().Load(WriteSfc(
+				"<SmartForm xmlns:wfml=\"http://www.torrerel.com/DTD/WFML\"><LanguageComboBox Name=\"lcb\" /><PrintHandler Name=\"ph\" />" +
+				"<SmartForm.Events><SmartFormEvents Event=\"Click\"><SmartFormEvents.Commands><Print wfml:Provider=\"ph\" />" +
+				"</SmartFormEvents.Commands></SmartFormEvents></SmartForm.Events></SmartForm>"));
+			Assert.IsType<MelveLor.Forms.LanguageSwitching.LanguageComboBox>(form.Controls["lcb"]);
+			var print = Assert.IsType<MelveLor.Forms.Printing.Commands.Print>(Assert.Single(form.Events["Click"].Commands));
+			Assert.IsType<MelveLor.Forms.Printing.PrintHandler>(print.Provider);
+		}
+
+		[Fact]
+		public void PrinterFormPlacesItsDateTimeElement()
+		{
+			var form = Assert.IsType<MelveLor.Forms.Printing.PrinterForm>(new SFCLoader().Load(WriteSfc(
+				"<PrinterForm xmlns:wfml=\"http://www.torrerel.com/DTD/WFML\"><Text Name=\"txt\" /><DateTime Name=\"now\" /></PrinterForm>")));
+			Assert.IsType<MelveLor.Forms.Printing.Text>(form.Controls["txt"]);
+			Assert.IsType<MelveLor.Forms.Printing.DateTime>(form.Controls["now"]);
+		}
+
 		// ---- NumToStringConverter: the text of VarIn, VarOut and list columns ----
 
 		[Fact]

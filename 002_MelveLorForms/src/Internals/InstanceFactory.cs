@@ -368,10 +368,7 @@ namespace MelveLor.Forms.Internals
 		{
 			Type target = null;
 			string fullName = ns + "." + name;
-			System.Reflection.Assembly mscorlib = null;
-			// Assemblies are searched in load order, and the first match wins. If none has
-			// ns.name, mscorlib is tried with System.name, e.g. name "String" falls back to
-			// System.String.
+			// Assemblies are searched in load order, and the first match wins.
 			foreach (System.Reflection.Assembly asm in GetLoadedAssemblies())
 			{
 				target = asm.GetType(fullName);
@@ -379,14 +376,6 @@ namespace MelveLor.Forms.Internals
 				{
 					break;
 				}
-				else if ("mscorlib" == asm.GetName().Name.ToLower())
-				{
-					mscorlib = asm;
-				}
-			}
-			if (target == null && mscorlib != null)
-			{
-				target = mscorlib.GetType("System." + name);
 			}
 			return target;
 		}

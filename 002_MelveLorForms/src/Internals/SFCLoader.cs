@@ -14,8 +14,8 @@ namespace MelveLor.Forms.Internals
 	/// builders of InstanceFactory. The document element is the form; every element below it is an
 	/// object ("VarOut"), a property of its parent ("VarOut.VWItem") or a method call on its parent
 	/// ("method.Name"). Elements without a namespace name types of the MelveLor.Forms assembly,
-	/// System.Windows.Forms and System.Drawing; the builder namespace holds "var" (a reference to an
-	/// object by ID), "type" and the attributes id, collection, default and resource.
+	/// System.Windows.Forms, System.Drawing and System; the builder namespace holds "var" (a reference
+	/// to an object by ID), "type" and the attributes id, collection, default and resource.
 	/// </summary>
 	internal class SFCLoader
 	{
@@ -35,7 +35,11 @@ namespace MelveLor.Forms.Internals
 			"MelveLor.Forms.Trend",
 			"MelveLor.Forms.Recipe",
 			"MelveLor.Forms.UserManagement",
+			"MelveLor.Forms.LanguageSwitching",
 			"MelveLor.Forms.Printing",
+			"MelveLor.Forms.Printing.Commands",
+			"MelveLor.Forms.Printing.Alarm",
+			"MelveLor.Forms.Printing.Recipe",
 			"MelveLor.Forms.Commands",
 			"MelveLor.Commands",
 			"MelveLor.Alarm.Commands",
@@ -43,7 +47,8 @@ namespace MelveLor.Forms.Internals
 			"MelveLor.UserManagement.Commands",
 			"MelveLor.LanguageSwitching.Commands",
 			"System.Windows.Forms",
-			"System.Drawing"
+			"System.Drawing",
+			"System"
 		};
 
 		/// <summary>
@@ -212,8 +217,10 @@ namespace MelveLor.Forms.Internals
 					attributes.Add(xmlAttribute.LocalName, xmlAttribute.NamespaceURI, xmlAttribute.Value, false);
 				}
 			}
-			// A control is known by its name unless an ID is given.
-			if (attributes.ID == null && xmlElement.HasAttribute("Name"))
+			// A control or component is known by its name unless an ID is given; the Name of a
+			// command is the variable it works on, so commands naming one variable stay apart.
+			if (attributes.ID == null && xmlElement.HasAttribute("Name")
+				&& typeof(IComponent).IsAssignableFrom(InstanceFactory.ResolveType(xmlElement.LocalName, xmlElement.NamespaceURI)))
 			{
 				attributes.ID = xmlElement.GetAttribute("Name");
 			}
