@@ -1,10 +1,10 @@
 /*
  * Stand-in for the user32.dll calls of the runtime (Windows itself can't be had here), built into
- * libuser32.so. PostMessage, SendMessage, GetFocus and ClientToScreen go to Mono's own WinForms
- * (its internal XplatUI class, called through Mono's embedding API from inside the running
- * program), which holds the windows and their message queues. The other window calls change
- * nothing. RegisterWindowMessage hands out one number per name, VkKeyScan the key code of a
- * character of the US layout.
+ * libuser32.so. PostMessage, SendMessage, GetFocus, ClientToScreen, ShowWindow and SetWindowPos go
+ * to Mono's own WinForms (its internal XplatUI class and the windows' controls, called through
+ * Mono's embedding API from inside the running program), which holds the windows and their message
+ * queues. The other window calls change nothing. RegisterWindowMessage hands out one number per
+ * name, VkKeyScan the key code of a character of the US layout.
  */
 #include <stdint.h>
 #include <stdlib.h>
@@ -19,23 +19,28 @@ extern void *mono_method_desc_search_in_class(void *description, void *klass);
 extern MonoObject *mono_runtime_invoke(void *method, void *obj, void **params, MonoObject **exc);
 extern void *mono_object_unbox(MonoObject *obj);
 
-/* A static method of System.Windows.Forms.XplatUI, found once by its signature. */
-static void *XplatUI(void **cache, const char *signature)
+/* A method of a class of System.Windows.Forms, found once by its signature. */
+static void *Forms(void **cache, const char *className, const char *signature)
 {
 	if (*cache == NULL)
 	{
 		void *image = mono_image_loaded("System.Windows.Forms");
-		void *klass = image ? mono_class_from_name(image, "System.Windows.Forms", "XplatUI") : NULL;
+		void *klass = image ? mono_class_from_name(image, "System.Windows.Forms", className) : NULL;
 		if (klass) *cache = mono_method_desc_search_in_class(mono_method_desc_new(signature, 0), klass);
 	}
 	return *cache;
 }
 
-static MonoObject *Invoke(void *method, void **args)
+static void *XplatUI(void **cache, const char *signature) { return Forms(cache, "XplatUI", signature); }
+
+/* The method runs as found: an override in the object's class is passed by. */
+static MonoObject *InvokeOn(void *method, void *obj, void **args)
 {
-	MonoObject *exc = NULL, *result = method ? mono_runtime_invoke(method, NULL, args, &exc) : NULL;
+	MonoObject *exc = NULL, *result = method ? mono_runtime_invoke(method, obj, args, &exc) : NULL;
 	return exc ? NULL : result;
 }
+
+static MonoObject *Invoke(void *method, void **args) { return InvokeOn(method, NULL, args); }
 
 typedef struct { int32_t x, y; } POINT;
 
@@ -55,13 +60,34 @@ void *GetFocus(void)
 	return result ? *(void **)mono_object_unbox(result) : NULL;
 }
 int GetCaretPos(POINT *point) { (void)point; return 0; }
-int ShowWindow(void *hWnd, int cmdShow) { (void)hWnd; (void)cmdShow; return 0; }
+
+/* The callers pass SW_SHOWNOACTIVATE only. As WM_SHOWWINDOW does on Windows, the window's control
+ * becomes visible with its children: Control.SetVisibleCore itself, since Form's override would
+ * also give the form the focus. They hide it just before, so the answer (was it visible) is 0. */
+int ShowWindow(void *hWnd, int cmdShow)
+{
+	static void *fromHandle, *setVisible;
+	uint8_t visible = 1;
+	void *args[] = { &hWnd }, *show[] = { &visible };
+	MonoObject *control = Invoke(Forms(&fromHandle, "Control", ":FromHandle(intptr)"), args);
+	(void)cmdShow;
+	if (control) InvokeOn(Forms(&setVisible, "Control", ":SetVisibleCore(bool)"), control, show);
+	return 0;
+}
 int SetWindowLong(void *hWnd, int index, uint32_t newLong) { (void)hWnd; (void)index; (void)newLong; return 0; }
 uint32_t GetWindowLong(void *hWnd, int index) { (void)hWnd; (void)index; return 0; }
+
+/* The callers pass HWND_TOPMOST with SWP_NOMOVE, SWP_NOSIZE and SWP_NOACTIVATE: the window stays
+ * above the others, where and as large as it is. */
 int SetWindowPos(void *hWnd, void *after, int x, int y, int cx, int cy, uint32_t flags)
 {
-	(void)hWnd; (void)after; (void)x; (void)y; (void)cx; (void)cy; (void)flags;
-	return 0;
+	static void *method;
+	uint8_t enabled = 1;
+	void *args[] = { &hWnd, &enabled };
+	MonoObject *result;
+	(void)after; (void)x; (void)y; (void)cx; (void)cy; (void)flags;
+	result = Invoke(XplatUI(&method, ":SetTopmost(intptr,bool)"), args);
+	return result ? *(uint8_t *)mono_object_unbox(result) : 0;
 }
 int PostMessage(void *hWnd, uint32_t msg, uint32_t wParam, int32_t lParam)
 {

@@ -343,5 +343,33 @@ namespace MelveLor.Tests
 			Assert.False(curve.GetMarkerPointAt(PositionOf(chart, T0.AddSeconds(5))).Valid);
 			Assert.False(curve.GetMarkerPointAt(PositionOf(chart, T0.AddSeconds(90))).Valid);
 		}
+
+		// ---- PopupInfo: the info window of a VarIn ----
+
+		[Fact]
+		public void InfoWindowShowsOnFocusWhileTheVarInKeepsTheFocus()
+		{
+			using (var form = new Form())
+			using (var popup = new PopupInfo())
+			{
+				var first = new VarIn { PopupInfo = popup };
+				var second = new VarIn { PopupInfo = popup, Top = 60 };
+				var other = new Button { Top = 120 };
+				form.Controls.AddRange(new Control[] { first, second, other });
+				form.Show();
+				var field = typeof(PopupInfo).GetField("_frmLimit", BindingFlags.NonPublic | BindingFlags.Instance);
+				foreach (VarIn varIn in new[] { first, second })
+				{
+					varIn.Focus();
+					Application.DoEvents();
+					Assert.True(((Form)field.GetValue(popup)).Visible);
+					Assert.True(varIn.ContainsFocus);
+				}
+				other.Focus();
+				Application.DoEvents();
+				Assert.False(((Form)field.GetValue(popup)).Visible);
+				((Form)field.GetValue(popup)).Dispose();
+			}
+		}
 	}
 }
