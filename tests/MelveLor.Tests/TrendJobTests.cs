@@ -1,7 +1,9 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using MelveLor.DataAccess;
+using MelveLor.Internals.Trend;
 using MelveLor.Trend;
 using Xunit;
 
@@ -46,6 +48,19 @@ namespace MelveLor.Tests
 			}
 			Assert.Contains(samples, t => t.Value == 7.25 && t.Time >= dtFrom && t.Time <= DateTime.Now);
 			F.Run(archive.Dispose);
+		}
+
+		[Fact]
+		public void UnknownHysteresisItemIsLoggedWithItsTrend()
+		{
+			F.Run(() =>
+			{
+				var trend = new CTrendDefinition(RulesXml.At("<Trend Name='Pressure' TrendItm='PLC.Level' Hysteresis='PLC.Humidity' />"), 1);
+				trend.ArchiveDef = CTrendSystem.GlobalInstance.FindArchive("Process");
+				trend.Connect(null, 0);
+				trend.Disconnect();
+			});
+			Assert.Contains(File.ReadAllLines(SysLogFile.LogFileName), line => line.Contains("PLC.Humidity") && line.Contains("Pressure"));
 		}
 	}
 }

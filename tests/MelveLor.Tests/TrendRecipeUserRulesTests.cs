@@ -87,6 +87,28 @@ namespace MelveLor.Tests
 		}
 
 		[Fact]
+		public void SingleSampleOfANewFileIsStretchedInPlace()
+		{
+			// the archive's storage with what a trend's storage takes from it: name, folder and definition
+			var archive = (ArchiveStorage)FormatterServices.GetUninitializedObject(typeof(ArchiveStorage));
+			SetField(archive, "m_strName", "RulesDisk");
+			SetField(archive, "m_strPath", RulesXml.TempDir());
+			SetField(archive, "m_archDef", new CArchiveDefinition(RulesXml.At(
+				"<Archive Name='RulesDisk' Type='1'><Trends><Trend Name='RulesLevel' TrendItm='PLC.Level' /></Trends></Archive>")));
+			var storage = new TrendStorage(archive, "RulesLevel");
+			DateTime dt = new DateTime(2024, 3, 5, 6, 7, 0);
+
+			// a new file, its first sample, then the same value a cycle later
+			Assert.True(storage.CreateDataFile("2024-03-05_06-07"));
+			storage.AddSampleToTable(new DataSample { dTimeStamp = dt, dblValue = 5 }, false);
+			storage.ChangeLastX(dt.AddSeconds(1));
+			storage.SaveCurrentHeader();
+
+			Assert.Equal(1, storage.FileIndex.CurrentHeader.SampleCount);
+			Assert.Equal(dt.AddSeconds(1), storage.FileIndex.CurrentHeader.To);
+		}
+
+		[Fact]
 		public void SampleArchivedByTheControllerMovesItsTopBit()
 		{
 			DateTime dt = new DateTime(2024, 3, 5, 6, 7, 8);

@@ -291,7 +291,7 @@ namespace MelveLor.Internals.Trend
             ItemSource.Trend, out Error);
           if (m_lHysHandle == 0)
           {
-            EventLog.Log(EventSource.Trend, EventCategory.Error, "Trend.7", m_strHysteresis, Name);
+            EventLog.Log(EventSource.Trend, EventCategory.Error, "Trend.UnknownHystVar", m_strHysteresis, Name);
           }
         }
         m_Config |= TrendConfig.WithHysteresis;

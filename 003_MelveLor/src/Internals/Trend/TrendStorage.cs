@@ -476,6 +476,7 @@ namespace MelveLor.Internals.Trend
                         breader = new BinaryReader(bwriter.BaseStream);
                         binSample = BinaryDataSample.FromBytes(BinaryDataSample.ReadSampleBytes(breader));
                         binSample.dTimeStamp = dTimeStamp;
+                        bwriter.Seek(-20, SeekOrigin.End);
                         binSample.WriteSample(bwriter);
                         breader.Close();
                         bwriter.Close();
