@@ -371,5 +371,24 @@ namespace MelveLor.Tests
 				((Form)field.GetValue(popup)).Dispose();
 			}
 		}
+
+		// ---- Painting ----
+
+		[Fact]
+		public void DisabledTextIsDrawnEngraved()
+		{
+			using (var bitmap = new Bitmap(80, 30))
+			using (Graphics g = Graphics.FromImage(bitmap))
+			{
+				g.Clear(SystemColors.Control);
+				CtrlPaint.DrawText(g, "Load", SystemFonts.DefaultFont, SystemColors.ControlText, SystemColors.Control,
+					new Rectangle(0, 0, 80, 30), ContentAlign.MiddleCenter, true, false);
+				bool drawn = false;
+				for (int x = 0; x < 80 && !drawn; x++)
+					for (int y = 0; y < 30 && !drawn; y++)
+						drawn = bitmap.GetPixel(x, y).ToArgb() != SystemColors.Control.ToArgb();
+				Assert.True(drawn);
+			}
+		}
 	}
 }

@@ -171,17 +171,27 @@ namespace MelveLor.Forms.Internals
 
 			// Snapping comes last, so every derivation above works on exact colours. graphics must
 			// be non-null by this point.
-			d.buttonFace = graphics.GetNearestColor (d.buttonFace);
-			d.buttonShadow = graphics.GetNearestColor (d.buttonShadow);
-			d.buttonShadowDark = graphics.GetNearestColor (d.buttonShadowDark);
-			d.contrastButonShadow = graphics.GetNearestColor (d.contrastButonShadow);
-			d.windowText = graphics.GetNearestColor (d.windowText);
-			d.highlight = graphics.GetNearestColor (d.highlight);
-			d.lowHighlight = graphics.GetNearestColor (d.lowHighlight);
-			d.lowButtonFace = graphics.GetNearestColor (d.lowButtonFace);
-			d.windowFrame = graphics.GetNearestColor (d.windowFrame);
+			d.buttonFace = Nearest (d.buttonFace);
+			d.buttonShadow = Nearest (d.buttonShadow);
+			d.buttonShadowDark = Nearest (d.buttonShadowDark);
+			d.contrastButonShadow = Nearest (d.contrastButonShadow);
+			d.windowText = Nearest (d.windowText);
+			d.highlight = Nearest (d.highlight);
+			d.lowHighlight = Nearest (d.lowHighlight);
+			d.lowButtonFace = Nearest (d.lowButtonFace);
+			d.windowFrame = Nearest (d.windowFrame);
 
 			return d;
+		}
+
+		/// <summary>
+		/// The nearest colour of the graphics. Where the graphics gives none (Mono's answer is an
+		/// empty colour), the colour itself is the nearest.
+		/// </summary>
+		private Color Nearest (Color color)
+		{
+			Color nearest = graphics.GetNearestColor (color);
+			return nearest.A == 0 && color.A != 0 ? color : nearest;
 		}
 	}
 }

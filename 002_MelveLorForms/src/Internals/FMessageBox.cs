@@ -221,17 +221,18 @@ namespace MelveLor.Forms.Internals
                     break;
             }
 
-            // A button without a text stays hidden.
+            // A button without a text stays hidden. Visible reads false until the box is shown,
+            // so the layout goes by the text, as in the touch message boxes.
             cmd1.Visible = cmd1.LocalizedText.Text.Length > 0;
             cmd2.Visible = cmd2.LocalizedText.Text.Length > 0;
             cmd3.Visible = cmd3.LocalizedText.Text.Length > 0;
 
             CommandButton def = cmd1;
-            if (defaultButton == MessageBoxDefaultButton.Button2 && cmd2.Visible)
+            if (defaultButton == MessageBoxDefaultButton.Button2 && cmd2.LocalizedText.Text.Length > 0)
             {
                 def = cmd2;
             }
-            else if (defaultButton == MessageBoxDefaultButton.Button3 && cmd3.Visible)
+            else if (defaultButton == MessageBoxDefaultButton.Button3 && cmd3.LocalizedText.Text.Length > 0)
             {
                 def = cmd3;
             }
@@ -259,7 +260,7 @@ namespace MelveLor.Forms.Internals
             foreach (CommandButton cmd in new CommandButton[] { cmd1, cmd2, cmd3 })
             {
                 cmd.Width = buttonWidth;
-                if (cmd.Visible)
+                if (cmd.LocalizedText.Text.Length > 0)
                 {
                     buttonCount++;
                 }
@@ -272,9 +273,9 @@ namespace MelveLor.Forms.Internals
             this.picMessageIcon.Left = border + config.m_iPadding;
             this.picMessageIcon.Top = this.lblCaption.Top + this.lblCaption.Height + config.m_iPadding;
 
-            this.lblMessage.Left = this.picMessageIcon.Visible ? this.picMessageIcon.Right + config.m_iPadding : this.picMessageIcon.Left;
+            this.lblMessage.Left = mIcon != null ? this.picMessageIcon.Right + config.m_iPadding : this.picMessageIcon.Left;
             this.lblMessage.Top = this.picMessageIcon.Top;
-            this.lblMessage.Height = Math.Max(this.lblMessage.Height, this.picMessageIcon.Visible ? this.picMessageIcon.Height : 0);
+            this.lblMessage.Height = Math.Max(this.lblMessage.Height, mIcon != null ? this.picMessageIcon.Height : 0);
 
             // The box is as wide as the wider of message and button row, and at least as the
             // caption text.
@@ -285,7 +286,7 @@ namespace MelveLor.Forms.Internals
             int x = (width - buttonsWidth) / 2;
             foreach (CommandButton cmd in new CommandButton[] { cmd1, cmd2, cmd3 })
             {
-                if (cmd.Visible)
+                if (cmd.LocalizedText.Text.Length > 0)
                 {
                     cmd.Location = new System.Drawing.Point(x, top);
                     x += buttonWidth + config.m_iPadding;
