@@ -3365,9 +3365,9 @@ namespace MelveLor.Forms
                     return Width;
                 }
 
-                // Measured text is trimmed by 4 pixels so adjacent labels sit tight. For example,
-                // a measured width of 20.3 becomes Ceiling 21 minus 4, which is 17.
-                Width = (int)(Math.Ceiling(g.MeasureString(m_strNewValue, font).Width)) - 4;
+                // Text is measured without the padding that GDI+ adds at each end (Mono adds none),
+                // so adjacent labels sit tight. For example, a width of 16.3 becomes Ceiling 17.
+                Width = (int)(Math.Ceiling(g.MeasureString(m_strNewValue, font, PointF.Empty, StringFormat.GenericTypographic).Width));
                 Height = (int)(Math.Ceiling(g.MeasureString(m_strNewValue, font).Height));
                 if (m_strNewValue == "/")
                 {

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Resources;
+using System.Threading;
 using System.Windows.Forms;
 using MelveLor.Forms.Internals;
 using MelveLor.LanguageSwitching;
@@ -351,7 +352,7 @@ namespace MelveLor.Forms
         }
 
         /// <summary>
-        /// Copies the current language's culture to the application only while
+        /// Copies the current language's culture to the application and its thread only while
         /// UpdateApplicationCulture is true.
         /// </summary>
         private void UpdateCulture()
@@ -359,6 +360,8 @@ namespace MelveLor.Forms
             if (m_bUpdateCulture)
             {
                 Application.CurrentCulture = LanguageManager.CurrentLanguage.Culture;
+                Thread.CurrentThread.CurrentCulture = LanguageManager.CurrentLanguage.Culture;
+                Thread.CurrentThread.CurrentUICulture = LanguageManager.CurrentLanguage.Culture;
             }
         }
 

@@ -390,5 +390,60 @@ namespace MelveLor.Tests
 				Assert.True(drawn);
 			}
 		}
+
+		// ---- ButtonBase: the focus on a click ----
+
+		[Fact]
+		public void KeyWithoutFocusOnClickLeavesTheFocusInTheField()
+		{
+			using (var form = new Form())
+			{
+				var field = new TextBox();
+				var key = new CommandButton { FocusOnClick = false, Top = 30 };
+				var button = new CommandButton { Top = 60 };
+				form.Controls.AddRange(new Control[] { field, key, button });
+				form.Show();
+				field.Focus();
+				Click(key);
+				Assert.True(field.Focused);
+				Click(button);
+				Assert.True(button.Focused);
+			}
+		}
+
+		// ---- DateTimeIn: its fields ----
+
+		[Fact]
+		public void DateTimeInFieldIsAsWideAsItsText()
+		{
+			using (var form = new Form())
+			{
+				var input = new DateTimeIn { Size = new Size(360, 40) };
+				form.Controls.Add(input);
+				form.Show();
+				// the fields are laid out when the control paints
+				input.Refresh();
+				int nFields = 0;
+				foreach (Control control in input.Controls)
+				{
+					var field = control as DateTimeIn.DateTimeLabel;
+					// the separators and spaces come after the fields among the label types
+					if (field == null || !field.Visible || field.Type >= DateTimeIn.LabelTypes.Space)
+						continue;
+					nFields++;
+					int nText = TextRenderer.MeasureText(field.Text, field.Font, Size.Empty, TextFormatFlags.NoPadding).Width;
+					Assert.True(field.Width >= nText, "\"" + field.Text + "\" is " + field.Width + " wide, its text " + nText);
+				}
+				Assert.True(nFields > 0);
+			}
+		}
+
+		/// <summary>A left click as the window system delivers it to the control.</summary>
+		private static void Click(Control control)
+		{
+			WinAPI.SendMessage(control.Handle, 0x0201, 1, 0);
+			WinAPI.SendMessage(control.Handle, 0x0202, 0, 0);
+			Application.DoEvents();
+		}
 	}
 }

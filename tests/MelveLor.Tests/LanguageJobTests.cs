@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.ComponentModel;
+using MelveLor.Forms;
 using MelveLor.LanguageSwitching;
 using Xunit;
 
@@ -41,6 +44,52 @@ namespace MelveLor.Tests
 			}
 			Assert.Equal("Speed", F.Run(() => Localization.GetText("@Main.Speed")));
 			F.Run(localization.Dispose);
+		}
+
+		[Fact]
+		public void NewValueShowsInTheNumberFormatOfTheLanguage()
+		{
+			VarOut output = F.Run(() =>
+			{
+				var v = new VarOut();
+				((ISupportInitialize)v).BeginInit();
+				v.VWItem.Name = "PLC.Speed";
+				v.VWItem.DecPoint = 2;
+				((ISupportInitialize)v).EndInit();
+				return v;
+			});
+			try
+			{
+				InTheMessageLoop(() => LanguageManager.CurrentLCID = 1031);
+				InTheMessageLoop(() => output.VWItem.Value = 99.25);
+				Assert.Equal("99,25", F.Run(() => output.Text));
+			}
+			finally
+			{
+				InTheMessageLoop(() => LanguageManager.CurrentLCID = 1033);
+				F.Run(output.Dispose);
+			}
+		}
+
+		/// <summary>
+		/// Runs the action in a tick of the runtime's message loop, as a button of a form runs it:
+		/// what a call through Run sets on the thread's culture ends with that call.
+		/// </summary>
+		private void InTheMessageLoop(Action action)
+		{
+			bool bDone = false;
+			F.Run(() =>
+			{
+				var timer = new System.Windows.Forms.Timer { Interval = 1 };
+				timer.Tick += (s, e) =>
+				{
+					timer.Dispose();
+					action();
+					bDone = true;
+				};
+				timer.Start();
+			});
+			Assert.True(F.WaitFor(() => bDone));
 		}
 	}
 }

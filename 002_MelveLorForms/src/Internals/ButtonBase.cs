@@ -503,6 +503,8 @@ namespace MelveLor.Forms.Internals
    set
    {
     m_bFocusOnClick = value;
+    // Mono's own mouse handling focuses every selectable control it is clicked on.
+    SetStyle(ControlStyles.Selectable, value);
    }
   }
 

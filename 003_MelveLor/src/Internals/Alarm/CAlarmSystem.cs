@@ -1113,7 +1113,7 @@ namespace MelveLor.Internals.Alarm
                     // changes.
                     if( !string.IsNullOrEmpty( m_strCurrentFilePath ))
                         FlushCache();
-                    m_strCurrentFilePath = string.Format( "{0}\\{1}{2}", m_strAlarmDir, m_strCurrentFile, AlarmFileExtension );
+                    m_strCurrentFilePath = m_strAlarmDir + FileTools.DirSep + m_strCurrentFile + AlarmFileExtension;
                     // The target file is cleared when a new file starts. A page name that repeats,
                     // such as a trigger name or an interface name set again, overwrites the
                     // earlier history.
@@ -1322,7 +1322,7 @@ namespace MelveLor.Internals.Alarm
                     // times stored in it.
                     Item = new HistIndex(ContentsInfo(strNameBuffer, true));  // index with MinTimeOfAll bis MaxTimeOfAll
 
-                    Item.FileName = @"" + m_strAlarmDir + '\\' + strNameBuffer;
+                    Item.FileName = @"" + m_strAlarmDir + FileTools.DirSep + strNameBuffer;
                     fi = new FileInfo(Item.FileName);
                     // A missing ring buffer leaves the index empty. Any exception falls through to
                     // a normal directory scan.
@@ -1346,7 +1346,7 @@ namespace MelveLor.Internals.Alarm
                     // Each file's info header is read. Files that cannot be read are left out of
                     // the index silently.
                     Item = new HistIndex(ContentsInfo(info.Name, true));  // index with MinTimeOfAll bis MaxTimeOfAll
-                    Item.FileName = @"" + m_strAlarmDir + '\\' + info.Name;
+                    Item.FileName = @"" + m_strAlarmDir + FileTools.DirSep + info.Name;
                     Item.CreationTime = info.CreationTime;
                     Item.Size = (uint)(info.Length/1000);
                     m_HistFileIndex.Add(Item.FileName, Item);
@@ -1609,7 +1609,7 @@ namespace MelveLor.Internals.Alarm
 
             if( !string.IsNullOrEmpty(strFilename))				// only one file
             {
-                strPath = m_strAlarmDir + '\\' + strFilename + AlarmFileExtension;
+                strPath = m_strAlarmDir + FileTools.DirSep + strFilename + AlarmFileExtension;
                 nCount  = 1;
                 // A file that is not in the index gives a null Info, and then nothing is read. The
                 // index only changes through RefreshFileIndex, for example through EnumFiles or a
