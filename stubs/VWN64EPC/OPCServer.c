@@ -2,7 +2,9 @@
  * Stand-in for the OPC client calls of VWN64EPC.dll and the OPC server behind them, which can't
  * be had on this machine: channels, groups and items live in memory. Items of one channel with the
  * same item ID share one value; a write stores the value, a read gives the last value written with
- * good quality and its time. No value changes are pushed: nothing else changes the values.
+ * good quality and its time. After a group's items are added and after each write, the values of the
+ * items concerned go to the notification window (VWN64EPC.c) as WM_NEWDATA: WParam the number of
+ * records, LParam a block of them that the window releases through FreeNativeArray.
  * Values cross in the native form that OPCClient describes: VARTYPE, an integer, a double, a
  * UTF-16 string, or a block of nCount elements (strings one after another, zero terminated).
  * Strings and blocks handed out are malloc memory (CoTaskMem under Mono), freed by FreeNativeArray.
@@ -19,6 +21,7 @@ typedef uint16_t WCHAR;
 #define VT_ARRAY 0x2000
 #define QUALITY_GOOD 0xC0
 #define ACCESS_READ_WRITE 3
+#define WM_NEWDATA (0x8000 + 1)	/* WM_APP + 1 */
 
 typedef struct
 {
@@ -37,6 +40,18 @@ typedef struct
 	Value *value;
 	int vt;
 } Item;
+
+/* One new value of a WM_NEWDATA block, laid out as the notification window reads it. */
+typedef struct
+{
+	int clientHandle, vt, intVal, quality;
+	double dblVal, timeStamp;
+	WCHAR *strVal;
+	void *arrVal;
+	int count;
+} DataChange;
+
+int PostNotification(uint32_t msg, uintptr_t wParam, intptr_t lParam);
 
 static int s_channels[256];
 static int s_channelCount;
@@ -106,6 +121,48 @@ static size_t BlockSize(int vt, const void *block, int count)
 		return (size_t)((const char *)p - (const char *)block);
 	}
 	return ElementSize(vt) * (size_t)count;
+}
+
+/* A copy of the stored value in the native form; the string and the block are the caller's. */
+static void CopyValue(const Value *value, int *vt, int *intVal, double *dblVal, WCHAR **strVal, void **arrVal, int *count)
+{
+	*vt = value->vt;
+	*intVal = value->intVal;
+	*dblVal = value->dblVal;
+	*strVal = value->vt == VT_BSTR ? WDup(value->strVal, WLen(value->strVal)) : NULL;
+	*arrVal = NULL;
+	*count = 0;
+	if (value->vt & VT_ARRAY)
+	{
+		*arrVal = malloc(value->arrSize ? value->arrSize : 1);
+		if (value->arrSize) memcpy(*arrVal, value->arrVal, value->arrSize);
+		*count = value->count;
+	}
+}
+
+/* Posts the value of each item from index first on that is added and, where value is given, holds
+ * that value; a block that can't be posted is freed here. */
+static void PostNewData(int first, const Value *value)
+{
+	int count = 0;
+	DataChange *block = malloc((size_t)(s_itemCount - first + 1) * sizeof(DataChange));
+	for (int i = first; i < s_itemCount; i++)
+	{
+		Item *item = &s_items[i];
+		if (item->value == NULL || (value != NULL && item->value != value)) continue;
+		DataChange *change = &block[count++];
+		change->clientHandle = item->clientHandle;
+		CopyValue(item->value, &change->vt, &change->intVal, &change->dblVal, &change->strVal, &change->arrVal, &change->count);
+		change->quality = QUALITY_GOOD;
+		change->timeStamp = item->value->timeStamp;
+	}
+	if (count > 0 && PostNotification(WM_NEWDATA, (uintptr_t)count, (intptr_t)block)) return;
+	for (int i = 0; i < count; i++)
+	{
+		free(block[i].strVal);
+		free(block[i].arrVal);
+	}
+	free(block);
 }
 
 static int ValidChannel(int channel)
@@ -230,7 +287,7 @@ static Value *GetValue(int channel, WCHAR *itemID, int vt)
 /* An item is added when its channel and group exist and it names an item ID. */
 int AddItemsToGroup(void)
 {
-	int added = 0;
+	int added = 0, first = s_itemCount;
 	int groupOK = ValidChannel(s_addChannel) && s_addGroup >= 0 && s_addGroup < s_groupCount
 		&& s_groups[s_addGroup][0] == s_addChannel;
 	for (int i = 0; i < s_addCount; i++)
@@ -248,6 +305,7 @@ int AddItemsToGroup(void)
 		s_adding[i].clientHandle = s_itemCount++;	/* the server handle, for GetAddItemResult */
 		added++;
 	}
+	PostNewData(first, NULL);
 	return added;
 }
 
@@ -281,19 +339,9 @@ int ReadItem(int channel, int group, int serverHandle, int fromDevice, int *vt, 
 	*arrVal = NULL;
 	Item *item = FindItem(channel, group, serverHandle);
 	if (item == NULL) return 0;
-	Value *value = item->value;
-	*vt = value->vt;
-	*intVal = value->intVal;
-	*dblVal = value->dblVal;
-	if (value->vt == VT_BSTR) *strVal = WDup(value->strVal, WLen(value->strVal));
-	if (value->vt & VT_ARRAY)
-	{
-		*arrVal = malloc(value->arrSize ? value->arrSize : 1);
-		if (value->arrSize) memcpy(*arrVal, value->arrVal, value->arrSize);
-		*count = value->count;
-	}
+	CopyValue(item->value, vt, intVal, dblVal, strVal, arrVal, count);
 	*quality = QUALITY_GOOD;
-	*timeStamp = value->timeStamp;
+	*timeStamp = item->value->timeStamp;
 	return 1;
 }
 
@@ -321,6 +369,7 @@ int WriteItem(int channel, int group, int serverHandle, int vt, int intVal, doub
 		value->count = count;
 	}
 	value->timeStamp = Now();
+	PostNewData(0, value);
 	return 1;
 }
 

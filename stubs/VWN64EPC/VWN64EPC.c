@@ -5,12 +5,16 @@
  *   nothing, so the runtime keeps its demo defaults. Nothing here can change that.
  * - GetFirstMAC answers this machine's first network address.
  * - The OPC client calls and the OPC server behind them are in OPCServer.c.
- * - The window-key, key-listener, notification-window and shutdown calls act on the operating
- *   system of a panel: here they change nothing.
+ * - SetNotificationWindow keeps the window that the notifications are posted to, through PostMessage
+ *   of the user32 stand-in (libuser32.so beside this library), which hands them to Mono's WinForms.
+ * - The window-key, key-listener and shutdown calls act on the operating system of a panel: here
+ *   they change nothing.
  * Strings cross as UTF-16; a BSTR is a 4-byte length, the characters and a terminating zero,
  * freed through SysFreeString (the stand-in of oleaut32's, in liboleaut32.so).
  */
+#define _GNU_SOURCE
 #include <dirent.h>
+#include <dlfcn.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -91,7 +95,31 @@ int GetFirstMAC(WCHAR **mac)
 	return 1;
 }
 
-void SetNotificationWindow(void *handle) { (void)handle; }
+static void *s_notificationWindow;
+static int (*s_postMessage)(void *hWnd, uint32_t msg, uintptr_t wParam, intptr_t lParam);
+
+/* Keeps the window and finds PostMessage in libuser32.so of this library's folder. */
+void SetNotificationWindow(void *handle)
+{
+	Dl_info info;
+	char path[4096], *name;
+	void *user32;
+	s_notificationWindow = handle;
+	if (s_postMessage != NULL || !dladdr((void *)SetNotificationWindow, &info) || info.dli_fname == NULL)
+		return;
+	snprintf(path, sizeof(path) - 16, "%s", info.dli_fname);
+	name = strrchr(path, '/');
+	strcpy(name ? name + 1 : path, "libuser32.so");
+	if ((user32 = dlopen(path, RTLD_NOW)) != NULL)
+		s_postMessage = (int (*)(void *, uint32_t, uintptr_t, intptr_t))dlsym(user32, "PostMessage");
+}
+
+/* Posts the message to the notification window; 0 where there is none. */
+int PostNotification(uint32_t msg, uintptr_t wParam, intptr_t lParam)
+{
+	return s_notificationWindow != NULL && s_postMessage != NULL ? s_postMessage(s_notificationWindow, msg, wParam, lParam) : 0;
+}
+
 void InstallKeyListener(void) { }
 void DeinstallKeyListener(void) { }
 void DisableWindowsKeys(int disable) { (void)disable; }

@@ -89,11 +89,11 @@ int SetWindowPos(void *hWnd, void *after, int x, int y, int cx, int cy, uint32_t
 	result = Invoke(XplatUI(&method, ":SetTopmost(intptr,bool)"), args);
 	return result ? *(uint8_t *)mono_object_unbox(result) : 0;
 }
-int PostMessage(void *hWnd, uint32_t msg, uint32_t wParam, int32_t lParam)
+/* WPARAM and LPARAM are pointer-sized, as on Windows: the helper library posts blocks by LParam. */
+int PostMessage(void *hWnd, uint32_t msg, uintptr_t wParam, intptr_t lParam)
 {
 	static void *method;
-	intptr_t w = wParam, l = lParam;
-	void *args[] = { &hWnd, &msg, &w, &l };
+	void *args[] = { &hWnd, &msg, &wParam, &lParam };
 	MonoObject *result = Invoke(XplatUI(&method, ":PostMessage(intptr,Msg,intptr,intptr)"), args);
 	return result ? *(uint8_t *)mono_object_unbox(result) : 0;
 }

@@ -5,9 +5,10 @@ using Xunit;
 namespace MelveLor.Tests
 {
 	/// <summary>
-	/// Items of the Sim channel as the controls use them. Each "...Mirror" item of the project has
-	/// the address of another item and is written by nobody, so what is written through the one
-	/// can come back through the other's Change event from the driver only.
+	/// Items of the Sim channel and of the OPC channel DA as the controls use them. Each "...Mirror"
+	/// item of the project has the address of another item and is written by nobody, so what is
+	/// written through the one can come back through the other's Change event from the driver or
+	/// the OPC server only.
 	/// </summary>
 	[Collection("Runtime")]
 	public class DataAccessJobTests
@@ -55,6 +56,17 @@ namespace MelveLor.Tests
 			F.Run(() => bit3.State = false);
 			Assert.True(F.WaitFor(() => Equals((ushort)1, fromDriver)), "from the driver: " + fromDriver);
 			Assert.True(F.Run(() => bit0.State && !bit3.State && bit3.Value == 1));
+		}
+
+		/// <summary>DA shares its group with the OPC UA channel UA, which creates it on its own server.</summary>
+		[Fact]
+		public void OPCItemWriteComesBackFromTheServer()
+		{
+			object fromServer = null;
+			WatchDriver("DA.LevelMirror", v => fromServer = v);
+			var level = F.Run(() => new AnalogItem { Name = "DA.Level" });
+			F.Run(() => { level.Attach(); level.Value = 7.5; });
+			Assert.True(F.WaitFor(() => Equals(7.5f, fromServer)), "from the server: " + fromServer);
 		}
 
 		[Fact]

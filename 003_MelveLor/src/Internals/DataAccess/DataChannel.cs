@@ -363,7 +363,7 @@ namespace MelveLor.Internals.DataAccess
             if (!m_groups.ContainsKey(group.Name)) return true;
 
             // Unlike the driver path, the OPC path does not filter by activation mode.
-            return OPCClient.ChkSetGroupActive(m_nChannel, group.Handle, bActive ? 1 : 0) != 0;
+            return OPCClient.ChkSetGroupActive(m_nChannel, group.GetHandle(this), bActive ? 1 : 0) != 0;
         }
 
 
@@ -472,11 +472,11 @@ namespace MelveLor.Internals.DataAccess
 
                 // dPercDB is passed by ref, so the server may adjust the requested deadband. The
                 // adjusted value is not stored back into the group.
-                g.Handle = OPCClient.ChkCreateGroup(m_nChannel, g.Name, g.AsyncRead ? 1 : 0, g.AsyncWrite ? 1 : 0, ref dPercDB, g.TimeBias, g.UpdateRate);
+                g.SetHandle(this, OPCClient.ChkCreateGroup(m_nChannel, g.Name, g.AsyncRead ? 1 : 0, g.AsyncWrite ? 1 : 0, ref dPercDB, g.TimeBias, g.UpdateRate));
 
                 // A negative handle means the group could not be created. Groups after it are then
                 // not created at all.
-                if (g.Handle < 0)
+                if (g.GetHandle(this) < 0)
                 {
                     EventLog.Log(EventSource.DataAccess, EventCategory.Error, "DataAccess.CantCreateGroup", g.Name, this.Name);
                     return false;
@@ -492,7 +492,7 @@ namespace MelveLor.Internals.DataAccess
                 if (alDataItems.Count == 0) return true;
 
                 // add all items using one marshalling session
-                OPCClient.ChkStartAddItems(m_nChannel, g.Handle, alDataItems.Count);
+                OPCClient.ChkStartAddItems(m_nChannel, g.GetHandle(this), alDataItems.Count);
 
                 foreach (DataItem idi in alDataItems)
                 {
@@ -536,8 +536,8 @@ namespace MelveLor.Internals.DataAccess
             foreach (DataItemGroup g in m_groups.Values)
             {
                 // Each group is deactivated before it is removed.
-                OPCClient.ChkSetGroupActive(m_nChannel, g.Handle, 0);
-                OPCClient.ChkRemoveGroup(m_nChannel, g.Handle);
+                OPCClient.ChkSetGroupActive(m_nChannel, g.GetHandle(this), 0);
+                OPCClient.ChkRemoveGroup(m_nChannel, g.GetHandle(this));
                 g.Valid = false;
             }
 
@@ -1144,7 +1144,7 @@ namespace MelveLor.Internals.DataAccess
 
                             // bFromDevice is true, so the OPC server is asked for a device read
                             // instead of its cache.
-                            if (ReadValue(g.Handle, i.ServerHandle, null, true, out value, out dt, out q))
+                            if (ReadValue(g.GetHandle(this), i.ServerHandle, null, true, out value, out dt, out q))
                             {
                                 i.OnDataFromDriver(null, value, q, dt);
                             }

@@ -38,9 +38,15 @@ namespace MelveLor.Internals.DataAccess
 			get { return m_items; }
 		}
 
-		internal int Handle {
-			get { return m_nHandle;}
-			set { m_nHandle = value;}
+		// Handle, den der Server des Kanals für die Gruppe vergab
+		internal int GetHandle(DataChannel channel) {
+			int nHandle;
+			m_handles.TryGetValue(channel, out nHandle);
+			return nHandle;
+		}
+
+		internal void SetHandle(DataChannel channel, int nHandle) {
+			m_handles[channel] = nHandle;
 		}
 
 		// Name der Gruppe
@@ -129,8 +135,8 @@ namespace MelveLor.Internals.DataAccess
 		// Wird verwendet, um bei automatischer Aktivierung zu wissen, ob eine Gruppe immer noch von aktiven Variablen referenziert wird
 		private Dictionary<string, int> m_ActiveCounter = new Dictionary<string,int>();
 
-		// Handle des Servers
-		int m_nHandle = 0;
+		// Handles der Server je Kanal
+		Dictionary<DataChannel, int> m_handles = new Dictionary<DataChannel, int>();
 
 		// flag, ob die Gruppe von der Sps unterstützt wird
 		bool m_bValid = false;
@@ -246,13 +252,13 @@ namespace MelveLor.Internals.DataAccess
 			// are kept apart and the wrong kind returns false.
 			if (item.WorksInternal) return true;
 			if (!item.IsStructure) return false; // falscher Funktionsaufruf
-			return item.Channel.WriteStruct(m_nHandle, item.ServerHandle, valueList);
+			return item.Channel.WriteStruct(GetHandle(item.Channel), item.ServerHandle, valueList);
 		}
 
 		internal bool WriteValue(DataItem item, ItemAssignment assignment, object objValue) {
 			if (item.WorksInternal) return true;
 			if (item.IsStructure) return false; // falscher Funktionsaufruf
-			return item.Channel.WriteValue(m_nHandle, item.ServerHandle, assignment, objValue);
+			return item.Channel.WriteValue(GetHandle(item.Channel), item.ServerHandle, assignment, objValue);
 		}
 
 		internal bool ReadValue(DataItem item, ItemAssignment assignement, bool bFromDevice, out object objValue, out DateTime dtTime, out MelveLor.DataAccess.OPCQuality quality) {
@@ -266,10 +272,10 @@ namespace MelveLor.Internals.DataAccess
 			}
 			bool success = false;
 			if (item.IsStructure) {
-				success = item.Channel.ReadStruct(item, m_nHandle, assignement, bFromDevice, out objValue, out dtTime, out quality);
+				success = item.Channel.ReadStruct(item, GetHandle(item.Channel), assignement, bFromDevice, out objValue, out dtTime, out quality);
 			}
 			else {
-				success = item.Channel.ReadValue(m_nHandle, item.ServerHandle, assignement, bFromDevice, out objValue, out dtTime, out quality);
+				success = item.Channel.ReadValue(GetHandle(item.Channel), item.ServerHandle, assignement, bFromDevice, out objValue, out dtTime, out quality);
 				// Only plain values are passed to the item after a successful read; structures are
 				// returned without it.
 				if (success) item.OnDataFromDriver(assignement, objValue, quality, dtTime);
