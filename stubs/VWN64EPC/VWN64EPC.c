@@ -7,18 +7,37 @@
  * - The OPC client calls and the OPC server behind them are in OPCServer.c.
  * - SetNotificationWindow keeps the window that the notifications are posted to, through PostMessage
  *   of the user32 stand-in (libuser32.so beside this library), which hands them to Mono's WinForms.
- * - The window-key, key-listener and shutdown calls act on the operating system of a panel: here
- *   they change nothing.
+ * - InstallKeyListener watches the key presses and releases of the X display the program runs on
+ *   (XInput2 raw key events, Debian's libxi-dev and libx11-dev) on a thread of its own and posts each
+ *   to that window as WM_APP + 2 (WParam 1 pressed, 0 released; LParam the virtual key code with
+ *   the modifier bits 0x100 Shift, 0x200 Ctrl, 0x400 Alt); DeinstallKeyListener stops it.
+ * - The window-key and shutdown calls act on the operating system of a panel: here they change
+ *   nothing.
  * Strings cross as UTF-16; a BSTR is a 4-byte length, the characters and a terminating zero,
  * freed through SysFreeString (the stand-in of oleaut32's, in liboleaut32.so).
  */
 #define _GNU_SOURCE
 #include <dirent.h>
 #include <dlfcn.h>
+#include <errno.h>
+#include <poll.h>
+#include <pthread.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <unistd.h>
+#include <X11/XKBlib.h>
+#include <X11/Xlib.h>
+#include <X11/extensions/XInput2.h>
+#include <X11/keysym.h>
+
+#define WM_KEYPRESS (0x8000 + 2)	/* WM_APP + 2 */
+
+/* The calls of Mono's embedding API that let the listener thread call into the program. */
+extern void *mono_domain_get(void);
+extern void *mono_thread_attach(void *domain);
+extern void mono_thread_detach(void *thread);
 
 typedef uint16_t WCHAR;
 
@@ -120,8 +139,101 @@ int PostNotification(uint32_t msg, uintptr_t wParam, intptr_t lParam)
 	return s_notificationWindow != NULL && s_postMessage != NULL ? s_postMessage(s_notificationWindow, msg, wParam, lParam) : 0;
 }
 
-void InstallKeyListener(void) { }
-void DeinstallKeyListener(void) { }
+static Display *s_keyDisplay;
+static void *s_keyDomain;	/* the program's, where the listener posts */
+static int s_xiOpcode, s_keyStop[2];
+static pthread_t s_keyThread;
+
+/* The virtual key code of a key by its unshifted symbol; 0 for a key without one. */
+static int VirtualKey(KeySym sym)
+{
+	static const struct { KeySym sym; int vk; } keys[] = {
+		{ XK_BackSpace, 0x08 }, { XK_Tab, 0x09 }, { XK_Return, 0x0D }, { XK_KP_Enter, 0x0D },
+		{ XK_Shift_L, 0x10 }, { XK_Shift_R, 0x10 }, { XK_Control_L, 0x11 }, { XK_Control_R, 0x11 },
+		{ XK_Alt_L, 0x12 }, { XK_Alt_R, 0x12 }, { XK_Pause, 0x13 }, { XK_Escape, 0x1B },
+		{ XK_space, 0x20 }, { XK_Prior, 0x21 }, { XK_Next, 0x22 }, { XK_End, 0x23 }, { XK_Home, 0x24 },
+		{ XK_Left, 0x25 }, { XK_Up, 0x26 }, { XK_Right, 0x27 }, { XK_Down, 0x28 }, { XK_Print, 0x2C },
+		{ XK_Insert, 0x2D }, { XK_Delete, 0x2E }, { XK_KP_Multiply, 0x6A }, { XK_KP_Add, 0x6B },
+		{ XK_KP_Subtract, 0x6D }, { XK_KP_Decimal, 0x6E }, { XK_KP_Divide, 0x6F }
+	};
+	if (sym >= XK_F1 && sym <= XK_F24) return 0x70 + (int)(sym - XK_F1);
+	if (sym >= XK_a && sym <= XK_z) return 'A' + (int)(sym - XK_a);
+	if (sym >= XK_0 && sym <= XK_9) return '0' + (int)(sym - XK_0);
+	if (sym >= XK_KP_0 && sym <= XK_KP_9) return 0x60 + (int)(sym - XK_KP_0);
+	for (size_t i = 0; i < sizeof(keys) / sizeof(keys[0]); i++)
+		if (keys[i].sym == sym) return keys[i].vk;
+	return 0;
+}
+
+/* Posts each key press and release until DeinstallKeyListener writes to the stop pipe. A press
+ * carries the modifier bits of the Shift, Ctrl and Alt keys held down; its release carries the code
+ * of the press, whichever key is let go first. */
+static void *ListenKeys(void *unused)
+{
+	int pressed[256] = { 0 };	/* the code of each key held down */
+	struct pollfd fds[2] = { { ConnectionNumber(s_keyDisplay), POLLIN, 0 }, { s_keyStop[0], POLLIN, 0 } };
+	(void)unused;
+	while (!(fds[1].revents & POLLIN))
+	{
+		while (XPending(s_keyDisplay))
+		{
+			XEvent event;
+			XNextEvent(s_keyDisplay, &event);
+			if (event.xcookie.type != GenericEvent || event.xcookie.extension != s_xiOpcode
+				|| !XGetEventData(s_keyDisplay, &event.xcookie))
+				continue;
+			int key = ((XIRawEvent *)event.xcookie.data)->detail & 0xFF, down = event.xcookie.evtype == XI_RawKeyPress;
+			int vk = VirtualKey(XkbKeycodeToKeysym(s_keyDisplay, (KeyCode)key, 0, 0)), code = vk;
+			XFreeEventData(s_keyDisplay, &event.xcookie);
+			for (int i = 0; i < 256; i++)
+				if (i != key && (pressed[i] & 0xFF) >= 0x10 && (pressed[i] & 0xFF) <= 0x12)
+					code |= 0x100 << ((pressed[i] & 0xFF) - 0x10);	/* Shift, Ctrl, Alt */
+			if (!down && pressed[key] != 0) code = pressed[key];
+			pressed[key] = down ? code : 0;
+			if (vk == 0) continue;
+			/* known to Mono only while it posts, so that Mono's collector never waits on it idle */
+			void *thread = mono_thread_attach(s_keyDomain);
+			PostNotification(WM_KEYPRESS, (uintptr_t)down, code);
+			mono_thread_detach(thread);
+		}
+		if (poll(fds, 2, -1) < 0 && errno != EINTR) break;
+	}
+	return NULL;
+}
+
+/* Opens its own connection to the display of DISPLAY and selects the raw key events of its root. */
+void InstallKeyListener(void)
+{
+	int event, error, major = 2, minor = 2;
+	unsigned char mask[XIMaskLen(XI_LASTEVENT)] = { 0 };
+	XIEventMask events = { XIAllMasterDevices, sizeof(mask), mask };
+	if (s_keyDisplay != NULL || (s_keyDisplay = XOpenDisplay(NULL)) == NULL) return;
+	if (!XQueryExtension(s_keyDisplay, "XInputExtension", &s_xiOpcode, &event, &error)
+		|| XIQueryVersion(s_keyDisplay, &major, &minor) != Success || pipe(s_keyStop) != 0)
+	{
+		XCloseDisplay(s_keyDisplay);
+		s_keyDisplay = NULL;
+		return;
+	}
+	XISetMask(mask, XI_RawKeyPress);
+	XISetMask(mask, XI_RawKeyRelease);
+	XISelectEvents(s_keyDisplay, DefaultRootWindow(s_keyDisplay), &events, 1);
+	XFlush(s_keyDisplay);
+	s_keyDomain = mono_domain_get();
+	pthread_create(&s_keyThread, NULL, ListenKeys, NULL);
+}
+
+void DeinstallKeyListener(void)
+{
+	if (s_keyDisplay == NULL) return;
+	if (write(s_keyStop[1], "", 1) != 1) return;
+	pthread_join(s_keyThread, NULL);
+	close(s_keyStop[0]);
+	close(s_keyStop[1]);
+	XCloseDisplay(s_keyDisplay);
+	s_keyDisplay = NULL;
+}
+
 void DisableWindowsKeys(int disable) { (void)disable; }
 void InstallSpecialKeyFilter(int filterF1, int filterF10) { (void)filterF1; (void)filterF10; }
 void ShutdownWindows(int reboot, int force) { (void)reboot; (void)force; }

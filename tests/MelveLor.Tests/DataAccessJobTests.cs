@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
 using MelveLor.DataAccess;
+using MelveLor.Forms.Internals;
+using MelveLor.Internals.DataAccess;
+using MelveLor.Services;
 using Xunit;
 
 namespace MelveLor.Tests
@@ -67,6 +71,23 @@ namespace MelveLor.Tests
 			var level = F.Run(() => new AnalogItem { Name = "DA.Level" });
 			F.Run(() => { level.Attach(); level.Value = 7.5; });
 			Assert.True(F.WaitFor(() => Equals(7.5f, fromServer)), "from the server: " + fromServer);
+		}
+
+		/// <summary>The key listener of the native library posts Ctrl+F3 and F3 to the notification window.</summary>
+		[Fact]
+		public void KeyMessagesReachTheKeyService()
+		{
+			var keys = new List<string>();
+			var ctrlF3 = F.Run(() => new KeyService { KeyCode = 0x272 });
+			ctrlF3.KeyDown += (s, e) => keys.Add("down " + (int)e.KeyData);
+			ctrlF3.KeyUp += (s, e) => keys.Add("up " + (int)e.KeyData);
+			IntPtr window = F.Run(() => DAC.SysConti.MsgWindow.Handle);
+			WinAPI.PostMessage(window, CallbackWindow.WM_KEYPRESS, 1, 0x72);
+			WinAPI.PostMessage(window, CallbackWindow.WM_KEYPRESS, 1, 0x272);
+			WinAPI.PostMessage(window, CallbackWindow.WM_KEYPRESS, 0, 0x272);
+			Assert.True(F.WaitFor(() => keys.Count == 2), string.Join(", ", keys));
+			Assert.Equal(new[] { "down 626", "up 626" }, keys);
+			F.Run(() => ctrlF3.Dispose());
 		}
 
 		[Fact]

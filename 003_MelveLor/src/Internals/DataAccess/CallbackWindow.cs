@@ -5,14 +5,15 @@ using System.Windows.Forms;
 using MelveLor.DataAccess;
 using MelveLor.Internals.Project;
 using MelveLor.Internals.PInvokeOPCClient;
+using MelveLor.Internals.Services;
 using static MelveLor.Tools;
 
 namespace MelveLor.Internals.DataAccess
 {
 	/// <summary>
 	/// Hidden window of the application thread. The native helper library posts its notifications
-	/// to it (new OPC values, the power failure message); work of other threads is posted to it, so
-	/// it runs on the application thread.
+	/// to it (new OPC values, the key presses and releases of its key listener, the power failure
+	/// message); work of other threads is posted to it, so it runs on the application thread.
 	/// </summary>
 	internal class CallbackWindow : Control
 	{
@@ -21,6 +22,12 @@ namespace MelveLor.Internals.DataAccess
 		/// NativeDataChange records that the window releases with FreeNativeArray.
 		/// </summary>
 		internal const int WM_NEWDATA = 0x8000 + 1;	// WM_APP + 1
+
+		/// <summary>
+		/// A key press or release of the native key listener: WParam greater than 0 for pressed,
+		/// LParam the virtual key code with the modifier bits 0x100 Shift, 0x200 Ctrl, 0x400 Alt.
+		/// </summary>
+		internal const int WM_KEYPRESS = 0x8000 + 2;	// WM_APP + 2
 
 		/// <summary>
 		/// One new value, in the native form of OPCClient's ReadItem.
@@ -121,6 +128,11 @@ namespace MelveLor.Internals.DataAccess
 			if (m.Msg == WM_NEWDATA)
 			{
 				OnNativeData(m.WParam.ToInt32(), m.LParam);
+				return;
+			}
+			if (m.Msg == WM_KEYPRESS)
+			{
+				KeyServiceManagerContainer.Keys.Fire_OnKeyPress(m.WParam.ToInt32(), m.LParam.ToInt32());
 				return;
 			}
 			if (m_nPowerFailureMsg != 0 && m.Msg == m_nPowerFailureMsg)
