@@ -459,8 +459,9 @@ public class CtrlPaint
       // centered vertically here.
       sf.LineAlignment = TranslateLineAlignment(ContentAlign.MiddleCenter);
       // Assigning the flags replaces any set before. LineLimit hides a partly visible last line
-      // instead of clipping it.
-      sf.FormatFlags = StringFormatFlags.LineLimit;
+      // instead of clipping it. NoClip here and below: on Mono's printer page the text lands off
+      // its rectangle, whose clip would hide it.
+      sf.FormatFlags = StringFormatFlags.LineLimit | StringFormatFlags.NoClip;
       if (singleLine)
         sf.FormatFlags |= StringFormatFlags.NoWrap;
       sf.Trimming = StringTrimming.EllipsisWord;
@@ -486,6 +487,7 @@ public class CtrlPaint
       // Assignment replaces the flags, and NoWrap keeps the text on one line within rcOut.
       if (singleLine)
         sf.FormatFlags = StringFormatFlags.NoWrap;
+      sf.FormatFlags |= StringFormatFlags.NoClip;
       SolidBrush br = new SolidBrush(color);
       g.DrawString(s, font, br, rcOut, sf);
       br.Dispose();
@@ -507,6 +509,7 @@ public class CtrlPaint
       StringFormat sf = StringFormatForAlignment(align);
       if (singleLine)
         sf.FormatFlags = StringFormatFlags.NoWrap;
+      sf.FormatFlags |= StringFormatFlags.NoClip;
       if (bPrefix)
         sf.HotkeyPrefix = HotkeyPrefix.Show;
 

@@ -230,6 +230,9 @@ namespace MelveLor.Forms.Printing
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
+            // Mono paints the elements of a printer form that no form shows, too, while the page
+            // prints on another thread with the same elements: only an element on a form paints.
+            if (FindForm() == null) return;
             // Width-1 and Height-1 keep the right and bottom border lines inside the client area,
             // which would otherwise clip them.
             this.RenderOnPage(e.Graphics, new Rectangle(0, 0, this.Width-1, this.Height-1));

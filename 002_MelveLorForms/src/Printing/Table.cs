@@ -336,16 +336,18 @@ namespace MelveLor.Forms.Printing
 
         protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
         {
-            base.SetBoundsCore(x, y, width, height, specified);
-
             // When parented, the table always fills the parent's width and extends from its own
-            // Top to the parent's bottom, whatever bounds were requested.
+            // Top to the parent's bottom, whatever bounds were requested. The bounds are changed
+            // before they are set: setting Left, Width or Height here would come back into this
+            // method, which Mono does every time.
             if (Parent != null)
             {
-                Left = 0;
-                Width = Parent.Width;
-                Height = Parent.Height - this.Top;
+                x = 0;
+                width = Parent.Width;
+                height = Parent.Height - y;
+                specified |= BoundsSpecified.X | BoundsSpecified.Width | BoundsSpecified.Height;
             }
+            base.SetBoundsCore(x, y, width, height, specified);
         }
 
         public override void Initialize()
@@ -798,8 +800,9 @@ namespace MelveLor.Forms.Printing
         internal void Resizing()
         {
             // Layout is skipped while loading or while resize is suspended, so column widths are
-            // not recalculated from partial state.
-            if (!m_bLoading && !m_bSuspendResize)
+            // not recalculated from partial state; and before the constructor has made the header
+            // (and the columns before it), since the base constructor's handle is resized first.
+            if (!m_bLoading && !m_bSuspendResize && header != null)
             {
                 // The 2 extra pixels are added on top of the total column width.
                 m_nCalculatedWidth = _columns.Width + 2;

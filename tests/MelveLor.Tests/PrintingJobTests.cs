@@ -1,0 +1,171 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using MelveLor.Forms.Commands;
+using MelveLor.Forms.Printing;
+using MelveLor.Forms.Printing.Commands;
+using MelveLor.Services;
+using Xunit;
+
+namespace MelveLor.Tests
+{
+	/// <summary>
+	/// Printing on the printer, CUPS's PDF printer (set up by .ci/run as the README tells), whose
+	/// pages land in ~/PDF and are read back with poppler's tools: the printer form "Report"
+	/// (Report.sfc, registered in Test.Gui.config) with a text and a Variable on PLC.Counter, and
+	/// the screen print; and what the printing rests on: the elements of a printer form that no
+	/// form shows don't paint, and a table on a printer form gets its bounds.
+	/// </summary>
+	[Collection("Runtime")]
+	public class PrintingJobTests
+	{
+		private readonly RuntimeFixture F;
+
+		public PrintingJobTests(RuntimeFixture fixture)
+		{
+			F = fixture;
+		}
+
+		private static string PdfFolder => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+
+		private static string[] PrintedPages() => Directory.Exists(PdfFolder) ? Directory.GetFiles(PdfFolder, "*.pdf") : new string[0];
+
+		/// <summary>
+		/// What the tool prints for the page that the printer writes after the pages before; it
+		/// is tried until it reads the page, which may still be being written. Null if none comes.
+		/// </summary>
+		private static string ReadPrintedPage(string[] before, string tool, string arguments)
+		{
+			for (Stopwatch clock = Stopwatch.StartNew(); clock.ElapsedMilliseconds < 30000; Thread.Sleep(200))
+			{
+				string pdf = PrintedPages().Except(before).FirstOrDefault();
+				if (pdf == null)
+					continue;
+				using (Process process = Process.Start(new ProcessStartInfo(tool, string.Format(arguments, pdf)) { UseShellExecute = false, RedirectStandardOutput = true }))
+				{
+					string output = process.StandardOutput.ReadToEnd();
+					process.WaitForExit();
+					if (process.ExitCode == 0)
+						return output;
+				}
+			}
+			return null;
+		}
+
+		[Fact]
+		public void PrintCommandPrintsThePrinterFormWithTheItemsValue()
+		{
+			F.Run(() => new SetVariable("PLC.Counter", "4711").Execute());
+			Assert.True(F.WaitFor(() => Equals((short)4711, AppService.VWGet("PLC.Counter", true))));
+			string[] before = PrintedPages();
+			F.Run(() =>
+			{
+				var handler = new PrintHandler();
+				handler.PrinterForms.Add(new PrinterFormsCollectionItem("Report"));
+				// as a Print button runs its command
+				new Print(handler).Execute();
+			});
+			string text = ReadPrintedPage(before, "pdftotext", "\"{0}\" -");
+			Assert.NotNull(text);
+			Assert.Contains("Counter report", text);
+			Assert.Contains("4711", text);
+		}
+
+		[Fact]
+		public void PrintScreenPrintsTheScreenAsItStands()
+		{
+			Form form = F.Run(() =>
+			{
+				var f = new Form { BackColor = Color.Red, StartPosition = FormStartPosition.Manual, Location = new Point(100, 100), Size = new Size(200, 150) };
+				f.Show();
+				f.Refresh();
+				return f;
+			});
+			string prefix = Path.Combine(Path.GetTempPath(), "ScreenPrint" + Guid.NewGuid().ToString("N"));
+			try
+			{
+				Rectangle client = F.Run(() => form.RectangleToScreen(form.ClientRectangle));
+				string[] before = PrintedPages();
+				F.Run(() => new PrintScreen().Execute());
+				// the page's picture is the screen, pixel for pixel
+				Assert.NotNull(ReadPrintedPage(before, "pdfimages", "-png \"{0}\" \"" + prefix + "\""));
+				using (var screen = new Bitmap(prefix + "-000.png"))
+					Assert.Equal(Color.Red.ToArgb(), screen.GetPixel(client.X + client.Width / 2, client.Y + client.Height / 2).ToArgb());
+			}
+			finally
+			{
+				F.Run(() => form.Close());
+				foreach (string file in Directory.GetFiles(Path.GetDirectoryName(prefix), Path.GetFileName(prefix) + "*"))
+					File.Delete(file);
+			}
+		}
+
+		private class CountingText : Text
+		{
+			public int Renders;
+
+			public override void RenderOnPage(Graphics graphics, Rectangle bounds)
+			{
+				Renders++;
+				base.RenderOnPage(graphics, bounds);
+			}
+		}
+
+		[Fact]
+		public void ElementPaintsOnlyOnAForm()
+		{
+			// Mono paints the elements of a printer form that no form shows, while they print on
+			// another thread
+			int[] renders = F.Run(() =>
+			{
+				using (var host = new Form())
+				{
+					var form = new PrinterForm();
+					var text = new CountingText();
+					form.Controls.Add(text);
+					text.Refresh();
+					int alone = text.Renders;
+					host.Controls.Add(form);
+					host.Show();
+					text.Refresh();
+					return new[] { alone, text.Renders };
+				}
+			});
+			Assert.Equal(0, renders[0]);
+			Assert.NotEqual(0, renders[1]);
+		}
+
+		[Fact]
+		public void TableOnPrinterFormTakesItsWidthAndTheRestOfItsHeight()
+		{
+			// faults while the table is made and sized come out of its window messages
+			var errors = new List<Exception>();
+			ThreadExceptionEventHandler onError = (s, e) => errors.Add(e.Exception);
+			F.Run(() => Application.ThreadException += onError);
+			try
+			{
+				Rectangle bounds = F.Run(() =>
+				{
+					using (var form = new PrinterForm { Size = new Size(600, 900) })
+					{
+						var table = new Table();
+						form.Controls.Add(table);
+						table.SetBounds(10, 130, 200, 100);
+						return table.Bounds;
+					}
+				});
+				Assert.Equal(new Rectangle(0, 130, 600, 770), bounds);
+				Assert.Empty(errors);
+			}
+			finally
+			{
+				F.Run(() => Application.ThreadException -= onError);
+			}
+		}
+	}
+}
