@@ -391,6 +391,23 @@ namespace MelveLor.Tests
 			}
 		}
 
+		[Fact]
+		public void LabelAsHighAsItsFontShowsItsText()
+		{
+			Font font = SystemFonts.DefaultFont;
+			using (var bitmap = new Bitmap(100, font.Height))
+			using (Graphics g = Graphics.FromImage(bitmap))
+			{
+				g.Clear(Color.White);
+				CtrlPaint.DrawText(g, "User name", font, Color.Black, new Rectangle(0, 0, 100, font.Height), HorizontalAlignment.Left);
+				bool drawn = false;
+				for (int x = 0; x < 100 && !drawn; x++)
+					for (int y = 0; y < font.Height && !drawn; y++)
+						drawn = bitmap.GetPixel(x, y).R < 128;
+				Assert.True(drawn);
+			}
+		}
+
 		// ---- ButtonBase: the focus on a click ----
 
 		[Fact]

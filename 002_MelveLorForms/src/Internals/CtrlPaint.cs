@@ -462,8 +462,10 @@ public class CtrlPaint
       // instead of clipping it. NoClip here and below: on Mono's printer page the text lands off
       // its rectangle, whose clip would hide it.
       sf.FormatFlags = StringFormatFlags.LineLimit | StringFormatFlags.NoClip;
-      if (singleLine)
-        sf.FormatFlags |= StringFormatFlags.NoWrap;
+      // A rectangle lower than two lines holds one line, which LineLimit must not hide: Mono's
+      // lines are higher than the font's height, Windows' are not.
+      if (singleLine || rcOut.Height < 2 * font.Height)
+        sf.FormatFlags = StringFormatFlags.NoWrap | StringFormatFlags.NoClip;
       sf.Trimming = StringTrimming.EllipsisWord;
       SolidBrush br = new SolidBrush(color);
       g.DrawString(s, font, br, rcOut, sf);
