@@ -9,8 +9,11 @@
  *   of the user32 stand-in (libuser32.so beside this library), which hands them to Mono's WinForms.
  * - InstallKeyListener watches the key presses and releases of the X display the program runs on
  *   (XInput2 raw key events, Debian's libxi-dev and libx11-dev) on a thread of its own and posts each
- *   to that window as WM_APP + 2 (WParam 1 pressed, 0 released; LParam the virtual key code with
- *   the modifier bits 0x100 Shift, 0x200 Ctrl, 0x400 Alt); DeinstallKeyListener stops it.
+ *   to that window, through the X server as Mono's own posted messages go, as WM_APP + 2 (WParam 1 pressed, 0 released; LParam the virtual key code with
+ *   the modifier bits 0x100 Shift, 0x200 Ctrl, 0x400 Alt); DeinstallKeyListener stops it. The key
+ *   service's buttons act for the active form, which Mono reads from the root's _NET_ACTIVE_WINDOW:
+ *   as a window manager does, the listener sets it to the window that Mono asks to activate, so
+ *   that a display without a window manager has an active form too.
  * - The window-key and shutdown calls act on the operating system of a panel: here they change
  *   nothing.
  * Strings cross as UTF-16; a BSTR is a 4-byte length, the characters and a terminating zero,
@@ -28,16 +31,12 @@
 #include <string.h>
 #include <unistd.h>
 #include <X11/XKBlib.h>
+#include <X11/Xatom.h>
 #include <X11/Xlib.h>
 #include <X11/extensions/XInput2.h>
 #include <X11/keysym.h>
 
 #define WM_KEYPRESS (0x8000 + 2)	/* WM_APP + 2 */
-
-/* The calls of Mono's embedding API that let the listener thread call into the program. */
-extern void *mono_domain_get(void);
-extern void *mono_thread_attach(void *domain);
-extern void mono_thread_detach(void *thread);
 
 typedef uint16_t WCHAR;
 
@@ -140,8 +139,8 @@ int PostNotification(uint32_t msg, uintptr_t wParam, intptr_t lParam)
 }
 
 static Display *s_keyDisplay;
-static void *s_keyDomain;	/* the program's, where the listener posts */
 static int s_xiOpcode, s_keyStop[2];
+static Atom s_activeWindow, s_postAtom;
 static pthread_t s_keyThread;
 
 /* The virtual key code of a key by its unshifted symbol; 0 for a key without one. */
@@ -165,6 +164,25 @@ static int VirtualKey(KeySym sym)
 	return 0;
 }
 
+/* Posts the key to the notification window as Mono posts a message: as a client message of the
+ * atom _SWF_PostMessageAtom (window, message, WParam, LParam), here through the X server, so that
+ * this thread never calls into Mono. */
+static void PostKey(int down, int code)
+{
+	XEvent event = { 0 };
+	if (s_notificationWindow == NULL) return;
+	event.xclient.type = ClientMessage;
+	event.xclient.window = (Window)s_notificationWindow;
+	event.xclient.message_type = s_postAtom;
+	event.xclient.format = 32;
+	event.xclient.data.l[0] = (long)s_notificationWindow;
+	event.xclient.data.l[1] = WM_KEYPRESS;
+	event.xclient.data.l[2] = down;
+	event.xclient.data.l[3] = code;
+	XSendEvent(s_keyDisplay, (Window)s_notificationWindow, False, NoEventMask, &event);
+	XFlush(s_keyDisplay);
+}
+
 /* Posts each key press and release until DeinstallKeyListener writes to the stop pipe. A press
  * carries the modifier bits of the Shift, Ctrl and Alt keys held down; its release carries the code
  * of the press, whichever key is let go first. */
@@ -179,6 +197,13 @@ static void *ListenKeys(void *unused)
 		{
 			XEvent event;
 			XNextEvent(s_keyDisplay, &event);
+			if (event.type == ClientMessage && event.xclient.message_type == s_activeWindow)
+			{
+				XChangeProperty(s_keyDisplay, DefaultRootWindow(s_keyDisplay), s_activeWindow, XA_WINDOW, 32,
+					PropModeReplace, (unsigned char *)&event.xclient.window, 1);
+				XFlush(s_keyDisplay);
+				continue;
+			}
 			if (event.xcookie.type != GenericEvent || event.xcookie.extension != s_xiOpcode
 				|| !XGetEventData(s_keyDisplay, &event.xcookie))
 				continue;
@@ -191,17 +216,15 @@ static void *ListenKeys(void *unused)
 			if (!down && pressed[key] != 0) code = pressed[key];
 			pressed[key] = down ? code : 0;
 			if (vk == 0) continue;
-			/* known to Mono only while it posts, so that Mono's collector never waits on it idle */
-			void *thread = mono_thread_attach(s_keyDomain);
-			PostNotification(WM_KEYPRESS, (uintptr_t)down, code);
-			mono_thread_detach(thread);
+			PostKey(down, code);
 		}
 		if (poll(fds, 2, -1) < 0 && errno != EINTR) break;
 	}
 	return NULL;
 }
 
-/* Opens its own connection to the display of DISPLAY and selects the raw key events of its root. */
+/* Opens its own connection to the display of DISPLAY and selects the raw key events of its root
+ * and the requests to activate a window. */
 void InstallKeyListener(void)
 {
 	int event, error, major = 2, minor = 2;
@@ -218,8 +241,11 @@ void InstallKeyListener(void)
 	XISetMask(mask, XI_RawKeyPress);
 	XISetMask(mask, XI_RawKeyRelease);
 	XISelectEvents(s_keyDisplay, DefaultRootWindow(s_keyDisplay), &events, 1);
+	/* Mono's requests to activate a window come to the root as client messages */
+	s_activeWindow = XInternAtom(s_keyDisplay, "_NET_ACTIVE_WINDOW", False);
+	XSelectInput(s_keyDisplay, DefaultRootWindow(s_keyDisplay), SubstructureNotifyMask);
 	XFlush(s_keyDisplay);
-	s_keyDomain = mono_domain_get();
+	s_postAtom = XInternAtom(s_keyDisplay, "_SWF_PostMessageAtom", False);
 	pthread_create(&s_keyThread, NULL, ListenKeys, NULL);
 }
 
