@@ -9,8 +9,9 @@
  *   of the user32 stand-in (libuser32.so beside this library), which hands them to Mono's WinForms.
  * - InstallKeyListener watches the key presses and releases of the X display the program runs on
  *   (XInput2 raw key events, Debian's libxi-dev and libx11-dev) on a thread of its own and posts each
- *   to that window, through the X server as Mono's own posted messages go, as WM_APP + 2 (WParam 1 pressed, 0 released; LParam the virtual key code with
- *   the modifier bits 0x100 Shift, 0x200 Ctrl, 0x400 Alt); DeinstallKeyListener stops it. The key
+ *   to that window, through the X server as Mono's own posted messages go, as WM_APP + 2 (WParam 1
+ *   pressed, 0 released; LParam the virtual key code with the modifier bits 0x100 Shift, 0x200
+ *   Ctrl, 0x400 Alt); DeinstallKeyListener stops it. The key
  *   service's buttons act for the active form, which Mono reads from the root's _NET_ACTIVE_WINDOW:
  *   as a window manager does, the listener sets it to the window that Mono asks to activate, so
  *   that a display without a window manager has an active form too.
