@@ -172,8 +172,8 @@ static int ValidChannel(int channel)
 
 static Item *FindItem(int channel, int group, int serverHandle)
 {
-	if (serverHandle < 0 || serverHandle >= s_itemCount) return NULL;
-	Item *item = &s_items[serverHandle];
+	if (serverHandle < 1 || serverHandle > s_itemCount) return NULL;
+	Item *item = &s_items[serverHandle - 1];
 	return item->value != NULL && item->channel == channel && item->group == group ? item : NULL;
 }
 
@@ -302,7 +302,8 @@ int AddItemsToGroup(void)
 		s_adding[i].value = GetValue(s_addChannel, itemID, s_adding[i].vt);
 		s_items = realloc(s_items, (size_t)(s_itemCount + 1) * sizeof(Item));
 		s_items[s_itemCount] = s_adding[i];
-		s_adding[i].clientHandle = s_itemCount++;	/* the server handle, for GetAddItemResult */
+		/* the server handle, for GetAddItemResult: from 1, as the runtime takes 0 for no item */
+		s_adding[i].clientHandle = ++s_itemCount;
 		added++;
 	}
 	PostNewData(first, NULL);
