@@ -149,17 +149,20 @@ namespace MelveLor.Tests
 			F.Run(() => Application.ThreadException += onError);
 			try
 			{
-				Rectangle bounds = F.Run(() =>
+				Rectangle[] bounds = F.Run(() =>
 				{
-					using (var form = new PrinterForm { Size = new Size(600, 900) })
+					using (var form = new PrinterForm())
 					{
 						var table = new Table();
 						form.Controls.Add(table);
 						table.SetBounds(10, 130, 200, 100);
-						return table.Bounds;
+						return new[] { table.Bounds, new Rectangle(0, 130, form.Width, form.Height - 130), table.PageBounds, form.PageSettings.GetBounds() };
 					}
 				});
-				Assert.Equal(new Rectangle(0, 130, 600, 770), bounds);
+				Assert.Equal(bounds[1], bounds[0]);
+				// a new form is its page's printable area, so the table spans the page's width (to
+				// the pixel's rounding)
+				Assert.InRange(bounds[2].Width, bounds[3].Width - 2, bounds[3].Width);
 				Assert.Empty(errors);
 			}
 			finally

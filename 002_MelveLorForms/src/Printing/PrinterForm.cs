@@ -29,7 +29,8 @@ namespace MelveLor.Forms.Printing
                 graphics.Dispose();
             }
 
-            // The form is resized whenever the page settings change.
+            // The form takes the size of its page now and whenever the page settings change.
+            SetSize();
             _pageSettings.PropertyChanged += OnPageSettings_PropertyChanged;
         }
         #endregion
