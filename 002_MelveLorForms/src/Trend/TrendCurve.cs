@@ -81,7 +81,6 @@ namespace MelveLor.Forms.Trend
 		/// Archive object through which the samples are read; created at run time only.
 		/// </summary>
 		private Archive _archive;
-		private bool _attached;
 		private bool _timeChanged;
 		private bool _onlineChanged;
 
@@ -659,12 +658,11 @@ namespace MelveLor.Forms.Trend
 				return;
 
 			bool requestData = false;
-			if (!_attached || _archiveNameChanged || _trendNameChanged)
+			if (_archive == null || _archiveNameChanged || _trendNameChanged)
 			{
 				DetachArchive();
 				_archiveNameChanged = false;
 				_trendNameChanged = false;
-				_attached = true;
 				_archive = new Archive(_archiveName);
 				_archive.NewTrendData += new NewTrendDataHandler(_archive_NewTrendData);
 				_archive.RequestedTrendData += new RequestedTrendDataHandler(_archive_RequestedTrendData);
@@ -699,7 +697,6 @@ namespace MelveLor.Forms.Trend
 			_archive.TrendOnline(_trendName, false);
 			_archive.Dispose();
 			_archive = null;
-			_attached = false;
 		}
 
 		/// <summary>
