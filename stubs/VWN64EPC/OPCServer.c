@@ -55,7 +55,7 @@ int PostNotification(uint32_t msg, uintptr_t wParam, intptr_t lParam);
 
 static int s_channels[256];
 static int s_channelCount;
-static int s_groups[1024][2];	/* channel, active */
+static int s_groups[1024];	/* the channel of each group */
 static int s_groupCount;
 static Value **s_values;
 static int s_valueCount;
@@ -170,6 +170,11 @@ static int ValidChannel(int channel)
 	return channel >= 0 && channel < s_channelCount && s_channels[channel];
 }
 
+static int ValidGroup(int channel, int group)
+{
+	return group >= 0 && group < s_groupCount && s_groups[group] == channel;
+}
+
 static Item *FindItem(int channel, int group, int serverHandle)
 {
 	if (serverHandle < 1 || serverHandle > s_itemCount) return NULL;
@@ -217,16 +222,14 @@ int CreateGroup(int channel, const WCHAR *name, int asyncRead, int asyncWrite, d
 {
 	(void)name; (void)asyncRead; (void)asyncWrite; (void)percentDeadband; (void)timeBias; (void)updateRate;
 	if (!ValidChannel(channel) || s_groupCount == (int)(sizeof(s_groups) / sizeof(s_groups[0]))) return -1;
-	s_groups[s_groupCount][0] = channel;
-	s_groups[s_groupCount][1] = 1;
+	s_groups[s_groupCount] = channel;
 	return s_groupCount++;
 }
 
 int SetGroupActive(int channel, int group, int active)
 {
-	if (group < 0 || group >= s_groupCount || s_groups[group][0] != channel) return 0;
-	s_groups[group][1] = active;
-	return 1;
+	(void)active;
+	return ValidGroup(channel, group);
 }
 
 void RemoveGroup(int channel, int group)
@@ -288,8 +291,7 @@ static Value *GetValue(int channel, WCHAR *itemID, int vt)
 int AddItemsToGroup(void)
 {
 	int added = 0, first = s_itemCount;
-	int groupOK = ValidChannel(s_addChannel) && s_addGroup >= 0 && s_addGroup < s_groupCount
-		&& s_groups[s_addGroup][0] == s_addChannel;
+	int groupOK = ValidChannel(s_addChannel) && ValidGroup(s_addChannel, s_addGroup);
 	for (int i = 0; i < s_addCount; i++)
 	{
 		WCHAR *itemID = (WCHAR *)s_adding[i].value;
