@@ -148,8 +148,9 @@ namespace Next_Generation_Driver
 				case CommandType.Single:
 					Handle handle = GetHandle(((IItemHandle)data).Item);
 					if (handle == null) return false;
-					if (bActive && !handle.Active && !m_inactiveGroups.Contains(handle.Group)) m_results.Add(new Change(handle));
+					bool bWasActive = handle.Active;
 					handle.Active = bActive;
+					if (!bWasActive && IsActive(handle)) m_results.Add(new Change(handle));
 					return true;
 				default:
 					return false;
