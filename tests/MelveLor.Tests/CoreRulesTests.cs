@@ -15,9 +15,9 @@ namespace MelveLor.Tests
 {
 	/// <summary>
 	/// The rule tests touch the runtime's singletons (data access groups, logbook settings, the
-	/// project's configuration, the demo notice): they run on their own, after the parallel tests.
+	/// project's configuration, the demo notice); no test runs beside them (RuntimeFixture).
 	/// </summary>
-	[CollectionDefinition(Name, DisableParallelization = true)]
+	[CollectionDefinition(Name)]
 	public class RulesCollection : ICollectionFixture<RulesCollection.LoggedErrorsGuard>
 	{
 		public const string Name = "Rules on the runtime's singletons";
