@@ -36,43 +36,38 @@ namespace MelveLor.Forms.Internals
 
         internal static DialogResult Show(ConfigDialogs config, string text)
         {
-            return ShowMessageBox(config, TextTypes.Non, text, "", MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
-        }
-
-        internal static DialogResult Show(ConfigDialogs config, string text, string caption)
-        {
-            return ShowMessageBox(config, TextTypes.Non, text, caption, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+            return ShowMessageBox(config, TextTypes.Non, text, "", MessageBoxButtons.OK, MessageBoxIcon.None);
         }
 
         internal static DialogResult Show(ConfigDialogs config, string text, string caption, MessageBoxButtons buttons)
         {
-            return ShowMessageBox(config, TextTypes.Non, text, caption, buttons, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+            return ShowMessageBox(config, TextTypes.Non, text, caption, buttons, MessageBoxIcon.None);
         }
 
         internal static DialogResult Show(ConfigDialogs config, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
         {
-            return ShowMessageBox(config, TextTypes.Non, text, caption, buttons, icon, MessageBoxDefaultButton.Button1);
+            return ShowMessageBox(config, TextTypes.Non, text, caption, buttons, icon);
         }
 
         internal static DialogResult Show(ConfigDialogs config, TextTypes textType, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
         {
-            return ShowMessageBox(config, textType, text, caption, buttons, icon, MessageBoxDefaultButton.Button1);
+            return ShowMessageBox(config, textType, text, caption, buttons, icon);
         }
 
         #endregion
 
         #region Handling
 
-        private static DialogResult ShowMessageBox(ConfigDialogs config, TextTypes textType, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton)
+        private static DialogResult ShowMessageBox(ConfigDialogs config, TextTypes textType, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
         {
             // Touch screens get the fixed touch layouts, which need no dialog settings.
             if (DialogScreenHelper.Landscape)
             {
-                return FMessageBoxTouch320x240.Show(textType, text, caption, buttons, icon, defaultButton);
+                return FMessageBoxTouch320x240.Show(textType, text, caption, buttons, icon);
             }
             if (DialogScreenHelper.Portait)
             {
-                return FMessageBoxTouch240x320.Show(textType, text, caption, buttons, icon, defaultButton);
+                return FMessageBoxTouch240x320.Show(textType, text, caption, buttons, icon);
             }
 
             FMessageBox dlg = new FMessageBox();
@@ -82,7 +77,7 @@ namespace MelveLor.Forms.Internals
             dlg.lblCaption.LocalizedText.Text = caption;
             dlg.Text = dlg.lblCaption.Text;
             dlg.SetIcon(icon);
-            dlg.SetButtons(buttons, defaultButton);
+            dlg.SetButtons(buttons);
             dlg.SetSizeAndPosition(config);
 
             DialogResult result = dlg.ShowDialog();
@@ -186,7 +181,7 @@ namespace MelveLor.Forms.Internals
             this.picMessageIcon.Visible = mIcon != null;
         }
 
-        private void SetButtons(MessageBoxButtons buttons, MessageBoxDefaultButton defaultButton)
+        private void SetButtons(MessageBoxButtons buttons)
         {
             switch (buttons)
             {
@@ -227,17 +222,9 @@ namespace MelveLor.Forms.Internals
             cmd2.Visible = cmd2.LocalizedText.Text.Length > 0;
             cmd3.Visible = cmd3.LocalizedText.Text.Length > 0;
 
-            CommandButton def = cmd1;
-            if (defaultButton == MessageBoxDefaultButton.Button2 && cmd2.LocalizedText.Text.Length > 0)
-            {
-                def = cmd2;
-            }
-            else if (defaultButton == MessageBoxDefaultButton.Button3 && cmd3.LocalizedText.Text.Length > 0)
-            {
-                def = cmd3;
-            }
-            this.AcceptButton = def;
-            this.ActiveControl = def;
+            // The first button is the default.
+            this.AcceptButton = cmd1;
+            this.ActiveControl = cmd1;
         }
 
         private static void SetButton(CommandButton cmd, string text, DialogResult result)
