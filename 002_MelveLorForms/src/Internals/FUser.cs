@@ -119,11 +119,11 @@ namespace MelveLor.Forms.Internals
       // 
       // inputs
       // 
-      InitializeInput(this.vinName, "lblName", "__UNLINKED_BSTR", true, config);
-      InitializeInput(this.vinFullName, "lblFullName", "__UNLINKED_BSTR", options.InputFullName, config);
-      InitializeInput(this.vinPassword, "lblPassword", "__UNLINKED_BSTR", true, config);
+      InitializeInput(this.vinName, "lblName", true, config);
+      InitializeInput(this.vinFullName, "lblFullName", options.InputFullName, config);
+      InitializeInput(this.vinPassword, "lblPassword", true, config);
       this.vinPassword.PasswordChar = '•';
-      InitializeInput(this.vinRepeatPassword, "lblRepeatPassword", "__UNLINKED_BSTR", true, config);
+      InitializeInput(this.vinRepeatPassword, "lblRepeatPassword", true, config);
       this.vinRepeatPassword.PasswordChar = '•';
       InitializeLabel(this.lblUserGroup, "lblUserGroup", true, config);
       this.cboUserGroups.Visible = true;
@@ -131,11 +131,11 @@ namespace MelveLor.Forms.Internals
       InitializeLabel(this.lblState, "lblState", options.InputState, config);
       this.cboState.Visible = options.InputState;
       DialogsHelper.ResizeControl(this.cboState, config);
-      InitializeInput(this.vinCode, "lblCode", "__UNLINKED_BSTR", options.InputCode, config);
+      InitializeInput(this.vinCode, "lblCode", options.InputCode, config);
       this.vinCode.PasswordChar = '•';
       this.dtiDeactivationTime.Visible = options.InputDeactivation();
       DialogsHelper.ResizeControl(this.dtiDeactivationTime, config);
-      InitializeInput(this.vinComment, "lblComment", "__UNLINKED_BSTR", options.InputComment, config);
+      InitializeInput(this.vinComment, "lblComment", options.InputComment, config);
 
       // 
       // Place everything: one column of inputs, hidden ones take no room
@@ -206,7 +206,7 @@ namespace MelveLor.Forms.Internals
       }
     }
 
-    private static void InitializeInput(VarIn input, string labelText, string itemName, bool visible, ConfigDialogs config)
+    private static void InitializeInput(VarIn input, string labelText, bool visible, ConfigDialogs config)
     {
       input.Border.Style = BorderStyle.None;
       input.FocusNext = true;
@@ -219,7 +219,7 @@ namespace MelveLor.Forms.Internals
       input.RestoreOnLostFocus = false;
       input.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
       input.Visible = visible;
-      input.VWItem.Name = itemName;
+      input.VWItem.Name = "__UNLINKED_BSTR";
       DialogsHelper.ResizeControl(input, config);
     }
 
