@@ -8,7 +8,7 @@ namespace MelveLor.Tests
 {
 	/// <summary>
 	/// The project form "Main" (Main.sfc, registered in Test.Gui.config): a VarOut and a VarIn on
-	/// PLC.Counter; and a command as buttons and event agents run it.
+	/// PLC.Counter; and commands as buttons and event agents run them.
 	/// </summary>
 	[Collection("Runtime")]
 	public class FormsJobTests
@@ -48,6 +48,35 @@ namespace MelveLor.Tests
 			// "@" names the item whose value is copied
 			F.Run(() => { new SetVariable("PLC.Setpoint", "9").Execute(); new SetVariable("PLC.Counter", "@PLC.Setpoint").Execute(); });
 			Assert.Equal((short)9, F.Run(() => AppService.VWGet("PLC.Counter", true)));
+		}
+
+		[Fact]
+		public void ShowMessageboxFindsItsTextIDAsTheControlsDo()
+		{
+			// the box is modal and shown on this thread, whose timer reads its caption and closes it;
+			// the runtime's dialog closer leaves the forms of other threads alone
+			string caption = null;
+			var timer = new System.Windows.Forms.Timer { Interval = 50 };
+			timer.Tick += (s, e) =>
+			{
+				foreach (Form form in Application.OpenForms)
+					if (form.Modal && !form.InvokeRequired)
+					{
+						caption = form.Text;
+						form.Close();
+						break;
+					}
+			};
+			timer.Start();
+			try
+			{
+				new ShowMessagebox("@Main.Speed", "@Main.Speed").Execute();
+			}
+			finally
+			{
+				timer.Dispose();
+			}
+			Assert.Equal("Speed", caption);
 		}
 	}
 }

@@ -89,12 +89,12 @@ namespace MelveLor.Forms.Commands
 
             // Localize message and caption text if they start with '@'
             if (s.StartsWith("@"))
-                s = Localization.GetText(TextTypes.Category, s);
+                s = Localization.GetText(s);
 
             // Caption and message are checked separately, so one can be a text ID while the other
             // is literal. For example, "@Err1" is looked up, but "Warning" is shown as written.
             if (sCaption.StartsWith("@"))
-                sCaption = Localization.GetText(TextTypes.Category, sCaption);
+                sCaption = Localization.GetText(sCaption);
 
             // Using the active form as the owner keeps the box in front of the current screen. If
             // no form is active, ActiveForm is null and the box has no owner.

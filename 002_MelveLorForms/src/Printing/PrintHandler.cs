@@ -230,7 +230,8 @@ namespace MelveLor.Forms.Printing
 
 		/// <summary>
 		/// Uses neither the async operation nor IsPrinting, so it can run alongside a form print.
-		/// The dialog shown here is hidden only by OnPrintCompleted.
+		/// The dialog shown here is hidden when the screen print ends, by PrintingSucceeded or
+		/// PrintingFailed of the PrintScreen command.
 		/// </summary>
 		public void PrintScreenshot()
 		{
@@ -249,11 +250,13 @@ namespace MelveLor.Forms.Printing
 
 		void print_PrintingSucceeded(object sender, EventArgs e)
 		{
+			_printingDialog.Hide();
 			OnPrintingSucceeded();
 		}
 
 		void print_PrintingFailed(object sender, EventArgs e)
 		{
+			_printingDialog.Hide();
 			OnPrintingFailed();
 		}
 

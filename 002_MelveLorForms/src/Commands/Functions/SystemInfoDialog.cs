@@ -1,4 +1,7 @@
+using System;
 using System.Windows.Forms;
+
+using MelveLor.Internals.LanguageSwitching;
 
 namespace MelveLor.Forms.Commands.Functions
 {
@@ -7,13 +10,21 @@ namespace MelveLor.Forms.Commands.Functions
         private System.ComponentModel.IContainer components;
         private Button button1;
         /// <summary>
-        /// The dialog does not fill this list itself, so it shows whatever other code adds to it.
+        /// Filled when the dialog is created: the project's name and path, then the memory figures
+        /// as the memory report of the log file gives them, one part to a line.
         /// </summary>
         private System.Windows.Forms.ListBox listBox1;
 
         public SystemInfoDialog()
         {
             InitializeComponent();
+            listBox1.Items.Add(Internals.SystemInfo.ProjectName);
+            listBox1.Items.Add(Internals.SystemInfo.ProjectPath);
+            MemoryStatusInfo.UpdateInfo();
+            string memoryReport = string.Format(LSC.SysConti.GetSystemText("Project.MemoryReport"), MemoryStatusInfo.TotalPhysicalMem, MemoryStatusInfo.PercentMemLoad,
+                                                MemoryStatusInfo.TotalMemForCurrentProcess, MemoryStatusInfo.MemUsedByCurrentProcess,
+                                                MemoryStatusInfo.AvailableMemForCurrentProcess, MemoryStatusInfo.GCEstimatedAllocatedMemDontCollect);
+            listBox1.Items.AddRange(memoryReport.Split(new[] { "\r\n", ", " }, StringSplitOptions.None));
         }
 
         protected override void Dispose(bool disposing)
