@@ -1015,8 +1015,8 @@ namespace MelveLor.Forms
                                 spaceLbl = lblSpaceDate;
                             else
                             {
+                                lbldotMonthYear.newValue = cntr.ToString();
                                 spaceLbl = lbldotMonthYear;
-                                spaceLbl.OwnAutoSize(g, this.Font, 0);
                             }
                         break;
 

@@ -9,7 +9,10 @@ using Xunit;
 
 namespace MelveLor.Tests
 {
-	/// <summary>The archive "Process" samples PLC.Level every 200 ms; a trend curve reads the samples back.</summary>
+	/// <summary>
+	/// The archive "Process" samples PLC.Level every 200 ms, the archive "Band" (without a cache) PLC.Band
+	/// with a hysteresis of 5; a trend curve reads the samples back.
+	/// </summary>
 	[Collection("Runtime")]
 	public class TrendJobTests
 	{
@@ -47,6 +50,43 @@ namespace MelveLor.Tests
 					break;
 			}
 			Assert.Contains(samples, t => t.Value == 7.25 && t.Time >= dtFrom && t.Time <= DateTime.Now);
+			F.Run(archive.Dispose);
+		}
+
+		[Fact]
+		public void ArchiveWithoutCacheStoresNoChangeInsideTheHysteresisBand()
+		{
+			DateTime dtFrom = DateTime.Now.AddSeconds(-1);
+			var band = F.Run(() =>
+			{
+				var item = new AnalogItem { Name = "PLC.Band" };
+				item.Attach();
+				return item;
+			});
+			TrendSample[] samples = null;
+			var archive = F.Run(() =>
+			{
+				var a = new Archive("Band");
+				a.RequestedTrendData += (s, e) => { if (e.Trend == "Band") samples = e.Data; };
+				return a;
+			});
+			// writes the value, then asks as a trend curve does until it is stored or the time is up
+			bool Stored(double value, int seconds)
+			{
+				F.Run(() => { band.Value = value; });
+				for (DateTime end = DateTime.Now.AddSeconds(seconds); DateTime.Now < end; Thread.Sleep(200))
+				{
+					samples = null;
+					Assert.True(F.Run(() => archive.AsyncGetTrendData("Band", dtFrom, DateTime.Now.AddMinutes(1), "")));
+					Assert.True(F.WaitFor(() => samples != null));
+					if (samples.Any(t => t.Value == value))
+						return true;
+				}
+				return false;
+			}
+			Assert.True(Stored(10, 5));
+			Assert.False(Stored(14, 2));
+			Assert.True(Stored(30, 5));
 			F.Run(archive.Dispose);
 		}
 

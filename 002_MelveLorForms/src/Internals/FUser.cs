@@ -297,11 +297,11 @@ namespace MelveLor.Forms.Internals
         // The password is changed with the password dialog, not here.
         dialog.vinPassword.Visible = false;
         dialog.vinRepeatPassword.Visible = false;
-        foreach (ListItem item in dialog.cboUserGroups.Items)
+        for (int i = 0; i < dialog.cboUserGroups.Items.Count; i++)
         {
-          if ((string)item.Tag == dialog.mUser.GroupName)
+          if ((string)dialog.cboUserGroups.Items[i].Tag == dialog.mUser.GroupName)
           {
-            item.Selected = true;
+            dialog.cboUserGroups.SelectedIndex = i;
             break;
           }
         }

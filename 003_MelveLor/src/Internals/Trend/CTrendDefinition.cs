@@ -726,12 +726,12 @@ namespace MelveLor.Internals.Trend
       }
       else
       {
-        // Hysteresis compares against the last cached sample, not the last raw value. It is
-        // skipped while the cache is empty and on the first cycle after Connect, so the first
-        // value always passes unchanged.
-        if (m_DataCache.Count > 0 && (m_CurrentData.State & SampleStates.StartedRecording) == 0 && (m_Config & TrendConfig.WithHysteresis) != 0)
+        // Hysteresis compares against the last recorded sample, not the last raw value; a cache
+        // flush keeps it. It is skipped while there is no last sample and on the first cycle after
+        // Connect, so the first value always passes unchanged.
+        if (m_LastSample != null && (m_CurrentData.State & SampleStates.StartedRecording) == 0 && (m_Config & TrendConfig.WithHysteresis) != 0)
         {
-          double dftOldValue = m_DataCache[m_DataCache.Count - 1].dblValue;
+          double dftOldValue = m_LastSample.dblValue;
           double dftThreshold;
 
           switch (m_HysMode)
