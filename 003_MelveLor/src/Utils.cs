@@ -51,6 +51,11 @@ namespace MelveLor
 
 		static internal void MemoryReport()
 		{
+			Log(MemoryReportText());
+		}
+
+		static internal string MemoryReportText()
+		{
 			string rep = Internals.LanguageSwitching.LSC.SysConti.GetSystemText("Project.MemoryReport");
 
 			MemoryStatusInfo.UpdateInfo();
@@ -59,7 +64,7 @@ namespace MelveLor
 										  MemoryStatusInfo.TotalMemForCurrentProcess, MemoryStatusInfo.MemUsedByCurrentProcess,
 										  MemoryStatusInfo.AvailableMemForCurrentProcess, MemoryStatusInfo.GCEstimatedAllocatedMemDontCollect);
 
-			Log(rep);
+			return rep;
 		}
 
 		static internal string MemString

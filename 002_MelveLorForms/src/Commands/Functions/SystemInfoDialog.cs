@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using MelveLor.Internals.LanguageSwitching;
-
 namespace MelveLor.Forms.Commands.Functions
 {
     public class SystemInfoDialog : Form
@@ -20,11 +18,7 @@ namespace MelveLor.Forms.Commands.Functions
             InitializeComponent();
             listBox1.Items.Add(Internals.SystemInfo.ProjectName);
             listBox1.Items.Add(Internals.SystemInfo.ProjectPath);
-            MemoryStatusInfo.UpdateInfo();
-            string memoryReport = string.Format(LSC.SysConti.GetSystemText("Project.MemoryReport"), MemoryStatusInfo.TotalPhysicalMem, MemoryStatusInfo.PercentMemLoad,
-                                                MemoryStatusInfo.TotalMemForCurrentProcess, MemoryStatusInfo.MemUsedByCurrentProcess,
-                                                MemoryStatusInfo.AvailableMemForCurrentProcess, MemoryStatusInfo.GCEstimatedAllocatedMemDontCollect);
-            listBox1.Items.AddRange(memoryReport.Split(new[] { "\r\n", ", " }, StringSplitOptions.None));
+            listBox1.Items.AddRange(SysLogFile.MemoryReportText().Split(new[] { "\r\n", ", " }, StringSplitOptions.None));
         }
 
         protected override void Dispose(bool disposing)
