@@ -33,22 +33,8 @@ namespace MelveLor.Tests
 				level.Attach();
 				level.Value = 7.25;
 			});
-			TrendSample[] samples = null;
-			var archive = F.Run(() =>
-			{
-				var a = new Archive("Process");
-				a.RequestedTrendData += (s, e) => { if (e.Trend == "Level") samples = e.Data; };
-				return a;
-			});
-			// asks as a trend curve does, until the new value has been sampled
-			for (DateTime end = DateTime.Now.AddSeconds(5); DateTime.Now < end; Thread.Sleep(200))
-			{
-				samples = null;
-				Assert.True(F.Run(() => archive.AsyncGetTrendData("Level", dtFrom, DateTime.Now.AddMinutes(1), "")));
-				Assert.True(F.WaitFor(() => samples != null));
-				if (samples.Any(t => t.Value == 7.25))
-					break;
-			}
+			var archive = F.Run(() => new Archive("Process"));
+			TrendSample[] samples = AskUntilSampled(archive, "Level", dtFrom, 7.25, 5);
 			Assert.Contains(samples, t => t.Value == 7.25 && t.Time >= dtFrom && t.Time <= DateTime.Now);
 			F.Run(archive.Dispose);
 		}
@@ -63,31 +49,36 @@ namespace MelveLor.Tests
 				item.Attach();
 				return item;
 			});
-			TrendSample[] samples = null;
-			var archive = F.Run(() =>
-			{
-				var a = new Archive("Band");
-				a.RequestedTrendData += (s, e) => { if (e.Trend == "Band") samples = e.Data; };
-				return a;
-			});
-			// writes the value, then asks as a trend curve does until it is stored or the time is up
+			var archive = F.Run(() => new Archive("Band"));
+			// writes the value, then asks until it is stored or the time is up
 			bool Stored(double value, int seconds)
 			{
 				F.Run(() => { band.Value = value; });
-				for (DateTime end = DateTime.Now.AddSeconds(seconds); DateTime.Now < end; Thread.Sleep(200))
-				{
-					samples = null;
-					Assert.True(F.Run(() => archive.AsyncGetTrendData("Band", dtFrom, DateTime.Now.AddMinutes(1), "")));
-					Assert.True(F.WaitFor(() => samples != null));
-					if (samples.Any(t => t.Value == value))
-						return true;
-				}
-				return false;
+				return AskUntilSampled(archive, "Band", dtFrom, value, seconds).Any(t => t.Value == value);
 			}
 			Assert.True(Stored(10, 5));
 			Assert.False(Stored(14, 2));
 			Assert.True(Stored(30, 5));
 			F.Run(archive.Dispose);
+		}
+
+		// asks the archive for the trend's samples as a trend curve does, until one has the value or the
+		// time is up; gives the last answer
+		private TrendSample[] AskUntilSampled(Archive archive, string trend, DateTime dtFrom, double value, int seconds)
+		{
+			TrendSample[] samples = null;
+			RequestedTrendDataHandler handler = (s, e) => { if (e.Trend == trend) samples = e.Data; };
+			F.Run(() => { archive.RequestedTrendData += handler; });
+			for (DateTime end = DateTime.Now.AddSeconds(seconds); DateTime.Now < end; Thread.Sleep(200))
+			{
+				samples = null;
+				Assert.True(F.Run(() => archive.AsyncGetTrendData(trend, dtFrom, DateTime.Now.AddMinutes(1), "")));
+				Assert.True(F.WaitFor(() => samples != null));
+				if (samples.Any(t => t.Value == value))
+					break;
+			}
+			F.Run(() => { archive.RequestedTrendData -= handler; });
+			return samples;
 		}
 
 		[Fact]
