@@ -190,7 +190,7 @@ namespace MelveLor.Forms.Alarm
                      // A space separates header and value only when the header text is not empty.
                      // Every value is followed by a space, so the text ends with one trailing
                      // space.
-                     strText.AppendFormat(null, "{0}{1}{2}", (m_Header.Visible && column.HeaderText.Length > 0) ? " " : "",
+                     strText.AppendFormat(null, "{0}{1}{2}", (m_Header.Visible && !string.IsNullOrEmpty(column.HeaderText)) ? " " : "",
                      GetAlarmItemProperty(item, column.AlarmProperty, bDesign), " ");
                   }
                   CtrlPaint.DrawText(grfx, strText.ToString(), Font, CurrentForeColor, rect, TextAlign);
