@@ -1481,6 +1481,7 @@ namespace MelveLor.Forms.Alarm
 		private bool OnClearAlarm(object sender, MelveLor.Alarm.AlarmEventArgs e, bool withChangedEvent)
 		{
 			bool bChange = false;
+			bool bFound = false;
 			AlarmListItem ali = null;
 			for(int i=0;i<=alarmItemCollection.Count-1;i++)
 			{
@@ -1497,6 +1498,7 @@ namespace MelveLor.Forms.Alarm
 						if(withChangedEvent)
 							OnSelectedIndexChanged();
 					}
+					bFound = true;
 					this.alarmItemCollection.RemoveAt(i);
 					if(this.m_eSortMode == MelveLor.Alarm.AlarmSortModes.Priority)
 					{
@@ -1507,9 +1509,9 @@ namespace MelveLor.Forms.Alarm
 				}
 			}
 
-			// The scroll range and stored list height shrink by the height of the item that was
-			// last looked at, and the view is moved up by the same amount.
-			if(vScrollBar.Maximum > vScrollBar.Minimum)
+			// The scroll range and stored list height shrink by the height of the removed item,
+			// and the view is moved up by the same amount.
+			if(bFound && vScrollBar.Maximum > vScrollBar.Minimum)
 			{
 				vScrollBar.Maximum -= ali.Height;
 				m_nListHeight -= ali.Height;
