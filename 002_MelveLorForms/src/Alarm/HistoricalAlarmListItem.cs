@@ -42,10 +42,10 @@ namespace MelveLor.Forms.Alarm
                 cFore = ((HistoricalAlarmList)m_listView).ForeColorSelected;
                 cBack = ((HistoricalAlarmList)m_listView).BackColorSelected;
             }
-            else if (m_bStateColoring)
+            else if (m_bStateColoring && m_hAlarmItem != null)
             {
-                // State colouring dereferences the item before the null check further down, so a
-                // row without an item and with colouring on throws here.
+                // State colouring needs the item; a row without one falls back to the even and
+                // odd striping below.
                 cFore = m_hAlarmItem.StateInfo.ForeColor;
                 cBack = m_hAlarmItem.StateInfo.BackColor;
             }
