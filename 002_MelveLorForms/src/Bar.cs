@@ -75,6 +75,7 @@ namespace MelveLor.Forms {
 		private bool m_bChangeMono = true;
 
 		private bool m_bRecalculate = true;
+		private bool m_bLimitPending = false; // neuer Wert noch nicht auf Grenzen geprüft
 
 		private bool m_bLastVisibleState = true;
 		private ScaleDisplay m_internalScaleDisplay;
@@ -416,9 +417,12 @@ namespace MelveLor.Forms {
 				DrawLimits(g);
 				DrawNumericValue(g);
 				// The limit event is raised from painting, after m_dblLastValue was updated in
-				// OnChange. It fires per repaint, so repaints without a new value repeat the last
-				// result.
-				FireLimitEvent();
+				// OnChange. It is tested once per new value, so repaints without a new value do
+				// not repeat the last result.
+				if (m_bLimitPending) {
+					m_bLimitPending = false;
+					FireLimitEvent();
+				}
 			}
 			catch { }
 		}
@@ -954,6 +958,7 @@ namespace MelveLor.Forms {
 			// The previous value is stored before overwriting so that FireLimitEvent can detect a
 			// crossing in the next paint.
 			m_dblLastValue = m_dblValue;
+			m_bLimitPending = true;
 
 			// In design mode the bar is always shown full so that colours and limits are visible
 			// without live data.
@@ -1530,9 +1535,9 @@ namespace MelveLor.Forms {
 			// The multi-colour reference bar is drawn in two passes. The full range is painted as
 			// if the value were at maximum, then the parts outside the span between the reference
 			// and the value are painted over with DataBackColor. The real value is kept in
-			// dblNormalValue and written back at the end of this method. Any early return added
-			// between here and that restore would leave the bar showing the maximum.
+			// dblNormalValue and written back in the finally block, also when drawing fails.
 			m_dblValue = m_dblMaxValue;
+			try {
 			DrawNonRefBar(g);
 
 			BarLimit referencePoint = referencePosition, MaxPos = new BarLimit(), BaseBarPos = new BarLimit(), ActValuePos = new BarLimit();
@@ -1604,7 +1609,9 @@ namespace MelveLor.Forms {
 			g.FillRectangle(lastBrush, basePosition);
 
 			lastBrush.Dispose();
-			m_dblValue = dblNormalValue;
+			} finally {
+				m_dblValue = dblNormalValue;
+			}
 		}
 		private void DrawMonoRefBar(Graphics g) {
 			Color clrForeground = Limits[0].Color, clrForeground2 = m_clrRefLineColor;
