@@ -83,8 +83,14 @@ namespace MelveLor.Forms
 
 		/// <summary>
 		/// Insert, remove and set each report the affected index through CollectionChanged; Clear
-		/// raises none of these hooks here.
+		/// removes the colors one by one from the end, so each removal is reported.
 		/// </summary>
+		protected override void OnClear()
+		{
+			for (int i = this.List.Count - 1; i >= 0; i--)
+				this.List.RemoveAt(i);
+		}
+
 		protected override void OnInsertComplete(int index, object value)
 		{
 			if (this.CollectionChanged != null)
@@ -190,9 +196,10 @@ namespace MelveLor.Forms
 			{
 				// Splitting on ';' matches the "; " separator from ConvertTo; the leading space in
 				// each part is passed on to ColorConverter.
+				if (((string)value).Trim().Length == 0)
+					return new ColorCollection();
 				string[] ss = ((string)value).Split(';');
-				// An empty string still splits into one element, so it yields one converted entry,
-				// not an empty collection.
+				// Empty text is handled above and yields an empty collection.
 				Color[] colors = new Color[ss.Length];
 				ColorConverter convert = new ColorConverter();
 				for (int i = 0; i < ss.Length; i++)
