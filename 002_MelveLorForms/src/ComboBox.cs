@@ -243,7 +243,7 @@ namespace MelveLor.Forms
                 OnSelectedIndexChanged();
                 // Replays the Change event held back during loading. initEvent is null if no
                 // change arrived before initialisation ended.
-                if (Change != null)
+                if (Change != null && this.initEvent != null)
                     Change(this, this.initEvent);
             }
         }
