@@ -135,16 +135,17 @@ namespace MelveLor.Forms.Commands
                         valDecrement = iVal;
                         break;
                     }
-                // These types are worked as UInt32, so both the current value and the amount must
-                // fit into 0..4294967295. Otherwise Convert.ToUInt32 throws or TryParse fails.
+                // These types are worked as Int64, so both the current value and the amount must
+                // fit into the Int64 range. Otherwise Convert.ToInt64 throws or TryParse fails. A
+                // result below zero does not fit these types and is refused, not stored wrapped.
                 case DataTypes.VT_UI1:
                 case DataTypes.VT_UI2:
                 case DataTypes.VT_UI4:
                 case DataTypes.VT_UINT:
                     {
-                        UInt32 iVal = Convert.ToUInt32(Value);
-                        UInt32 incVal = 0;
-                        if(UInt32.TryParse(_newValue, NumberStyles.Any, ci, out incVal) == true)
+                        Int64 iVal = Convert.ToInt64(Value);
+                        Int64 incVal = 0;
+                        if(Int64.TryParse(_newValue, NumberStyles.Any, ci, out incVal) == true && iVal - incVal >= 0)
                             iVal -= incVal;
                         else
                         {
@@ -211,10 +212,18 @@ namespace MelveLor.Forms.Commands
 
             if (_focused == true)
             {
-                // This runs outside the try block, so a Value that is not a number in the current
-                // culture throws out of Execute. Note that the other modes parse it with the fixed
-                // culture.
-                double _newValueD = Convert.ToDouble(_newValue);
+                // This runs outside the try block. A fixed Value is parsed with the fixed culture,
+                // as in the other modes, and '@name' takes the amount from that variable.
+                object _focusValue = _newValue;
+                bool _focusOK = true;
+                if (_newValue.Length > 0 && _newValue[0] == '@')
+                    _focusOK = HelperClass.getValue(_newValue, out _focusValue, _avoidCache);
+                double _newValueD = 0;
+                if (_focusOK == false || _focusValue == null || double.TryParse(Convert.ToString(_focusValue, CultureInfo.InvariantCulture), NumberStyles.Any, new CultureInfo(1033), out _newValueD) == false)
+                {
+                    Tools.EventLog.Log(EventSource.Client, EventCategory.ClientLogic, _systemInfo + " value can not be converted");
+                    return;
+                }
 
                 // VarIn has priority. The slider is only used when no VarIn is selected.
                 if (VarIn.SelectedVarIn != null)
@@ -281,7 +290,7 @@ namespace MelveLor.Forms.Commands
                     // destination fails the Int32 parse and nothing is written.
                     valueOK = HelperClass.getValue(_newValue, out decrementValue, _avoidCache);
                     if(valueOK == true)
-                        valueOK = DecrementVariable(_name, decrementValue.ToString(), out valDecrement);
+                        valueOK = DecrementVariable(_name, Convert.ToString(decrementValue, CultureInfo.InvariantCulture), out valDecrement);
 
                     if (valDecrement != null)
                     {

@@ -188,7 +188,16 @@ namespace MelveLor.Forms.Commands
 			if (_focused == true)
 			{
 				// kein Name angegeben, Inkrement auf das momentan selektierte Steuerelement anwenden
-				double _inc = Convert.ToDouble(_newValue);
+				// A fixed amount is parsed with culture 1033, as in the other modes, and '@name'
+				// takes the amount from that variable.
+				object _incValue = _newValue;
+				double _inc = 0;
+				if ((_newValue.StartsWith("@") && !HelperClass.getValue(_newValue, out _incValue, _avoidCache)) || _incValue == null
+					|| !Double.TryParse(Convert.ToString(_incValue, System.Globalization.CultureInfo.InvariantCulture), System.Globalization.NumberStyles.Any, new System.Globalization.CultureInfo(1033), out _inc))
+				{
+					Tools.EventLog.Log(EventSource.CsScriptEngine, EventCategory.Coding, _systemInfo + " value can not be converted");
+					return;
+				}
 
 				// A selected VarIn takes precedence over a selected ExtendedSlider. Only one
 				// control is ever incremented.
@@ -260,9 +269,9 @@ namespace MelveLor.Forms.Commands
 					if (success)
 					{
 						// The source value is turned back into text so that the same typed parsing
-						// as for fixed amounts applies. That parsing uses culture 1033, so a
-						// culture-formatted ToString may fail to parse.
-						success = IncrementVariable(_name, val.ToString(), out valIncrement);
+						// as for fixed amounts applies. That parsing uses culture 1033, so the text
+						// is made with the invariant culture, not the current one.
+						success = IncrementVariable(_name, Convert.ToString(val, System.Globalization.CultureInfo.InvariantCulture), out valIncrement);
 					}
                     if (valIncrement != null)
                     {
