@@ -77,8 +77,8 @@ namespace MelveLor.Forms.Commands
 
             try
             {
-                // Tick 0 is midnight on 1 January of year 1. If the "@" lookup fails, this is the
-                // value whose parts are written out.
+                // Tick 0 is midnight on 1 January of year 1. If the "@" lookup fails, no parts
+                // are written out.
                 DateTime dateTime = new DateTime(0);
                 if (_datetime[0] != '@')
                 {
@@ -95,9 +95,9 @@ namespace MelveLor.Forms.Commands
                 }
                 else
                 {
-                    // The bool result is not checked, so an invalid or non-date item still
-                    // continues with the tick 0 value.
-                    GetDateTimeItemValue(this._datetime, out dateTime);
+                    // An invalid or non-date item stops here; the lookup has already logged it.
+                    if (!GetDateTimeItemValue(this._datetime, out dateTime))
+                        return;
                 }
 
                 // The parts are written in order from year to second. An exception in one write
