@@ -107,7 +107,7 @@ namespace MelveLor.Forms.Commands.Internal
             {
                 if (parameter[0] != '@')
                 {
-                    ok = ConvertValue(parameter, out value, dataType);
+                    ok = ConvertValue(parameter, out value, DataTypes.VT_BSTR);
                 }
                 else
                 {
@@ -145,13 +145,13 @@ namespace MelveLor.Forms.Commands.Internal
 
         /// <summary>
         /// Commas are turned into dots before parsing, so "1,5" reads as 1.5. This also removes any
-        /// comma used as a thousands separator.
+        /// comma used as a thousands separator. Text for the string type keeps its commas.
         /// </summary>
         public static bool ConvertValue(string parameter, out object value, DataTypes dataType)
         {
             value = null;
             bool ok = false;
-            parameter = parameter.Replace(',', '.');
+            if (dataType != DataTypes.VT_BSTR) parameter = parameter.Replace(',', '.');
             CultureInfo ci = new CultureInfo(1033); //used for parsing and formating
             NumberFormatInfo decimalFormat = ci.NumberFormat;
 
@@ -192,9 +192,8 @@ namespace MelveLor.Forms.Commands.Internal
                     case DataTypes.VT_DATE:
                         {
                             DateTime date = new DateTime();
-                            // The result of the parse is ignored. Failed text gives
-                            // DateTime.MinValue with ok still false.
-                            DateTime.TryParse(parameter, ci, DateTimeStyles.AssumeUniversal, out date);
+                            // Failed text gives DateTime.MinValue with ok false.
+                            ok = DateTime.TryParse(parameter, ci, DateTimeStyles.AssumeUniversal, out date);
                             value = date;
                             break;
                         }
@@ -203,7 +202,7 @@ namespace MelveLor.Forms.Commands.Internal
                             bool inVar = false;
                             // Only "True" or "False" are accepted, in any letter case. Any other
                             // text gives false with ok still false.
-                            Boolean.TryParse(parameter, out inVar);
+                            ok = Boolean.TryParse(parameter, out inVar);
                             value = inVar;
                             break;
                         }
