@@ -80,8 +80,9 @@ namespace MelveLor.Forms.Commands
 			 	// Starts from the variable's current value, so parts that are left out are kept.
 			 	DateTime value = (DateTime)dateTime.Value;
 			 	// The year is applied first and the day after the month, so every step builds a
-			 	// DateTime from the value already adjusted. If, say, the day is 31 and the old
-			 	// month has only 30 days, the day step fails and the old day stays.
+			 	// DateTime from the value already adjusted. A given day is also applied before the
+			 	// year and month, so a new month shorter than the old day does not fail.
+			 	WriteValue(ref value, _day, DateTimeValues.day);
 			 	WriteValue(ref value, _year, DateTimeValues.year);
 			 	WriteValue(ref value, _month, DateTimeValues.month);
 			 	WriteValue(ref value, _day, DateTimeValues.day);
