@@ -1143,7 +1143,7 @@ namespace MelveLor.Forms
                                 break;
                             }
                             if (m_DateTimeFormat.LocalizedDateTimeFormat.IndexOf("d") >= 0)                            
-                            lbl.newValue = m_DateTime.ToString("d");                            
+                            lbl.newValue = m_DateTime.ToString("%d");                            
                             break;
 
                         case LabelTypes.Month :
@@ -1153,7 +1153,7 @@ namespace MelveLor.Forms
                                 break;
                             }
                             if (m_DateTimeFormat.LocalizedDateTimeFormat.IndexOf("M") >= 0)
-                                lbl.newValue = m_DateTime.ToString("M");
+                                lbl.newValue = m_DateTime.ToString("%M");
                             break;
 
                         case LabelTypes.Year :
@@ -1200,7 +1200,7 @@ namespace MelveLor.Forms
                                 break;
                             }
                             if (m_DateTimeFormat.LocalizedDateTimeFormat.IndexOf("s") >= 0)
-                                lbl.newValue = m_DateTime.ToString("s");
+                                lbl.newValue = m_DateTime.ToString("%s");
                         break;
                         
                         case LabelTypes.Milli :
@@ -1220,7 +1220,7 @@ namespace MelveLor.Forms
                                 break;
                             }
                             if (m_DateTimeFormat.LocalizedDateTimeFormat.IndexOf("f") >= 0)
-                                lbl.newValue = m_DateTime.ToString("f");
+                                lbl.newValue = m_DateTime.ToString("%f");
                         break;
                         
                         case LabelTypes.DayName :
