@@ -73,8 +73,8 @@ namespace MelveLor.Forms
 		protected void Dispose(bool disposing)
 		{
 
-			// InternalFont has a public setter; if it was replaced, this unsubscribes from the new
-			// instance and the one subscribed in the constructor stays attached.
+			// InternalFont has a public setter that moves the subscription to the new instance,
+			// so this unsubscribes from whichever instance is current.
 			_internalFont.FontChanged -= new EventHandler(_internalFont_FontChanged);
 		}
 		#endregion
@@ -345,7 +345,14 @@ namespace MelveLor.Forms
 		public InternalFont InternalFont
 		{
 			get { return this._internalFont; }
-			set { this._internalFont = value; }
+			set
+			{
+				if (this._internalFont != null)
+					this._internalFont.FontChanged -= new EventHandler(_internalFont_FontChanged);
+				this._internalFont = value;
+				if (this._internalFont != null)
+					this._internalFont.FontChanged += new EventHandler(_internalFont_FontChanged);
+			}
 		}
 		#endregion
 
