@@ -53,8 +53,13 @@ namespace MelveLor.Forms {
 
 		public EventAgent this[int index] {
 			get { return (EventAgent)List[index]; }
-			// Setting by index bypasses the name map, which keeps pointing at the replaced agent.
-			set { List[index] = value; }
+			// Setting by index also moves the name map from the replaced agent to the new one.
+			set {
+				EventAgent old = (EventAgent)List[index];
+				List[index] = value;
+				_eventAgents.Remove(old.Event);
+				_eventAgents[value.Event] = value;
+			}
 		}
 
 		public EventAgent this[string index] {
@@ -124,10 +129,11 @@ namespace MelveLor.Forms {
 
 		#region OnClear, OnClearComplete
 		/// <summary>
-		/// Clear empties List without resetting the name map, so re-adding a cleared name throws.
+		/// Clear empties List and resets the name map with it.
 		/// </summary>
 		protected override void OnClear() {
 			base.OnClear();
+			_eventAgents.Clear();
 		}
 
 		protected override void OnClearComplete() {
