@@ -71,7 +71,8 @@ namespace MelveLor.Forms.Internals
 			}
 			set
 			{
-				_isCollection = false;
+				_isCollection = value;
+				_isSet = true;
 			}
 		}
 
