@@ -156,7 +156,10 @@ namespace MelveLor.Forms.Internals
   {
    // Disabling while held clears the pressed state directly, without raising Up.
    if (m_bDown && !Enabled)
+   {
     m_bDown = false;
+    m_MouseRepeatTimer.Enabled = false;
+   }
 
    base.OnEnabledChanged(e);
   }
