@@ -556,12 +556,14 @@ namespace MelveLor.Forms.Internals
     protected override void ScaleControl(SizeF factor, BoundsSpecified specified)
     {
       base.ScaleControl (factor, specified);
-      // After the base scaling, the control's font and the fonts of its direct child controls are
-      // scaled by the horizontal factor; deeper child controls are not scaled here.
+      // After the base scaling, the control's font and the own fonts of its direct child controls
+      // are scaled by the horizontal factor; children that inherit this control's font follow it,
+      // and deeper child controls are not scaled here.
       this.Font=ScaleFont(this.Font,factor.Width);
       foreach (Control ctrl in Controls)
       {
-        ctrl.Font=ScaleFont(ctrl.Font,factor.Width);
+        if ( !ReferenceEquals( ctrl.Font, this.Font ) )
+          ctrl.Font=ScaleFont(ctrl.Font,factor.Width);
       }
     }
 
