@@ -652,7 +652,32 @@ public class CtrlPaint
     static public void DrawImage(Graphics g, Image image, Rectangle rcOut, ImageSizeModes sizeMode, bool bDisabled)
     {
       if (null == image) return;
-      DrawImage(g, image, rcOut, sizeMode);
+      if (!bDisabled)
+      {
+        DrawImage(g, image, rcOut, sizeMode);
+        return;
+      }
+      GraphicsUnit gu = GraphicsUnit.Pixel;
+      RectangleF rcInF = image.GetBounds(ref gu);
+      Rectangle rcIn = new Rectangle((int)rcInF.Left, (int)rcInF.Top, (int)rcInF.Width, (int)rcInF.Height);
+
+      switch (sizeMode)
+      {
+        case ImageSizeModes.StretchImage:
+          g.DrawImage(image, rcOut, rcIn.Left, rcIn.Top, rcIn.Width, rcIn.Height, gu, imgAttrDisabled);
+          break;
+        case ImageSizeModes.Normal:
+          Rectangle rcDrawDefault = rcIn;
+          rcDrawDefault.Location = TranslateContentAlignment(ContentAlign.TopLeft, rcIn.Size, rcOut);
+          g.DrawImage(image, rcDrawDefault, rcIn.Left, rcIn.Top, rcIn.Width, rcIn.Height, gu, imgAttrDisabled);
+          break;
+        case ImageSizeModes.AutoSize:
+        case ImageSizeModes.CenterImage:
+          Rectangle rcDrawCenter = rcIn;
+          rcDrawCenter.Location = TranslateContentAlignment(ContentAlign.MiddleCenter, rcIn.Size, rcOut);
+          g.DrawImage(image, rcDrawCenter, rcIn.Left, rcIn.Top, rcIn.Width, rcIn.Height, gu, imgAttrDisabled);
+          break;
+      }
     }
 
     /// <summary>
