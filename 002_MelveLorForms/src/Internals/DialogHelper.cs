@@ -338,9 +338,8 @@ namespace MelveLor.Forms.Internals
                     tmpSizeHeader = g.MeasureString(colLoop.HeaderText, control.Header.Font);
                     sizeLabel = tmpSizeHeader.ToSize();
 
-                    // Only the check box case has lasting effect here: every sizeItem from this
-                    // switch is overwritten below by a measure based on the column's current
-                    // Width.
+                    // Each column type measures a sample of its content; the check box case also
+                    // sets the check size.
                     switch (colLoop.ColumnType)
                     {
                         case ColumnTypes.Text:
@@ -364,12 +363,8 @@ namespace MelveLor.Forms.Internals
                             break;
                     }
 
-                    //String def data
-                    tmpSizeColumn = g.MeasureString(new string('0', colLoop.Width), control.Font);
-                    sizeItem = tmpSizeColumn.ToSize();
-
                     iHeight = Math.Max(iHeight, sizeLabel.Height);
-                    colLoop.Width = sizeItem.Width + 4;
+                    colLoop.Width = Math.Max(sizeLabel.Width, sizeItem.Width) + 4;
 
                     if (colLoop.Visible)
                     {
