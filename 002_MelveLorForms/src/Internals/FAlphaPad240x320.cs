@@ -330,7 +330,7 @@ namespace MelveLor.Forms.Internals
 			// next.
 			numEdit.LimitMax.Value = 100;
 			numEdit.LimitMin.Value = 0;
-			numEdit.PasswordChar = '0';
+			numEdit.PasswordChar = '\0';
 
 			m_Control = null;
 			m_bModal = false;
