@@ -108,6 +108,7 @@ namespace MelveLor.Forms.Internals
         #region IInputPad Members
         public void Show(System.Windows.Forms.Control editControl, DataAccess.DataTypes dataType, int decPoint, bool limitCheck, double limitMin, double limitMax, string unit)
         {
+            this.m_bModal = false;
             this.m_Control = editControl;
 
             string caption = Localization.GetText(TextTypes.Dialogs, "Dialogs.TouchKeyboards.NumPad.Caption");
