@@ -93,6 +93,7 @@ namespace MelveLor.Forms.Internals
             double limitMax,
             string unit)
         {
+            m_bModal = false;
             m_Control = editControl;
 
             string caption = Localization.GetText(TextTypes.RaldeRenElementText, "Dialogs.TouchKeyboards.NumPad.Caption");
