@@ -185,7 +185,7 @@ namespace MelveLor.Forms.Internals
       this.vinAuthorizationLevel.RegionLayout = MelveLor.Forms.VarInRegionLayouts.LabelLeft;
       this.vinAuthorizationLevel.RestoreOnLostFocus = false;
       this.vinAuthorizationLevel.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
-      this.vinAuthorizationLevel.Visible = false;
+      this.vinAuthorizationLevel.Visible = UserManager.AuthorizationSystem == AuthorizationSystemTypes.Level;
       // The input controls are not linked to process variables. Values are read and written
       // through VWItem in code only.
       this.vinAuthorizationLevel.VWItem.Name = "__UNLINKED_UI4";
