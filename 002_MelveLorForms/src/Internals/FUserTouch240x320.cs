@@ -145,7 +145,7 @@ namespace MelveLor.Forms.Internals
 				// CheckInput has already returned false when no group is selected, so
 				// SelectedIndex is at least zero here.
 				mUser.GroupName = (string) cboUserGroups.Items[cboUserGroups.SelectedIndex].Tag;
-				mUser.InitialPassword = "";
+				mUser.InitialPassword = (string) vinPassword.VWItem.EditableValue ?? "";
 				// The state stored in each item's Tag comes from Convert.ToInt32 of a UserStates
 				// value, and is cast back to UserStates here.
 				mUser.State = (UserStates) cboState.Items[cboState.SelectedIndex].Tag;
@@ -294,6 +294,7 @@ namespace MelveLor.Forms.Internals
 		this.cmdOK.Name = "cmdOK";
 		this.cmdOK.Size = new System.Drawing.Size(36, 36);
 		this.cmdOK.TabIndex = 17;
+		this.cmdOK.Click += new System.EventHandler(this.cmdOK_Click);
 		// 
 		// lblState
 		// 
