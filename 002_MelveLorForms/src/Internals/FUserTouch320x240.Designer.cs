@@ -127,7 +127,7 @@ namespace MelveLor.Forms.Internals
 				this.mUser.Name = (string)this.vinName.VWItem.EditableValue;
 				this.mUser.FullName = (string)this.vinFullName.VWItem.EditableValue;
 				this.mUser.GroupName = (string)this.cboUserGroups.Items[this.cboUserGroups.SelectedIndex].Tag;
-				this.mUser.InitialPassword = "";
+				this.mUser.InitialPassword = (string)this.vinPassword.VWItem.EditableValue ?? "";
 				this.mUser.State = (MelveLor.UserManagement.UserStates)this.cboState.Items[this.cboState.SelectedIndex].Tag;
 				this.mUser.DeactivationTime = System.DateTime.FromOADate(0);
 
@@ -277,6 +277,7 @@ namespace MelveLor.Forms.Internals
 			this.cmdOK.Name = "cmdOK";
 			this.cmdOK.Size = new System.Drawing.Size(36, 36);
 			this.cmdOK.TabIndex = 17;
+			this.cmdOK.Click += new System.EventHandler(this.cmdOK_Click);
 			// 
 			// lblState
 			// 
