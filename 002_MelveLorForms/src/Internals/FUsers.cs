@@ -456,7 +456,8 @@ namespace MelveLor.Forms.Internals
                         }
                         else if (FMessageBox.Show(this.mDialogConfig, MelveLor.LanguageSwitching.TextTypes.Business, "@Dialogs.UserManagement.msgDeactivateUser", this.Text, System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes)
                         {
-                            if (MelveLor.UserManagement.UserManager.Users.Remove((string)li.Key))
+                            user.State = MelveLor.UserManagement.UserStates.Deactivated;
+                            if (MelveLor.UserManagement.UserManager.Users.Change(user) == MelveLor.UserManagement.ChangeUserSuccess.Succeeded)
                             {
                                 this.UserToItem(user, li);
                             }
