@@ -1307,7 +1307,7 @@ namespace MelveLor.Forms.Internals
                 System.Drawing.Rectangle rcFocusDim =
                     new System.Drawing.Rectangle(1, 1, 1, 1);
 
-                if (m_ListViewItemCollection.Count > 0 && iItem >= 0)
+                if (m_ListViewItemCollection.Count > 0 && iItem >= 0 && iItem < m_ListViewItemCollection.Count)
                 {
                     // The focused index comes from the selection, the last selection clamped to
                     // the list, or the top row. The focus rectangle follows that row's current
