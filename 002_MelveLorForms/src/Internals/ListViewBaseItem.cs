@@ -244,30 +244,33 @@ namespace MelveLor.Forms.Internals
 
             // m_Item is used without a null check, so a row created without content throws
             // NullReferenceException here.
-            Type thisType = m_Item.GetType();
+            object first = m_Item is ArrayList ? ((ArrayList)m_Item).ToArray() : m_Item;
+            Type thisType = first.GetType();
             Object[] _First = null;
             if (thisType.IsArray)
             {
                 try
                 {
-                    _First = (Object[])m_Item;
+                    _First = (Object[])first;
                 }
                 catch { }
             }
 
-            Type typeValue = value.GetType();
+            object second = value is ListViewBaseItem ? ((ListViewBaseItem)value).m_Item : value;
+            if (second is ArrayList) second = ((ArrayList)second).ToArray();
+            Type typeValue = second.GetType();
             Object[] _Second = null;
             if (typeValue.IsArray)
             {
                 try
                 {
-                    _Second = (Object[])value;
+                    _Second = (Object[])second;
                 }
                 catch { }
             }
 
-            // Both sides must be arrays, otherwise an ArgumentException is thrown; an ArrayList
-            // set by the params constructor is not an array and fails here.
+            // Both sides must be arrays, otherwise an ArgumentException is thrown; an ArrayList,
+            // also one held by another row, is compared through its array copy.
             if (!thisType.IsArray || !typeValue.IsArray)
             {
                 throw new ArgumentException("Argument must be an array of Objects");
