@@ -163,9 +163,9 @@ namespace MelveLor.Forms.Internals
 				{
 					this.List.RemoveAt(nIndex);
 				}
-				// Clearing the whole name table lets names that are still in use be handed out
-				// again to new unnamed columns.
-				this.myHash.Clear();
+				// Only the removed column's name leaves the name table, so names still in use
+				// are not handed out again to new unnamed columns.
+				this.myHash.Remove(listViewColumn.Name);
 			}
 		}
 
