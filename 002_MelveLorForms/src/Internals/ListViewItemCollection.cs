@@ -217,10 +217,21 @@ namespace MelveLor.Forms.Internals
 		#region Clear
 		
 		/// <summary>
-		/// Row heights are not taken off the scroll maximum or list height here.
+		/// Row heights are taken off the scroll maximum and list height here.
 		/// </summary>
 		public void Clear()
 		{
+			if (null != myList)
+			{
+				foreach (ListViewBaseItem lvi in this.List)
+				{
+					if (myList.m_VScrollBar.Maximum > 0)
+					{
+						myList.m_VScrollBar.Maximum = myList.m_VScrollBar.Maximum - lvi.Height;
+					}
+					myList.m_nListHeight = myList.m_nListHeight - lvi.Height;
+				}
+			}
 			this.myHash.Clear();
 			base.Clear();
 
@@ -274,6 +285,11 @@ namespace MelveLor.Forms.Internals
 
 			if (myList != null)
 			{
+				if (myList.m_VScrollBar.Maximum > 0)
+				{
+					myList.m_VScrollBar.Maximum = myList.m_VScrollBar.Maximum - lvi.Height;
+				}
+				myList.m_nListHeight = myList.m_nListHeight - lvi.Height;
 				myList.Invalidate();
 			}
 		}
@@ -387,6 +403,7 @@ namespace MelveLor.Forms.Internals
 			// is reported only once at the end.
 			Int32 nIndex = 0;
 			bool bSelected = false;
+			Int32 iHeight = 0;
 			while ((nIndex = this.List.IndexOf(listViewItem)) != -1)
 			{
 				try
@@ -403,6 +420,7 @@ namespace MelveLor.Forms.Internals
 				{
 					bSelected = true;
 				}
+				iHeight = iHeight + listViewItem.Height;
 				this.List.RemoveAt(nIndex);
 			}
 			
@@ -414,6 +432,11 @@ namespace MelveLor.Forms.Internals
 
 			if (myList != null)
 			{
+				if (myList.m_VScrollBar.Maximum > 0)
+				{
+					myList.m_VScrollBar.Maximum = myList.m_VScrollBar.Maximum - iHeight;
+				}
+				myList.m_nListHeight = myList.m_nListHeight - iHeight;
 				myList.Invalidate();
 			}
 		}
@@ -422,11 +445,13 @@ namespace MelveLor.Forms.Internals
 		{
 			Int32 nIndex = 0;
 			bool bSelected = false;
+			Int32 iHeight = 0;
 			while ((nIndex = this.List.IndexOf(obj)) != -1)
 			{
 				try
 				{
 					ListViewBaseItem lvi = (ListViewBaseItem)obj;
+					iHeight = iHeight + lvi.Height;
 					if (lvi.Key != null && this.myHash.ContainsKey(lvi.Key))
 					{
 						this.myHash.Remove(lvi.Key);
@@ -449,6 +474,11 @@ namespace MelveLor.Forms.Internals
 
 			if (myList != null)
 			{
+				if (myList.m_VScrollBar.Maximum > 0)
+				{
+					myList.m_VScrollBar.Maximum = myList.m_VScrollBar.Maximum - iHeight;
+				}
+				myList.m_nListHeight = myList.m_nListHeight - iHeight;
 				myList.Invalidate();
 			}
 		}
@@ -511,7 +541,7 @@ namespace MelveLor.Forms.Internals
 
 				return null;
 			}
-			// Only replaces the row in the key table; the row in the list stays the same.
+			// Replaces the row in the key table and in the list.
 			set
 			{
 				if (key != null && myHash.Count > 0)
@@ -520,6 +550,13 @@ namespace MelveLor.Forms.Internals
 					{
 						if (this.myHash.ContainsKey(key))
 						{
+							Int32 nIndex = this.List.IndexOf(this.myHash[key]);
+							if (nIndex != -1)
+							{
+								// The new row is prepared and counted like any inserted row.
+								this.RemoveAt(nIndex);
+								this.Insert(nIndex, key, value);
+							}
 							this.myHash[key] = value;
 						}
 					}
