@@ -371,11 +371,12 @@ namespace MelveLor.Forms.Internals
       /// <param name="unit">The physical unit.</param>
       public void Show(Control editControl, MelveLor.DataAccess.DataTypes dataType, int decPoint, bool limitCheck, double limitMin, double limitMax, string unit)
       {
+         m_bModal = false;
          m_Control = editControl;
          string sCaption = Localization.GetText(TextTypes.System, "Dialogs.TouchKeyboards.NumPad.Caption");
          object value = 0;
          // This overload always uses Number format and starts from 0, not from the control's
-         // value. It does not set m_bModal, so the previous mode stays in effect.
+         // value.
          InitializeNumPad(sCaption, value, dataType, Format.Number, decPoint, limitCheck ? LimitCheckMode.OnInput : LimitCheckMode.None, limitMin, limitMax, unit);
          base.Show();
       }
@@ -429,7 +430,7 @@ namespace MelveLor.Forms.Internals
          double limitMax = 0.0f;
          Format format = Format.Number;
          // These are the defaults for a plain control that is not a VarIn: an R8 value with 2
-         // decimals and no limit check, so the limits stay at 0.
+         // decimals and no limit check.
          int decPoint = 2;
          LimitCheckMode limitCheck = LimitCheckMode.None;
          MelveLor.DataAccess.DataTypes dataType = MelveLor.DataAccess.DataTypes.VT_R8;
@@ -528,8 +529,11 @@ namespace MelveLor.Forms.Internals
          }
          else
          {
-            // For a plain control, its text is passed on as the value. Its data type stays R8.
+            // For a plain control, its text is passed on as the value. Its data type stays R8,
+            // and its limits are the bounds of that data type.
             value = m_Control.Text;
+            limitMin = GetDataTypeMinValue(dataType);
+            limitMax = GetDataTypeMaxValue(dataType);
          }
 
          InitializeNumPad(sCaption, value, dataType, format, decPoint, limitCheck, limitMin, limitMax, sUnit);
