@@ -484,11 +484,11 @@ namespace MelveLor.Forms.Internals
 						else
 						{
 							StringBuilder sb = new StringBuilder();
-							// Five characters are written with the point at index 4 - nDecPoint.
-							// For example, nDecPoint 2 gives "00.00".
-							for (int i = 0; i <= 5 - 1; i++)
+							// Six characters are written with the point at index 5 - nDecPoint.
+							// For example, nDecPoint 2 gives "000.00".
+							for (int i = 0; i <= 5; i++)
 							{								
-								if (i == 5 - 1 - nDecPoint)
+								if (i == 5 - nDecPoint)
 									sb.Append('.');
 								else
 									sb.Append('0');
