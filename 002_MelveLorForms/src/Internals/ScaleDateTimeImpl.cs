@@ -1622,22 +1622,22 @@ namespace MelveLor.Forms.Internals
 
                     case DateTimeUnit.Seconds:
                         second = (int)Math.Ceiling((double)second / align) * align;
-                        actVal = new DateTime(year, month, day, hour, minute, second);
+                        actVal = new DateTime(year, month, day, hour, minute, 0).AddSeconds(second);
                         break;
 
                     case DateTimeUnit.Minutes:
                         minute = (int)Math.Ceiling((double)minute / align) * align;
-                        actVal = new DateTime(year, month, day, hour, minute, 0);
+                        actVal = new DateTime(year, month, day, hour, 0, 0).AddMinutes(minute);
                         break;
 
                     case DateTimeUnit.Hours:
                         hour = (int)Math.Ceiling((double)hour / align) * align;
-                        actVal = new DateTime(year, month, day, hour, 0, 0);
+                        actVal = new DateTime(year, month, day).AddHours(hour);
                         break;
 
                     case DateTimeUnit.Days:
                         day = (int)Math.Ceiling((double)day / align) * align;
-                        actVal = new DateTime(year, month, day);
+                        actVal = new DateTime(year, month, 1).AddDays(day - 1);
                         break;
 
                     case DateTimeUnit.Weeks:
@@ -1649,7 +1649,7 @@ namespace MelveLor.Forms.Internals
 
                     case DateTimeUnit.Months:
                         month = (int)Math.Ceiling((double)month / align) * align;
-                        actVal = new DateTime(year, month, 1);
+                        actVal = new DateTime(year, 1, 1).AddMonths(month - 1);
                         break;
 
                     case DateTimeUnit.Years:
