@@ -1005,10 +1005,10 @@ namespace MelveLor.Forms
 					return;
 
 				// The list is only rebuilt when the text group differs from the one last loaded,
-				// or when the last stored prefix was not empty. Clear, RemoveAll, a cleared item
+				// or when the last stored prefix or the current prefix is not empty. Clear, RemoveAll, a cleared item
 				// collection and a language change reset both fields so the next call always
 				// reloads.
-				if(saveLastGroup == this.TextGroup && saveLastTextPrefix=="")
+				if(saveLastGroup == this.TextGroup && saveLastTextPrefix=="" && this.TextPrefix=="")
 				{
 					return;
 				}
@@ -1146,7 +1146,7 @@ namespace MelveLor.Forms
 					}
 					m_List.SelectedIndex = c;
 					m_VisibleItems = m_List.SetFirstShownItemIndex(c);
-					m_VScroll.Value = c;
+					m_VScroll.Value = c + 1;
 					break;
 				}
 				c++;
@@ -2111,7 +2111,7 @@ namespace MelveLor.Forms
 			{
                 if(this.m_bComboBoxUsage == true && SelectedIndexChanged!= null)
                 {
-                    this.SelectedIndexChanged(this,EventArgs.Empty);                    
+                    indexValue = m_List.SelectedIndex;
                 }
                 else
                 {
