@@ -390,6 +390,10 @@ namespace MelveLor.Forms
 											catch 
 											{
 											}
+											if (!(a[cnt] is Image))
+											{
+												img.Dispose();
+											}
 										}
 										break;
 								}
@@ -533,6 +537,10 @@ namespace MelveLor.Forms
 											if (img != null) 
 											{
 												size = img.Size;
+												if (!(a[cnt] is Image))
+												{
+													img.Dispose();
+												}
 											}
 											else 
 											{
