@@ -512,7 +512,7 @@ namespace MelveLor.Forms
 			}
 			
 			if (m_dblScaleAlign > 0) {
-				if (m_enumDisplay != ScaleDisplay.RulerOnly || m_enumDisplay != ScaleDisplay.RulerOnlyScaleInvisible) {
+				if (m_enumDisplay != ScaleDisplay.RulerOnly && m_enumDisplay != ScaleDisplay.RulerOnlyScaleInvisible) {
 					DrawMeterScale_Scale(g, iTextPosition);
 				}
 			}
@@ -553,7 +553,8 @@ namespace MelveLor.Forms
 			if (mod == 0) {
 				if (m_MinValue.Value != Math.Round(mod * m_dblRulerMajorAlign, 10)) {
 					actval = m_MinValue.Value;
-					mod--;
+					if (m_MinValue.Value < 0)
+						mod--;
 				}
 			}
 			
@@ -676,7 +677,8 @@ namespace MelveLor.Forms
 			if (mod == 0) {
 				if (m_MinValue.Value != Math.Round(mod * this.m_dblScaleAlign, 10)) {
 					actval = m_MinValue.Value;
-					mod--;
+					if (m_MinValue.Value < 0)
+						mod--;
 				}
 			}
 			
