@@ -41,8 +41,9 @@ namespace MelveLor.Forms.Printing.Alarm
         /// </summary>
         protected override void OnStartUp()
 		{
-			// The table lock set in the constructor stays in force here; startup only runs the
-			// base sequence.
+			// The table lock set in the constructor is meant for design mode only; it is
+			// released here before the base sequence runs.
+			this.m_TableLock = false;
 			base.OnStartUp();
 
 
