@@ -38,9 +38,11 @@ namespace MelveLor.Forms.Printing
             get => _image;
             set
             {
-                // It invalidates even when the same image is assigned again. It does not resize,
-                // even in AutoSize mode.
+                // It invalidates even when the same image is assigned again. In AutoSize mode it
+                // resizes the element to the new image.
                 _image = value;
+                if (_imageSizeMode == ImageSizeModes.AutoSize)
+                    FitToImageSize(value);
                 Invalidate();
             }
         }
