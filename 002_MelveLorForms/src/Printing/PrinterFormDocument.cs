@@ -30,6 +30,7 @@ namespace MelveLor.Forms.Printing
 
         protected override void OnBeginPrint(PrintEventArgs e)
         {
+            _tableIsPrinting = false;
             base.OnBeginPrint(e);
         }
 
@@ -132,11 +133,13 @@ namespace MelveLor.Forms.Printing
             // Row colours restart with the "odd" colour at the top of each page.
             bool bChange = false;
             int itemHeight = _table.GetCurrentItemHeight(_tableCurrentIndex);
+            int firstIndexOnPage = _tableCurrentIndex;
             while (_tableCurrentIndex < _table.Count)
             {
                 // A row is printed only while it fits into the remaining data height, and each
-                // printed row reduces that height.
-                if (_table._dataRect.Height < itemHeight)
+                // printed row reduces that height. The first row of a follow-up page is always
+                // printed, since a row taller than a whole page would fit on no page.
+                if (_table._dataRect.Height < itemHeight && (_tableCurrentIndex > firstIndexOnPage || !_tableIsPrinting))
                     break;
 
                 if (bChange)
