@@ -32,9 +32,9 @@ namespace MelveLor.Forms.Printing.Recipe
 
         protected override void Dispose(bool disposing)
         {
-            // Releases the recipe class currently held, if any, before the base table cleans up.
+            // Drops the reference to the shared recipe class, if any, before the base table cleans up.
             if (m_RecipeClass != null)
-                m_RecipeClass.Dispose();
+                m_RecipeClass = null;
             
            
             base.Dispose(disposing);
@@ -527,7 +527,7 @@ namespace MelveLor.Forms.Printing.Recipe
 				}
 			}
 
-            if (column < Columns.Count)
+            if (column >= 0 && column < Columns.Count)
             {
                 if (sortDown == true)
                     _sortDown = false;
@@ -575,9 +575,11 @@ namespace MelveLor.Forms.Printing.Recipe
         private void UpdateItemsView()
         {
             // Existing rows are detached before Items is cleared.
-            foreach(RecipeTableItemItem item in Items)
+            foreach(object entry in Items)
             {
-                item.DetachItems();
+                RecipeTableItemItem item = entry as RecipeTableItemItem;
+                if (item != null)
+                    item.DetachItems();
             }
 
             this.Items.Clear();
