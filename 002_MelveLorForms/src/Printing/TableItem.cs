@@ -223,13 +223,22 @@ namespace MelveLor.Forms.Printing
 
         public int CompareTo(object value)
         {
+            if (value is TableItem)
+            {
+                value = ((TableItem)value).m_Item;
+            }
+            if (value is ArrayList)
+            {
+                value = ((ArrayList)value).ToArray();
+            }
             // Any row ranks after null.
             if (value == null)
             {
                 return 1;
             }
             
-            Type myType = this.m_Item.GetType();
+            object myItem = (this.m_Item is ArrayList) ? ((ArrayList)this.m_Item).ToArray() : this.m_Item;
+            Type myType = myItem.GetType();
             object[] myArray1 = null;
             if (myType.IsArray == true)
             {
@@ -237,7 +246,7 @@ namespace MelveLor.Forms.Printing
                 // fails, the array stays null and the comparison reports equal.
                 try
                 {
-                    myArray1 = (object[])this.m_Item;
+                    myArray1 = (object[])myItem;
                 }
                 catch
                 {

@@ -13,7 +13,7 @@ namespace MelveLor.Forms.Printing.Recipe
 	/// One printed row per recipe file; the text of each cell is chosen by the column's
 	/// RecipeListProperty.
 	/// </summary>
-	internal class RecipeTableFileItem : TableItem
+	internal class RecipeTableFileItem : TableItem, IComparable
 	{
         private RecipeFile m_RecipeFile = null;
 		private RecipeTable _table;
