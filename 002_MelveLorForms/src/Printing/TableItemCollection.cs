@@ -437,7 +437,10 @@ namespace MelveLor.Forms.Printing
 					{
 						if (myHash.ContainsKey(key))
 						{
+							int oldIndex = List.IndexOf(myHash[key]);
+							if (oldIndex >= 0) List[oldIndex] = value;
 							myHash[key] = value;
+							if (myList != null) myList.Invalidate();
 						}
 					}
 					catch
