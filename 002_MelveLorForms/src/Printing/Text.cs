@@ -50,7 +50,7 @@ namespace MelveLor.Forms.Printing
 		{
 			// A new variable state selects the matching state text.
 			_localizedText.LoadStateText(e.State);
-			_text = _localizedText.DisplayText;
+			_text = getText();
 			Invalidate();
 		}
 
