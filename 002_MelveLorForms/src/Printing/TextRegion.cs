@@ -62,8 +62,8 @@ namespace MelveLor.Forms.Printing {
 		}
 
 		/// <summary>
-		/// Disposes the current font as well, including a shared default or a font taken from a
-		/// font class.
+		/// Disposes the current font as well, including the default one (CtrlPaint.DefaultFont
+		/// makes a new font on each read, owned by this region) or a font taken from a font class.
 		/// </summary>
 		public virtual void Dispose()
 		{
@@ -435,11 +435,20 @@ namespace MelveLor.Forms.Printing {
 		{
 			get
 			{
-				return _Font;
+				return _internalFont;
 			}
 			set
 			{
+				if (_internalFont != null)
+				{
+					_internalFont.FontChanged -= new EventHandler(_internalFont_FontChanged);
+				}
+				_internalFont = value;
 				_Font = value;
+				if (_internalFont != null)
+				{
+					_internalFont.FontChanged += new EventHandler(_internalFont_FontChanged);
+				}
 			}
 		}
 

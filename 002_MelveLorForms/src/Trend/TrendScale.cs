@@ -896,8 +896,8 @@ namespace MelveLor.Forms.Trend
             // Einheitentext
             _scaleImpl.TextAlign = HorizontalAlignment.Right;
             // Uses the Font property, not the field, so the unit text gets the inherited fallback
-            // font when none is set.
-            _scaleImpl.Unit.Font = Font;
+            // font when none is set; a copy, since the unit text disposes its font with itself.
+            _scaleImpl.Unit.Font = (Font)Font.Clone();
             _scaleImpl.Unit.ForeColor = _ForeColor;
             _scaleImpl.Unit.Border.Style = BorderStyle.None;
             // Works together with AutoSizeUnit so the unit box is sized by its text, not by a
