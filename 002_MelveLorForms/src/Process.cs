@@ -104,6 +104,13 @@ namespace MelveLor.Forms {
 					bool process_success = _process.Start();
 					if( process_success == false ) {
 						Tools.EventLog.Log( EventSource.Project, EventCategory.Error, _systemInfo + " can not start external Process '" + _startInfo.FileName + "'");
+					} else {
+						if( _startInfo.RedirectStandardOutput ) {
+							_process.BeginOutputReadLine();
+						}
+						if( _startInfo.RedirectStandardError ) {
+							_process.BeginErrorReadLine();
+						}
 					}
 				}
 				catch( System.ComponentModel.Win32Exception e )
