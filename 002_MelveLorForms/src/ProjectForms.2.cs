@@ -787,6 +787,8 @@ namespace MelveLor.Forms
                     }
                 }
 				
+                projectForm.Form.Activated += new EventHandler(Form_Activated);
+
 				// Blocks until the dialog closes.
 				DialogResult retVal = projectForm.ShowDialog(owner);
 
