@@ -22,6 +22,7 @@ namespace MelveLor.Forms
     private string _propertyName = "";
     private object _component;
     private bool _ignorePropertyChange = false;
+    private string _lookupName = "";
     //---------------------------------------------------------------
 
     /// <summary>
@@ -129,9 +130,9 @@ namespace MelveLor.Forms
     public virtual void UnInitialize(object component)
     {
       // Uses the component stored by Initialize, not the argument, so Initialize must have run
-      // first. The property name may already have been shortened to its last segment there.
+      // first. The lookup name may have been shortened to its last segment there.
       PropertyDescriptorCollection properties = InstanceFactory.ResolveProperties(this._component, this._component.GetType());
-      PropertyDescriptor descriptor = properties[this._propertyName];
+      PropertyDescriptor descriptor = properties[this._lookupName];
       if(descriptor != null)
       {
         if(descriptor != null)
@@ -151,8 +152,9 @@ namespace MelveLor.Forms
     public virtual void Initialize(object component)
     {
       this._component = component;
+      this._lookupName = this._propertyName;
       PropertyDescriptorCollection properties = InstanceFactory.ResolveProperties(this._component, this._component.GetType());
-      PropertyDescriptor descriptor = properties[this._propertyName];
+      PropertyDescriptor descriptor = properties[this._lookupName];
       if(descriptor == null)
       {
         // A dotted name such as "Panel.BackColor" does not match a descriptor directly. The
@@ -161,11 +163,11 @@ namespace MelveLor.Forms
         int index = this._propertyName.IndexOf('.');
         if (index >= 0)
         {
-          // This overwrites the stored name for good. ToString, PropertyName, the change event and
-          // later lookups all see the short form from here on.
-          this._propertyName = this._propertyName.Substring(this._propertyName.LastIndexOf('.') + 1);
+          // Only the lookup name takes the short form. ToString, PropertyName and the change event
+          // keep the configured name.
+          this._lookupName = this._propertyName.Substring(this._propertyName.LastIndexOf('.') + 1);
         }
-        descriptor = properties[this._propertyName];
+        descriptor = properties[this._lookupName];
       }
 
       if (descriptor != null)
@@ -206,7 +208,7 @@ namespace MelveLor.Forms
     protected void SetPropertyValue(object val)
     {
       object instance = this._component;
-      string propertyName = this.PropertyName;
+      string propertyName = this._lookupName;
 
       if(instance == null)
         return;
@@ -221,8 +223,14 @@ namespace MelveLor.Forms
           // Value setter, which skips it, so a value coming from the item is not written back to
           // the item.
           this._ignorePropertyChange = true;
-          propDesc.SetValue(instance, val); 
-          this._ignorePropertyChange = false;
+          try
+          {
+            propDesc.SetValue(instance, val); 
+          }
+          finally
+          {
+            this._ignorePropertyChange = false;
+          }
         }
         else
         {
@@ -260,8 +268,14 @@ namespace MelveLor.Forms
           if (val2 != null)
           {
             this._ignorePropertyChange = true;
-            propDesc.SetValue(instance, val2); 
-            this._ignorePropertyChange = false;
+            try
+            {
+              propDesc.SetValue(instance, val2); 
+            }
+            finally
+            {
+              this._ignorePropertyChange = false;
+            }
           }
         }
       }
@@ -275,7 +289,7 @@ namespace MelveLor.Forms
     protected object GetPropertyValue()
     {
       object instance = this._component;
-      string propertyName = this.PropertyName;
+      string propertyName = this._lookupName;
       // Unlike SetPropertyValue, this does not check for a missing component, so it is only valid
       // after Initialize.
       PropertyDescriptor propDesc = InstanceFactory.ResolveProperties(instance, instance.GetType())[propertyName];
@@ -642,6 +656,26 @@ namespace MelveLor.Forms
     //---------------------------------------------------------------
 
     /// <summary>
+    /// Clears the name map after the list has been cleared.
+    /// </summary>
+    protected override void OnClearComplete()
+    {
+      this._hashTable.Clear();
+      base.OnClearComplete();
+    }
+    //---------------------------------------------------------------
+
+    /// <summary>
+    /// Removes the name entry after an item has been removed from the list.
+    /// </summary>
+    protected override void OnRemoveComplete(int index, object value)
+    {
+      this._hashTable.Remove(((IPropertyBinding)value).PropertyName);
+      base.OnRemoveComplete(index, value);
+    }
+    //---------------------------------------------------------------
+
+    /// <summary>
     /// Adds the items given by the array to the collection.
     /// </summary>
     /// <param name="bindings">Array of <see cref="IPropertyBinding"/> instances.</param>
@@ -668,8 +702,7 @@ namespace MelveLor.Forms
     /// </summary>
     public virtual IPropertyBinding this[string index]
     {
-      // Returns null for an unknown name. The key is the name the binding had when it was added,
-      // so a name later shortened by Initialize is still found under its original dotted form.
+      // Returns null for an unknown name. The key is the name the binding had when it was added.
       get { return (IPropertyBinding)_hashTable[index]; }
     }
     //---------------------------------------------------------------
