@@ -217,6 +217,8 @@ namespace MelveLor.Forms.Recipe
 		{
 			// Delete acts on the handler's current file, and then the list is reloaded so the
 			// removed entry disappears.
+			if (lvFiles.SelectedRecipeFile == null)
+				return;
 			recipeClassHandler.Delete();
 			lvFiles.UpdateFileView();
 		}
