@@ -179,6 +179,7 @@ namespace MelveLor.Forms.Recipe
 			this.cmdDelete.Text = Localization.GetText(TextTypes.StaticText, "Dialogs.Common.cmdDelete");
 			this.lbHeader.Text = Localization.GetText(TextTypes.StaticText, "Dialogs.Recipe.capLoadRecipe");
 			this.cmdOK.Text = Localization.GetText(TextTypes.StaticText, "Dialogs.Common.cmdLoad");
+			this.cmdDelete.Enabled = (lvFiles.SelectedRecipeFile != null);
 
 			// Centred on the primary screen; on a 320x240 screen this gives (0, 0).
 			this.Location = new Point((Screen.PrimaryScreen.Bounds.Width-this.Width) / 2, (Screen.PrimaryScreen.Bounds.Height-this.Height) / 2);
