@@ -47,7 +47,7 @@ namespace MelveLor.Forms.Recipe
       this.SetHeaderText(header);
       this.Alignment=alignment;
       this.Width=width;
-      this.Name=property.ToString();
+      this.Name=name;
       this.Sortable=true;
     }
     public RecipeListColumn(RecipeListProperties property, string name, string header, int width, HorizontalAlignment alignment, bool sortable) : base()
@@ -56,7 +56,7 @@ namespace MelveLor.Forms.Recipe
       this.SetHeaderText(header);
       this.Alignment=alignment;
       this.Width=width;
-      this.Name=property.ToString();
+      this.Name=name;
       this.Sortable=sortable;
     }
     /// <summary>
@@ -70,7 +70,7 @@ namespace MelveLor.Forms.Recipe
       this.SetHeaderText(header);
       this.Alignment=alignment;
       this.Width=width;
-      this.Name=property.ToString();
+      this.Name=name;
       this.Sortable=sortable;
     }
 
