@@ -212,8 +212,9 @@ namespace MelveLor.Forms.Recipe
               if (unitConversion)
               {
                 value = 0;
-                // Requires _recipeItem, which only GetRecipeItemValue creates, that is, once an
-                // ItemValue cell has been rendered.
+                // Requires _recipeItem, which only GetRecipeItemValue creates, so it is called here
+                // first.
+                this.GetRecipeItemValue(m_ItemAlias);
                 _recipeItem.CalculateValue(m_ItemDefaultValue, out value);
                 // Converted values are shown with UnitDecPoint decimals.
                 return NumToStringConverter.FormatValueString(value, m_ItemInfo.DataType, m_ItemInfo.UnitDecPoint, Format.Number);
@@ -234,6 +235,7 @@ namespace MelveLor.Forms.Recipe
               if (unitConversion)
               {
                 value = 0;
+                this.GetRecipeItemValue(m_ItemAlias);
                 _recipeItem.CalculateValue(m_ItemInfo.MaxValue, out value);
                 return NumToStringConverter.FormatValueString(value, m_ItemInfo.DataType, m_ItemInfo.UnitDecPoint, Format.Number);
               }
@@ -253,6 +255,7 @@ namespace MelveLor.Forms.Recipe
               if (unitConversion)
               {
                 value = 0;
+                this.GetRecipeItemValue(m_ItemAlias);
                 _recipeItem.CalculateValue(m_ItemInfo.MinValue, out value);
                 return NumToStringConverter.FormatValueString(value, m_ItemInfo.DataType, m_ItemInfo.UnitDecPoint, Format.Number);
               }
