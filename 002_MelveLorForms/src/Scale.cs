@@ -797,6 +797,7 @@ namespace MelveLor.Forms
 
 		private void Label_PropertyChanged(object sender, TextRegion.PropertyChangedEventArgs e)
 		{
+			CalculateRects();
 			Invalidate();
 		}
 
