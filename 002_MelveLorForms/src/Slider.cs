@@ -837,6 +837,7 @@ namespace MelveLor.Forms
 				{
 					//ControlLastEditLocation muss nach Empfang einer Änderung entsprechend dem letzten Wert sein
 					this.Location = ControlLastEditLocation;
+					LastControlLocation = ControlLastEditLocation;
 					m_dblValue = m_dblLastEditValue;
 				}
 			}
