@@ -15,7 +15,7 @@ namespace MelveLor.Forms {
 
 		#region Overrided EventAgent Members
 		public override string[] GetSupportedEvents() {
-			return new string[] { "MouseUp", "MouseDown", "Click", "DoubleClick", "Activate", "Deactivate", "Load", "Closed" };
+			return new string[] { "MouseUp", "MouseDown", "Click", "DoubleClick", "Activated", "Deactivate", "Load", "Closed" };
 		}
 		#endregion
 	}
