@@ -37,7 +37,6 @@ namespace MelveLor.Forms
         {
             if (disposing && componentsList != null)
             {
-                componentsList.Dispose();
                 if (!DesignMode)
                 {
                     componentsList.Dispose();
