@@ -374,7 +374,11 @@ namespace MelveLor.Forms
             try
             {
                 ResourceManager resources = new ResourceManager("MelveLor.Forms.Properties.Resources", typeof(Properties.Resources).Assembly);
-                Image = (Bitmap)resources.GetObject("DefaultImage");
+                Bitmap bmp = (Bitmap)resources.GetObject("DefaultImage");
+                if (bmp != null)
+                {
+                    Image = bmp;
+                }
             }
             catch
             {
