@@ -178,13 +178,14 @@ namespace MelveLor.Forms
         #region Delegate Functions
 
         /// <summary>
-        /// Event agents can only be set up for these two types, in this order.
+        /// Event agents can only be set up for these three types, in this order.
         /// </summary>
         public virtual Type[] GetSupportedEventAgents()
         {
-            Type[] types = new Type[2];
+            Type[] types = new Type[3];
             types[0] = typeof(ItemEventAgent);
             types[1] = typeof(BitChangeEventAgent);
+            types[2] = typeof(StateItemEventAgent);
             return types;
         }
 
