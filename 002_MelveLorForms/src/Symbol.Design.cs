@@ -18,14 +18,19 @@ namespace MelveLor.Forms
 			set 
 			{
 				m_bBlinkOnFault = value;
-				// While loading or designing, only the flag is stored. Turning blinking off here
-				// does not stop a running Blink.
+				// While loading or designing, only the flag is stored. At run time turning blinking
+				// off stops a running Blink.
 				if( !DesignMode && !m_bLoading) 
 				{
 					// Starts blinking at once if a fault is already active, so enabling it
 					// mid-fault shows it.
 					if( m_bBlinkOnFault )
 						Blink.Enabled = m_ItemFault.State;
+					else
+					{
+						Blink.Enabled = false;
+						Invalidate();
+					}
 				}
 			}
 		}
@@ -38,6 +43,8 @@ namespace MelveLor.Forms
 			set 
 			{
 				m_Image = value;
+				if( m_eSizeMode == ImageSizeModes.AutoSize && !m_bLoading )
+					FitToImageSize(m_Image);
 				Invalidate();
 			}
 		}
