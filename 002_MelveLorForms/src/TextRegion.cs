@@ -339,15 +339,14 @@ namespace MelveLor.Forms
 				return;
 
 			string sText = "";
-			// An empty text argument means the region shows its own DisplayText; a null text is
-			// not empty and goes on to the Equals call.
-			if (text == "")
+			// An empty or null text argument means the region shows its own DisplayText.
+			if (string.IsNullOrEmpty(text))
 				sText = DisplayText;
 			else
 				sText = text;
 
-			// Throws if both the argument and DisplayText are null.
-			if (!sText.Equals(""))
+			// Nothing is drawn if the resulting text is null or empty.
+			if (!string.IsNullOrEmpty(sText))
 			{
 				CtrlPaint.DrawText(g, sText, Font, ForeColor, rc, TextAlign);
 			}
@@ -416,7 +415,14 @@ namespace MelveLor.Forms
 		public InternalFont InternalFont
 		{
 			get { return this._internalFont; }
-			set { this._internalFont = value; }
+			set
+			{
+				if (this._internalFont != null)
+					this._internalFont.FontChanged -= new EventHandler(_internalFont_FontChanged);
+				this._internalFont = value;
+				if (this._internalFont != null)
+					this._internalFont.FontChanged += new EventHandler(_internalFont_FontChanged);
+			}
 		}
 
 		private void UpdateFont()
