@@ -102,6 +102,9 @@ namespace MelveLor.Forms.Trend.Internals
 			}
 
 			e.Graphics.DrawString(labelText, this.Font, TextFColor, sStringX, 0f);
+			TextFColor.Dispose();
+			RectSolidB.Dispose();
+			RectPen.Dispose();
 		}
 
 
