@@ -1005,7 +1005,7 @@ namespace MelveLor.Forms.Trend {
                         rectangle.Y = this.Padding.Top + offsetWidth;
                     } else {
                         rectangle.Y = this.Padding.Top + offsetWidth +
-                            MarkerSizeShift.Width;
+                            MarkerSizeShift.Height;
                     }
                     if (_timeScale.Visible) {
                         if (_timeScale.Position == TrendTimeScalePositions.Secondary ||
@@ -1016,7 +1016,7 @@ namespace MelveLor.Forms.Trend {
                     }
                     rectangle.Height = this.ClientRectangle.Height -
                         this.Padding.Vertical - 2 * offsetWidth -
-                        MarkerSizeShift.Width;
+                        MarkerSizeShift.Height;
                     if (_timeScale.Visible) {
                         if (_timeScale.Position == TrendTimeScalePositions.Primary ||
                             _timeScale.Position == TrendTimeScalePositions.Both) {
@@ -1394,7 +1394,8 @@ namespace MelveLor.Forms.Trend {
                             // For horizontal scales the offset is measured from the bottom margin.
                             // The Manual layout adds Position to ClientRectangle.Bottom -
                             // MarginBottom.
-                            curve.Scale.Position = _plotArea.MarginBottom - curve.Scale.ScaleImpl.OuterRect.Bottom;
+                            curve.Scale.Position = curve.Scale.ScaleImpl.OuterRect.Bottom -
+                                this.ClientRectangle.Bottom + _plotArea.MarginBottom;
                         }
                         break;
                 }
@@ -1511,8 +1512,10 @@ namespace MelveLor.Forms.Trend {
                 // The later time becomes the right end, and the span becomes the resolution.
                 // Example: dragging from 10:00 to 10:05 gives To = 10:05 and Resolution = 5
                 // minutes.
-                _timeScale.To = datemax;
-                _timeScale.Resolution = (datemax - datemin);
+                if (datemax != datemin) {
+                    _timeScale.To = datemax;
+                    _timeScale.Resolution = (datemax - datemin);
+                }
                 this.EndInit();
             }
             _zoomStarted = false;
