@@ -149,7 +149,7 @@ namespace MelveLor.Forms.Trend
 		{
 			if (destinationType == typeof(InstanceDescriptor))
 			{
-				return true;
+				return typeof(TrendCurveCollection).GetConstructor(new Type[]{typeof(TrendCurve[])}) != null;
 			}
 
 			return base.CanConvertTo(context, destinationType);
