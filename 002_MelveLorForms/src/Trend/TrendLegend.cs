@@ -48,7 +48,7 @@ namespace MelveLor.Forms.Trend
 			{
 				m_TrendChart.Curves.CurveInserted -= new TrendCurveCollection.CollectionChangedHandler(Curves_Changed);
 				m_TrendChart.Curves.CurveRemoved -= new TrendCurveCollection.CollectionChangedHandler(Curves_Changed);
-				m_TrendChart.Curves.ClearCurves -= new TrendCurveCollection.CollectionClearHandler(Curves_Cleared);
+				m_TrendChart.Curves.CurvesCleared -= new TrendCurveCollection.CollectionClearHandler(Curves_Cleared);
 			}
 
 			base.Dispose(disposing);
