@@ -89,6 +89,7 @@ namespace MelveLor.Forms.Trend
 				if (position != value)
 				{
 					position = value;
+					isDirty = true;
 					// Keeps the drag handle in step with the position before listeners are told.
 					trendSlider.VWSlider.MoveToValuePosition(value);
 					FirePropertyChanged(Properties.Position);
@@ -110,6 +111,7 @@ namespace MelveLor.Forms.Trend
 				if(visible != value)
 				{
 					visible = value;
+					isDirty = true;
 					if (value == false)
 					{
 						trendSlider.Visible = false;
