@@ -117,6 +117,7 @@ namespace MelveLor.Forms.Trend
             set
             {
                 vwSlider.Image = value;
+                this.CalcSize();
                 FirePropertyChanged(Properties.Image);
             }
         }
