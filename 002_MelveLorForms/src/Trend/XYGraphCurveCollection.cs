@@ -95,6 +95,25 @@ namespace MelveLor.Forms.Trend
 		}
 
 		/// <summary>
+		/// Ersetzen einer Kurve: die alte Kurve wird geloest, die neue initialisiert
+		/// </summary>
+		protected override void OnSetComplete(int index, object oldValue, object newValue)
+		{
+			XYGraphCurve oldItem = oldValue as XYGraphCurve;
+			if (oldItem != null)
+			{
+				oldItem.DetachItems();
+			}
+
+			XYGraphCurve newItem = newValue as XYGraphCurve;
+			if (newItem != null)
+			{
+				newItem.SetReference(parent);
+				newItem.AttachItems();
+			}
+		}
+
+		/// <summary>
 		/// This runs before the removal, so List[index] is still the curve being removed and can be
 		/// detached.
 		/// </summary>
