@@ -13,7 +13,7 @@ namespace MelveLor.Alarm
 	internal class AlarmEnumerator : IEnumerator
 	{
 		private CAlarmListCopy m_AlarmListCopy;
-		private CAlarmListEntry m_CurrentAlarm = null;
+		private int m_Index = -1;
 
 		internal AlarmEnumerator(CAlarmListCopy FilteredList) 
 		{
@@ -26,21 +26,21 @@ namespace MelveLor.Alarm
 			{
 				// A new AlarmItem wrapper is created on every read, so two reads of Current give
 				// two different objects.
-				return new AlarmItem(m_CurrentAlarm);
+				return new AlarmItem(m_AlarmListCopy.GetAt(m_Index));
 			}
 		}
 
 		public bool MoveNext() 
 		{
-			// The enumeration position is kept in the shared list copy. All enumerators from the
-			// same EnumerableAlarms share it, so they move each other.
-			m_CurrentAlarm = m_AlarmListCopy.GetNext();
-			return ( m_CurrentAlarm != null );
+			// The enumeration position is kept per enumerator, so enumerators from the
+			// same EnumerableAlarms do not move each other.
+			m_Index++;
+			return ( m_Index < m_AlarmListCopy.AlarmsInEnum() );
 		}
 
 		public void Reset() 
 		{
-			m_AlarmListCopy.Reset();
+			m_Index = -1;
 		}
   
 	}
