@@ -87,6 +87,8 @@ namespace MelveLor.Alarm
                     return false;
                 // Equality is decided by hash code alone, so two different alarms whose hashes
                 // collide compare as equal.
+                if (obj is HistoricalAlarmItem)
+                    return ((HistoricalAlarmItem)obj).GetHashCode() == this.GetHashCode();
                 if (obj is AlarmItem)
                     return ((AlarmItem)obj).GetHashCode() == this.GetHashCode();
                 if (obj is HistoricalEntry)
