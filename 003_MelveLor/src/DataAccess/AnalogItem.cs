@@ -511,6 +511,7 @@ namespace MelveLor.DataAccess
 				bool bCancel;
 				double dftValue = EditableValue;
 				double dftState = EditableState;
+				double dftOrigState = dftState;
 				Fire_VerifyEditValue(out bCancel, ref dftValue, ref dftState);
 				if (bCancel)
 				{
@@ -523,7 +524,7 @@ namespace MelveLor.DataAccess
 					// overrides a changed raw value.
 					if (dftValue != EditableValue)
 						EditableValue = dftValue;
-					if (dftState != EditableState)
+					if (dftState != dftOrigState)
 						EditableState = dftState;					
 					if (RecipeEdit)
 					{

@@ -254,6 +254,7 @@ namespace MelveLor.DataAccess
 				// change them or cancel.
 				lAssignedValue = EditableValue;
 				bState = EditableState;
+				bool bOrigState = bState;
 				Fire_VerifyEditValue(out bCancel, ref lAssignedValue, ref bState);
 				if (bCancel)
 					CancelEdit();
@@ -263,7 +264,7 @@ namespace MelveLor.DataAccess
 					// selected bit.
 					if (lAssignedValue != EditableValue)
 						EditableValue = lAssignedValue;
-					if (bState != EditableState)
+					if (bState != bOrigState)
 						EditableState = bState;
 					if (RecipeEdit)
 					{

@@ -373,12 +373,13 @@ namespace MelveLor.DataAccess
 				bool bCancel;
 				object objValue = EditableValue;
 				object objState = EditableState;
+				object objOrigState = objState;
 				Fire_VerifyEditValue(out bCancel, ref objValue, ref objState);
 				if (!bCancel)
 				{
 					if (!Equals(objValue, EditableValue))
 						EditableValue = objValue;
-					if (!Equals(objState, EditableState))
+					if (!Equals(objState, objOrigState))
 						EditableState = objState;
 					if (RecipeEdit)
 					{
