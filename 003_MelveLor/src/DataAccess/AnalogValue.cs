@@ -64,6 +64,12 @@ namespace MelveLor.DataAccess
 		/// </summary>
 		public void Dispose()
 		{
+			if (m_Item == null)
+				return;
+
+			this.Detach();
+			m_Item.Change -= new AnalogChangeHandler(this.OnItemChange);
+			m_Item = null;
 		}
 
 		#region public attributes
