@@ -67,7 +67,7 @@ namespace MelveLor.DataAccess
 		/// Just whole numbers
 		/// </summary>
 		Integer			= VT_Bool	| VT_I1	| VT_I2	| VT_I4	| 
-						  VT_UI1	| VT_UI2 | VT_UI4	| VT_Bit | VT_Struct,
+						  VT_UI1	| VT_UI2 | VT_UI4	| VT_Bit,
 		/// <summary>
 		/// All Types which can be described as a number
 		/// </summary>
@@ -75,6 +75,6 @@ namespace MelveLor.DataAccess
 		/// <summary>
 		/// Select Any Type
 		/// </summary>
-		All				= Numeric | VT_Date | VT_Bstr,
+		All				= Numeric | VT_Date | VT_Bstr | VT_Struct,
 	}
 }
