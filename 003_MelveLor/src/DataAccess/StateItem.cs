@@ -421,8 +421,9 @@ namespace MelveLor.DataAccess
 				return false;
 			}
 
-            // The edit buffer starts from the item's current value.
-            m_lEditValue = Convert.ToInt64(m_item.Value);
+            // The edit buffer starts from Value, that is through the assignment and, in recipe
+            // edit, from the recipe value.
+            m_lEditValue = this.Value;
             m_editState = EditStates.Editing;
             Fire_EditStateChange();
 			return true;
@@ -448,6 +449,7 @@ namespace MelveLor.DataAccess
                 long lValue, lState;
 				lValue = EditableValue;
                 lState = EditableState;
+                long lOrigState = lState;
                 // A VerifyEditValue handler may cancel the write or replace the value and state
                 // before anything is written.
                 Fire_VerifyEditValue(out cancel, ref lValue, ref lState);
@@ -458,8 +460,9 @@ namespace MelveLor.DataAccess
                     }
                     // The state is applied after the value, so a changed state overrides the value
                     // it was worked out from.
-                    if (lState != this.EditableState) {
+                    if (lState != lOrigState) {
                         this.EditableState = lState;
+                        lValue = this.EditableValue;
                     }
                     if (RecipeEdit) {
                         if (m_item.WriteRecipeItemValue(this, lValue, Assignement, ChangeSources.StopEdit))
@@ -482,9 +485,9 @@ namespace MelveLor.DataAccess
 		{
 
 
-			// With no Change subscriber, only the last-fired value is kept current, so a later
+			// With no Change or BitChange subscriber, only the last-fired value is kept current, so a later
 			// subscriber sees a correct old value.
-			if (this.Change == null)
+			if (this.Change == null && !(this.m_bBitEvents && this.BitChange != null))
 			{
 				if (this.m_item != null)
 				{
@@ -501,7 +504,7 @@ namespace MelveLor.DataAccess
             {
                 // An item with no process variable still reports configuration changes, with all
                 // values at zero.
-                if (source == ChangeSources.Configuration)
+                if (source == ChangeSources.Configuration && this.Change != null)
                 {
                     StateChangeEventArgs sceaRequestEmpty 
                         = new StateChangeEventArgs(source, bRecipeMode,
@@ -552,7 +555,8 @@ namespace MelveLor.DataAccess
                     StateChangeEventArgs sce 
 						= new StateChangeEventArgs(source, bRecipeMode, lValue, this.m_lPreviouslyFired, num, num2, quality, timeStamp);
 
-					this.Change(this, sce);
+					if (this.Change != null)
+						this.Change(this, sce);
 				}
 				catch (Exception exc)
 				{
