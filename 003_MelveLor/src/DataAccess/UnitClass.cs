@@ -284,9 +284,9 @@ namespace MelveLor.DataAccess
                 int depth = reader.Depth;
                 while (reader.Read() && reader.Depth > depth && reader.NodeType != XmlNodeType.EndElement)
                 {
-                    // Empty elements without attributes are skipped; any other element's children
+                    // Empty elements are skipped; any other element's children
                     // are read as units.
-                    if (reader.IsEmptyElement && !reader.HasAttributes)
+                    if (reader.IsEmptyElement)
                         continue;
 
 	                int depthU = reader.Depth;
