@@ -40,7 +40,7 @@ namespace MelveLor
 		/// </summary>
 		private void FLogDisplay_Resize(object sender, System.EventArgs e)
 		{
-			Size s = new Size(this.ClientSize.Width-16, this.ClientSize.Height-16);
+			Size s = new Size(this.ClientSize.Width-16, this.ClientSize.Height-this.txtLog.Top-8);
 			this.txtLog.Size = s;
 		}
 
