@@ -100,9 +100,8 @@ namespace MelveLor.Internals.Alarm
     }
 
     /// <summary>
-    /// In ring mode the writer first seeks to the next ring slot when one is known (-1 means none),
-    /// but the final seek to the end always runs, so writing resumes at the end of the data file
-    /// either way.
+    /// In ring mode the writer seeks to the next ring slot when one is known (-1 means none);
+    /// otherwise writing resumes at the end of the data file.
     /// </summary>
     private void SetWriterToCurrentPostion()
     {
@@ -110,7 +109,10 @@ namespace MelveLor.Internals.Alarm
       {
         int position = (int) this.indexFileHeader.NextWriteDataPosition;
         if (position != -1)
+        {
           this.binaryData.Seek(position, SeekOrigin.Begin);
+          return;
+        }
       }
       this.binaryData.Seek(0, SeekOrigin.End);
     }
@@ -119,13 +121,13 @@ namespace MelveLor.Internals.Alarm
     {
       try
       {
-        // A stop request ends the loop early; the count added then is index + 1, one more than the
+        // A stop request ends the loop early; the count added then is index, the number of
         // entries written so far.
         for (int index = 0; index < entries.Length; ++index)
         {
           if (SC.StopWriting)
           {
-            this.indexFileHeader.EntryCount += index + 1;
+            this.indexFileHeader.EntryCount += index;
             return;
           }
           else
