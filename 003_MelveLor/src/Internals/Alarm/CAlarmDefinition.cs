@@ -455,7 +455,7 @@ namespace MelveLor.Internals.Alarm
       uint uiNewState = 0;
 
       // Check if only summary bit will be set
-      if ( GrpDef.StateBitMode == StateBitModes.OnlyAck )
+      if ( GrpDef != null && GrpDef.StateBitMode == StateBitModes.OnlyAck )
       {
         // Set the ack state bit only
         if ( m_AlarmListEntry != null )
@@ -512,7 +512,7 @@ namespace MelveLor.Internals.Alarm
               uint dataVal = Convert.ToUInt32(value);
 
               // Update
-              if (GrpDef.StateBitMode == StateBitModes.OnlyAck)
+              if (GrpDef != null && GrpDef.StateBitMode == StateBitModes.OnlyAck)
               {
                 // Check if we should set the bit
                 if (m_uiState4Item != 0)
