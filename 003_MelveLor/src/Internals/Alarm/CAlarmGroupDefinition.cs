@@ -626,11 +626,11 @@ namespace MelveLor.Internals.Alarm
                this.m_nHighestPriority = -1;
                foreach (CAlarmGroupDefinition g in this.m_SubGroups)
                {
-                  // The rescan keeps a candidate only if its priority is at least the best so far
-                  // and its activation time is strictly later. Among the shown candidates, the
-                  // newest one with a qualifying priority wins.
-                  if ((object)g.HighestAlarm != null && g.HighestAlarm.Priority >= this.m_nHighestPriority &&
-                      g.HighestAlarm.ActivationTime > highestTimeStamp)
+                  // The rescan keeps a candidate if its priority is higher than the best so far,
+                  // or equal to it with a strictly later activation time. Among the candidates of
+                  // the highest priority, the newest one wins.
+                  if ((object)g.HighestAlarm != null && (g.HighestAlarm.Priority > this.m_nHighestPriority ||
+                      (g.HighestAlarm.Priority == this.m_nHighestPriority && g.HighestAlarm.ActivationTime > highestTimeStamp)))
                   {
                      this.m_HighestAlarm = g.HighestAlarm;
                      this.m_nHighestPriority = g.HighestAlarm.Priority;
@@ -641,8 +641,8 @@ namespace MelveLor.Internals.Alarm
                {
                   // Direct alarms count only while their Active bit is set. Subgroups are trusted
                   // through their own HighestAlarm.
-                  if ((d.StateBits & InternalStateBits.Active) != 0 && d.Priority >= this.m_nHighestPriority &&
-                      d.ActivationTime > highestTimeStamp)
+                  if ((d.StateBits & InternalStateBits.Active) != 0 && (d.Priority > this.m_nHighestPriority ||
+                      (d.Priority == this.m_nHighestPriority && d.ActivationTime > highestTimeStamp)))
                   {
                      this.m_HighestAlarm = d;
                      this.m_nHighestPriority = d.Priority;
@@ -677,23 +677,34 @@ namespace MelveLor.Internals.Alarm
 			if (bDisable)
 			{
 				// A group that is already disabled, by itself or by a parent, is not disabled
-				// again, and its children are not walked a second time.
+				// again, and its children are not walked a second time. The new source is still
+				// recorded.
 				if (this.m_bDisabled || this.m_bSubDisabled)
+				{
+					if (nDeep == 0)
+						this.m_bDisabled = true;
+					else
+						this.m_bSubDisabled = true;
 					return;
+				}
 			}
 			else
 			{
 				if (nDeep == 0)
 				{
 					// A direct enable acts only if this group disabled itself and no parent still
-					// holds it disabled.
+					// holds it disabled. Otherwise only the own flag is cleared.
+					if (this.m_bSubDisabled)
+						this.m_bDisabled = false;
 					if (this.m_bSubDisabled || !(this.m_bDisabled))
 						return;
 				}
 				else
 				{
 					// An enable from a parent acts only if the parent's disable is set here and
-					// the group's own disable is not.
+					// the group's own disable is not. Otherwise only the parent's flag is cleared.
+					if (this.m_bDisabled)
+						this.m_bSubDisabled = false;
 					if (!(this.m_bSubDisabled) || this.m_bDisabled)
 						return;
 				}
