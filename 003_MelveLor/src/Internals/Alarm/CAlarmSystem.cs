@@ -106,9 +106,8 @@ namespace MelveLor.Internals.Alarm
 
         internal void ResetSystem()
         {
-            // Clears definitions, live alarms and history state. It leaves m_GroupFinder
-            // untouched, so FindGroup(string) keeps returning groups after a reset until they are
-            // registered again.
+            // Clears definitions, the group lookup, live alarms and history state.
+            if (m_GroupFinder != null) m_GroupFinder.Clear();
             if (m_AlarmList != null) m_AlarmList.Clear();
             if (m_ClassDefs != null) m_ClassDefs.Clear();
             if (m_TypeDefs != null) m_TypeDefs.Clear();
@@ -990,9 +989,9 @@ namespace MelveLor.Internals.Alarm
             if (m_Cal == null)
                 m_Cal = new GregorianCalendar();
 
-            // ISO-style week: weeks start on Monday and week 1 holds the first four-day week. The
-            // year in the name is the calendar year, so a day in early January can produce for
-            // example "2021-w53".
+            // ISO-style week: weeks start on Monday and week 1 holds the first four-day week. Days
+            // in early January that belong to the previous year's last week are named with that
+            // previous year by the ByWeek page rule.
             return m_Cal.GetWeekOfYear(dt, CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
         }
 
@@ -1009,7 +1008,11 @@ namespace MelveLor.Internals.Alarm
                 strFile = dtFormatTime.ToString( "yyyy-MM-dd" );
                 break;
             case PageEvents.ByWeek:
-                strFile = string.Format("{0:D4}-w{1:D2}", dtFormatTime.Year, GetWeek( dtFormatTime ));
+                int nWeek = GetWeek( dtFormatTime );
+                int nWeekYear = dtFormatTime.Year;
+                if( dtFormatTime.Month == 1 && nWeek > 50 )
+                    nWeekYear--;
+                strFile = string.Format("{0:D4}-w{1:D2}", nWeekYear, nWeek);
                 break;
             case PageEvents.ByMonth:
                 strFile = dtFormatTime.ToString( "yyyy-MM" );
@@ -1018,9 +1021,9 @@ namespace MelveLor.Internals.Alarm
                 strFile = dtFormatTime.ToString( "yyyy" );
                 break;
             case PageEvents.ByTrigger:
-                // "hh" is the 12-hour clock with no AM/PM marker, so triggers at 01:00 and 13:00
-                // on the same day format to the same name.
-                strFile = dtFormatTime.ToString( "yyyy-MM-dd#hh-mm-ss" );
+                // "HH" is the 24-hour clock, so triggers at 01:00 and 13:00 on the same day
+                // format to different names.
+                strFile = dtFormatTime.ToString( "yyyy-MM-dd#HH-mm-ss" );
                 break;
             case PageEvents.ByInterface:
                 strFile = strDefault;
@@ -1218,10 +1221,14 @@ namespace MelveLor.Internals.Alarm
                 {
                     // Oldest files are deleted until the count limit is met. DeleteOldestFile
                     // never removes the current file and returns 0 when the oldest file is the
-                    // current one. In that case the count stays the same and this loop does not
-                    // end.
+                    // current one. In that case the count stays the same and this loop stops.
                     while( m_HistFileIndex.Count > m_uiMaxFiles )
+                    {
+                        int nIndexCount = m_HistFileIndex.Count;
                         DeleteOldestFile();
+                        if( m_HistFileIndex.Count == nIndexCount )
+                            break;
+                    }
                 }
 
                 if( m_uiMaxSizeKb != 0 )
