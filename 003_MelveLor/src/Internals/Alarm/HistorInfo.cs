@@ -375,11 +375,14 @@ namespace MelveLor.Internals.Alarm
                 alarmStorageBinaryIndex.filePath = fileBase;
                 FileStream fs = new FileStream(fileBase, FileMode.Open);
                 alarmStorageBinaryIndex.Reader = new BinaryReader(fs);
-                // A header that fails validation still returns the object, with its reader closed
-                // and NewFileCreated left true.
+                // A header that fails validation still returns the object, with its reader closed.
+                // One that failed before its counts were read (no entries yet, another version)
+                // counts as a new file, so StartWriting appends instead of resuming a ring from
+                // zeroed counts.
                 if (!alarmStorageBinaryIndex.ReadHeaderData())
                 {
                     alarmStorageBinaryIndex.CloseReader();
+                    alarmStorageBinaryIndex.NewFileCreated = alarmStorageBinaryIndex.MaxEntryCount == 0;
                     return alarmStorageBinaryIndex;
                 }
 
@@ -482,10 +485,14 @@ namespace MelveLor.Internals.Alarm
         {
             // Resuming an existing ring buffer: read the entry just before the current index to
             // learn where its data ended, and so where the next data goes.
-            if (ringBuffer && NextWriteDataPosition == -1 && !NewFileCreated)
+            if (ringBuffer && NextWriteDataPosition == -1 && !NewFileCreated && CurrentEntryIdx == 0)
             {
-                // CurrentEntryIdx 0 gives -44 + DataPosition, the last header bytes, not the final
-                // ring entry.
+                // Just wrapped: data restarts at the beginning, as in IncrementIndex.
+                NextWriteDataPosition = 16;
+            }
+            else if (ringBuffer && NextWriteDataPosition == -1 && !NewFileCreated)
+            {
+                // CurrentEntryIdx is at least 1 here, so this is the entry before the current one.
                 int x = (CurrentEntryIdx - 1) * 44 + DataPosition;
                 if (Reader == null)
                 {
