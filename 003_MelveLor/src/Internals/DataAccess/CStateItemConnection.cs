@@ -89,12 +89,12 @@ namespace MelveLor.Internals.DataAccess
 		{
 			if (m_strItem != null && m_strItem.Length>0 && strItem==m_strItem)
 			{
-				if (m_Item.IsValid)
+				m_Clients.Remove(ItemRef);
+				if (m_Clients.Count==0 && m_Item.IsValid)
 				{
 					m_Item.Detach();
 					m_Item.Change -= new StateChangeHandler(ItemChangeHandler);
 				}
-				m_Clients.Remove(ItemRef);
 				if (processStateChange!=null)
 					er -= processStateChange;
 			}
@@ -110,6 +110,11 @@ namespace MelveLor.Internals.DataAccess
 			if (m_lItemHandle==lItemHandle)
 			{
 				m_Clients.Remove(ItemRef);
+				if (m_Clients.Count==0 && m_Item != null && m_Item.IsValid)
+				{
+					m_Item.Detach();
+					m_Item.Change -= new StateChangeHandler(ItemChangeHandler);
+				}
 				if (processStateChange!=null)
 					er -= processStateChange;
 			}
