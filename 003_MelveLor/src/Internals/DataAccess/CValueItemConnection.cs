@@ -74,17 +74,17 @@ namespace MelveLor.Internals.DataAccess {
         /// </summary>
         internal int RemoveClient(string strItem, Object ItemRef)
         {
-            // The item is detached on every client removal, not only the last one, while remaining
-            // clients stay in the list.
+            // The item is detached only when the last client is removed, so remaining clients
+            // keep receiving changes.
             if (m_strItem!=null && m_strItem.Length>0 && strItem==m_strItem) {
-                if (m_Item.IsValid) {
+                //remove client
+                m_Clients.Remove(ItemRef);
+                if (m_Clients.Count==0 && m_Item.IsValid) {
                     //remove change notification
                     m_Item.Change -= new ChangeHandler (ItemChangeHandler);
                     m_Item.Detach();
                 }
                 
-                //remove client
-                m_Clients.Remove(ItemRef);
             }
             // Returns the remaining client count; the sink drops the connection once this reaches
             // zero.
@@ -99,14 +99,13 @@ namespace MelveLor.Internals.DataAccess {
             // Matches by handle only; a foreign handle leaves the clients untouched and just
             // reports the current count.
             if (m_lItemHandle==lItemHandle){
-                if (m_Item.IsValid) {
+                //remove client
+                m_Clients.Remove(ItemRef);
+                if (m_Clients.Count==0 && m_Item.IsValid) {
                     //remove change notification
                     m_Item.Change -= new ChangeHandler (ItemChangeHandler);
                     m_Item.Detach();
                 }
-
-                //remove client
-                m_Clients.Remove(ItemRef);
             }
             
             //return clients amount
