@@ -259,7 +259,7 @@ namespace MelveLor.Internals.DataAccess
                     if (ii.Result == InitSuccess.Success && div != null)
                         CopyServerHandles(div.FlatMembers, div, ii);
                     else
-                        EventLog.Log(EventSource.Drivers, EventCategory.Error, "DataAccess.VariableError", div.Name, m_drv.Name);
+                        EventLog.Log(EventSource.Drivers, EventCategory.Error, "DataAccess.VariableError", div != null ? div.Name : ii.ClientHandle.ToString(), m_drv.Name);
                 }
             }
 
@@ -489,7 +489,7 @@ namespace MelveLor.Internals.DataAccess
                     if (idi.On && idi.Channel != null && idi.Channel.Equals(this)) alDataItems.Add(idi);
                 }
 
-                if (alDataItems.Count == 0) return true;
+                if (alDataItems.Count == 0) continue;
 
                 // add all items using one marshalling session
                 OPCClient.ChkStartAddItems(m_nChannel, g.GetHandle(this), alDataItems.Count);
