@@ -221,7 +221,9 @@ namespace MelveLor.Internals.DataAccess
 			// wenn wir ins Negative rutschen, dann müssen wir nochmal die Gruppe neu analysieren!
 			// this could happen, if we activate an item, and the group changes the activation mode. Because we do not add to all the other counters, we get a neg. Counter!
 			if (m_ActiveCounter[itm.Channel.Name] < 0) {
-				this.m_ActiveCounter[itm.Channel.Name] = 0;
+				foreach (string channelName in new List<string>(m_ActiveCounter.Keys)) {
+					this.m_ActiveCounter[channelName] = 0;
+				}
 				foreach (DataItem dataItem in this.m_items) {
 					if (dataItem.NeedsActiveGroup()) {
 						m_ActiveCounter[dataItem.Channel.Name]++;
