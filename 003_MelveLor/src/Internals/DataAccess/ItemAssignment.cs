@@ -59,7 +59,7 @@ namespace MelveLor.Internals.DataAccess
 
                 else if (value <= 1)
                 {
-                    m_bitCount = 1;
+                    m_bitCount = 0;
                     m_type |= ItemAccessType.SingleBit;
                 }
                 else if ( ( m_bitNo + value) < 32 )
@@ -127,7 +127,7 @@ namespace MelveLor.Internals.DataAccess
                 if (this.m_bitMask != 0L)
                     return this.m_bitMask;
                 for (int i = this.m_bitNo; i <= (this.m_bitNo + this.m_bitCount); i++)
-                    this.m_bitMask += 1 << i;
+                    this.m_bitMask += 1L << i;
                 return this.m_bitMask;
             }
         }
