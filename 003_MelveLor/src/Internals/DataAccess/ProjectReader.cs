@@ -293,8 +293,9 @@ namespace MelveLor.Internals.DataAccess
 				}
 				return true;
 			}
-			catch (Exception)
+			catch (Exception e)
 			{
+				Tools.EventLog.ExceptionLog(EventSource.DataAccess, EventCategory.Fatal, "DataAccess.ReaderExc", e, reader.Name, e.Message);
 				return false;
 			}
 		}
@@ -319,8 +320,9 @@ namespace MelveLor.Internals.DataAccess
 				}
 				return true;
 			}
-			catch (Exception)
+			catch (Exception e)
 			{
+				Tools.EventLog.ExceptionLog(EventSource.DataAccess, EventCategory.Fatal, "DataAccess.ReaderExc", e, reader.Name, e.Message);
 				return false;
 			}
 		}
