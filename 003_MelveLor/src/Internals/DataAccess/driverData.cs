@@ -37,9 +37,8 @@ namespace MelveLor.Internals.DataAccess
 
 			// Defaults to 0 when the attribute is absent.
 			m_OrderByOffset = MelveLor.Internals.XML.XMLTools.ReadShortAttribute(reader, "OrderByOffset", 0);
-			// Moves the reader off the structure element so that its depth is the one the member
-			// loop compares against.
-			reader.Read();
+			// The member loop compares against the structure element's own depth, taken before
+			// the loop's first read moves off that element onto the first member.
 			int myDepth = reader.Depth;
 			// Each member element below the structure's own depth becomes one member; the loop
 			// stops at the first node that climbs back to that depth or above, which is the
@@ -396,12 +395,13 @@ namespace MelveLor.Internals.DataAccess
             if (m_ValueList == null) m_ValueList = new List<IDriverData>();
             try
             {
-                // Only the non-structure branch adds its request to the list.
+                // Each branch adds its request to the list.
                 if (di.IsStructure)
                 {
                     ReadDataStruct rds = new ReadDataStruct();
                     rds.ServerHandle = di.ServerHandle;
                     rds.MemberValues = null;
+                    m_ValueList.Add(rds);
                 }
                 else
                 {
