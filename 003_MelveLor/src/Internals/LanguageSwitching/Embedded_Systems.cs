@@ -286,12 +286,12 @@ namespace MelveLor.Internals.LanguageSwitching {
                 }
                 if (!DSC.TheLink.GetText(strKey, out strText)) {
                     // For "@ItemSystem." keys that the link cannot resolve directly, the
-                    // "@ItemSystem.Intern." variant is tried. Substring(11) keeps the leading dot,
+                    // "@ItemSystem.Intern." variant is tried. Substring(12) drops the leading dot,
                     // so "@ItemSystem.X" becomes "@ItemSystem.Intern.X". The branch results are
                     // reversed relative to the outer lookup: success returns the default, and
                     // failure returns strText.
                     if (strKey.StartsWith("@ItemSystem.")) {
-                        if (DSC.TheLink.GetText("@ItemSystem.Intern." + strKey.Substring(11), out strText))
+                        if (DSC.TheLink.GetText("@ItemSystem.Intern." + strKey.Substring(12), out strText))
                             return strDefault.Replace("\\n", "\n");
                         else
                             return strText.Replace("\\n", "\n");
