@@ -368,13 +368,15 @@ namespace MelveLor.Internals.LanguageSwitching
                                         {
                                             try
                                             {
-                                                // The width is read from s.Substring(1), that is,
-                                                // everything after the first character. When that
-                                                // text is not a whole integer, for example when it
-                                                // contains the format letter or a '.', the width
-                                                // falls back to 0 and no padding is applied.
-                                                string strLen = s.Substring(1);
-                                                len = Convert.ToInt32(strLen);
+                                                // The width is read from the leading digits after
+                                                // the format letter, so "1M8.2" gives a width of 8.
+                                                // When there are no such digits, the width falls
+                                                // back to 0 and no padding is applied.
+                                                string strLen = s.Substring(cnt + 1);
+                                                int nos = 0;
+                                                while (nos < strLen.Length && char.IsDigit(strLen[nos]))
+                                                    nos++;
+                                                len = nos > 0 ? Convert.ToInt32(strLen.Substring(0, nos)) : 0;
                                             }
                                             catch (Exception)
                                             { len = 0; }
@@ -431,9 +433,9 @@ namespace MelveLor.Internals.LanguageSwitching
                                             try
                                             {
                                                 // Same width rule as for the number formats: the
-                                                // width comes from the text after the first
-                                                // character, and anything unparsable gives 0.
-                                                string strLen = s.Substring(1);
+                                                // width comes from the text after the format
+                                                // letter, and anything unparsable gives 0.
+                                                string strLen = s.Substring(cnt + 1);
                                                 len = Convert.ToInt32(strLen);
                                             }
                                             catch (Exception)
@@ -452,7 +454,7 @@ namespace MelveLor.Internals.LanguageSwitching
                                         if (len == 0)
                                             sb.Append(strValue);
                                         else
-                                            sb.Append(string.Format(string.Format("0,{0}", len), strValue));
+                                            sb.Append(string.Format(string.Format("{{0,{0}}}", len), strValue));
                                         break;
                                     }
                                 case 'H':
@@ -701,11 +703,10 @@ namespace MelveLor.Internals.LanguageSwitching
                                             {
                                                 try
                                                 {
-                                                    // Unlike the display formatter, this takes only the
-                                                    // leading digits after the first character as the
-                                                    // width, so "1N8.2" is read as "N8.2" and gives a
-                                                    // width of 0.
-                                                    string strLen = s.Substring(1);
+                                                    // As in the display formatter, the width is the
+                                                    // leading digits after the format letter, so
+                                                    // "1N8.2" gives a width of 8.
+                                                    string strLen = s.Substring(cnt + 1);
                                                     int nos = 0;
                                                     foreach (char c in strLen)
                                                     {
@@ -780,7 +781,7 @@ namespace MelveLor.Internals.LanguageSwitching
                                             {
                                                 try
                                                 {
-                                                    string strLen = s.Substring(1);
+                                                    string strLen = s.Substring(cnt + 1);
                                                     len = Convert.ToInt32(strLen);
                                                 }
                                                 catch (Exception)
@@ -791,7 +792,7 @@ namespace MelveLor.Internals.LanguageSwitching
                                             if (len == 0)
                                                 sb.Append(strValue);
                                             else
-                                                sb.Append(string.Format(string.Format("0,{0}", len), strValue));
+                                                sb.Append(string.Format(string.Format("{{0,{0}}}", len), strValue));
                                         }
                                         break;
                                     }
