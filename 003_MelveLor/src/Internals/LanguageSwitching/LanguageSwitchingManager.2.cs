@@ -111,11 +111,9 @@ namespace MelveLor.Internals.LanguageSwitching
                     }
                     else
                     {
-                        // The escapes are undone in the reverse order of ToString: "\%" becomes
-                        // "|" and then "\\" becomes "\".
-                        _parameterArray[n-1] = ( strArray[n].Substring(1)
-                                    .Replace("\\%","|")
-                                    .Replace("\\\\","\\"));
+                        // The escapes are undone in one left-to-right pass: "\%" becomes
+                        // "|" and "\\" becomes "\".
+                        _parameterArray[n-1] = UnescapeField( strArray[n].Substring(1) );
                     }
                 }
 
@@ -124,6 +122,23 @@ namespace MelveLor.Internals.LanguageSwitching
                     _parameterArray[n-1]="";
                 }
             }
+        }
+
+        private static string UnescapeField( string strText )
+        {
+            StringBuilder strb = new StringBuilder();
+            for ( int i = 0; i < strText.Length; i++ )
+            {
+                if ( strText[i] == '\\' && i + 1 < strText.Length
+                     && ( strText[i+1] == '\\' || strText[i+1] == '%' ) )
+                {
+                    i++;
+                    strb.Append( strText[i] == '%' ? '|' : '\\' );
+                }
+                else
+                    strb.Append( strText[i] );
+            }
+            return strb.ToString();
         }
 
         public override string ToString()
