@@ -284,11 +284,11 @@ namespace MelveLor.Internals.LanguageSwitching
 						if (nDecPoint <= 0 || nDecPoint >= 3)
 							return "000";
 						buf = new StringBuilder ();
-						// Three positions with the point at 2-nDecPoint: nDecPoint 1 gives "0.0",
-						// and nDecPoint 2 gives ".00".
-						for (i=0; i<=2; i++)
+						// Four positions with the point at 3-nDecPoint: nDecPoint 1 gives "00.0",
+						// and nDecPoint 2 gives "0.00".
+						for (i=0; i<=3; i++)
 						{
-							if (i == 2-nDecPoint)
+							if (i == 3-nDecPoint)
 								buf.Append ('.');
 							else buf.Append('0');
 						}
@@ -446,10 +446,10 @@ namespace MelveLor.Internals.LanguageSwitching
 						if (nDecPoint <= 0 || nDecPoint >= 5)
 							return "00000";
 						buf = new StringBuilder ();
-						// Five positions with the point at 4-nDecPoint: nDecPoint 1 gives "000.0".
-						for (i=0; i<=4; i++)
+						// Six positions with the point at 5-nDecPoint: nDecPoint 1 gives "0000.0".
+						for (i=0; i<=5; i++)
 						{
-							if (i == 4-nDecPoint)
+							if (i == 5-nDecPoint)
 								buf.Append ('.');
 							else buf.Append('0');
 						}
