@@ -367,8 +367,9 @@ namespace MelveLor.Internals.Logbook
                 case TypeCode.Char:
                     // SByte values go through the same char path, and ReadValue reads both back as
                     // char.
-                    bw.Write((char)objValueToWrite);
-                    nHash += MyHash.HashOfChar((char)objValueToWrite, ++nPos);
+                    char chValue = (objValueToWrite is sbyte) ? (char)(sbyte)objValueToWrite : (char)objValueToWrite;
+                    bw.Write(chValue);
+                    nHash += MyHash.HashOfChar(chValue, ++nPos);
                     break;
 
                 case TypeCode.Byte:
@@ -450,12 +451,17 @@ namespace MelveLor.Internals.Logbook
             {
                 int nHash = 0;
                 // The element type comes from element 0, so an empty array throws here; the catch
-                // logs it and returns 0 without writing anything.
+                // logs it and writes the default shape instead.
                 object objRef = (objValueToWrite as Array).GetValue(0);
                 TypeCode objTC = Type.GetTypeCode(objRef.GetType());
                 // A length of 1 is read back through ReadValue, so the value then arrives as a
                 // single element, not an array.
                 int nArrayLength = (objValueToWrite as Array).Length;
+
+                // All elements are checked before anything is written.
+                foreach (object objElement in (objValueToWrite as Array))
+                    if (!IsWritableArrayElement(objElement, objTC))
+                        throw new InvalidCastException("Array elements do not match the type of the first element.");
 
                 switch (objTC)
                 {
@@ -494,7 +500,8 @@ namespace MelveLor.Internals.Logbook
                         nHash += MyHash.HashOfInt(nArrayLength, ++nPos);
                         for (int i = 0; i < nArrayLength; i++)
                         {
-                            char objValue = (char)(objValueToWrite as Array).GetValue(i);
+                            object objElem = (objValueToWrite as Array).GetValue(i);
+                            char objValue = (objElem is sbyte) ? (char)(sbyte)objElem : (char)objElem;
                             bw.Write(objValue);
                             nHash += MyHash.HashOfChar(objValue, ++nPos);
                         }
@@ -647,12 +654,40 @@ namespace MelveLor.Internals.Logbook
             }
             catch (Exception ex)
             {
-                // Any exception is logged and yields a checksum of 0; bytes already written stay
-                // in the stream.
+                // Any exception is logged and the default shape (type 0, count 1, int 0) is
+                // written, so the reader stays in step.
                 EventLog.ExceptionLog(EventSource.Logging, EventCategory.Error,
                     "Logging.SaveExtBinaryProblem", ex, ex.Message);
 
-                return 0;
+                int nHashDefault = 0;
+                bw.Write(0);
+                bw.Write(1);
+                bw.Write(0);
+                nHashDefault += MyHash.HashOfInt(0, ++nPos);
+                nHashDefault += MyHash.HashOfInt(1, ++nPos);
+                nHashDefault += MyHash.HashOfInt(0, ++nPos);
+                return nHashDefault;
+            }
+        }
+
+        /// <summary>
+        /// tells whether an array element can be written with the element type of the array
+        /// </summary>
+        private static bool IsWritableArrayElement(object objElem, TypeCode objTC)
+        {
+            switch (objTC)
+            {
+                case TypeCode.Object:
+                case TypeCode.DBNull:
+                case TypeCode.Decimal:
+                    return true;
+                case TypeCode.String:
+                    return objElem != null;
+                case TypeCode.SByte:
+                case TypeCode.Char:
+                    return objElem is sbyte || objElem is char;
+                default:
+                    return objElem != null && Type.GetTypeCode(objElem.GetType()) == objTC;
             }
         }
 
