@@ -173,8 +173,9 @@ namespace MelveLor.Internals.Logbook
                     strNewFile = dtFormatTime.ToString("yyyy-MM-dd");
                     break;
                 case FileChangeModes.ByWeek:
-                    // For example, 2024-03-05 gives "2024-w10".
-                    strNewFile = String.Format("{0:D4}-w{1:D2}", dtFormatTime.Year, GetWeek(dtFormatTime));
+                    // For example, 2024-03-05 gives "2024-w10"; early January days in the previous
+                    // year's last week are named with that previous year.
+                    strNewFile = String.Format("{0:D4}-w{1:D2}", dtFormatTime.Month == 1 && GetWeek(dtFormatTime) > 50 ? dtFormatTime.Year - 1 : dtFormatTime.Year, GetWeek(dtFormatTime));
                     break;
                 case FileChangeModes.ByMonth:
                     strNewFile = dtFormatTime.ToString("yyyy-MM");
@@ -187,7 +188,7 @@ namespace MelveLor.Internals.Logbook
                     {
                         // das macht die leere Zeichenfolge für ByInterface redundant
                         if (string.IsNullOrEmpty(LGC.SysConti.FileName))
-                            strNewFile = dtFormatTime.ToString("yyyy-MM-dd#hh-mm-ss");
+                            strNewFile = dtFormatTime.ToString("yyyy-MM-dd_HH-mm-ss");
                         else
                         {
                             bIsRawFilenameFormat = true;
@@ -199,7 +200,7 @@ namespace MelveLor.Internals.Logbook
                     }
                     break;
                 default:
-                    strNewFile = dtFormatTime.ToString("yyyy-MM-dd#hh-mm-ss");
+                    strNewFile = dtFormatTime.ToString("yyyy-MM-dd_HH-mm-ss");
                     break;
             }
 
@@ -210,8 +211,11 @@ namespace MelveLor.Internals.Logbook
             // ungültige Chars rausfiltern wenn von FileName kommt
             if (bIsRawFilenameFormat)
             {
-                // Only these four characters are replaced; other characters invalid in paths pass
-                // through.
+                // Characters not allowed in file names and the '#' continuation marker are
+                // replaced.
+                foreach (char c in Path.GetInvalidFileNameChars())
+                    strNewFile = strNewFile.Replace(c, '_');
+                strNewFile = strNewFile.Replace('#', '_');
                 strNewFile = strNewFile.Replace('*', '_');
                 strNewFile = strNewFile.Replace('?', '_');
                 strNewFile = strNewFile.Replace(':', '_');
