@@ -97,7 +97,7 @@ namespace MelveLor.Internals.Logbook
 
 					// The running total counts the current file too, so it can trigger deletions,
 					// but only historical files are ever removed.
-					while (nTotalSizeKB > this.MaxTotalFileSizeKB)
+					while (nTotalSizeKB > this.MaxTotalFileSizeKB && index.HistoricalFiles.Count > 0)
 					{
 						dailyKanisterCount = index.KillMethusalem();
 						// The value returned by KillMethusalem is subtracted here as kilobytes and
