@@ -180,9 +180,11 @@ namespace MelveLor.Internals.Logbook
 					break;
 				case LoggingJobResults.Stopped:
 					// After a stop, results are copied only when returning them was requested;
-					// m_job is otherwise left set.
+					// m_job is cleared either way.
 					if (m_job.StopWithResult)
 						CopyResult();
+					else
+						m_job = null;
 					if (AsyncLoggingRequestFinished != null)
 					{
 						try 
