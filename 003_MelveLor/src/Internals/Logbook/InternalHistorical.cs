@@ -760,7 +760,7 @@ namespace MelveLor.Internals.Logbook
 			m_startEvent.Set();
 		
 
-			while(m_action != ThreadActions.CancelThread)
+			while(m_action != ThreadActions.Terminated)
 			{
 				// The event auto-resets and one Set may cover several jobs, so the event is set
 				// again while jobs remain in the queue.
