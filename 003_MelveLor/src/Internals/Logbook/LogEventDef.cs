@@ -119,9 +119,9 @@ namespace MelveLor.Internals.Logbook
 		{
 			get
 			{
-				// A temporary alarm event returns its name and has no localization key.
+				// A temporary alarm event returns its alarm text and has no localization key.
 				if (m_bIsTemporaryForAlarm)
-					return Name;
+					return m_strAlarmEventText;
 				else
 					return LSC.SysConti.GetLoggingEventText(ContainingCategory.Name, Name);
 			}
