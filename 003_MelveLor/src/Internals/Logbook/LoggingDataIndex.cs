@@ -186,7 +186,7 @@ namespace MelveLor.Internals.Logbook
                 {
                     // The old title is kept so that, if its file has vanished from disk, a new
                     // file with that title can be started.
-                    string strOldFile = CurrentFile.HasFile ? 
+                    string strOldFile = HasCurrentFile ? 
                         CurrentFile.FileTitle : 
                         string.Empty;
 
