@@ -481,9 +481,9 @@ namespace MelveLor.Internals.Logbook
 			{
 				if ( !ReadBasicHeader(r) )
 					return false;
-				// The check expects the stream to stand one byte before the stored data position
+				// The check expects the stream to stand exactly at the stored data position
 				// after the basic header has been read.
-				return ( m_nDataPosition - 1 == r.BaseStream.Position );
+				return ( m_nDataPosition == r.BaseStream.Position );
 			}
 			catch ( Exception TheException )
 			{
@@ -501,11 +501,11 @@ namespace MelveLor.Internals.Logbook
 		/// </summary>
 		internal void AdjustHeader(BinaryLoggingEntry entry)
 		{
-			// Only unset times are filled in; times already set are kept even if the entry falls
-			// outside them.
+			// The min time is only filled in when unset; the max time is also extended by newer
+			// entries.
 			if ( MinTime == DateTime.MinValue )
 				MinTime = entry.TheEntry.TimeStamp;
-			if ( MaxTime == DateTime.MinValue )
+			if ( MaxTime == DateTime.MinValue || entry.TheEntry.TimeStamp > MaxTime )
 				MaxTime = entry.TheEntry.TimeStamp;
 			EntryCount ++;
 		}
@@ -521,7 +521,7 @@ namespace MelveLor.Internals.Logbook
 			// taken as the oldest and newest.
 			if ( MinTime == DateTime.MinValue )
 				MinTime = entries[0].TheEntry.TimeStamp;
-			if ( MaxTime == DateTime.MinValue )
+			if ( MaxTime == DateTime.MinValue || entries[entries.Length - 1].TheEntry.TimeStamp > MaxTime )
 				MaxTime = entries[entries.Length - 1].TheEntry.TimeStamp;
 			EntryCount += entries.Length;
 		}
