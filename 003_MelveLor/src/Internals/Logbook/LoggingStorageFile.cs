@@ -892,6 +892,7 @@ namespace MelveLor.Internals.Logbook
 				// always describes the current file, and index i in the list is continuation
 				// number i.
 				LoggingFileHeader h = Headers[0];
+				int nOldNo = h.ContinuedNo;
 				Headers.Add(h);
 				h.ContinuedNo = Headers.Count - 1;
 
@@ -900,15 +901,25 @@ namespace MelveLor.Internals.Logbook
 
 				try
 				{
-					// If this rename fails, it is only logged. A new header and files are still
-					// set up, but CreateEmptyCurrentFiles does nothing while the data file still
-					// exists under the current name.
+					// If this rename fails, it is logged and the header list is restored, so the
+					// current header and files stay in use.
 					File.Move(IdxName, strIdxContinued);
 					File.Move(this.Name, strVarContinued);
 				}
 				catch (Exception exc)
 				{
 					Tools.EventLog.ExceptionLog(EventSource.Logging, EventCategory.Error, "Logging.Exception", exc, "LoggingStorageFile.StartNewContinuedFile", exc.Message);
+					try
+					{
+						if (File.Exists(strIdxContinued) && !File.Exists(IdxName))
+							File.Move(strIdxContinued, IdxName);
+					}
+					catch
+					{
+					}
+					Headers.RemoveAt(Headers.Count - 1);
+					h.ContinuedNo = nOldNo;
+					return 0;
 				}
 
 				//Create a new header
@@ -1017,8 +1028,8 @@ namespace MelveLor.Internals.Logbook
 				}
 				else
 				{
-					fsf = new FileStream(IdxName, FileMode.CreateNew);
-					fsv = new FileStream(Name, FileMode.CreateNew);
+					fsf = new FileStream(IdxName, FileMode.Create);
+					fsv = new FileStream(Name, FileMode.Create);
 
 					wf = new BinaryWriter(fsf);
 					wv = new BinaryWriter(fsv);
@@ -1073,10 +1084,9 @@ namespace MelveLor.Internals.Logbook
 
 			try
 			{
-				Headers[0].AdjustHeader(entry);
-
 				if (PrepareSaving(out fs, out wf, out fsv, out wv))
 				{
+					Headers[0].AdjustHeader(entry);
 					// The 1-based position of the entry is its slot in the index file, where each
 					// record is 48 bytes. Example: DataPosition 64 and an index length of 544 give
 					// (544-64)/48 = 10 existing records, so this entry becomes number 11.
@@ -1085,6 +1095,8 @@ namespace MelveLor.Internals.Logbook
 					if (AvailableFilters != null)
 						AvailableFilters.AddEntry(entry.TheEntry, ref fsi, ref bw, FilterName);
 				}
+				else
+					return false;
 
 				return true;
 			}
@@ -1148,6 +1160,8 @@ namespace MelveLor.Internals.Logbook
 							AvailableFilters.AddEntry(entries[i].TheEntry, ref fsi, ref bw, FilterName);
 					}
 				}
+				else
+					return false;
 
 				return true;
 			}
@@ -1394,9 +1408,10 @@ namespace MelveLor.Internals.Logbook
 
 				int nEntriesCounter = 0;
 				int h = 0;
+				bool bStop = false;
 				while (h < this.Headers.Count)
 				{
-					if (SC.StopReading)
+					if (SC.StopReading || bStop)
 						break;
 					// No need to read a file with nothing interessting in
 					if (!this.Headers[h].HasEntriesInInterval(dtFrom, dtTo))
@@ -1466,6 +1481,7 @@ namespace MelveLor.Internals.Logbook
 												if (job.EntriesFound >= job.MaxEntries)
 												{
 													job.StopJobForEntryCount();
+													bStop = true;
 													break;
 												}
 											}
@@ -1479,6 +1495,7 @@ namespace MelveLor.Internals.Logbook
 													if (job.RunningSince >= job.MaxTimeSpan)
 													{
 														job.StopJobForTime();
+														bStop = true;
 														break;
 													}
 												}
@@ -1496,6 +1513,7 @@ namespace MelveLor.Internals.Logbook
 													nEntriesCounter = 0;
 												}
 
+												bStop = true;
 												break;
 											}
 										}
