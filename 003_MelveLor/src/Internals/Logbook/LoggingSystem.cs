@@ -515,7 +515,8 @@ namespace MelveLor.Internals.Logbook
                         // Parameter und Ereignisname exist. ueberpruefen ?
                         if (CheckEntry(categoryNames[i], eventNames[i], ref parameters[i], out lResults[i]))
                         {
-                            InternalLogEntry ile = new InternalLogEntry(TimeTools.Now, LoggingEntryTypes.Logbook, UMAC.SysConti.CurrentLoggingUserName, categoryNames[i], eventNames[i], parameters[i]);
+                            // Each entry takes its own time stamp; DateTime.MinValue (or no array) stands for the current time, as in Log.
+                            InternalLogEntry ile = new InternalLogEntry(timeStamps == null || timeStamps[i] == DateTime.MinValue ? TimeTools.Now : timeStamps[i], LoggingEntryTypes.Logbook, UMAC.SysConti.CurrentLoggingUserName, categoryNames[i], eventNames[i], parameters[i]);
 
                             // Ereignis asynchron abspeichern
                             Storage.SaveLoggingEntry(ile);
