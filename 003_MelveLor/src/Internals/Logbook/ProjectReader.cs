@@ -45,7 +45,7 @@ namespace MelveLor.Internals.Logbook
                 switch (sName)
                 {
                     case "Settings":
-                        if (ReadConfig(reader))
+                        if (reader.NodeType == XmlNodeType.Element && ReadConfig(reader))
                             success = true;
                         break;
                     case "Categories":
@@ -135,7 +135,8 @@ namespace MelveLor.Internals.Logbook
                 if (!XMLTools.ReadBoolAttribute(reader, "On", true))
                 {
                     int skipDepth = reader.Depth;
-                    while (reader.Read() && reader.Depth > skipDepth) ;
+                    if (!reader.IsEmptyElement)
+                        while (reader.Read() && reader.Depth > skipDepth) ;
                     continue;
                 }
                 LogCatDef lgsCat = new LogCatDef();
