@@ -668,11 +668,10 @@ namespace MelveLor.Internals.Project
                     object lRESys = m_hashSystems[lKey];
 
                     // Elements with no matching system are skipped by reading forward to the end
-                    // tag at the same depth. An empty element without attributes has no end tag,
-                    // so it is skipped directly; an empty element with attributes falls into the
-                    // loop and reads past its own siblings until a matching end tag appears.
+                    // tag at the same depth. An empty element has no end tag, with or without
+                    // attributes, so it is skipped directly.
                     if (lRESys == null) {
-                        if (reader.IsEmptyElement && !reader.HasAttributes)
+                        if (reader.IsEmptyElement)
                             continue;
 
                         int lSystemDepth = reader.Depth;
