@@ -502,7 +502,7 @@ namespace MelveLor.Internals.Recipe
         return(-1); // nothing to do
 
       // check if recipe already exists... this is required for restrore from SPS
-      if (File.Exists(m_strLastLocation+FileTools.DirSep+m_strLastFile))
+      if (IsExistingFile(m_strLastLocation, m_strLastFile))
         return(-1);
 
       m_dtLastChanged = dtLastChanged;
@@ -606,6 +606,8 @@ namespace MelveLor.Internals.Recipe
 						foreach (CSubRecipe sr in SubRecipes.Values)
 						{
 							recp = (CRecipeMember)m_RecipeItems[sr.FileNameItem];
+							if (recp == null)
+								continue;
 							// A file-name member whose value is not a string yields null here,
 							// which is passed on as the sub-recipe file name.
 							strSubmemberName = recp.Value as string;
@@ -1354,7 +1356,19 @@ namespace MelveLor.Internals.Recipe
 
             CSubRecipe cSubr = (CSubRecipe)m_SubRecipes[reader.Name];
             if (cSubr != null)
-              cSubr.SubRecipe.GetFileValues(reader, strItemIDs, bNormalized, out recipeValues, out results);
+            {
+              object[] subValues;
+              bool[] subResults;
+              cSubr.SubRecipe.GetFileValues(reader, strItemIDs, bNormalized, out subValues, out subResults);
+              for (int i = 0; i < itemCount; ++i)
+              {
+                if (subResults[i])
+                {
+                  recipeValues[i] = subValues[i];
+                  results[i] = true;
+                }
+              }
+            }
             else
               XMLTools.SkipXMLTree(reader);
           }
@@ -1638,6 +1652,7 @@ namespace MelveLor.Internals.Recipe
       if (strPath == null || strPath.Length == 0) strPath = RecipePath;
       if (strPath == null) strPath = "";
       if (strExt == null || strExt.Length == 0) strExt = Extension;
+      else if (string.Equals(strExt, ".R" + Extension, StringComparison.OrdinalIgnoreCase)) strExt = Extension;
       else strExt = strExt.Substring(1);
       // If splitting the name failed, the raw string is used as the name.
       if (strName == null || strName.Length == 0) strName = strFile;
