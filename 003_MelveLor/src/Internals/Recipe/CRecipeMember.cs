@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Xml;
 
@@ -316,9 +317,9 @@ namespace MelveLor.Internals.Recipe
                     return false;
                 }
             }
-            // Reference comparison again, so a fresh boxed read is normally logged as a change
-            // even when the number is the same.
-            if (valueRead != m_Value)
+            // Compared by value (element-wise for arrays), so a fresh boxed read with the same
+            // content is not logged as a change.
+            if (!StructuralComparisons.StructuralEqualityComparer.Equals(valueRead, m_Value))
             {
                 m_ParentRecipe.AddDiaryEntry(this.m_strNameItem, "System", m_Value, valueRead, TimeTools.Now);
 
