@@ -243,7 +243,7 @@ namespace MelveLor.Internals.Trend
                 while (uiSize > m_uiMaxSize * 1024)
                 {
                     // Each pass deletes the oldest file across all trends; if no trend has an
-                    // older stamp than MaxValue, n stays -1 and the loop never ends.
+                    // older stamp than MaxValue, or nothing is deleted, the loop stops.
                     DateTime dt = DateTime.MaxValue;
                     int n = -1;
                     for (int i = 0; i < m_trends.Count; i++)
@@ -259,8 +259,13 @@ namespace MelveLor.Internals.Trend
                     if (n >= 0)
                     {
                         TrendStorage ts = m_trends[n] as TrendStorage;
-                        uiSize -= ts.DeleteOldestFile();
+                        uint uiDeleted = ts.DeleteOldestFile();
+                        if (uiDeleted == 0)
+                            break;
+                        uiSize -= uiDeleted;
                     } // if
+                    else
+                        break;
                 }
             } // lock
         }
@@ -562,22 +567,27 @@ namespace MelveLor.Internals.Trend
 
         internal void SyncStartNewFile(string strFile)
         {
-            foreach (TrendStorage ts in m_trends)
+            try
             {
-                if (ts.FileIndex.CurrentHeader.HasFile)
-                    ts.FinalizeDataFile();
-                ts.ResetContinuedFiles();
-                ts.CreateDataFile(strFile);
+                foreach (TrendStorage ts in m_trends)
+                {
+                    if (ts.FileIndex.CurrentHeader.HasFile)
+                        ts.FinalizeDataFile();
+                    ts.ResetContinuedFiles();
+                    ts.CreateDataFile(strFile);
+                }
+                m_strCurrentFile = strFile;
+
+                // File limits are applied before the indexes are saved so the saved index matches the
+                // files on disk.
+                SyncCheckForMaxFiles();
+                foreach (TrendStorage ts in m_trends)
+                    ts.FileIndex.SyncSaveFileIndex();
             }
-            m_strCurrentFile = strFile;
-
-            // File limits are applied before the indexes are saved so the saved index matches the
-            // files on disk.
-            SyncCheckForMaxFiles();
-            foreach (TrendStorage ts in m_trends)
-                ts.FileIndex.SyncSaveFileIndex();
-
-            m_NewFileIsInProgress = false;
+            finally
+            {
+                m_NewFileIsInProgress = false;
+            }
         }
 
         #endregion
