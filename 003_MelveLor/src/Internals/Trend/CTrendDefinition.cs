@@ -488,13 +488,15 @@ namespace MelveLor.Internals.Trend
         }
         else // (m_ArchiveDef.SampleMode == RealSampleModes.Trigger)
         {
-          if (m_DataCache.Count > nArchiveSize)
+          if (eStoreMode == StoreMode.HD && m_Storage != null)
+            AsyncFlushCache(false);
+          else if (m_DataCache.Count > nArchiveSize)
           {
             if (eStoreMode == StoreMode.Cache)
             {
               AsyncFlushCache(false);
             }
-            else if (eStoreMode == StoreMode.Circle)
+            else
             {
               while (m_DataCache.Count > nArchiveSize)
                 m_DataCache.RemoveAt(0);
@@ -504,7 +506,7 @@ namespace MelveLor.Internals.Trend
       }
       else
       {
-        if (((eStoreMode == StoreMode.Cache && m_nCacheCycles > nArchiveSize) || eStoreMode == StoreMode.HD))
+        if (m_Storage != null && ((eStoreMode == StoreMode.Cache && m_nCacheCycles > nArchiveSize) || eStoreMode == StoreMode.HD))
         {
           m_Storage.AsyncCheckForMaxSamples(m_uiTrendID, m_ArchiveDef.MaxSamples);
           AsyncFlushCache(false);
@@ -548,9 +550,9 @@ namespace MelveLor.Internals.Trend
       // Lock database while reading
       lock (BSC.Storage.SyncRoot)
       {
-        SyncFlushCache(false);
         if (m_ArchiveDef.RecordLocation == RecordLocations.RAM)
           return GetRAMTrendData(dMinTime, dMaxTime, out objXValues, out objYValues, out objStates);
+        SyncFlushCache(false);
 
         if (m_Storage == null)
         {
