@@ -224,31 +224,34 @@ namespace MelveLor.Internals.Trend {
                 case PageEvents.ByYear:                   strRetFilename = dtFormatTime.ToString("yyyy"); break;
                 case PageEvents.ByWeek:                  
                                                           // Example: 2024-01-03 in week 1 gives "2024-w01";
-                                                          // the year is the calendar year, not the week-based
-                                                          // year.
-                                                          strRetFilename = String.Format("{0:D4}-w{1:D2}", dtFormatTime.Year, GetWeek(dtFormatTime));
+                                                          // early January days in the previous year's last week
+                                                          // are named with that previous year.
+                                                          strRetFilename = String.Format("{0:D4}-w{1:D2}", dtFormatTime.Month == 1 && GetWeek(dtFormatTime) > 50 ? dtFormatTime.Year - 1 : dtFormatTime.Year, GetWeek(dtFormatTime));
                                                      break;
                 case PageEvents.ByTrigger:
-                    // "hh" is the 12-hour clock, unlike the "HH" used by the time-based modes.
-                    if (string.IsNullOrEmpty(m_strFileName)) strRetFilename = dtFormatTime.ToString("yyyy-MM-dd#hh-mm-ss");
+                    // "HH" is the 24-hour clock, as used by the time-based modes.
+                    if (string.IsNullOrEmpty(m_strFileName)) strRetFilename = dtFormatTime.ToString("yyyy-MM-dd#HH-mm-ss");
                     else {
                         bSpecialChars = true;
                         strRetFilename = LNGStringFormatter.FormatLocalizedText(m_strFileName, m_strFileParams);
                     } 
                     break;
-                default:                                  strRetFilename = dtFormatTime.ToString("yyyy-MM-dd#hh-mm-ss"); break;
+                default:                                  strRetFilename = dtFormatTime.ToString("yyyy-MM-dd#HH-mm-ss"); break;
             }
             // Fallback so an empty formatted trigger text still yields a usable name.
             if (string.IsNullOrEmpty(strRetFilename)) strRetFilename = "TrendData";
 
-            // Only '*', '?', ':' and '\\' are replaced; other characters pass through as
-            // formatted.
+            // Characters invalid in file names, including '/', are replaced; other characters
+            // pass through as formatted.
             if (bSpecialChars) {
                 // File name must not contain invalid chars
                 strRetFilename = strRetFilename.Replace('*', '_');
                 strRetFilename = strRetFilename.Replace('?', '_');
                 strRetFilename = strRetFilename.Replace(':', '_');
                 strRetFilename = strRetFilename.Replace('\\', '_');
+                foreach (char c in System.IO.Path.GetInvalidFileNameChars())
+                    strRetFilename = strRetFilename.Replace(c, '_');
+                strRetFilename = strRetFilename.Replace('/', '_');
             }
             return strRetFilename;
         }
