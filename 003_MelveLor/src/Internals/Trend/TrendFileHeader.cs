@@ -418,9 +418,9 @@ namespace MelveLor.Internals.Trend
                 this.Trend = r.ReadString();
                 Archive = r.ReadString();
                 YVariable = r.ReadString();
-                // The check expects the strings to end one byte before the offset that WriteHeader
+                // The check expects the strings to end exactly at the offset that WriteHeader
                 // recorded.
-                if (m_nDataPosition - 1 != r.BaseStream.Position)
+                if (m_nDataPosition != r.BaseStream.Position)
                     return false;
                 return true;
             }
