@@ -77,8 +77,8 @@ namespace MelveLor.Internals.UserManagement
           }
         }
 
-        // This value is always false on the normal path. The catch path also returns false.
-        return (bFailed);
+        // This value is always true on the normal path. The catch path returns false.
+        return (!bFailed);
       }
       catch (Exception e)
       {
