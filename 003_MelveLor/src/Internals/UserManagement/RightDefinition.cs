@@ -59,12 +59,14 @@ namespace MelveLor.Internals.UserManagement
 		/// <returns></returns>
 		internal bool ReadRightAttributes(XmlTextReader reader)
 		{
-			// A missing or empty Name rejects the whole entry. Active and Deleted are not read
-			// here, so they keep their defaults of true and false.
+			// A missing or empty Name rejects the whole entry. Active and Deleted fall back to
+			// their defaults of true and false when absent.
 			Name = XMLTools.ReadStringAttribute(reader, "Name", "");
 			if (Name == null || Name.Length == 0) return false;
 
 			Comment = XMLTools.ReadStringAttribute(reader, "Cmt", "");
+			Active = XMLTools.ReadBoolAttribute(reader, "Active", true);
+			Deleted = XMLTools.ReadBoolAttribute(reader, "Deleted", false);
 			return true;
 		}
         /// <summary>
