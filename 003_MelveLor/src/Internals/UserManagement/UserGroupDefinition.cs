@@ -551,8 +551,8 @@ namespace MelveLor.Internals.UserManagement
 			ProposeLastUserTime			= grp.ProposeLastUserTime;
 			MinimumPasswordAge			= grp.MinimumPasswordAge;
 
-			// The rights list is reset only under rights-based authorization; otherwise it may
-			// still be null when rights are appended below.
+			// The rights list is always reset under rights-based authorization; otherwise it is
+			// reset only when the external group brings rights of its own.
 			if ( UMC.SysConti.AuthorizationSystem == MelveLor.UserManagement.AuthorizationSystemTypes.Rights )
 			{
 				if ( m_rights != null )
@@ -566,6 +566,10 @@ namespace MelveLor.Internals.UserManagement
 				string[] arr = new string[grp.Rights.Count];
 				for ( int i = 0; i < grp.Rights.Count; i ++ )
 					arr[i] = grp.Rights[i].Name;
+				if ( m_rights == null )
+					m_rights = new ArrayList();
+				else
+					m_rights.Clear();
 				m_rights.AddRange( arr );
 			}
 
