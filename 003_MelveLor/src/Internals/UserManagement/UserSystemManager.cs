@@ -574,6 +574,7 @@ namespace MelveLor.Internals.UserManagement
 		{
 			strUsers = null;
 			UserGroupDefinition gd = m_groupDefs[strGroup] as UserGroupDefinition;
+			if (gd == null) return false;
 			strUsers = gd.GetUserNames();
 			return (strUsers!=null);
 		}
@@ -775,7 +776,7 @@ namespace MelveLor.Internals.UserManagement
 					RightDefinition rd;
 					foreach (string strRt in strRts) {
 						strRight = strRt;
-						rd = m_rights[strRight] as RightDefinition;
+						rd = GetRightDef(strRight);
 						if (rd != null && !rd.Deleted) {
 							if (!m_currentRights.ContainsKey(strRight))
 								m_currentRights.Add(strRight,rd);
@@ -1161,8 +1162,8 @@ namespace MelveLor.Internals.UserManagement
 			UserGroupDefinition gd = m_groupDefs[strName] as UserGroupDefinition;
 			if (gd != null) return gd.CopyToExternalGroup();
 			else {
-				if (m_current == m_super && strName == m_super.Group.Name) return m_super.Group.CopyToExternalGroup();
-				else if (m_current == m_admin && strName == m_admin.Group.Name) return m_admin.Group.CopyToExternalGroup();
+				if (m_super != null && m_current == m_super && strName == m_super.Group.Name) return m_super.Group.CopyToExternalGroup();
+				else if (m_admin != null && m_current == m_admin && strName == m_admin.Group.Name) return m_admin.Group.CopyToExternalGroup();
 				else return null;
 			}
 		}
