@@ -448,6 +448,12 @@ namespace MelveLor.Internals.XML
                 break;
               }
 
+            case XmlNodeType.CDATA:
+              {
+                writer.WriteCData(reader.Value);
+                break;
+              }
+
             case XmlNodeType.DocumentType:
             case XmlNodeType.Attribute:
             case XmlNodeType.Document:
