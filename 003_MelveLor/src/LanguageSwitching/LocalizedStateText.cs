@@ -210,7 +210,7 @@ namespace MelveLor.LanguageSwitching
 			get{ return m_strGroup; }
 			set
 			{
-                m_strGroup = value;
+                m_strGroup = (value == null) ? "" : value;
 				LoadLocalizedText();
 				Fire_TextChange( StateTextChangedBy.Property );
 			}

@@ -203,7 +203,7 @@ namespace MelveLor.LanguageSwitching
 			}
 			set
 			{
-				m_strGroup = value;
+				m_strGroup = (value == null) ? "" : value;
 				LoadLocalizedText();
 				Fire_TextChange(TextChangedBy.Property);
 			}
