@@ -320,10 +320,11 @@ namespace MelveLor.Logbook
                     }
                     break;
                 case MelveLor.Internals.Logbook.LoggingJobResults.Stopped:
-                    // Without StopWithResult the job is not released here, because CopyResult is
-                    // the only place that clears m_job on this path.
+                    // Without StopWithResult the job is released without copying any result.
                     if (m_job.StopWithResult)
                         CopyResult();
+                    else
+                        m_job = null; // forget about job
                     try
                     {
                         if (AsyncLoggingRequestFinished != null)
@@ -428,16 +429,18 @@ namespace MelveLor.Logbook
         {
             add
             {
+                bool first = _logDataToStoreRequest == null;
                 _logDataToStoreRequest += value;
-                // Each add subscribes another delegate to the storage event, and each remove takes
-                // one off, so the counts stay balanced; the forwarded call then reaches the
-                // application delegates once per subscription.
-                MelveLor.Internals.Logbook.LGC.SysConti.Storage.InternalLogdataToStoreRequest += new LogDataToStoreRequestHandler(OnLogDataToStoreRequest);
+                // The forwarder is subscribed to the storage event once, when the first handler
+                // is added, and removed when the last handler is removed.
+                if (first && _logDataToStoreRequest != null)
+                    MelveLor.Internals.Logbook.LGC.SysConti.Storage.InternalLogdataToStoreRequest += new LogDataToStoreRequestHandler(OnLogDataToStoreRequest);
             }
             remove
             {
-                MelveLor.Internals.Logbook.LGC.SysConti.Storage.InternalLogdataToStoreRequest -= new LogDataToStoreRequestHandler(OnLogDataToStoreRequest);
                 _logDataToStoreRequest -= value;
+                if (_logDataToStoreRequest == null)
+                    MelveLor.Internals.Logbook.LGC.SysConti.Storage.InternalLogdataToStoreRequest -= new LogDataToStoreRequestHandler(OnLogDataToStoreRequest);
             }
         }
 
