@@ -37,7 +37,7 @@ namespace MelveLor
 			{
 				if (!m_bValid) UpdateInfo();
 				// Bytes to KB, for example 2147483647 / 1024 = 2097152.0.
-				return m_mem.TotalVirtual / 1024d;
+				return m_mem.TotalVirtual.ToUInt64() / 1024d;
 			}
 		}
 
@@ -46,7 +46,7 @@ namespace MelveLor
 			get 
 			{
 				if (!m_bValid) UpdateInfo();
-				return m_mem.AvailableVirtual / 1024d;
+				return m_mem.AvailableVirtual.ToUInt64() / 1024d;
 			}
 		}
 
@@ -76,7 +76,7 @@ namespace MelveLor
 			get 
 			{
 				if (!m_bValid) UpdateInfo();
-				return m_mem.TotalPhysical / 1024d;
+				return m_mem.TotalPhysical.ToUInt64() / 1024d;
 			}
 		}
 
@@ -90,19 +90,19 @@ namespace MelveLor
 		}
 
 		/// <summary>
-		/// Field order must match the native layout. The fields are 32-bit signed, so sizes above 2
-		/// GB come out negative.
+		/// Field order must match the native layout. The size fields are pointer-sized and unsigned,
+		/// matching the native SIZE_T.
 		/// </summary>
 		private struct MemoryStatus
 		{
 			internal uint	dwLength;
 			public int		MemoryLoad;
-			public int		TotalPhysical;
-			public int		AvailablePhysical;
-			public int		TotalPageFile;
-			public int		AvailablePageFile;
-			public int		TotalVirtual;
-			public int		AvailableVirtual;
+			public UIntPtr	TotalPhysical;
+			public UIntPtr	AvailablePhysical;
+			public UIntPtr	TotalPageFile;
+			public UIntPtr	AvailablePageFile;
+			public UIntPtr	TotalVirtual;
+			public UIntPtr	AvailableVirtual;
 		}
 	}
 }
