@@ -38,11 +38,10 @@ namespace MelveLor.Recipe
 		{ get{ return( m_dtMax ); } set{ m_dtMax = value; m_changes = null; } }
 
 		/// <summary>
-		/// Changing User does not drop the cache, so a cached Count stays based on the previous
-		/// user until enumeration reloads it.
+		/// Changing User drops the cached entries so the next access reloads them.
 		/// </summary>
 		public string User 
-		{ get{ return( m_strUser ); } set{ m_strUser = value; } }
+		{ get{ return( m_strUser ); } set{ m_strUser = value; m_changes = null; } }
 
 		public IEnumerator GetEnumerator( )
 		{ 
