@@ -259,7 +259,9 @@ namespace MelveLor.Recipe
 
 		public bool IsExistingRecipeFile(string strFile)
 		{
-			// Unlike the other members, this has no null check on m_Recipe.
+			// False when no recipe was found.
+			if (m_Recipe == null)
+				return false;
 			return m_Recipe.IsExistingFile(strFile);
 		}
 
