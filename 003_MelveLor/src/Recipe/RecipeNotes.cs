@@ -59,9 +59,10 @@ namespace MelveLor.Recipe
 			}
 			set 
 			{
-				// Unlike the time range, changing the user does not clear the cache; Count keeps
-				// the old notes until GetEnumerator reloads them.
+				// Like the time range, changing the user drops the cached notes so Count and the
+				// indexer reload with the new user.
 				m_strUser = value; 
+				m_notes = null;
 			}
 		}
 
