@@ -139,7 +139,7 @@ namespace MelveLor.Services
 
 			try
 			{
-				int nVirtualKey = keyCode & 0xFFFF;
+				int nVirtualKey = keyCode & 0xFF;
 				virtualKey = (Keys)nVirtualKey;
 				// Each modifier is read from its own bit. For example, 0x341 gives shift = true,
 				// ctrl = true, alt = false.
