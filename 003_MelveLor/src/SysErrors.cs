@@ -161,12 +161,12 @@ namespace MelveLor
             if (e.State)
                 return;
 
-            // ValueProperty is missing here, unlike in SysAlarm_Change, so such a clear of the
-            // collective leaves the single flags set.
+            // The same sources as in SysAlarm_Change clear the single flags.
             if (e.Source == ChangeSources.System ||
                 e.Source == ChangeSources.None ||
                 e.Source == ChangeSources.Application ||
-                e.Source == ChangeSources.StopEdit)
+                e.Source == ChangeSources.StopEdit ||
+                e.Source == ChangeSources.ValueProperty)
             {
                 // Each cleared flag fires SysAlarm_Change, which then clears the already cleared
                 // collective; SetItem's state check ends that loop.
