@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using MelveLor.Alarm;
 using MelveLor.DataAccess;
+using MelveLor.Internals.Alarm;
 using Xunit;
 
 namespace MelveLor.Tests
@@ -84,6 +86,58 @@ namespace MelveLor.Tests
 			Assert.Contains(AlarmStates.Active, stored);
 			Assert.Contains(AlarmStates.InactiveAck, stored);
 			F.Run(() => { history.Dispose(); bit.Dispose(); alarms.Dispose(); });
+		}
+
+		[Fact]
+		public void OneSetOfAlarmsIsWalkedAgainAndAgain()
+		{
+			CurrentAlarms alarms = null;
+			DigitalItem bit = null;
+			int nCleared = 0;
+			F.Run(() =>
+			{
+				alarms = new CurrentAlarms();
+				alarms.ClearAlarm += (s, e) => nCleared++;
+				bit = new DigitalItem { Name = "PLC.Status", BitNumber = 0 };
+				bit.Attach();
+				bit.State = true;
+			});
+			Assert.True(F.WaitFor(() => alarms.Alarms.Cast<AlarmItem>().Any(a => a.Name == "Motor")));
+			int[] counts = F.Run(() =>
+			{
+				EnumerableAlarms set = alarms.Alarms;
+				return new[] { set.Cast<AlarmItem>().Count(), set.Cast<AlarmItem>().Count() };
+			});
+
+			F.Run(() => { bit.State = false; alarms.AcknowledgeAll(); });
+			Assert.True(F.WaitFor(() => nCleared == 1));
+			F.Run(() => { bit.Dispose(); alarms.Dispose(); });
+			Assert.Equal(new[] { 1, 1 }, counts);
+		}
+
+		[Fact]
+		public void AlarmRingBufferWritesOverItsOldestEntries()
+		{
+			string file = Path.Combine(RulesXml.TempDir(), "__DATA.CLD");
+			var lengths = new List<long>();
+			for (int i = 0; i < 8; i++)
+			{
+				// one flush each: a ring of two alarms, with its index of three slots
+				var storage = new AlarmStorageBinary(2, true);
+				DateTime dt = new DateTime(2024, 3, 5, 15, 4, i);
+				storage.StartWritingEntries(file);
+				storage.WriteEntries(new[] { new HistoricalEntry { uiHistoricalID = (uint)i, State = AlarmStates.Active,
+					dtInTime = dt, dtAckTime = dt, dtOutTime = dt, strAlarmName = "Motor", strGroupName = "Plant", strClassName = "Alarm",
+					strGroupTextID = "", strStateTextID = "", strMsgText = "Motor", strMsgTextSkeleton = "", strParam1 = "" } });
+				storage.UpdateInfoHeader(new HistoricalInfoHeader { AlarmCounter = 1, MinTime = dt, MaxTime = dt });
+				lengths.Add(new FileInfo(file).Length);
+			}
+			// read on the runtime, its project loaded: the first HistoricalAlarmItem fixes
+			// AlarmManager.AlarmDefs for the whole process, empty if read before the project is up
+			var items = F.Run(() => new AlarmStorageBinary(2, true) { Filter = new HistoricalEntryFilter(null) }.ReadEntries(file));
+			Assert.Equal(lengths[2], lengths[7]);
+			Assert.NotNull(items);
+			Assert.Equal("6 7", string.Join(" ", items.Select(a => a.ActivationTime.Second)));
 		}
 	}
 }

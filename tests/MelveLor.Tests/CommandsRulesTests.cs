@@ -1,6 +1,10 @@
 using System.Collections.Generic;
+using System.Globalization;
+using System.Threading;
 using MelveLor.Commands;
+using MelveLor.Forms.Commands;
 using MelveLor.Forms.Commands.Internal;
+using MelveLor.Services;
 using Xunit;
 
 namespace MelveLor.Tests
@@ -8,10 +12,19 @@ namespace MelveLor.Tests
 	/// <summary>
 	/// Rules of the command lists that buttons and events run: which branch of an
 	/// If / ElseIf / Else / EndCondition block runs, how conditions compare and fold, and how
-	/// bit numbers are read. Literal operands only, so no runtime is needed.
+	/// bit numbers are read, with literal operands; and what Decrement writes to the test
+	/// project's items.
 	/// </summary>
+	[Collection("Runtime")]
 	public class CommandsRulesTests
 	{
+		private readonly RuntimeFixture F;
+
+		public CommandsRulesTests(RuntimeFixture fixture)
+		{
+			F = fixture;
+		}
+
 		private class Mark : Command
 		{
 			private readonly List<string> m_Log;
@@ -257,6 +270,29 @@ namespace MelveLor.Tests
 		{
 			int bit;
 			Assert.False(HelperClass.getBitNumber(parameter, out bit));
+		}
+
+		// ---- Decrement ----
+
+		[Fact]
+		public void DecrementByAFractionalVariableUnderACommaCulture()
+		{
+			// 2.5 read as "2,5" under de-DE must not become 25
+			F.Run(() => { new SetVariable("PLC.Level", "10").Execute(); new SetVariable("PLC.Speed", "2.5").Execute(); });
+			F.Run(() =>
+			{
+				CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+				Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+				try
+				{
+					new Decrement("PLC.Level", "@PLC.Speed", false).Execute();
+				}
+				finally
+				{
+					Thread.CurrentThread.CurrentCulture = culture;
+				}
+			});
+			Assert.Equal(7.5, System.Convert.ToDouble(F.Run(() => AppService.VWGet("PLC.Level", true))));
 		}
 	}
 }

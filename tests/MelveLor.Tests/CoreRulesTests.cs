@@ -162,6 +162,20 @@ namespace MelveLor.Tests
 		}
 
 		[Fact]
+		public void ContentCopyKeepsCDataSections()
+		{
+			string dir = RulesXml.TempDir();
+			string src = Path.Combine(dir, "src.xml"), dst = Path.Combine(dir, "dst.xml");
+			File.WriteAllText(src, "<?xml version=\"1.0\"?>\n<Recipe Name=\"R\">\n\t<Data><![CDATA[a < b]]></Data>\n</Recipe>");
+
+			Assert.Equal(ChangeContentErrors.Succeeded,
+				XMLTools.ChangeXMLContent(src, dst, new DefaultElementHandler(), new DefaultAttributeHandler()));
+			var doc = new XmlDocument();
+			doc.Load(dst);
+			Assert.Equal("a < b", doc.DocumentElement.SelectSingleNode("Data").InnerText);
+		}
+
+		[Fact]
 		public void ContentCopyOfAMissingSourceReportsIt()
 		{
 			string dir = RulesXml.TempDir();

@@ -62,6 +62,26 @@ namespace MelveLor.Tests
 			Assert.True(F.Run(() => bit0.State && !bit3.State && bit3.Value == 1));
 		}
 
+		/// <summary>Two clients of the kernel (as trends are) share one connection of an item.</summary>
+		[Fact]
+		public void SharedItemKeepsTellingTheClientThatStays()
+		{
+			object toStaying = null;
+			object staying = new object(), leaving = new object();
+			CValueItemSink sink = CValueItemSink.GlobalInstance;
+			F.Run(() =>
+			{
+				ItemAssignment assignment;
+				sink.AddConnection("PLC.SpeedMirror", staying, (s, e) => toStaying = e.NewValue, ItemSource.Trend, out assignment);
+				sink.AddConnection("PLC.SpeedMirror", leaving, null, ItemSource.Trend, out assignment);
+				sink.ReleaseConnection("PLC.SpeedMirror", leaving);
+			});
+			var speed = F.Run(() => new AnalogItem { Name = "PLC.Speed" });
+			F.Run(() => { speed.Attach(); speed.Value = 17.5; });
+			Assert.True(F.WaitFor(() => Equals(17.5f, toStaying)), "to the client that stays: " + toStaying);
+			F.Run(() => { sink.ReleaseConnection("PLC.SpeedMirror", staying); speed.Detach(); });
+		}
+
 		/// <summary>DA shares its group with the OPC UA channel UA, which creates it on its own server.</summary>
 		[Fact]
 		public void OPCItemWriteComesBackFromTheServer()

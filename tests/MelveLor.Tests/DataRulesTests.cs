@@ -134,6 +134,16 @@ namespace MelveLor.Tests
 			Assert.Equal(TrackType.None, item.GetTrackType(3));
 		}
 
+		/// <summary>The project file is read without whitespace nodes, as here.</summary>
+		[Fact]
+		public void StructureDefinitionKeepsEachOfItsMembers()
+		{
+			StructDef def;
+			using (var reader = RulesXml.At("<Struct Name='RulesStruct'><Member Name='Speed' Type='VT_R4' OrderNum='1' /><Member Name='Count' Type='VT_I4' OrderNum='2' /></Struct>"))
+				def = new StructDef(reader);
+			Assert.Equal(new[] { "Speed", "Count" }, Array.ConvertAll(def.Members, m => m.Name));
+		}
+
 		[Fact]
 		public void OnlyStopEditDependsOnTheRecipeMode()
 		{

@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 using MelveLor.Forms;
 using MelveLor.Forms.Commands;
+using MelveLor.Forms.Trend;
 using MelveLor.Services;
 using Xunit;
 
@@ -37,6 +38,24 @@ namespace MelveLor.Tests
 			{
 				F.Run(() => ProjectForms.Close("Main"));
 			}
+		}
+
+		[Fact]
+		public void AClosedTrendChartLeavesTheDefaultFontToTheOtherControls()
+		{
+			// the curve's value scale hands its unit text the inherited font, which closing the chart
+			// must not dispose
+			F.Run(() =>
+			{
+				using (var form = new Form())
+				{
+					var chart = new TrendChart { Size = new System.Drawing.Size(640, 400) };
+					chart.Curves.Add(new TrendCurve { Trend = "Temp" });
+					form.Controls.Add(chart);
+					form.Show();
+				}
+			});
+			Assert.True(F.Run(() => new System.Windows.Forms.Label().Font.Height) > 0);
 		}
 
 		[Fact]
@@ -77,6 +96,59 @@ namespace MelveLor.Tests
 				timer.Dispose();
 			}
 			Assert.Equal("Speed", caption);
+		}
+
+		[Fact]
+		public void ABindingToADottedPropertyStaysOnItsOwnerWhenTheControlIsLoadedAgain()
+		{
+			// "Border.Width" binds the border's width, not the control's, also after a second
+			// BeginInit/EndInit has unbound and bound it again
+			F.Run(() => new SetVariable("PLC.Setpoint", "3").Execute());
+			VarOut control = F.Run(() =>
+			{
+				var c = new VarOut();
+				c.BeginInit();
+				c.PropertyBindings.Add(new VWItemBinding("Border.Width", "PLC.Setpoint"));
+				c.EndInit();
+				c.BeginInit();
+				c.EndInit();
+				return c;
+			});
+			try
+			{
+				int width = F.Run(() => control.Width);
+				F.Run(() => new SetVariable("PLC.Setpoint", "4").Execute());
+				Assert.True(F.WaitFor(() => control.Border.Width == 4), "Border.Width is " + F.Run(() => control.Border.Width));
+				Assert.Equal(width, F.Run(() => control.Width));
+			}
+			finally
+			{
+				F.Run(() => control.Dispose());
+			}
+		}
+
+		[Fact]
+		public void AnXYGraphCurvePutInTheOldOnesPlaceTakesOverTheItems()
+		{
+			XYGraph graph = F.Run(() => new XYGraph());
+			XYGraphCurve oldCurve = F.Run(() => new XYGraphCurve());
+			XYGraphCurve newCurve = F.Run(() => new XYGraphCurve());
+			try
+			{
+				F.Run(() =>
+				{
+					oldCurve.VWItemX.Name = "PLC.Counter";
+					graph.Curves.Add(oldCurve);
+					newCurve.VWItemX.Name = "PLC.Setpoint";
+					graph.Curves[0] = newCurve;
+				});
+				Assert.False(F.Run(() => oldCurve.VWItemX.IsAttached));
+				Assert.True(F.Run(() => newCurve.VWItemX.IsAttached));
+			}
+			finally
+			{
+				F.Run(() => { graph.Dispose(); oldCurve.Dispose(); });
+			}
 		}
 	}
 }

@@ -80,6 +80,82 @@ namespace MelveLor.Tests
 			Assert.IsType<TextBox>(form.Controls["txt"]);
 		}
 
+		// ---- Controls that show a process value ----
+
+		[Fact]
+		public void DateTimeInShowsOneLetterFieldsAsNumbers()
+		{
+			using (var form = new Form())
+			{
+				var input = new DateTimeIn { Size = new Size(360, 40) };
+				input.DateTimeFormat = new MelveLor.LanguageSwitching.DateTimeFormat { FormatDate = "M/d/yyyy", FormatTime = "H:mm:s.f" };
+				input.Value = new DateTime(2024, 3, 5, 14, 7, 9, 400);
+				form.Controls.Add(input);
+				form.Show();
+				input.Refresh();
+				var texts = new System.Collections.Generic.Dictionary<DateTimeIn.LabelTypes, string>();
+				foreach (Control control in input.Controls)
+				{
+					var field = control as DateTimeIn.DateTimeLabel;
+					if (field != null && field.Visible)
+						texts[field.Type] = field.Text;
+				}
+				Assert.Equal(new[] { "5", "3", "9", "4" }, new[] { texts[DateTimeIn.LabelTypes.Day], texts[DateTimeIn.LabelTypes.Month],
+					texts[DateTimeIn.LabelTypes.Second], texts[DateTimeIn.LabelTypes.Milli] });
+			}
+		}
+
+		public class ProbeBar : Bar
+		{
+			public void ShowValue(double value)
+			{
+				OnChange(this, new AnalogChangeEventArgs(ChangeSources.Process, false, value, 0, value, 0, 192, DateTime.Now));
+			}
+		}
+
+		[Fact]
+		public void BarReportsALimitCrossingOnceHoweverOftenItRepaints()
+		{
+			using (var form = new Form())
+			{
+				var bar = new ProbeBar { Size = new Size(60, 200) };
+				((ISupportInitialize)bar).BeginInit();
+				bar.Limits.Add(new LimitItem(30, Color.Lime, false, ""));
+				bar.Limits.Add(new LimitItem(70, Color.Yellow, false, ""));
+				bar.Limits.Add(new LimitItem(100, Color.Red, false, ""));
+				((ISupportInitialize)bar).EndInit();
+				form.Controls.Add(bar);
+				form.Show();
+				int nLimits = 0;
+				bar.Limit += (sender, e) => nLimits++;
+				bar.ShowValue(85);
+				bar.Refresh();
+				bar.Refresh();
+				Assert.Equal(1, nLimits);
+			}
+		}
+
+		// ---- Process: an external program ----
+
+		[Fact]
+		public void StartedProcessReportsItsRedirectedOutput()
+		{
+			using (var process = new MelveLor.Forms.Process())
+			using (var lines = new System.Collections.Concurrent.BlockingCollection<string>())
+			{
+				process.StartInfo.FileName = "/bin/echo";
+				process.StartInfo.Arguments = "ready";
+				process.StartInfo.UseShellExecute = false;
+				process.StartInfo.RedirectStandardOutput = true;
+				process.EndInit();
+				process.OutputDataReceived += (sender, e) => { if (e.Data != null) lines.Add(e.Data); };
+				process.StartProcess();
+				string line;
+				Assert.True(lines.TryTake(out line, 10000));
+				Assert.Equal("ready", line);
+			}
+		}
+
 		[Fact]
 		public void IdReferenceResolvesOnceAllObjectsExist()
 		{
@@ -461,6 +537,51 @@ namespace MelveLor.Tests
 			WinAPI.SendMessage(control.Handle, 0x0201, 1, 0);
 			WinAPI.SendMessage(control.Handle, 0x0202, 0, 0);
 			Application.DoEvents();
+		}
+
+		// ---- ControlBase: scaling its fonts ----
+
+		private class ProbeControl : ControlBase
+		{
+		}
+
+		[Fact]
+		public void ScalingAControlScalesAChildWithItsFontOnce()
+		{
+			using (var control = new ProbeControl { Font = new Font(FontFamily.GenericSansSerif, 10f) })
+			{
+				var child = new System.Windows.Forms.Label();
+				control.Controls.Add(child);
+				control.Scale(new SizeF(2f, 2f));
+				Assert.Equal(20f, control.Font.Size, 1);
+				Assert.Equal(20f, child.Font.Size, 1);
+			}
+		}
+
+		// ---- ListView: its rows ----
+
+		[Fact]
+		public void RowsMadeFromCellsCompareByTheirCells()
+		{
+			var first = new MelveLor.Forms.ListViewItem("a", "b");
+			Assert.True(first.CompareTo(new MelveLor.Forms.ListViewItem("a", "c")) < 0);
+			Assert.Equal(0, first.CompareTo(new MelveLor.Forms.ListViewItem("a", "b")));
+		}
+
+		[Fact]
+		public void RowSetThroughItsKeyTakesTheOldRowsPlace()
+		{
+			using (var list = new MelveLor.Forms.ListView())
+			{
+				list.Items.Add("k", new MelveLor.Forms.ListViewItem("old"));
+				var row = new MelveLor.Forms.ListViewItem("new");
+				list.Items["k"] = row;
+				Assert.Same(row, list.Items[0]);
+				row.SubItems[0] = "changed";
+				Assert.Equal("changed", list.Items[0].SubItems[0]);
+				list.Items.Remove("k");
+				Assert.Equal(0, list.Items.Count);
+			}
 		}
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using MelveLor.Forms;
+using MelveLor.Internals.LanguageSwitching;
 using MelveLor.LanguageSwitching;
 using Xunit;
 
@@ -69,6 +70,14 @@ namespace MelveLor.Tests
 				InTheMessageLoop(() => LanguageManager.CurrentLCID = 1033);
 				F.Run(output.Dispose);
 			}
+		}
+
+		[Fact]
+		public void PlaceholderWidthPadsTheNumber()
+		{
+			var te = new TextEntry { Text = "@1M8.2@|" };
+			string text = F.Run(() => LNGStringFormatter.FormatLocalizedText(te, new object[] { 12.5 }, false));
+			Assert.Equal(F.Run(() => 12.5.ToString("F2")).PadLeft(8) + "|", text);
 		}
 
 		/// <summary>

@@ -37,5 +37,29 @@ namespace MelveLor.Tests
 				.Where(e => e.Category.Name == "Ops" && e.Event.Name == "Start").Select(e => e.TimeStamp).ToArray());
 			Assert.Contains(logged, t => t >= dtBefore && t <= DateTime.Now);
 		}
+
+		[Fact]
+		public void MultiLogStoresEachEntryWithItsGivenTimeStamp()
+		{
+			DateTime dtGiven = DateTime.Today.AddSeconds(1);
+			LogResult[] results = F.Run(() => LogManager.MultiLog(new[] { "Ops" }, new[] { "Start" },
+				new[] { dtGiven }, new[] { new LoggingParameter[0] }));
+			Assert.Equal(new[] { LogResult.Succeeded }, results);
+
+			bool? bSuccess = null;
+			var history = F.Run(() =>
+			{
+				var h = new HistoricalLogging();
+				h.AsyncLoggingRequestFinished += (s, e) => bSuccess = e.Success;
+				h.GetHistoricalData();
+				return h;
+			});
+			Assert.True(F.WaitFor(() => bSuccess != null));
+			Assert.True(bSuccess);
+			DateTime[] logged = F.Run(() => history.Result.Entries.Cast<HistoricalLoggingEntry>()
+				.Where(e => e.Category.Name == "Ops" && e.Event.Name == "Start").Select(e => e.TimeStamp).ToArray());
+			// each entry of MultiLog keeps its given time stamp, not the current time
+			Assert.Contains(logged, t => Math.Abs((t - dtGiven).TotalMilliseconds) < 1);
+		}
 	}
 }

@@ -170,5 +170,29 @@ namespace MelveLor.Tests
 				F.Run(() => Application.ThreadException -= onError);
 			}
 		}
+
+		[Fact]
+		public void TableRowTallerThanAPageStillEndsTheJob()
+		{
+			// the row fits neither the table's part of the first page nor a whole follow-up page;
+			// it goes on the second page all the same, and the job ends there
+			int pages = F.Run(() =>
+			{
+				using (var form = new PrinterForm())
+				{
+					var table = new Table { ItemHeight = 5000, Count = 1 };
+					form.Controls.Add(table);
+					table.SetBounds(10, 130, 200, 100);
+					var document = form.CreatePrintDocument();
+					document.PrintController = new System.Drawing.Printing.PreviewPrintController();
+					int printed = 0;
+					// a job that asks for more pages without end is stopped at the fifth
+					document.PrintPage += (s, e) => { if (++printed == 5) e.HasMorePages = false; };
+					document.Print();
+					return printed;
+				}
+			});
+			Assert.Equal(2, pages);
+		}
 	}
 }

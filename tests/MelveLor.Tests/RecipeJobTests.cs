@@ -42,6 +42,7 @@ namespace MelveLor.Tests
 			Assert.True(F.WaitFor(() => saved != null));
 			Assert.Equal(SaveRecipeResults.Succeeded, saved);
 			Assert.True(F.Run(() => recipe.IsExistingRecipeFile("Batch1")));
+			Assert.True(F.Run(() => recipe.IsExistingRecipeFile("Batch1.Rrcp")));
 
 			// the recipe forgets the 12: it takes the 0 the item holds now
 			F.Run(() => { setpoint.Value = 0; got = null; recipe.Get(); });

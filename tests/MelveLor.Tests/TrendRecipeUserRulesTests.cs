@@ -57,7 +57,7 @@ namespace MelveLor.Tests
 		[InlineData((int)PageEvents.ByWeek, "", "", "2024-w10")]
 		[InlineData((int)PageEvents.ByEvent, "", "", "2024-03-05_15-04-05")]
 		[InlineData((int)PageEvents.ByEvent, "", "Batch 7", "Batch 7")]
-		[InlineData((int)PageEvents.ByTrigger, "", "", "2024-03-05#03-04-05")]
+		[InlineData((int)PageEvents.ByTrigger, "", "", "2024-03-05#15-04-05")]
 		[InlineData((int)PageEvents.ByTrigger, "Run:1*?", "", "Run_1__")]
 		public void TrendFileIsNamedByItsPageEvent(int pageEvent, string fileName, string dflt, string expected)
 		{
@@ -84,6 +84,21 @@ namespace MelveLor.Tests
 			trend.Record(DateTime.Now);
 
 			Assert.Equal(recorded, value);
+		}
+
+		[Fact]
+		public void InfiniteRamArchiveWithoutCacheRecords()
+		{
+			var archive = new CArchiveDefinition(RulesXml.At("<Archive Name='RulesRamInfinite' Type='1' Location='0' CacheSize='0' />"));
+			var trend = new CTrendDefinition(RulesXml.At("<Trend Name='RulesTrend' />"), 0);
+			trend.ArchiveDef = archive;
+			trend.Connect(null, 0);
+			int recorded = 0;
+			trend.OnNewInternalTrendData += (name, count, x, y, states) => recorded++;
+
+			trend.Record(DateTime.Now);
+
+			Assert.Equal(1, recorded);
 		}
 
 		[Fact]
@@ -129,6 +144,20 @@ namespace MelveLor.Tests
 			var recipe = new CRecipeDefinition(RulesXml.At("<Recipe Name='RulesRecipe' Path='" + dir + "' Extension='1' />"));
 			Assert.Equal(dir + "\\Mix.R1", recipe.AssembleRecipeFilename(dir, "", "Mix", "1"));
 			Assert.Equal("", recipe.AssembleRecipeFilename(dir, "", "..\\..\\Mix", "1"));
+		}
+
+		[Fact]
+		public void DeactivatedRightIsReadBackAsWritten()
+		{
+			var text = new System.IO.StringWriter();
+			var writer = new System.Xml.XmlTextWriter(text);
+			new RightDefinition { Name = "Edit", Active = false, Deleted = true }.WriteRightAttributes(writer);
+			writer.Flush();
+
+			var right = new RightDefinition();
+			Assert.True(right.ReadRightAttributes(RulesXml.At(text.ToString())));
+			Assert.False(right.Active);
+			Assert.True(right.Deleted);
 		}
 
 		[Fact]
