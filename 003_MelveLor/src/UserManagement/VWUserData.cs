@@ -123,7 +123,7 @@ namespace MelveLor.UserManagement
 
 
 	/// <summary>
-	/// Results of the password-length policy checks.
+	/// Results of the user-name length policy checks.
 	/// </summary>
 	public class UserCompliance 
 	{

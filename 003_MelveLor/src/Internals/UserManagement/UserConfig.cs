@@ -11,7 +11,7 @@ using static MelveLor.Tools;
 namespace MelveLor.Internals.UserManagement
 {
 	/// <summary>
-	/// Kapselt die Konfigurationsmöglichkeiten einer Benutzerverwaltung (Passwortregeln)
+	/// Kapselt die Konfigurationsmöglichkeiten einer Benutzerverwaltung (Regeln für Benutzernamen)
 	/// </summary>
 	internal class UserConfig
 	{
@@ -125,7 +125,7 @@ namespace MelveLor.Internals.UserManagement
 		}
 
 		/// <summary>
-		/// Bestimmt die Minimallänge von Passwörtern
+		/// Bestimmt die Minimallänge von Benutzernamen
 		/// </summary>
 		internal int MinimumLength
 		{
@@ -142,7 +142,7 @@ namespace MelveLor.Internals.UserManagement
 		}
 
 		/// <summary>
-		/// Bestimmt die Maximallänge von Passwörtern
+		/// Bestimmt die Maximallänge von Benutzernamen
 		/// </summary>
 		public int MaximumLength
 		{
