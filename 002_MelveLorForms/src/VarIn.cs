@@ -244,8 +244,8 @@ namespace MelveLor.Forms
                 brush.Color = _dataBackColorDisabled;
             g.FillRectangle(brush, m_rcData);
 
-            // m_rcData is passed by reference, so the data border changes the stored data
-            // rectangle until ConfigureLayout runs again.
+            // m_rcData is passed by reference, but with bInflate false the data border leaves the
+            // stored data rectangle as ConfigureLayout set it.
             m_DataBorder.DrawBorder(g, ref m_rcData, false);
 
             //if control is not visible (e.g. disabled or DrawItem style), draw control manually
