@@ -36,6 +36,18 @@ namespace MelveLor
             }
         }
 
+        /// <summary>
+        /// The name of a weekly file, "yyyy-wNN", from a date and its week number. Days in early
+        /// January that belong to the previous year's last week are named with that previous year.
+        /// </summary>
+        internal static string WeekName(DateTime dt, int nWeek)
+        {
+            int nWeekYear = dt.Year;
+            if (dt.Month == 1 && nWeek > 50)
+                nWeekYear--;
+            return string.Format("{0:D4}-w{1:D2}", nWeekYear, nWeek);
+        }
+
         public static DateTime Now
         {
             get

@@ -1008,11 +1008,7 @@ namespace MelveLor.Internals.Alarm
                 strFile = dtFormatTime.ToString( "yyyy-MM-dd" );
                 break;
             case PageEvents.ByWeek:
-                int nWeek = GetWeek( dtFormatTime );
-                int nWeekYear = dtFormatTime.Year;
-                if( dtFormatTime.Month == 1 && nWeek > 50 )
-                    nWeekYear--;
-                strFile = string.Format("{0:D4}-w{1:D2}", nWeekYear, nWeek);
+                strFile = TimeTools.WeekName( dtFormatTime, GetWeek( dtFormatTime ) );
                 break;
             case PageEvents.ByMonth:
                 strFile = dtFormatTime.ToString( "yyyy-MM" );

@@ -173,9 +173,8 @@ namespace MelveLor.Internals.Logbook
                     strNewFile = dtFormatTime.ToString("yyyy-MM-dd");
                     break;
                 case FileChangeModes.ByWeek:
-                    // For example, 2024-03-05 gives "2024-w10"; early January days in the previous
-                    // year's last week are named with that previous year.
-                    strNewFile = String.Format("{0:D4}-w{1:D2}", dtFormatTime.Month == 1 && GetWeek(dtFormatTime) > 50 ? dtFormatTime.Year - 1 : dtFormatTime.Year, GetWeek(dtFormatTime));
+                    // For example, 2024-03-05 gives "2024-w10".
+                    strNewFile = TimeTools.WeekName(dtFormatTime, GetWeek(dtFormatTime));
                     break;
                 case FileChangeModes.ByMonth:
                     strNewFile = dtFormatTime.ToString("yyyy-MM");

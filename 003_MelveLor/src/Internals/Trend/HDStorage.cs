@@ -223,10 +223,8 @@ namespace MelveLor.Internals.Trend {
                 case PageEvents.ByMonth:                  strRetFilename = dtFormatTime.ToString("yyyy-MM"); break;
                 case PageEvents.ByYear:                   strRetFilename = dtFormatTime.ToString("yyyy"); break;
                 case PageEvents.ByWeek:                  
-                                                          // Example: 2024-01-03 in week 1 gives "2024-w01";
-                                                          // early January days in the previous year's last week
-                                                          // are named with that previous year.
-                                                          strRetFilename = String.Format("{0:D4}-w{1:D2}", dtFormatTime.Month == 1 && GetWeek(dtFormatTime) > 50 ? dtFormatTime.Year - 1 : dtFormatTime.Year, GetWeek(dtFormatTime));
+                                                          // Example: 2024-01-03 in week 1 gives "2024-w01".
+                                                          strRetFilename = TimeTools.WeekName(dtFormatTime, GetWeek(dtFormatTime));
                                                      break;
                 case PageEvents.ByTrigger:
                     // "HH" is the 24-hour clock, as used by the time-based modes.
