@@ -87,6 +87,18 @@ namespace MelveLor.Internals.LanguageSwitching
             return LNGStringFormatter.FormatLocalizedText(te, null, false);
         }
 
+        /// <summary>
+        /// The width given by the leading digits of a placeholder's text after its format letter;
+        /// 0 when it starts with no digit.
+        /// </summary>
+        private static int LeadingWidth(string strLen)
+        {
+            int nos = 0;
+            while (nos < strLen.Length && char.IsDigit(strLen[nos]))
+                nos++;
+            return nos > 0 ? Convert.ToInt32(strLen.Substring(0, nos)) : 0;
+        }
+
         private static object GetItemValue(TextEntry te, string itemName, bool avoidCache)
         {
             DataAccessManager dac = DAC.SysConti;
@@ -372,11 +384,7 @@ namespace MelveLor.Internals.LanguageSwitching
                                                 // the format letter, so "1M8.2" gives a width of 8.
                                                 // When there are no such digits, the width falls
                                                 // back to 0 and no padding is applied.
-                                                string strLen = s.Substring(cnt + 1);
-                                                int nos = 0;
-                                                while (nos < strLen.Length && char.IsDigit(strLen[nos]))
-                                                    nos++;
-                                                len = nos > 0 ? Convert.ToInt32(strLen.Substring(0, nos)) : 0;
+                                                len = LeadingWidth(s.Substring(cnt + 1));
                                             }
                                             catch (Exception)
                                             { len = 0; }
@@ -706,17 +714,7 @@ namespace MelveLor.Internals.LanguageSwitching
                                                     // As in the display formatter, the width is the
                                                     // leading digits after the format letter, so
                                                     // "1N8.2" gives a width of 8.
-                                                    string strLen = s.Substring(cnt + 1);
-                                                    int nos = 0;
-                                                    foreach (char c in strLen)
-                                                    {
-                                                        if (char.IsDigit(c))
-                                                            nos++;
-                                                        else
-                                                            break;
-                                                    }
-                                                    if (nos > 0)
-                                                        len = Convert.ToInt32(strLen.Substring(0, nos));
+                                                    len = LeadingWidth(s.Substring(cnt + 1));
                                                 }
                                                 catch (Exception)
                                                 { len = 0; }
