@@ -249,7 +249,6 @@ namespace MelveLor.Internals.Trend {
                 strRetFilename = strRetFilename.Replace('\\', '_');
                 foreach (char c in System.IO.Path.GetInvalidFileNameChars())
                     strRetFilename = strRetFilename.Replace(c, '_');
-                strRetFilename = strRetFilename.Replace('/', '_');
             }
             return strRetFilename;
         }
