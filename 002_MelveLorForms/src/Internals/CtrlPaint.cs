@@ -620,30 +620,7 @@ public class CtrlPaint
     /// </summary>
     static public void DrawImage(Graphics g, Image image, Rectangle rcOut, ImageSizeModes sizeMode)
     {
-      if (null == image) return;
-      GraphicsUnit gu = GraphicsUnit.Pixel;
-      RectangleF rcInF = image.GetBounds(ref gu);
-      Rectangle rcIn = new Rectangle((int)rcInF.Left, (int)rcInF.Top, (int)rcInF.Width, (int)rcInF.Height);
-
-      switch (sizeMode)
-      {
-        case ImageSizeModes.StretchImage:
-          g.DrawImage(image, rcOut, rcIn.Left, rcIn.Top, rcIn.Width, rcIn.Height, gu, imgAttrDefault);        
-          break;
-        // Normal and center modes draw the image at its natural size, without clipping to rcOut.
-        // AutoSize is treated like CenterImage.
-        case ImageSizeModes.Normal:
-          Rectangle rcDrawDefault = rcIn;
-          rcDrawDefault.Location = TranslateContentAlignment(ContentAlign.TopLeft, rcIn.Size, rcOut);
-          g.DrawImage(image, rcDrawDefault, rcIn.Left, rcIn.Top, rcIn.Width, rcIn.Height, gu, imgAttrDefault);        
-          break;
-        case ImageSizeModes.AutoSize:
-        case ImageSizeModes.CenterImage:
-          Rectangle rcDrawCenter = rcIn;
-          rcDrawCenter.Location = TranslateContentAlignment(ContentAlign.MiddleCenter, rcIn.Size, rcOut);
-          g.DrawImage(image, rcDrawCenter, rcIn.Left, rcIn.Top, rcIn.Width, rcIn.Height, gu, imgAttrDefault);        
-          break;
-      }
+      DrawImage(g, image, rcOut, sizeMode, imgAttrDefault);
     }
 
     /// <summary>
@@ -651,12 +628,15 @@ public class CtrlPaint
     /// </summary>
     static public void DrawImage(Graphics g, Image image, Rectangle rcOut, ImageSizeModes sizeMode, bool bDisabled)
     {
+      DrawImage(g, image, rcOut, sizeMode, bDisabled ? imgAttrDisabled : imgAttrDefault);
+    }
+
+    /// <summary>
+    /// Paints an image according to a size mode, through the given attributes.
+    /// </summary>
+    static private void DrawImage(Graphics g, Image image, Rectangle rcOut, ImageSizeModes sizeMode, ImageAttributes attr)
+    {
       if (null == image) return;
-      if (!bDisabled)
-      {
-        DrawImage(g, image, rcOut, sizeMode);
-        return;
-      }
       GraphicsUnit gu = GraphicsUnit.Pixel;
       RectangleF rcInF = image.GetBounds(ref gu);
       Rectangle rcIn = new Rectangle((int)rcInF.Left, (int)rcInF.Top, (int)rcInF.Width, (int)rcInF.Height);
@@ -664,18 +644,20 @@ public class CtrlPaint
       switch (sizeMode)
       {
         case ImageSizeModes.StretchImage:
-          g.DrawImage(image, rcOut, rcIn.Left, rcIn.Top, rcIn.Width, rcIn.Height, gu, imgAttrDisabled);
+          g.DrawImage(image, rcOut, rcIn.Left, rcIn.Top, rcIn.Width, rcIn.Height, gu, attr);
           break;
+        // Normal and center modes draw the image at its natural size, without clipping to rcOut.
+        // AutoSize is treated like CenterImage.
         case ImageSizeModes.Normal:
           Rectangle rcDrawDefault = rcIn;
           rcDrawDefault.Location = TranslateContentAlignment(ContentAlign.TopLeft, rcIn.Size, rcOut);
-          g.DrawImage(image, rcDrawDefault, rcIn.Left, rcIn.Top, rcIn.Width, rcIn.Height, gu, imgAttrDisabled);
+          g.DrawImage(image, rcDrawDefault, rcIn.Left, rcIn.Top, rcIn.Width, rcIn.Height, gu, attr);
           break;
         case ImageSizeModes.AutoSize:
         case ImageSizeModes.CenterImage:
           Rectangle rcDrawCenter = rcIn;
           rcDrawCenter.Location = TranslateContentAlignment(ContentAlign.MiddleCenter, rcIn.Size, rcOut);
-          g.DrawImage(image, rcDrawCenter, rcIn.Left, rcIn.Top, rcIn.Width, rcIn.Height, gu, imgAttrDisabled);
+          g.DrawImage(image, rcDrawCenter, rcIn.Left, rcIn.Top, rcIn.Width, rcIn.Height, gu, attr);
           break;
       }
     }
