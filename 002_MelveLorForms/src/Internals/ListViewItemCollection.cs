@@ -214,6 +214,20 @@ namespace MelveLor.Forms.Internals
 
 		#endregion
 
+		/// <summary>
+		/// Takes a removed height off the list's stored height and off its scroll maximum; the
+		/// maximum is only reduced while it is positive, so it does not go negative from a plain
+		/// subtraction.
+		/// </summary>
+		private void ShrinkList(int nHeight)
+		{
+			if (myList.m_VScrollBar.Maximum > 0)
+			{
+				myList.m_VScrollBar.Maximum = myList.m_VScrollBar.Maximum - nHeight;
+			}
+			myList.m_nListHeight = myList.m_nListHeight - nHeight;
+		}
+
 		#region Clear
 		
 		/// <summary>
@@ -225,11 +239,7 @@ namespace MelveLor.Forms.Internals
 			{
 				foreach (ListViewBaseItem lvi in this.List)
 				{
-					if (myList.m_VScrollBar.Maximum > 0)
-					{
-						myList.m_VScrollBar.Maximum = myList.m_VScrollBar.Maximum - lvi.Height;
-					}
-					myList.m_nListHeight = myList.m_nListHeight - lvi.Height;
+					ShrinkList(lvi.Height);
 				}
 			}
 			this.myHash.Clear();
@@ -285,11 +295,7 @@ namespace MelveLor.Forms.Internals
 
 			if (myList != null)
 			{
-				if (myList.m_VScrollBar.Maximum > 0)
-				{
-					myList.m_VScrollBar.Maximum = myList.m_VScrollBar.Maximum - lvi.Height;
-				}
-				myList.m_nListHeight = myList.m_nListHeight - lvi.Height;
+				ShrinkList(lvi.Height);
 				myList.Invalidate();
 			}
 		}
@@ -322,14 +328,7 @@ namespace MelveLor.Forms.Internals
 
 			if (myList != null)
 			{
-				// The maximum is only reduced while it is positive, so it does not go negative
-				// from a plain subtraction.
-				if (myList.m_VScrollBar.Maximum > 0)
-				{
-					myList.m_VScrollBar.Maximum = myList.m_VScrollBar.Maximum - listViewItem.Height;
-				}
-				
-				myList.m_nListHeight = myList.m_nListHeight - listViewItem.Height;
+				ShrinkList(listViewItem.Height);
 				myList.Invalidate();
 			}
 		}	
@@ -381,12 +380,7 @@ namespace MelveLor.Forms.Internals
 
 				if (myList != null)
 				{
-					if (myList.m_VScrollBar.Maximum > 0)
-					{
-						myList.m_VScrollBar.Maximum = myList.m_VScrollBar.Maximum - iHeight;
-					}
-					
-					myList.m_nListHeight = myList.m_nListHeight - iHeight;
+					ShrinkList(iHeight);
 					myList.Invalidate();
 				}
 			}
@@ -432,11 +426,7 @@ namespace MelveLor.Forms.Internals
 
 			if (myList != null)
 			{
-				if (myList.m_VScrollBar.Maximum > 0)
-				{
-					myList.m_VScrollBar.Maximum = myList.m_VScrollBar.Maximum - iHeight;
-				}
-				myList.m_nListHeight = myList.m_nListHeight - iHeight;
+				ShrinkList(iHeight);
 				myList.Invalidate();
 			}
 		}
@@ -474,11 +464,7 @@ namespace MelveLor.Forms.Internals
 
 			if (myList != null)
 			{
-				if (myList.m_VScrollBar.Maximum > 0)
-				{
-					myList.m_VScrollBar.Maximum = myList.m_VScrollBar.Maximum - iHeight;
-				}
-				myList.m_nListHeight = myList.m_nListHeight - iHeight;
+				ShrinkList(iHeight);
 				myList.Invalidate();
 			}
 		}
