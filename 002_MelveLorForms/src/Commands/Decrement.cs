@@ -214,12 +214,8 @@ namespace MelveLor.Forms.Commands
             {
                 // This runs outside the try block. A fixed Value is parsed with the fixed culture,
                 // as in the other modes, and '@name' takes the amount from that variable.
-                object _focusValue = _newValue;
-                bool _focusOK = true;
-                if (_newValue.Length > 0 && _newValue[0] == '@')
-                    _focusOK = HelperClass.getValue(_newValue, out _focusValue, _avoidCache);
-                double _newValueD = 0;
-                if (_focusOK == false || _focusValue == null || double.TryParse(Convert.ToString(_focusValue, CultureInfo.InvariantCulture), NumberStyles.Any, new CultureInfo(1033), out _newValueD) == false)
+                double _newValueD;
+                if (HelperClass.getAmount(_newValue, _avoidCache, out _newValueD) == false)
                 {
                     Tools.EventLog.Log(EventSource.Client, EventCategory.ClientLogic, _systemInfo + " value can not be converted");
                     return;

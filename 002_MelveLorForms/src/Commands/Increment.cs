@@ -190,10 +190,8 @@ namespace MelveLor.Forms.Commands
 				// kein Name angegeben, Inkrement auf das momentan selektierte Steuerelement anwenden
 				// A fixed amount is parsed with culture 1033, as in the other modes, and '@name'
 				// takes the amount from that variable.
-				object _incValue = _newValue;
-				double _inc = 0;
-				if ((_newValue.StartsWith("@") && !HelperClass.getValue(_newValue, out _incValue, _avoidCache)) || _incValue == null
-					|| !Double.TryParse(Convert.ToString(_incValue, System.Globalization.CultureInfo.InvariantCulture), System.Globalization.NumberStyles.Any, new System.Globalization.CultureInfo(1033), out _inc))
+				double _inc;
+				if (!HelperClass.getAmount(_newValue, _avoidCache, out _inc))
 				{
 					Tools.EventLog.Log(EventSource.CsScriptEngine, EventCategory.Coding, _systemInfo + " value can not be converted");
 					return;

@@ -85,6 +85,19 @@ namespace MelveLor.Forms.Commands.Internal
             return getValue(parameter, out value, false); 
         }
 
+        /// <summary>
+        /// Reads an amount: a fixed number is parsed with culture 1033, and '@name' takes the
+        /// amount from that variable.
+        /// </summary>
+        public static bool getAmount(string parameter, bool avoidCache, out double amount)
+        {
+            object value = parameter;
+            amount = 0;
+            if (parameter.StartsWith("@") && !getValue(parameter, out value, avoidCache))
+                return false;
+            return value != null && double.TryParse(Convert.ToString(value, CultureInfo.InvariantCulture), NumberStyles.Any, new CultureInfo(1033), out amount);
+        }
+
         public static bool getValue(string parameter, out object value, bool avoidCache)
         {
             DataTypes dataType = DataTypes.VT_EMPTY;
