@@ -16,13 +16,11 @@ namespace MelveLor.Tests
 			F = fixture;
 		}
 
-		[Fact]
-		public void LoggedEventIsReadBackFromTheLogbook()
+		/// <summary>
+		/// Reads the logbook back and gives the time stamps of its "Ops"/"Start" entries.
+		/// </summary>
+		private DateTime[] LoggedStartTimes()
 		{
-			DateTime dtBefore = DateTime.Now.AddSeconds(-1);
-			// DateTime.MinValue stands for the current time
-			Assert.Equal(LogResult.Succeeded, F.Run(() => LogManager.Log("Ops", "Start", DateTime.MinValue)));
-
 			bool? bSuccess = null;
 			var history = F.Run(() =>
 			{
@@ -33,8 +31,18 @@ namespace MelveLor.Tests
 			});
 			Assert.True(F.WaitFor(() => bSuccess != null));
 			Assert.True(bSuccess);
-			DateTime[] logged = F.Run(() => history.Result.Entries.Cast<HistoricalLoggingEntry>()
+			return F.Run(() => history.Result.Entries.Cast<HistoricalLoggingEntry>()
 				.Where(e => e.Category.Name == "Ops" && e.Event.Name == "Start").Select(e => e.TimeStamp).ToArray());
+		}
+
+		[Fact]
+		public void LoggedEventIsReadBackFromTheLogbook()
+		{
+			DateTime dtBefore = DateTime.Now.AddSeconds(-1);
+			// DateTime.MinValue stands for the current time
+			Assert.Equal(LogResult.Succeeded, F.Run(() => LogManager.Log("Ops", "Start", DateTime.MinValue)));
+
+			DateTime[] logged = LoggedStartTimes();
 			Assert.Contains(logged, t => t >= dtBefore && t <= DateTime.Now);
 		}
 
@@ -46,18 +54,7 @@ namespace MelveLor.Tests
 				new[] { dtGiven }, new[] { new LoggingParameter[0] }));
 			Assert.Equal(new[] { LogResult.Succeeded }, results);
 
-			bool? bSuccess = null;
-			var history = F.Run(() =>
-			{
-				var h = new HistoricalLogging();
-				h.AsyncLoggingRequestFinished += (s, e) => bSuccess = e.Success;
-				h.GetHistoricalData();
-				return h;
-			});
-			Assert.True(F.WaitFor(() => bSuccess != null));
-			Assert.True(bSuccess);
-			DateTime[] logged = F.Run(() => history.Result.Entries.Cast<HistoricalLoggingEntry>()
-				.Where(e => e.Category.Name == "Ops" && e.Event.Name == "Start").Select(e => e.TimeStamp).ToArray());
+			DateTime[] logged = LoggedStartTimes();
 			// each entry of MultiLog keeps its given time stamp, not the current time
 			Assert.Contains(logged, t => Math.Abs((t - dtGiven).TotalMilliseconds) < 1);
 		}
