@@ -1,4 +1,5 @@
 using MelveLor.DataAccess;
+using MelveLor.Forms.Recipe;
 using MelveLor.Recipe;
 using MelveLor.Services;
 using Xunit;
@@ -58,6 +59,19 @@ namespace MelveLor.Tests
 			Assert.Equal(12, F.Run(() => setpoint.Value));
 			Assert.Equal((short)12, F.Run(() => AppService.VWGet("PLC.Setpoint", true)));
 			F.Run(recipe.Dispose);
+		}
+
+		[Fact]
+		public void RecipeListSortsOnlyByAColumnItShows()
+		{
+			Assert.Equal(new[] { true, false, false }, F.Run(() =>
+			{
+				using (var list = new RecipeList { ClassName = "Machine" })
+				{
+					list.Columns.Add(new RecipeListColumn(RecipeListProperties.FileName));
+					return new[] { list.Sort("FileName", true), list.Sort("FileDescription", true), list.Sort("", true) };
+				}
+			}));
 		}
 	}
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using MelveLor.Forms.UserManagement;
 using MelveLor.UserManagement;
 using Xunit;
 
@@ -43,6 +44,19 @@ namespace MelveLor.Tests
 			Assert.False(F.Run(() => edit.IsAuthorized));
 			Assert.Equal(new[] { true, false }, F.Run(() => enabled.ToArray()));
 			F.Run(edit.Dispose);
+		}
+
+		[Fact]
+		public void UserListSortsOnlyByAColumnItShows()
+		{
+			Assert.Equal(new[] { true, false, false }, F.Run(() =>
+			{
+				using (var list = new UserManagementList())
+				{
+					list.Columns.Add(new UsersViewColumn(UsersViewColumns.Name));
+					return new[] { list.Sort("Name", true), list.Sort("Group", true), list.Sort("", true) };
+				}
+			}));
 		}
 	}
 }

@@ -606,7 +606,7 @@ namespace MelveLor.Forms.Recipe
                 }
             }
 
-            if(columnNumber < this.m_ColumnsCollection.Count)
+            if(columnNumber > -1 && columnNumber < this.m_ColumnsCollection.Count)
             {
                 // Stores the inverse for the same reason: SortList flips it back before sorting.
                 this.m_bSortDown = !sortDown;

@@ -341,8 +341,7 @@ namespace MelveLor.Forms.UserManagement
 		
 		public  bool Sort(string columnName, bool sortDown)
 		{
-			// Stays -1 when the name is empty or not found; -1 is still below Count, so the list
-			// is then sorted with column -1 and the method returns true.
+			// Stays -1 when the name is empty or not found; the method then returns false.
 			int columnNumber = -1;
 			
 			if (columnName != "")
@@ -359,7 +358,7 @@ namespace MelveLor.Forms.UserManagement
 				}
 			}
 
-			if (columnNumber < m_ColumnsCollection.Count)
+			if (columnNumber > -1 && columnNumber < m_ColumnsCollection.Count)
 			{
 				if(sortDown){
 					
