@@ -82,6 +82,52 @@ namespace MelveLor.Tests
 			F.Run(() => { sink.ReleaseConnection("PLC.SpeedMirror", staying); speed.Detach(); });
 		}
 
+		/// <summary>
+		/// Two multiplexers, the second switched by an output of the first: a Counter without a
+		/// state leaves that output without an item, and the second takes its default state.
+		/// </summary>
+		[Fact]
+		public void MultiplexerWhoseSwitchLosesItsItemTakesItsDefaultState()
+		{
+			var values = F.Run(() => new[] { new AnalogItem { Name = "PLC.Counter" }, new AnalogItem { Name = "PLC.Setpoint" },
+				new AnalogItem { Name = "PLC.Speed" }, new AnalogItem { Name = "PLC.Level" } });
+			F.Run(() =>
+			{
+				foreach (AnalogItem item in values) item.Attach();
+				values[0].Value = 0; values[1].Value = 1; values[2].Value = 1.5; values[3].Value = 2.5;
+			});
+			Assert.True(F.WaitFor(() => values[0].Value == 0 && values[1].Value == 1 && values[2].Value == 1.5 && values[3].Value == 2.5));
+			Multiplexer muxer = Multiplexer.GlobalInstance;
+			AnalogItem shown = null;
+			try
+			{
+				F.Run(() =>
+				{
+					muxer.Read(RulesXml.At("<Multiplexers>"
+						+ "<Multiplexer Name='First' SwitchItem='PLC.Counter'><Items><Item Name='Selector'><States>"
+						+ "<State Value='0' Item='PLC.Setpoint' /></States></Item></Items></Multiplexer>"
+						+ "<Multiplexer Name='Second' SwitchItem='Selector' DefState='0'><Items><Item Name='Shown'><States>"
+						+ "<State Value='0' Item='PLC.Speed' /><State Value='1' Item='PLC.Level' /></States></Item></Items></Multiplexer>"
+						+ "</Multiplexers>"));
+					muxer.Run();
+					shown = new AnalogItem { Name = "Shown" };
+					shown.Attach();
+				});
+				Assert.True(F.WaitFor(() => shown.Value == 2.5), "Shown: " + F.Run(() => shown.Value));
+				F.Run(() => values[0].Value = 5);
+				Assert.True(F.WaitFor(() => shown.Value == 1.5), "Shown: " + F.Run(() => shown.Value));
+			}
+			finally
+			{
+				F.Run(() =>
+				{
+					if (shown != null) shown.Detach();
+					muxer.Stop();
+					foreach (AnalogItem item in values) item.Detach();
+				});
+			}
+		}
+
 		/// <summary>DA shares its group with the OPC UA channel UA, which creates it on its own server.</summary>
 		[Fact]
 		public void OPCItemWriteComesBackFromTheServer()

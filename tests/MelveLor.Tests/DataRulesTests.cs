@@ -111,6 +111,20 @@ namespace MelveLor.Tests
 		}
 
 		[Fact]
+		public void BadQualityBringsTheDefaultOnlyWhereTheDefaultModeAsksForIt()
+		{
+			DataItem plain = ReadInternalItem("<Item Name='RulesNoDefault' Type='VT_I2' Def='7' />");
+			DataItem onFailure = ReadInternalItem("<Item Name='RulesFailureDefault' Type='VT_I2' DefMode='6' Def='7' />");
+			foreach (DataItem item in new[] { plain, onFailure })
+			{
+				Assert.True(item.DataChanged(null, (short)5, DateTime.Now, new ItemQuality(192), false));
+				Assert.True(item.DataChanged(null, (short)5, DateTime.Now, new ItemQuality((int)ItemDataQualities.CommFailure), false));
+			}
+			Assert.Equal((short)5, plain.Value);
+			Assert.Equal((short)7, onFailure.Value);
+		}
+
+		[Fact]
 		public void ScalarItemKeepsItsTrackTypeInItsOnlySlot()
 		{
 			DataItem item = new DataItem("RulesTrack", OPCDataTypes.VT_I2, OPCAccessRight.Both);

@@ -552,11 +552,11 @@ namespace MelveLor.Internals.DataAccess
                 {
                     m_bItemIsDirty = true;
                     // On a transition to bad quality, the value is replaced by the default value
-                    // unless both OnCommFailure and ToHMI are set in the default mode.
+                    // when both OnCommFailure and ToHMI are set in the default mode.
                     // IsDefaultMode requires every bit of the mask. The process value is then
                     // discarded.
                     if (eQuality.Main == MainQualities.Bad
-                        && !IsDefaultMode(DefaultMode.OnCommFailure | DefaultMode.ToHMI))
+                        && IsDefaultMode(DefaultMode.OnCommFailure | DefaultMode.ToHMI))
                     {
                         m_value = FullDefaultValue;
                         return true;

@@ -640,9 +640,8 @@ namespace MelveLor.Internals.DataAccess
 
         private void switchItem_Change(object sender, InternalValueChangeEventArgs e)
         {
-            // A null NewValue would throw here. Repeated notifications with an unchanged value are
-            // ignored.
-            if (e.NewValue.Equals(CurrentSwitchValue)) return;
+            // Repeated notifications with an unchanged value are ignored.
+            if (Equals(e.NewValue, CurrentSwitchValue)) return;
 
             CurrentSwitchValue = e.NewValue;
 
@@ -683,7 +682,7 @@ namespace MelveLor.Internals.DataAccess
                 foreach (MultiItem m in MultiItems)
                 {
                     strInItems[index] = null;
-                    s = m.FindMultiState(CurrentSwitchValue.ToString());
+                    s = m.FindMultiState((CurrentSwitchValue ?? strDefaultSwitchValue).ToString());
                     if (s == null) s = m.FindMultiState(strDefaultSwitchValue);
                     if (s != null) strInItems[index] = s.InItem;
                     index++;
