@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using MelveLor.DataAccess;
+using MelveLor.Forms.Trend;
 using MelveLor.Internals.Trend;
 using MelveLor.Trend;
 using Xunit;
@@ -92,6 +93,28 @@ namespace MelveLor.Tests
 				trend.Disconnect();
 			});
 			Assert.Contains(File.ReadAllLines(SysLogFile.LogFileName), line => line.Contains("PLC.Humidity") && line.Contains("Pressure"));
+		}
+
+		[Fact]
+		public void LogarithmicCurveScaleWithAStepBelowOneDecadeShowsItsValues()
+		{
+			// a chart's curve on 1..1000 on a logarithmic scale whose step is 1
+			double top = F.Run(() =>
+			{
+				var curve = new TrendCurve { Trend = "Level" };
+				curve.SetMinMaxValue(1, 1000);
+				curve.Scale.Logarithm.Enabled = true;
+				curve.Scale.MajorAlignment = 1;
+				using (var chart = new TrendChart())
+				{
+					((System.ComponentModel.ISupportInitialize)chart).BeginInit();
+					chart.Size = new System.Drawing.Size(640, 400);
+					chart.Curves.Add(curve);
+					((System.ComponentModel.ISupportInitialize)chart).EndInit();
+					return curve.Scale.MaxValue;
+				}
+			});
+			Assert.Equal(1000.0, top);
 		}
 	}
 }

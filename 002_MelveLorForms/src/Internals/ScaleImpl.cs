@@ -2576,9 +2576,9 @@ namespace MelveLor.Forms.Internals
             int end;
 
             // The step counts decades as an exponent. Example: base 10, align 100 gives 2, so
-            // every second power of ten gets a tick. An align of 1 gives 0, which makes the
-            // division below throw. That exception is swallowed in Initialize.
-            int stepWidth = (int)Math.Round(Math.Log(align, _Logarithm.LogBase));
+            // every second power of ten gets a tick. An align below the square root of the base
+            // would give 0 or less, so the step is at least one decade.
+            int stepWidth = Math.Max(1, (int)Math.Round(Math.Log(align, _Logarithm.LogBase)));
             // Start and end are pushed one step beyond the range and snapped to a multiple of the
             // step, so that the loop covers the whole range. Points outside are filtered below.
             start = ((int)Math.Round(Math.Log(minValue, _Logarithm.LogBase)) - stepWidth) / stepWidth * stepWidth;

@@ -250,8 +250,8 @@ namespace MelveLor.Forms.Trend
                 rTrendScale.MinorAlignment,
                 rTrendScale.Position,
                 rTrendScale.Visible,
-                rTrendScale.AutoAlignment,
-                rTrendScale.Logarithm,
+                new MelveLor.Forms.Internals.ScaleAutoAlignment(rTrendScale.AutoAlignment.Enabled, rTrendScale.AutoAlignment.DivisionType, rTrendScale.AutoAlignment.ScaleSpacing, rTrendScale.AutoAlignment.RulerSpacing),
+                new MelveLor.Forms.Internals.LogarithmProperties(rTrendScale.Logarithm.Enabled, rTrendScale.Logarithm.LogBase, rTrendScale.Logarithm.ShowLines),
                 rTrendScale.UnitLayout,
                 rTrendScale.Format,
                 rTrendScale.LimitsVisibility)
