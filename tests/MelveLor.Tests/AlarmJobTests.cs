@@ -89,6 +89,26 @@ namespace MelveLor.Tests
 		}
 
 		[Fact]
+		public void HistoricalAlarmFileTakesOnlyTheResultItAskedFor()
+		{
+			bool? bSuccess = null;
+			bool bOtherFinished = false;
+			HistoricalAlarmFile asking = null, other = null;
+			F.Run(() =>
+			{
+				asking = new HistoricalAlarmFile();
+				other = new HistoricalAlarmFile();
+				asking.AsyncAlarmRequestFinished += (s, e) => bSuccess = e.Success;
+				other.AsyncAlarmRequestFinished += (s, e) => bOtherFinished = true;
+				asking.GetHistoricalData();
+			});
+			Assert.True(F.WaitFor(() => bSuccess != null));
+			// the file that asked for nothing keeps its alarms and hears of no result
+			Assert.False(F.Run(() => bOtherFinished));
+			F.Run(() => { asking.Dispose(); other.Dispose(); });
+		}
+
+		[Fact]
 		public void OneSetOfAlarmsIsWalkedAgainAndAgain()
 		{
 			CurrentAlarms alarms = null;

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using MelveLor.Logbook;
 using Xunit;
@@ -57,6 +58,26 @@ namespace MelveLor.Tests
 			DateTime[] logged = LoggedStartTimes();
 			// each entry of MultiLog keeps its given time stamp, not the current time
 			Assert.Contains(logged, t => Math.Abs((t - dtGiven).TotalMilliseconds) < 1);
+		}
+
+		[Fact]
+		public void FileOfAReadIsBackedUpThroughTheResult()
+		{
+			Assert.Equal(LogResult.Succeeded, F.Run(() => LogManager.Log("Ops", "Start", DateTime.MinValue)));
+			bool? bSuccess = null;
+			var history = F.Run(() =>
+			{
+				var h = new HistoricalLogging();
+				h.AsyncLoggingRequestFinished += (s, e) => bSuccess = e.Success;
+				h.GetHistoricalData();
+				return h;
+			});
+			Assert.True(F.WaitFor(() => bSuccess == true));
+
+			// a logbook file is backed up through the file list of the read's result
+			string strTarget = RulesXml.TempDir();
+			Assert.True(F.Run(() => history.Result.Files.Backup(history.Files[0].Name, strTarget, true)));
+			Assert.True(F.WaitFor(() => Directory.GetFiles(strTarget).Length > 0));
 		}
 	}
 }

@@ -17,6 +17,7 @@ namespace MelveLor.Alarm
     private string m_strHistoricalFile = "";
     private CAlarmSystem m_AlarmSystem;
     private bool m_bIsDisposed;
+    private bool m_bRequested;
     private AlarmTickerHandler m_AlarmTicker;
     private AsyncAlarmRequestFinishedHandler m_AsyncAlarmRequestFinished;
 
@@ -81,6 +82,7 @@ namespace MelveLor.Alarm
         this.m_HistoricalAlarms.Clear();
         this.m_HistoricalAlarms = (ArrayList) null;
       }
+      this.m_bRequested = true;
       return this.m_AlarmSystem.GetHistoricalAlarms(this.m_strHistoricalFile, this.m_Filter, true, out this.m_HistoricalAlarms);
     }
 
@@ -131,6 +133,10 @@ namespace MelveLor.Alarm
     /// </summary>
     private void OnInternalAsyncAlarmRequest(object sender, ArrayList Alarms)
     {
+      // Every instance hears every async result; one that asked for none keeps its alarms.
+      if (!this.m_bRequested)
+        return;
+      this.m_bRequested = false;
       if (this.m_HistoricalAlarms != null)
         this.m_HistoricalAlarms.Clear();
       this.m_HistoricalAlarms = Alarms;

@@ -27,6 +27,7 @@ namespace MelveLor.Alarm
 
 		private CAlarmSystem	m_AlarmSystem = null;
 		private bool			m_bIsDisposed = false;
+		private bool			m_bRequested = false;
 
 		public HistoricalAlarmFile()
 		{
@@ -105,7 +106,9 @@ namespace MelveLor.Alarm
 
 		public bool GetHistoricalData()
 		{
-			// This replaces m_HistoricalAlarms with the list the alarm system returns.
+			// This replaces m_HistoricalAlarms with the list the alarm system returns. The async
+			// result that follows is taken only by an instance that asked for one.
+			m_bRequested = true;
 			return m_AlarmSystem.GetHistoricalAlarms(m_strFile, m_Filter, true, out m_HistoricalAlarms);
 		}
 
@@ -130,6 +133,9 @@ namespace MelveLor.Alarm
 		/// </summary>
 		private void OnInternalAsyncAlarmRequest(object sender, ArrayList Alarms)
 		{
+			// Every instance hears every async result; one that asked for none keeps its alarms.
+			if (!m_bRequested) return;
+			m_bRequested = false;
 			// The previous list is cleared before being replaced, so any enumerable still wrapping
 			// it sees it empty.
 			if (m_HistoricalAlarms != null) m_HistoricalAlarms.Clear();

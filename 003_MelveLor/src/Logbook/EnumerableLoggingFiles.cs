@@ -67,10 +67,11 @@ namespace MelveLor.Logbook
 
         /// <summary>
         /// The array is cloned so later changes by the caller do not affect this collection; null
-        /// gives an empty one.
+        /// gives an empty one. The file jobs report to the given log.
         /// </summary>
-        internal EnumerableLoggingFiles(string[] strFiles)
+        internal EnumerableLoggingFiles(string[] strFiles, HistoricalLogging log)
         {
+            m_log = log;
             if (strFiles != null)
             {
                 m_nEnumCount = strFiles.Length;

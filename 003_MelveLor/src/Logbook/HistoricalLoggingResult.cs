@@ -255,7 +255,7 @@ namespace MelveLor.Logbook
                 return;
 
             // The file list is copied even when no entries were found.
-            Result.m_files = new EnumerableLoggingFiles(m_job.FileNames.ToArray());
+            Result.m_files = new EnumerableLoggingFiles(m_job.FileNames.ToArray(), this);
             if (m_job.ResultData != null)
             {
                 Result.m_LoggingEntries = new HistoricalLoggingEntry[m_job.ResultData.Count];
