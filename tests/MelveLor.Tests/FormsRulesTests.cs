@@ -532,7 +532,7 @@ namespace MelveLor.Tests
 		}
 
 		/// <summary>A left click as the window system delivers it to the control.</summary>
-		private static void Click(Control control)
+		internal static void Click(Control control)
 		{
 			WinAPI.SendMessage(control.Handle, 0x0201, 1, 0);
 			WinAPI.SendMessage(control.Handle, 0x0202, 0, 0);
@@ -581,6 +581,81 @@ namespace MelveLor.Tests
 				Assert.Equal("changed", list.Items[0].SubItems[0]);
 				list.Items.Remove("k");
 				Assert.Equal(0, list.Items.Count);
+			}
+		}
+	}
+
+	/// <summary>
+	/// The input pads and a VarIn's edit field on the items of the loaded test project, keys given
+	/// as the pads' buttons send them.
+	/// </summary>
+	[Collection("Runtime")]
+	public class PadJobTests
+	{
+		private readonly RuntimeFixture F;
+
+		public PadJobTests(RuntimeFixture fixture)
+		{
+			F = fixture;
+		}
+
+		/// <summary>Shows the pad for a plain text field, clicks its buttons and gives the field's text.</summary>
+		private string EnterOnPad(Func<Form> create, Action<Form, Control> show, params string[] buttons)
+		{
+			return F.Run(() =>
+			{
+				using (var form = new Form())
+				using (Form pad = create())
+				{
+					var field = new TextBox { Text = "0" };
+					form.Controls.Add(field);
+					form.Show();
+					show(pad, field);
+					Application.DoEvents();
+					foreach (string button in buttons)
+						FormsRulesTests.Click(pad.Controls[button]);
+					return field.Text;
+				}
+			});
+		}
+
+		[Fact]
+		public void HexPadGivesAPlainFieldAValueAboveZero()
+		{
+			Assert.Equal("5", EnterOnPad(() => new HexPad(), (pad, field) => ((HexPad)pad).Show(field, TouchKeyboardPosition.AtControl), "cmd5", "cmdEnter"));
+		}
+
+		[Fact]
+		public void SmallNumPadGivesAPlainFieldAValueAboveZero()
+		{
+			Assert.Equal("5", EnterOnPad(() => new FNumPad320x240(), (pad, field) => ((FNumPad320x240)pad).Show(field, TouchKeyboardPosition.AtControl), "cmd5", "cmdEnter"));
+		}
+
+		[Fact]
+		public void MinusOnANegativeValueShowsThePositiveValueItGives()
+		{
+			Form form = F.Run(() => ProjectForms.Show("Main") ? ProjectForms.ActiveForm : null);
+			try
+			{
+				VarIn input = F.Run(() => (VarIn)form.Controls["vinCounter"]);
+				var edit = F.Run(() => (NumEdit)input.Controls[0]);
+				F.Run(() => input.VWItem.Value = (short)-5);
+				Assert.True(F.WaitFor(() => edit.Text == "-5"), "VarIn shows " + F.Run(() => edit.Text));
+				F.Run(() =>
+				{
+					edit.Focus();
+					Application.DoEvents();
+					// the caret after the digits, as a click there puts it
+					edit.Select(edit.Text.Length, 0);
+					edit.SendKey('-');
+					Application.DoEvents();
+				});
+				Assert.Equal("5", F.Run(() => edit.Text));
+				Assert.Equal((short)5, F.Run(() => input.VWItem.EditableValue));
+			}
+			finally
+			{
+				F.Run(() => ProjectForms.Close("Main"));
 			}
 		}
 	}

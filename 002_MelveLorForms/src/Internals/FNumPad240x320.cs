@@ -434,6 +434,8 @@ namespace MelveLor.Forms.Internals
             else
             {
                 value = this.m_Control.Text;
+                limitMin = this.GetDataTypeMinValue(dataType);
+                limitMax = this.GetDataTypeMaxValue(dataType);
             }
             #endregion
 

@@ -390,9 +390,11 @@ namespace MelveLor.Forms.Internals
             }
             else
             {
-                // A plain control provides only its text. It keeps the REAL8 defaults with limits
-                // 0 and 0.
+                // A plain control provides only its text. It keeps the REAL8 defaults, and its
+                // limits are the bounds of that data type.
                 inputValue = m_Control.Text;                
+                limitMin = GetDataTypeMinValue(dataType);
+                limitMax = GetDataTypeMaxValue(dataType);
             }
         
             InitializeNumPad(caption, inputValue, dataType, format, decPoint, limitCheck, limitMin, limitMax, unit);

@@ -402,6 +402,8 @@ namespace MelveLor.Forms.Internals
 			else
 			{
 				editValue = this._Control.Text;
+				minValue = this.GetDataTypeMinValue(type);
+				maxValue = this.GetDataTypeMaxValue(type);
 			}
 
 			vouMaxValue.DataBackColor = this.BackColor;
@@ -540,14 +542,14 @@ namespace MelveLor.Forms.Internals
 				case MelveLor.DataAccess.DataTypes.VT_I1:	return "__UNLINKED_I1";
 				case MelveLor.DataAccess.DataTypes.VT_UI1:	return "__UNLINKED_UI1";
 				case MelveLor.DataAccess.DataTypes.VT_I2:	
-				case MelveLor.DataAccess.DataTypes.VT_INT:
 					return "__UNLINKED_I2";
 				case MelveLor.DataAccess.DataTypes.VT_UI2:	
-				case MelveLor.DataAccess.DataTypes.VT_UINT:
 					return "__UNLINKED_UI2";
 				case MelveLor.DataAccess.DataTypes.VT_I4:
+				case MelveLor.DataAccess.DataTypes.VT_INT:
 					return "__UNLINKED_I4";
 				case MelveLor.DataAccess.DataTypes.VT_UI4:	
+				case MelveLor.DataAccess.DataTypes.VT_UINT:
 					return "__UNLINKED_UI4";
 			}
 			// An empty name is returned for types without a case. Initialize calls this only after

@@ -724,6 +724,8 @@ namespace MelveLor.Forms.Internals
 					{
 						StartEdit();
 						ItemValue = val;
+						// a sign key that took the sign off has set the text itself
+						e.Handled = (SelectionLength == 0 && newText.Length > 0 && newText == base.Text);
 					}
 					else
 					{
@@ -1157,6 +1159,7 @@ namespace MelveLor.Forms.Internals
 						break;
 
 					case DataTypes.VT_I4:
+					case DataTypes.VT_INT:
 
 						switch (m_eFormat)
 						{
@@ -1264,6 +1267,7 @@ namespace MelveLor.Forms.Internals
 						break;
 
 					case DataTypes.VT_UI4:
+					case DataTypes.VT_UINT:
 
 						switch( m_eFormat )
 						{
@@ -1677,6 +1681,7 @@ namespace MelveLor.Forms.Internals
 				case DataTypes.VT_I1:
 				case DataTypes.VT_I2:
 				case DataTypes.VT_I4:
+				case DataTypes.VT_INT:
 				{
 					switch (m_eFormat)
 					{
@@ -1721,6 +1726,7 @@ namespace MelveLor.Forms.Internals
 				case DataTypes.VT_UI1:
 				case DataTypes.VT_UI2:
 				case DataTypes.VT_UI4:
+				case DataTypes.VT_UINT:
 				{
 					m_bSigned = false;
 
