@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using MelveLor.Forms.Commands;
 using MelveLor.Forms.Printing;
 using MelveLor.Forms.Printing.Commands;
+using MelveLor.LanguageSwitching;
 using MelveLor.Services;
 using Xunit;
 
@@ -19,7 +20,8 @@ namespace MelveLor.Tests
 	/// pages land in ~/PDF and are read back with poppler's tools: the printer form "Report"
 	/// (Report.sfc, registered in Test.Gui.config) with a text and a Variable on PLC.Counter, and
 	/// the screen print; and what the printing rests on: the elements of a printer form that no
-	/// form shows don't paint, and a table on a printer form gets its bounds.
+	/// form shows don't paint, and a table on a printer form gets its bounds and keeps its columns'
+	/// captions over a language change.
 	/// </summary>
 	[Collection("Runtime")]
 	public class PrintingJobTests
@@ -169,6 +171,29 @@ namespace MelveLor.Tests
 			{
 				F.Run(() => Application.ThreadException -= onError);
 			}
+		}
+
+		[Fact]
+		public void TableColumnKeepsItsCaptionOverALanguageChange()
+		{
+			// a column's caption is looked up under the column's name, the same in each language
+			Table table = F.Run(() =>
+			{
+				var t = new Table();
+				t.Columns.Add(new TableColumn("Temp", 80, HorizontalAlignment.Left));
+				return t;
+			});
+			string caption = F.Run(() => table.Columns[0].HeaderText);
+			try
+			{
+				F.Run(() => LanguageManager.CurrentLCID = 1031);
+			}
+			finally
+			{
+				F.Run(() => LanguageManager.CurrentLCID = 1033);
+			}
+			Assert.Equal(caption, F.Run(() => table.Columns[0].HeaderText));
+			F.Run(table.Dispose);
 		}
 
 		[Fact]

@@ -354,7 +354,7 @@ namespace MelveLor.Forms.Printing
             {
                 return MelveLor.LanguageSwitching.Localization.GetText(TextTypes.Runtime,
                                                               String.Format("Components.{0}.{1}",
-                                                              m_ComponentTextType, col.ToString() ));
+                                                              m_ComponentTextType, col.Name ));
             }
         }
         #endregion        
