@@ -652,6 +652,16 @@ namespace MelveLor.Tests
 				});
 				Assert.Equal("5", F.Run(() => edit.Text));
 				Assert.Equal((short)5, F.Run(() => input.VWItem.EditableValue));
+				// with the whole value selected, as a click selects it, "-7" replaces it
+				F.Run(() =>
+				{
+					edit.SelectAll();
+					edit.SendKey('-');
+					Application.DoEvents();
+					edit.SendKey('7');
+					Application.DoEvents();
+				});
+				Assert.Equal("-7", F.Run(() => edit.Text));
 			}
 			finally
 			{

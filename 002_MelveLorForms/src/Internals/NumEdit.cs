@@ -903,7 +903,7 @@ namespace MelveLor.Forms.Internals
 
 						}
 						// With no '-' present, the new sign is inserted at the start of the text.
-						this.SelectionStart = 0;
+						this.Select(0, this.SelectionLength);
 					}
 				}
 			}
