@@ -1722,9 +1722,9 @@ namespace MelveLor.Forms
             {
                 try
                 {                    
-                    // The item receives the value from before this keystroke, not dt. Clearing
+                    // The item receives dt, the value after this keystroke. Clearing
                     // _userInput afterwards lets later item changes refresh the display again.
-                    m_VWItem.Value = m_DateTime;
+                    m_VWItem.Value = dt;
                     _userInput = false;
                 }
                 catch
@@ -1891,10 +1891,10 @@ namespace MelveLor.Forms
                         try
                         {
                             _onEnter = true;
-                            // The item is written with the value before any replacement by the
-                            // handler; the replaced value becomes m_DateTime only after this.
-                            if (!m_VWItem.Value.Equals(m_DateTime))
-                                m_VWItem.Value = m_DateTime;                            
+                            // The item is written with the value as the handler left it, which
+                            // becomes m_DateTime after this.
+                            if (!m_VWItem.Value.Equals(editedValue))
+                                m_VWItem.Value = editedValue;                            
                             _userInput = false;
                         }
                         catch

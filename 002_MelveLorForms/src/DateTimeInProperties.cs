@@ -83,10 +83,23 @@ namespace MelveLor.Forms
 
 
 		/// <summary>
-		/// Copies only BackColor; every other setting on the target keeps its own value.
+		/// Copies each setting through the target's setters. The format's settings go into the
+		/// target's own format, since each control disposes the format it holds when it gets another.
 		/// </summary>
 		internal void WritePropertiesTo(DateTimeInProperties anotherDateTimeInProperties)
 		{
+			anotherDateTimeInProperties.Value = Value;
+			anotherDateTimeInProperties.UpDownStyle = UpDownStyle;
+			anotherDateTimeInProperties.ShowUpDown = ShowUpDown;
+			anotherDateTimeInProperties.ShowLeftRight = ShowLeftRight;
+			anotherDateTimeInProperties.ShowEnter = ShowEnter;
+			anotherDateTimeInProperties.LeftRightStyle = LeftRightStyle;
+			anotherDateTimeInProperties.Font = Font;
+			anotherDateTimeInProperties.FontClass = FontClass;
+			anotherDateTimeInProperties.DateTimeFormat.FormatDate = DateTimeFormat.FormatDate;
+			anotherDateTimeInProperties.DateTimeFormat.FormatTime = DateTimeFormat.FormatTime;
+			anotherDateTimeInProperties.DateTimeFormat.Mode = DateTimeFormat.Mode;
+			anotherDateTimeInProperties.ForeColor = ForeColor;
 			anotherDateTimeInProperties.BackColor = BackColor;
 		}
 		#endregion

@@ -128,6 +128,64 @@ namespace MelveLor.Tests
 		}
 
 		[Fact]
+		public void ADigitTypedIntoADateTimeInReachesItsItemWithTheKeystroke()
+		{
+			// the focused DateTimeIn selects its day field; a typed 3 makes day 17 into 3 ("73" is over
+			// 31), and the item gets that date, not the one from before the keystroke
+			var form = F.Run(() => new Form());
+			DateTimeIn input = F.Run(() =>
+			{
+				var d = new DateTimeIn { Top = 40 };
+				d.BeginInit();
+				d.VWItem.Name = "PLC.Message";
+				d.EndInit();
+				form.Controls.Add(new Button());
+				form.Controls.Add(d);
+				form.Show();
+				d.VWItem.Value = new System.DateTime(2024, 5, 17, 10, 0, 0);
+				form.Activate();
+				return d;
+			});
+			try
+			{
+				Assert.True(F.WaitFor(() => Form.ActiveForm == form && input.Value.Day == 17));
+				F.Run(() => { input.Refresh(); input.Focus(); SendKeys.Send("3"); });
+				Assert.True(F.WaitFor(() => input.EditableValue.Day == 3), "the key did not reach the control");
+				Assert.Equal(new System.DateTime(2024, 5, 3, 10, 0, 0), F.Run(() => System.Convert.ToDateTime(input.VWItem.Value)));
+			}
+			finally
+			{
+				F.Run(() => form.Dispose());
+			}
+		}
+
+		[Fact]
+		public void ADateTimeInWritesTheValueItsVerifyEditValueHandlerGives()
+		{
+			// confirming hands the handler's value to the item as well as to the control
+			DateTimeIn input = F.Run(() =>
+			{
+				var d = new DateTimeIn();
+				d.BeginInit();
+				d.VWItem.Name = "PLC.Message";
+				d.EndInit();
+				d.VWItem.Value = new System.DateTime(2024, 5, 17, 10, 0, 0);
+				d.VerifyEditValue += (s, e) => e.EditedValue = new System.DateTime(2024, 6, 1, 8, 0, 0);
+				return d;
+			});
+			try
+			{
+				F.Run(() => input.StopEdit(true));
+				Assert.Equal(new System.DateTime(2024, 6, 1, 8, 0, 0), F.Run(() => input.Value));
+				Assert.Equal(new System.DateTime(2024, 6, 1, 8, 0, 0), F.Run(() => System.Convert.ToDateTime(input.VWItem.Value)));
+			}
+			finally
+			{
+				F.Run(() => input.Dispose());
+			}
+		}
+
+		[Fact]
 		public void AnXYGraphCurvePutInTheOldOnesPlaceTakesOverTheItems()
 		{
 			XYGraph graph = F.Run(() => new XYGraph());
