@@ -17,10 +17,8 @@ namespace MelveLor.Tests
 			F = fixture;
 		}
 
-		/// <summary>
-		/// Reads the logbook back and gives the time stamps of its "Ops"/"Start" entries.
-		/// </summary>
-		private DateTime[] LoggedStartTimes()
+		/// <summary>Reads the logbook back and gives the finished read.</summary>
+		private HistoricalLogging ReadBack()
 		{
 			bool? bSuccess = null;
 			var history = F.Run(() =>
@@ -32,6 +30,15 @@ namespace MelveLor.Tests
 			});
 			Assert.True(F.WaitFor(() => bSuccess != null));
 			Assert.True(bSuccess);
+			return history;
+		}
+
+		/// <summary>
+		/// Reads the logbook back and gives the time stamps of its "Ops"/"Start" entries.
+		/// </summary>
+		private DateTime[] LoggedStartTimes()
+		{
+			HistoricalLogging history = ReadBack();
 			return F.Run(() => history.Result.Entries.Cast<HistoricalLoggingEntry>()
 				.Where(e => e.Category.Name == "Ops" && e.Event.Name == "Start").Select(e => e.TimeStamp).ToArray());
 		}
@@ -64,15 +71,7 @@ namespace MelveLor.Tests
 		public void FileOfAReadIsBackedUpThroughTheResult()
 		{
 			Assert.Equal(LogResult.Succeeded, F.Run(() => LogManager.Log("Ops", "Start", DateTime.MinValue)));
-			bool? bSuccess = null;
-			var history = F.Run(() =>
-			{
-				var h = new HistoricalLogging();
-				h.AsyncLoggingRequestFinished += (s, e) => bSuccess = e.Success;
-				h.GetHistoricalData();
-				return h;
-			});
-			Assert.True(F.WaitFor(() => bSuccess == true));
+			HistoricalLogging history = ReadBack();
 
 			// a logbook file is backed up through the file list of the read's result
 			string strTarget = RulesXml.TempDir();
