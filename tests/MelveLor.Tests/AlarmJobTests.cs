@@ -52,6 +52,66 @@ namespace MelveLor.Tests
 		}
 
 		[Fact]
+		public void AlarmHeldUnderTheOldFilterIsClearedWhenTheFilterLeavesItOut()
+		{
+			// the alarms a client holds: what it is given by new and init, less what it is cleared of
+			var held = new List<string>();
+			CurrentAlarms alarms = null;
+			DigitalItem bit = null;
+			F.Run(() =>
+			{
+				alarms = new CurrentAlarms();
+				alarms.NewAlarm += (s, e) => held.Add(e.Alarm.Name);
+				alarms.InitAlarm += (s, e) => held.Add(e.Alarm.Name);
+				alarms.ClearAlarm += (s, e) => held.Remove(e.Alarm.Name);
+				bit = new DigitalItem { Name = "PLC.Status", BitNumber = 0 };
+				bit.Attach();
+				bit.State = true;
+			});
+			Assert.True(F.WaitFor(() => held.Contains("Motor")));
+
+			// "Motor" has priority 4: a new filter from priority 5 on, then the filter changed in place
+			F.Run(() => alarms.Filter = new AlarmFilter { MinPriority = 5 });
+			string[] afterNewFilter = F.Run(() => held.ToArray());
+			F.Run(() => alarms.Filter = new AlarmFilter());
+			string[] afterWideFilter = F.Run(() => held.ToArray());
+			F.Run(() => alarms.Filter.MaxPriority = 3);
+			string[] afterChangedFilter = F.Run(() => held.ToArray());
+
+			F.Run(() => { bit.State = false; alarms.Filter = null; alarms.AcknowledgeAll(); });
+			Assert.True(F.WaitFor(() => !alarms.Alarms.Cast<AlarmItem>().Any()));
+			F.Run(() => { bit.Dispose(); alarms.Dispose(); });
+			Assert.Empty(afterNewFilter);
+			Assert.Equal(new[] { "Motor" }, afterWideFilter);
+			Assert.Empty(afterChangedFilter);
+		}
+
+		[Fact]
+		public void AlarmsRaisedAtOneTimeAreListedTheLastRaisedFirst()
+		{
+			// five alarms of one priority, raised one after the other with one time stamp
+			DateTime dt = DateTime.Now;
+			CurrentAlarms alarms = null;
+			int[] newestFirst = null, firstUpFirst = null;
+			F.Run(() =>
+			{
+				alarms = new CurrentAlarms();
+				for (int i = 1; i <= 5; i++)
+					AlarmManager.SetAlarm(new AlarmDef((uint)(9000 + i), "Plant", "Alarm", "", 4, "", i), dt);
+				newestFirst = alarms.Alarms.Cast<AlarmItem>().Select(a => a.Param2).ToArray();
+				alarms.SortMode = AlarmSortModes.FirstUpFaultOnTop;
+				firstUpFirst = alarms.Alarms.Cast<AlarmItem>().Select(a => a.Param2).ToArray();
+				for (int i = 1; i <= 5; i++)
+					AlarmManager.ClearAlarm((uint)(9000 + i));
+				alarms.AcknowledgeAll();
+			});
+			Assert.True(F.WaitFor(() => !alarms.Alarms.Cast<AlarmItem>().Any()));
+			F.Run(alarms.Dispose);
+			Assert.Equal(new[] { 5, 4, 3, 2, 1 }, newestFirst);
+			Assert.Equal(new[] { 5, 4, 3, 2, 1 }, firstUpFirst);
+		}
+
+		[Fact]
 		public void HistoricalAlarmsHoldTheStatesOfAnAlarm()
 		{
 			DateTime dtStart = DateTime.Now.AddSeconds(-1);

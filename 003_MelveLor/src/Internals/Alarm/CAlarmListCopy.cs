@@ -86,11 +86,11 @@ namespace MelveLor.Internals.Alarm
 			set
 			{
 				m_Filter.FilterChangeChain -= new InternalAlarmFilterChangeEventHandler(this.OnInternalFilterChange);
+				ClearClients();
 				// A null filter is replaced by a default AlarmFilter, so m_Filter is never null
 				// after construction.
 				m_Filter = value == null ? new AlarmFilter() : value;
 				m_Filter.FilterChangeChain += new InternalAlarmFilterChangeEventHandler(this.OnInternalFilterChange);
-				ClearClients();
 				MakeFilterRules();
 				Refresh();
 			}
@@ -514,6 +514,9 @@ namespace MelveLor.Internals.Alarm
 				if(((CAlarmListEntry) EntryX).ActivationIndex < ((CAlarmListEntry) EntryY).ActivationIndex)
 					return 1;
 				else
+				if(((CAlarmListEntry) EntryX).ActivationIndex > ((CAlarmListEntry) EntryY).ActivationIndex)
+					return -1;
+				else
 					return 0;
 			}
 		}
@@ -545,6 +548,9 @@ namespace MelveLor.Internals.Alarm
 				else
 					if(((CAlarmListEntry) EntryX).ActivationIndex < ((CAlarmListEntry) EntryY).ActivationIndex)
 					return 1;
+				else
+					if(((CAlarmListEntry) EntryX).ActivationIndex > ((CAlarmListEntry) EntryY).ActivationIndex)
+					return -1;
 				else
 					return 0;
 			}
@@ -844,9 +850,15 @@ namespace MelveLor.Internals.Alarm
 		{
 			try
 			{
-				ClearClients();
-				MakeFilterRules();
-				Refresh();
+				// Clients are cleared before the filter changes and refreshed after it, so the
+				// old filter decides which entries they are holding.
+				if(e == FilterChangeMode.PreChange)
+					ClearClients();
+				else
+				{
+					MakeFilterRules();
+					Refresh();
+				}
 			}
 			catch
 			{
