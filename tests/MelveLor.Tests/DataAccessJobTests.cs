@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 using MelveLor.DataAccess;
 using MelveLor.Forms.Internals;
 using MelveLor.Internals.DataAccess;
@@ -60,6 +62,35 @@ namespace MelveLor.Tests
 			F.Run(() => bit3.State = false);
 			Assert.True(F.WaitFor(() => Equals((ushort)1, fromDriver)), "from the driver: " + fromDriver);
 			Assert.True(F.Run(() => bit0.State && !bit3.State && bit3.Value == 1));
+		}
+
+		/// <summary>
+		/// The Sim driver writes no single members of a structure, so a member's write sends its
+		/// whole structure; two threads that write one member each both get through.
+		/// </summary>
+		[Fact]
+		public void WritersOfTwoMembersOfOneStructureBothGetThrough()
+		{
+			DataItem[] members = F.Run(() =>
+			{
+				var motor = new DataItem();
+				using (var reader = RulesXml.At("<Item Name='Motor' Type='Struct' Struct='Motor' Group='StructJob' />"))
+					motor.ReadItemAttributes(reader, DAC.SysConti.GetItem("PLC.Speed").Channel);
+				using (var reader = RulesXml.At("<Struct Name='Motor'><Member Name='Speed' Type='VT_I4' OrderNum='1' /><Member Name='Torque' Type='VT_I4' OrderNum='2' /></Struct>"))
+					motor.CreateItemStructure(new StructDef(reader), 0, 0);
+				// the flat member list, as the channel builds it when it hands its items to the driver
+				motor.CreateInitItem(null, true);
+				return motor.Members;
+			});
+			var start = new Barrier(members.Length);
+			Task[] writers = Array.ConvertAll(members, member => Task.Run(() =>
+			{
+				start.SignalAndWait();
+				for (int i = 1; i <= 20000; i++)
+					member.WriteItemValue(null, i, null, ChangeSources.Application, ItemSource.Application);
+			}));
+			Assert.True(Task.WaitAll(writers, 20000), "the writers hang");
+			Assert.Equal(new object[] { 20000, 20000 }, Array.ConvertAll(members, m => m.Value));
 		}
 
 		/// <summary>Two clients of the kernel (as trends are) share one connection of an item.</summary>

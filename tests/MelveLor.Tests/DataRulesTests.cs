@@ -158,6 +158,40 @@ namespace MelveLor.Tests
 			Assert.Equal(new[] { "Speed", "Count" }, Array.ConvertAll(def.Members, m => m.Name));
 		}
 
+		/// <summary>
+		/// The flat form of a structure's value, which the driver gets, holds one value per member
+		/// that is no structure, in the order of the flat member list.
+		/// </summary>
+		[Fact]
+		public void StructureWithASubStructureFlattensToTheValuesOfItsPlainMembers()
+		{
+			using (var reader = RulesXml.At("<Struct Name='RulesInner'><Member Name='X' Type='VT_I4' OrderNum='1' /><Member Name='Y' Type='VT_I4' OrderNum='2' /></Struct>"))
+				DAC.SysConti.AddStructure("RulesInner", new StructDef(reader));
+			StructDef outer;
+			using (var reader = RulesXml.At("<Struct Name='RulesOuter'><Member Name='A' Type='VT_I4' OrderNum='1' /><Member Name='Inner' Struct='RulesInner' OrderNum='2' /></Struct>"))
+				outer = new StructDef(reader);
+			DataItem item = ReadInternalItem("<Item Name='RulesFlat' Type='Struct' Struct='RulesOuter' />");
+			// as the data access manager and the channel set the structure up
+			item.StructMemberCount = item.CreateItemStructure(outer, 0, 0);
+			item.CreateInitItem(null, false);
+			Assert.Equal(new object[] { 1, 2, 3 }, item.HierarchicalValueToFlat(new object[] { 1, new object[] { 2, 3 } }));
+		}
+
+		/// <summary>A digital control that edits a copy of the word reads and sets its bits so.</summary>
+		[Fact]
+		public void BitsOfAnEditedWordKeepTheRangeOfItsType()
+		{
+			long word = -5;
+			Assert.True(new DataItem("RulesI2", OPCDataTypes.VT_I2, OPCAccessRight.Both).SetBitStateExternal(2, true, ref word));
+			Assert.Equal(-1L, word);
+			word = 0;
+			Assert.True(new DataItem("RulesUI2", OPCDataTypes.VT_UI2, OPCAccessRight.Both).SetBitStateExternal(15, true, ref word));
+			Assert.Equal(32768L, word);
+			bool bState;
+			Assert.True(new DataItem("RulesUI4", OPCDataTypes.VT_UI4, OPCAccessRight.Both).GetBitStateExternal(31, out bState, 0x80000000L));
+			Assert.True(bState);
+		}
+
 		[Fact]
 		public void OnlyStopEditDependsOnTheRecipeMode()
 		{

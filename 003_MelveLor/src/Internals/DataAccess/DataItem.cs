@@ -166,7 +166,7 @@ namespace MelveLor.Internals.DataAccess
             m_stringLen = smd.StringLen;
             m_serverMemberHandle = memberHandle;
             // Bit numbers are kept only for booleans in offset-ordered structures.
-            if (OrderByOffset && m_eRawOPCType == OPCDataTypes.VT_BOOL)
+            if (parent.OrderByOffset && m_eRawOPCType == OPCDataTypes.VT_BOOL)
                 bitNumber = smd.BitNumber;
 
             if (parent.IsArray)
@@ -2256,9 +2256,7 @@ namespace MelveLor.Internals.DataAccess
             {
                 if (nBit < 0 || nBit >= NumberOfBits)
                     return false;
-                // The mask is 32 bits wide, so the value must fit in int. Conversion overflow
-                // returns false.
-                bState = (Convert.ToInt32(objValue) & (1 << nBit)) != 0;
+                bState = (Convert.ToInt64(objValue) & (1L << nBit)) != 0;
 
                 return true;
             }
@@ -2328,13 +2326,13 @@ namespace MelveLor.Internals.DataAccess
                             if (nBit < 0 || nBit > 15)
                                 return false;
 
-                            ushort oldValue = Convert.ToUInt16(lValue);
+                            ushort oldValue = (ushort)Convert.ToInt16(lValue);
                             ushort strNewValue = oldValue;
                             if (bNewState)
                                 strNewValue |= (ushort)(1 << nBit);
                             else
                                 strNewValue &= (ushort)~(1 << nBit);
-                            lNewValue = strNewValue;
+                            lNewValue = (short)strNewValue;
                         }
                         break;
 
@@ -2390,7 +2388,7 @@ namespace MelveLor.Internals.DataAccess
                                 oldValue |= (ushort)(1 << nBit);
                             else
                                 oldValue &= (ushort)~(1 << nBit);
-                            lNewValue = (short)oldValue;
+                            lNewValue = oldValue;
                         }
                         break;
 
@@ -3219,12 +3217,13 @@ namespace MelveLor.Internals.DataAccess
         /// <summary>
         /// <p>Simple version of a Hierarchical To Flat List Conversion for driver transport</p>
         /// 
-        /// Each hierarchical structure has to be of type Object[] of flat members.
+        /// Each hierarchical structure has to be of type Object[] of flat members. The result has
+        /// one value per flat member, so it requires the flat list from CreateInitItem.
         /// 
         /// </summary>
         internal Object[] HierarchicalValueToFlat(object structure)
         {
-            object[] values = new object[StructMemberCount];
+            object[] values = new object[m_flatMembers.Count];
             if (HierarchicalValueToFlat(structure, 0, values) == -1)
                 return null;
             return values;
@@ -3399,28 +3398,29 @@ namespace MelveLor.Internals.DataAccess
 
         /// <summary>
         /// Sends all flat members of a top-level structure in one driver write, using their server
-        /// and client handles and raw process values. Each member is locked while its value is
-        /// read.
+        /// and client handles and raw process values. The structure is locked while its members
+        /// are read and sent.
         /// </summary>
         private bool WriteStructureToDriver()
         {
             bool retDriver = false;
             if (m_DataItemType != DataItemType.Structure) return false;
             WriteMember[] OPCmembers = new WriteMember[m_flatMembers.Count];
-            for (int j = 0; j < m_flatMembers.Count; j++)
+            // A member's writer holds its own lock when it gets here, so it must not wait for
+            // another member's lock. Locking the structure instead lets one writer at a time read
+            // and send the members, so no older set of values reaches the driver after a newer one.
+            lock (this)
             {
-                // Locking each member prevents a concurrent WriteItemValue on that member, which
-                // locks itself, from changing its value mid-read.
-                lock (m_flatMembers[j])
+                for (int j = 0; j < m_flatMembers.Count; j++)
                 {
                     OPCmembers[j] = new WriteMember();
                     OPCmembers[j].ServerMemberHandle = m_flatMembers[j].ServerHandle;
                     OPCmembers[j].ClientMemberHandle = m_flatMembers[j].ClientHandle;
                     OPCmembers[j].Value = m_flatMembers[j].ProcessValue;
                 }
+                if ((Access & OPCAccessRight.Write) != 0)
+                    retDriver = Group.WriteStruct(this, OPCmembers);
             }
-            if ((Access & OPCAccessRight.Write) != 0)
-                retDriver = Group.WriteStruct(this, OPCmembers);
             return retDriver;
         }
 
