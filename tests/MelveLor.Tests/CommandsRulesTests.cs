@@ -272,6 +272,16 @@ namespace MelveLor.Tests
 			Assert.False(HelperClass.getBitNumber(parameter, out bit));
 		}
 
+		// ---- HelperClass.ConvertValue ----
+
+		[Fact]
+		public void LargeUnsignedValueConvertsExactly()
+		{
+			object value;
+			Assert.True(HelperClass.ConvertValue("16777217", out value, MelveLor.DataAccess.DataTypes.VT_UI4));
+			Assert.Equal(16777217u, value);
+		}
+
 		// ---- Decrement ----
 
 		[Fact]

@@ -484,6 +484,33 @@ namespace MelveLor.Tests
 			}
 		}
 
+		// ---- ScaleImpl: the steps automatic alignment writes back ----
+
+		[Fact]
+		public void AutomaticStepOfAnIntegerItemIsWrittenBackThroughItsUnit()
+		{
+			// a display unit that shows twice the raw value
+			var unit = new UnitClass("Double", UnitClass.UnitSwitches.Language);
+			using (var reader = new System.Xml.XmlTextReader(new StringReader(
+				"<Class Name=\"Double\" Switch=\"1033\"><Units><Unit SwitchID=\"1033\" x2=\"1\" y2=\"2\" /></Units></Class>")))
+			{
+				reader.MoveToContent();
+				unit.ReadUnitClass(reader);
+			}
+			unit.ChangeUnitLCID(1033);
+			using (var parent = new Control())
+			using (var scale = new ScaleImpl(parent))
+			{
+				scale.ItemDataType = DataTypes.VT_I4;
+				scale.UnitClass = unit;
+				scale.AutoAlignment.Enabled = true;
+				scale.OuterRect = new Rectangle(0, 0, 80, 300);
+				// the points run 0, step, 2·step ... in shown values
+				double shownStep = scale.ScalePoints[1].Value - scale.ScalePoints[0].Value;
+				Assert.Equal(shownStep, unit.CalculateValue(scale.ScaleAlign), 9);
+			}
+		}
+
 		// ---- ButtonBase: the focus on a click ----
 
 		[Fact]

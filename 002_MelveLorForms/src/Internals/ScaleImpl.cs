@@ -82,6 +82,7 @@ namespace MelveLor.Forms.Internals
         private PropertyChangedEventHandler _limitsChanged;
         private EventHandler _layoutChanged;
         private bool _LogarithmError;
+        private Exception _LayoutError;
         private LogarithmProperties _Logarithm = new LogarithmProperties();
         private bool _AutoLayout = true;
         private Rectangle _unitRectOrg = Rectangle.Empty;
@@ -1318,6 +1319,7 @@ namespace MelveLor.Forms.Internals
             _MinEqualsMaxError = false;
             _AlignOutOfRangeError = false;
             _LogarithmError = false;
+            _LayoutError = null;
             _internalMinValue = CalculateDisplayValue(_MinValue);
             _internalMaxValue = CalculateDisplayValue(_MaxValue);
             _internalScaleAlign = CalculateDisplayValue(_ScaleAlign);
@@ -1460,8 +1462,9 @@ namespace MelveLor.Forms.Internals
                     }
                 }
             }
-            catch
+            catch (Exception e)
             {
+                _LayoutError = e;
             }
 
             // These snapshots keep the layout that was computed from the outer rectangle. A later
@@ -3357,9 +3360,7 @@ namespace MelveLor.Forms.Internals
 
             if (_ItemDataType != DataTypes.VT_R4 && _ItemDataType != DataTypes.VT_R8)
             {
-                // This applies to the unconverted input value, so for integer types the unit
-                // result above is discarded.
-                result = value * Math.Pow(10, decPoint);
+                result *= Math.Pow(10, decPoint);
             }
 
             return result;
@@ -3446,6 +3447,12 @@ namespace MelveLor.Forms.Internals
             if (this._LogarithmError)
             {
                 CtrlPaint.DrawText(g, "LogarithmException caused by MinValue<=0 or MaxValue<=MinValue", this.Font, this._ForeColorScale, this._OuterRect, ContentAlign.MiddleCenter);
+                return;
+            }
+
+            if (this._LayoutError != null)
+            {
+                CtrlPaint.DrawText(g, this._LayoutError.GetType().Name + " during the scale layout: " + this._LayoutError.Message, this.Font, this._ForeColorScale, this._OuterRect, ContentAlign.MiddleCenter);
                 return;
             }
 

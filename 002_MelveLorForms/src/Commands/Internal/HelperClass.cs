@@ -195,10 +195,8 @@ namespace MelveLor.Forms.Commands.Internal
                     case DataTypes.VT_UI4:
                     case DataTypes.VT_UINT:
                         {
-                            // These types are parsed as float, so large integers lose precision
-                            // above 2^24. For example, 16777217 becomes 16777216.
-                            float iVal = 0;
-                            ok = float.TryParse(parameter, NumberStyles.Any, ci, out iVal);
+                            UInt32 iVal = 0;
+                            ok = UInt32.TryParse(parameter, NumberStyles.Any, ci, out iVal);
                             value = iVal;
                             break;
                         }
