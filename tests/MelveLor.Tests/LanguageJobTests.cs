@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Reflection;
+using MelveLor.DataAccess;
 using MelveLor.Forms;
+using MelveLor.Internals.DataAccess;
 using MelveLor.Internals.LanguageSwitching;
 using MelveLor.LanguageSwitching;
 using Xunit;
@@ -69,6 +72,86 @@ namespace MelveLor.Tests
 			{
 				InTheMessageLoop(() => LanguageManager.CurrentLCID = 1033);
 				F.Run(output.Dispose);
+			}
+		}
+
+		/// <summary>
+		/// A display unit class with a German unit only: at the start (English) it has no unit,
+		/// and it takes its German unit when German is chosen.
+		/// </summary>
+		[Fact]
+		public void LanguageUnitWithoutAStartLanguageUnitFollowsTheSwitch()
+		{
+			DataAccessManager dac = DAC.SysConti;
+			UnitClass unit = F.Run(() =>
+			{
+				new MelveLor.Internals.DataAccess.ProjectReader().ReadUnitClasses(RulesXml.At("<UnitClasses><Display>"
+					+ "<UnitClass Name='JobLength' Switch='1033'><Units><Unit SwitchID='1031' UnitText='mm' x2='1' y2='1000' />"
+					+ "</Units></UnitClass></Display></UnitClasses>"));
+				dac.InitLanguageUnits();
+				return dac.GetDisplayUnit("JobLength");
+			});
+			Assert.Equal(1.0, F.Run(() => unit.Slope));
+			try
+			{
+				F.Run(() => LanguageManager.CurrentLCID = 1031);
+				Assert.Equal(1000.0, F.Run(() => unit.Slope));
+			}
+			finally
+			{
+				F.Run(() => LanguageManager.CurrentLCID = 1033);
+			}
+			Assert.Equal(1.0, F.Run(() => unit.Slope));
+		}
+
+		/// <summary>
+		/// Two items named by a multiplexer switched by PLC.Counter; the one disposed no longer
+		/// follows the switch, the other does.
+		/// </summary>
+		[Fact]
+		public void DisposedMultiplexedItemNoLongerFollowsTheSwitch()
+		{
+			var counter = F.Run(() => new AnalogItem { Name = "PLC.Counter" });
+			F.Run(() => { counter.Attach(); counter.Value = 0; });
+			Assert.True(F.WaitFor(() => counter.Value == 0));
+			// a multiplexer of the test's own, which the items take while it stands in for the
+			// project's: the groups of the project's multiplexer stay as they are
+			var muxer = new Multiplexer();
+			FieldInfo global = typeof(Multiplexer).GetField("m_Muxer", BindingFlags.NonPublic | BindingFlags.Static);
+			Item disposed = null, staying = null;
+			try
+			{
+				F.Run(() =>
+				{
+					muxer.Read(RulesXml.At("<Multiplexers><Multiplexer Name='Follow' SwitchItem='PLC.Counter' DefState='0'>"
+						+ "<Items><Item Name='Followed'><States><State Value='0' Item='PLC.Speed' /><State Value='1' Item='PLC.Level' />"
+						+ "</States></Item></Items></Multiplexer></Multiplexers>"));
+					muxer.Run();
+					object project = global.GetValue(null);
+					global.SetValue(null, muxer);
+					try
+					{
+						disposed = new Item { Name = "Followed" };
+						staying = new Item { Name = "Followed" };
+					}
+					finally
+					{
+						global.SetValue(null, project);
+					}
+				});
+				Assert.Equal("PLC.Speed", F.Run(() => disposed.m_item.Name));
+				F.Run(() => { disposed.Dispose(); counter.Value = 1; });
+				Assert.True(F.WaitFor(() => staying.m_item.Name == "PLC.Level"), "staying: " + F.Run(() => staying.m_item.Name));
+				Assert.Equal("PLC.Speed", F.Run(() => disposed.m_item.Name));
+			}
+			finally
+			{
+				F.Run(() =>
+				{
+					if (staying != null) staying.Dispose();
+					muxer.Stop();
+					counter.Detach();
+				});
 			}
 		}
 

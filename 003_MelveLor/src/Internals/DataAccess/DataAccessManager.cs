@@ -1178,19 +1178,20 @@ namespace MelveLor.Internals.DataAccess {
 
     /// <summary>
     /// Sets language-switched units to the current language. The language change handler is
-    /// subscribed only if some unit actually changed, and each call can subscribe it again.
+    /// subscribed only if there is a language-switched unit, and each call can subscribe it again.
     /// </summary>
     internal void InitLanguageUnits() // Sets the current language switching handler value!
     {
       LanguageSwitchingManager lsm = LSC.SysConti;
       int nLangId = lsm.CurrentLanguage;
-      bool bChanged = false;
+      bool bLanguageUnits = false;
       foreach ( UnitClass uc in m_units.Values ) {
-        if ( uc.SwitchedBy == UnitClass.UnitSwitches.Language )
-          if ( uc.ChangeUnitLCID( nLangId ) )
-            bChanged = true;
+        if ( uc.SwitchedBy == UnitClass.UnitSwitches.Language ) {
+          uc.ChangeUnitLCID( nLangId );
+          bLanguageUnits = true;
+        }
       }
-      if ( bChanged )
+      if ( bLanguageUnits )
         lsm.InternalLanguageChange += new LanguageSwitchingManager.LanguageChangeHandler( OnInternalLanguageChange );
     }
 

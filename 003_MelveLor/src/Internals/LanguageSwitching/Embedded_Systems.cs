@@ -287,11 +287,10 @@ namespace MelveLor.Internals.LanguageSwitching {
                 if (!DSC.TheLink.GetText(strKey, out strText)) {
                     // For "@ItemSystem." keys that the link cannot resolve directly, the
                     // "@ItemSystem.Intern." variant is tried. Substring(12) drops the leading dot,
-                    // so "@ItemSystem.X" becomes "@ItemSystem.Intern.X". The branch results are
-                    // reversed relative to the outer lookup: success returns the default, and
-                    // failure returns strText.
+                    // so "@ItemSystem.X" becomes "@ItemSystem.Intern.X". As in the outer lookup,
+                    // failure returns the default, and success returns strText.
                     if (strKey.StartsWith("@ItemSystem.")) {
-                        if (DSC.TheLink.GetText("@ItemSystem.Intern." + strKey.Substring(12), out strText))
+                        if (!DSC.TheLink.GetText("@ItemSystem.Intern." + strKey.Substring(12), out strText))
                             return strDefault.Replace("\\n", "\n");
                         else
                             return strText.Replace("\\n", "\n");

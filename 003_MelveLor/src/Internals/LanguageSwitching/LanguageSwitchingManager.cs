@@ -472,6 +472,7 @@ namespace MelveLor.Internals.DataAccess
             if (m_bDisposed) return;
             m_bDisposed = true;
             // Bereinigen Sie beliebige von dieser Klasse zugeordnete Ressourcen, nachdem Sie die Klasse verlassen haben
+            if (m_hMG != -1) m_theMuxer[m_hMG].FireMuxItemChanged -= new PDBMuxItemChangedHandler(CheckForNewMuxItem);
             Detach();
         }
 
@@ -812,7 +813,7 @@ namespace MelveLor.Internals.DataAccess
 
             MultiGroupItem mgi = null;
 
-            // Zuerst Item nehmen und eines der Suffices [xx], <xx>, <xx.d> oder <xx.d.y>, in fixer Reihenfolge abschneiden
+            // Zuerst Item nehmen und eines der Suffices [xx], <xx>, <xx.d> oder <xx.d..y>, in fixer Reihenfolge abschneiden
             if (MultiItemsCollection.ContainsKey(strItemID)) mgi = MultiItemsCollection[strItemID];
             else
             {
@@ -854,9 +855,10 @@ namespace MelveLor.Internals.DataAccess
                                         try
                                         {
                                             indexD = int.Parse(strIndex2.Substring(idx2 + 1));
-                                            // A second ".n" is split off only if it is also from 0
-                                            // to 63 and not greater than the first. For example,
-                                            // "A<x.2.5>" strips ".2.5" and looks up "A<x>".
+                                            // In a bit section ".s..e" the start ".s" is split off
+                                            // too, if it is also from 0 to 63 and not greater than
+                                            // the end. For example, "A<x.4..7>" strips ".4..7" and
+                                            // looks up "A<x>".
                                             if (indexD >= 0 && indexD < 64 && indexD <= index)
                                             {
                                                 strDIndex = strIndex.Substring(idx2) + strDIndex;
