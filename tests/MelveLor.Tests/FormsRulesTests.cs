@@ -491,12 +491,8 @@ namespace MelveLor.Tests
 		{
 			// a display unit that shows twice the raw value
 			var unit = new UnitClass("Double", UnitClass.UnitSwitches.Language);
-			using (var reader = new System.Xml.XmlTextReader(new StringReader(
-				"<Class Name=\"Double\" Switch=\"1033\"><Units><Unit SwitchID=\"1033\" x2=\"1\" y2=\"2\" /></Units></Class>")))
-			{
-				reader.MoveToContent();
+			using (var reader = RulesXml.At("<Class Name=\"Double\" Switch=\"1033\"><Units><Unit SwitchID=\"1033\" x2=\"1\" y2=\"2\" /></Units></Class>"))
 				unit.ReadUnitClass(reader);
-			}
 			unit.ChangeUnitLCID(1033);
 			using (var parent = new Control())
 			using (var scale = new ScaleImpl(parent))
